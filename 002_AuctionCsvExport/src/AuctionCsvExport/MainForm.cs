@@ -1,0 +1,933 @@
+using Microsoft.VisualBasic;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Data.SQLite;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+using App.Parsing;
+using WelvaTix;
+using WelvaTix.NaviBrowser.Data;
+
+namespace AuctionCsvExport
+{
+	public partial class MainForm : Form
+	{
+		/// <summary>
+		/// Version string sent with the version-check request; the URL below expects it appended
+		/// after "version=".
+		/// </summary>
+		private const string AppVersion = "2.92";
+
+		/// <summary>
+		/// The query parameter is left open so the version can be concatenated directly, with no
+		/// separator in between.
+		/// </summary>
+		private const string VersionCheckUrl = "http://www.vendor-site.example/software/navibrowser/beta_check?version=";
+
+		private const string ZipCodeSearchUrl = "https://www.post.japanpost.jp/cgi-zip/zipcode.php";
+
+		/// <summary>
+		/// Per-process registry feature keys for the WebBrowser control. Values written under these
+		/// keys pick the rendering engine and document mode the embedded browser uses; they take
+		/// effect for controls created after the value is written.
+		/// </summary>
+		private const string BrowserEmulationKey = "Software\\Microsoft\\Internet Explorer\\Main\\FeatureControl\\FEATURE_BROWSER_EMULATION";
+
+		private const string DocumentCompatibleModeKey = "Software\\Microsoft\\Internet Explorer\\Main\\FeatureControl\\FEATURE_DOCUMENT_COMPATIBLE_MODE";
+
+		internal int ListingMode;
+
+		private FetchStep sorter;
+
+		private bool isBusy;
+
+		private DownloadControlHost host;
+
+		private int pageIndex;
+
+		private Dictionary<string, AuctionItem> itemsByKey = new Dictionary<string, AuctionItem>();
+
+		private List<AuctionItem> itemRecords = new List<AuctionItem>();
+
+		/// <summary>
+		/// Queue of URLs still to fetch. It has no initializer, so it stays null until assigned,
+		/// and any use before that will throw.
+		/// </summary>
+		private List<string> pendingUrls;
+
+		private string lastSearch = "";
+
+		private List<ItemSummary> auctionRecords = new List<ItemSummary>();
+
+		private int sortColumn;
+
+		private int sortDirection;
+
+		private List<string> urlHistory = new List<string>();
+
+		private List<MailMessage> bidRecords = new List<MailMessage>();
+
+		internal DataTable CurrentItemsTable = new DataTable();
+
+		internal DataTable bidsTable = new DataTable();
+
+		internal DataTable NewMessagesTable = new DataTable();
+
+		internal DataTable SentMessagesTable = new DataTable();
+
+		internal DataTable CompletedItemsTable = new DataTable();
+
+		internal DataTable ShippingMethods = new DataTable();
+
+		internal DataTable PaymentMethodsTable = new DataTable();
+
+		internal SQLiteDataAdapter ItemAdapter;
+
+		internal SQLiteDataAdapter BidAdapter;
+
+		internal SalesDatabase Database;
+
+		internal AuctionItem OrderInfo;
+
+		internal Buyer Settings;
+
+		private bool isDirty;
+
+		private bool isSorting;
+
+		/// <summary>
+		/// Maps column names to grid column positions. A lookup of an unknown name will throw, so
+		/// callers need ContainsKey or TryGetValue.
+		/// </summary>
+		private Dictionary<string, int> columnIndexes = new Dictionary<string, int>();
+
+		private ItemSummary currentAuction;
+
+		private Font boldFont;
+
+		private Font normalFont;
+
+		private List<ItemSummary> extraSelection = new List<ItemSummary>();
+
+		internal string DataFolder = "";
+
+		/// <summary>
+		/// Eight row highlight colors given as HTML hex strings. Code that picks a color by index
+		/// must keep it within 0..7.
+		/// </summary>
+		internal Color[] rowColors = new Color[8]
+		{
+			ColorTranslator.FromHtml("#F5B2B2"),
+			ColorTranslator.FromHtml("#9FD9F6"),
+			ColorTranslator.FromHtml("#FFF9B1"),
+			ColorTranslator.FromHtml("#A5D4AD"),
+			ColorTranslator.FromHtml("#EEEEEE"),
+			ColorTranslator.FromHtml("#FCD7A1"),
+			ColorTranslator.FromHtml("#A3BCE2"),
+			ColorTranslator.FromHtml("#D7E7AF")
+		};
+
+		/// <summary>
+		/// Japanese counter words for quantities, offered as unit choices. Their order is the index
+		/// order, so reordering them changes which unit a stored index refers to.
+		/// </summary>
+		internal string[] countUnits = new string[10] { "個", "台", "点", "冊", "本", "枚", "件", "匹", "式", "セット" };
+
+		internal Config AppConfig;
+
+		internal ConfigDatabase Exporter;
+
+		internal string[] Arguments;
+
+		/// <summary>
+		/// Rating levels ordered from best to worst. If code stores or compares ratings by
+		/// position, that order is significant.
+		/// </summary>
+		internal string[] ratingLevels = new string[5] { "veryGood", "good", "normal", "bad", "veryBad" };
+
+		private bool showToolbar = true;
+
+		private bool showStatusBar = true;
+
+		private bool isInitialized;
+
+		private IContainer components;
+
+		private WebBrowser Browser;
+
+		private StatusStrip StatusBar;
+
+		private ToolStripStatusLabel statusLabel;
+
+		private DataGridView AuctionGrid;
+
+		private TabPage activeListTab;
+
+		private DataGridView NewMessageGrid;
+
+		private TabPage completedListTab;
+
+		private DataGridView SentMessageGrid;
+
+		private DataGridView CompletedGrid;
+
+		private DataGridView messageViewGrid;
+
+		private Panel AuctionListPanel;
+
+		private Splitter leftSplitter;
+
+		private Panel InputPanel;
+
+		private Splitter rightSplitter;
+
+		private Panel MessageListPanel;
+
+		private MenuStrip mainMenu;
+
+		private ToolStripMenuItem fileMenu;
+
+		private ToolStrip toolBar;
+
+		private ToolStripButton ReplyButton;
+
+		private ToolStripDropDownButton ExportDropDown;
+
+		private ToolStripMenuItem editMenu;
+
+		private ToolStripMenuItem viewMenu;
+
+		private ToolStripMenuItem toolsMenu;
+
+		private ToolStripMenuItem helpMenu;
+
+		private ToolStripMenuItem openItemMenu;
+
+		private ToolStripMenuItem copyUrlMenu;
+
+		private ToolStripMenuItem saveMenu;
+
+		private ToolStripMenuItem exportMenu;
+
+		private ToolStripMenuItem printMenu;
+
+		private ToolStripMenuItem refreshMenu;
+
+		private ToolStripMenuItem settingsMenu;
+
+		private ToolStripMenuItem closeMenu;
+
+		private ToolStripButton ActionButton;
+
+		private ToolStripButton ListingSwitchButton;
+
+		private ToolStripMenuItem navigateMenu;
+
+		private ToolStripMenuItem favoritesMenu;
+
+		private ToolStripMenuItem historyMenu;
+
+		private ToolStripMenuItem zoomMenu;
+
+		private ToolStripMenuItem languageMenu;
+
+		private ToolStripMenuItem themeMenu;
+
+		private Splitter topSplitter;
+
+		private Panel MessagePanel;
+
+		private ToolStripButton searchButton;
+
+		private ToolStripButton clearButton;
+
+		private ToolStripButton stopButton;
+
+		private ToolStripLabel toolStatusLabel;
+
+		private Label infoLabel;
+
+		private GroupBox filterGroup;
+
+		private ToolStrip filterToolBar;
+
+		private SplitContainer filterSplitContainer;
+
+		private Panel filterPanel;
+
+		private Button applyFilterButton;
+
+		private Label sellerLabel;
+
+		private ComboBox PaymentCombo;
+
+		private ComboBox ShippingCombo;
+
+		private Label categoryLabel;
+
+		private Label priceLabel;
+
+		private TextBox priceTextBox;
+
+		private Label minPriceLabel;
+
+		private Label maxPriceLabel;
+
+		private Label dateLabel;
+
+		private Label fromDateLabel;
+
+		private Label toDateLabel;
+
+		private TextBox PaymentFeeBox;
+
+		private TextBox toDateTextBox;
+
+		private TextBox ShippingCostBox;
+
+		private CheckBox includeSoldCheck;
+
+		private CheckBox includeUnsoldCheck;
+
+		private SplitContainer detailSplitContainer;
+
+		private Label detailLabel;
+
+		private TextBox UserIdBox;
+
+		private Label lotLabel;
+
+		private Label priceDetailLabel;
+
+		private Label shippingLabel;
+
+		private Label feeLabel;
+
+		private Label totalLabel;
+
+		private Button updateButton;
+
+        private Label quantityLabel;
+
+        private TextBox quantityTextBox;
+
+        private Label unitLabel;
+
+        private TextBox memoTextBox;
+
+        private Label conditionLabel;
+
+		private Label noteLabel;
+
+		private Label deadlineLabel;
+
+		private Label memoLabel;
+
+		private ToolStrip bottomToolBar;
+
+		private ToolStripButton saveButtonTool;
+
+		private ToolStripButton printButtonTool;
+
+		private ToolStripButton closeButtonTool;
+
+		private CheckBox SkipRatingCheck;
+
+		private TextBox AutoInputTextBox;
+
+		private Button goButton;
+
+		private Label resultLabel;
+
+		private Panel resultPanel;
+
+		private ToolStripMenuItem contextMenuEdit;
+
+		private ToolStripSeparator firstSeparator;
+
+		private Label contextLabel;
+
+		private TextBox AuctionIdBox;
+
+		private ToolStripMenuItem contextOpenMenu;
+
+		private ToolStripMenuItem contextCopyMenu;
+
+		private ToolStripButton contextButton;
+
+		private ToolStripMenuItem contextSaveMenu;
+
+		private ToolStripMenuItem contextPrintMenu;
+
+		private ToolStripMenuItem contextDeleteMenu;
+
+		private ToolStripMenuItem contextRenameMenu;
+
+		private ToolStripMenuItem contextMoveMenu;
+
+		private ToolStripMenuItem contextSortMenu;
+
+		private ToolStripSeparator secondSeparator;
+
+		private ToolStripMenuItem contextSelectAllMenu;
+
+		private ToolStripMenuItem contextFilterMenu;
+
+		private ToolStripMenuItem contextRefreshMenu;
+
+		private ToolStripMenuItem contextExportMenu;
+
+		private ToolStripSeparator thirdSeparator;
+
+		private ToolStripMenuItem contextDetailMenu;
+
+		private ToolStripMenuItem contextHideMenu;
+
+		private LinkLabel helpLinkLabel;
+
+		private ContextMenuStrip linkContextMenu;
+
+		private ToolStripMenuItem linkOpenMenu;
+
+		private ToolStripMenuItem linkCopyMenu;
+
+		private ToolStripSeparator fourthSeparator;
+
+		private ToolStripMenuItem linkSaveMenu;
+
+		private ToolStripSeparator fifthSeparator;
+
+		private ToolStripMenuItem linkBookmarkMenu;
+
+		private ToolStripMenuItem linkShareMenu;
+
+		private ToolStripMenuItem linkPrintMenu;
+
+		private ToolStripMenuItem linkDeleteMenu;
+
+		private ToolStripSeparator sixthSeparator;
+
+		private ToolStripMenuItem linkPropertiesMenu;
+
+		private ToolStripSeparator seventhSeparator;
+
+		private ToolStripMenuItem linkRefreshMenu;
+
+		private ContextMenuStrip tabContextMenu;
+
+		private ToolStripSeparator eighthSeparator;
+
+		private ToolStripMenuItem tabCloseMenu;
+
+		private ToolStripMenuItem tabCloseOthersMenu;
+
+		private ToolStripSeparator ninthSeparator;
+
+		private ToolStripMenuItem tabDuplicateMenu;
+
+		private ToolStripMenuItem tabPinMenu;
+
+		internal TextBox AddressBox;
+
+		internal TextBox NameBox;
+
+		internal TextBox PriceBox;
+
+		internal TextBox ItemTitleBox;
+
+		internal TextBox ShipCostBox;
+
+		internal TextBox QuantityBox;
+
+		internal TextBox PhoneBox;
+
+		private ToolStripMenuItem toolsOptionsMenu;
+
+		private ToolStripMenuItem toolsClearMenu;
+
+		private ToolStripSeparator tenthSeparator;
+
+		private ToolStripMenuItem toolsExportMenu;
+
+		private ToolStripSeparator eleventhSeparator;
+
+		private ToolStripMenuItem toolsImportMenu;
+
+		private ToolStripMenuItem toolsBackupMenu;
+
+		private ToolStripMenuItem toolsRestoreMenu;
+
+		private ToolStripSeparator twelfthSeparator;
+
+		private ToolStripMenuItem toolsAboutMenu;
+
+		private ToolStripStatusLabel progressStatusLabel;
+
+		private ToolStripProgressBar progressBar;
+
+		private Button cancelButton;
+
+		internal TextBox ZipCodeBox;
+
+		private ToolStripButton SaveButton;
+
+		private ToolStripButton RefreshButton;
+
+		internal ToolStripComboBox zoomComboBox;
+
+		private ToolStripMenuItem windowMenu;
+
+		private ToolStripMenuItem FileMenuItem;
+
+		private ToolStripMenuItem EditMenuItem;
+
+		private ToolStripMenuItem ViewMenuItem;
+
+		private ToolStripSeparator thirteenthSeparator;
+
+		private ToolStripMenuItem windowCascadeMenu;
+
+		private ToolStripMenuItem windowMinimizeMenu;
+
+		private ToolStripMenuItem windowMaximizeMenu;
+
+		private ToolStripMenuItem windowRestoreMenu;
+
+		private ToolStripMenuItem windowListMenu;
+
+		private ToolStripMenuItem windowFocusMenu;
+
+		private ToolStripStatusLabel lastStatusLabel;
+
+		private SaveFileDialog csvSaveDialog;
+
+		internal Label summaryLabel;
+
+		internal Label countLabel;
+
+		internal Label totalCountLabel;
+
+		private ToolStripButton PrintButton;
+
+		private Timer boldTimer;
+
+		private ToolStripSeparator fourteenthSeparator;
+
+		private ToolStripMenuItem recentMenu;
+
+		private ToolStripMenuItem recentClearMenu;
+
+		private ContextMenuStrip recentContextMenu;
+
+		private ToolStripMenuItem recentOpenMenu;
+
+		private ToolStripMenuItem recentPinMenu;
+
+		private ToolStripSeparator fifteenthSeparator;
+
+		private ToolStripMenuItem recentRemoveMenu;
+
+		private ToolStripMenuItem recentCopyMenu;
+
+		private ToolStripSeparator sixteenthSeparator;
+
+		private ToolStripMenuItem recentFirstMenu;
+
+		private ToolStripMenuItem recentSecondMenu;
+
+		private ToolStripSeparator seventeenthSeparator;
+
+		private ToolStripMenuItem recentThirdMenu;
+
+		private ToolStripMenuItem recentFourthMenu;
+
+		private ToolStripSeparator eighteenthSeparator;
+
+		private ToolStripMenuItem BillingMenuItem;
+
+		private ToolStripMenuItem recentSixthMenu;
+
+		private ToolStripMenuItem recentSeventhMenu;
+
+		private ToolStripMenuItem recentEighthMenu;
+
+		private ToolStripMenuItem recentNinthMenu;
+
+		private ToolStripMenuItem recentTenthMenu;
+
+		private ToolStripMenuItem recentEleventhMenu;
+
+		private ToolStripMenuItem recentTwelfthMenu;
+
+		private ToolStripMenuItem recentThirteenthMenu;
+
+		private ToolStripMenuItem recentFourteenthMenu;
+
+		private ToolStripMenuItem recentFifteenthMenu;
+
+		private ToolStripSeparator nineteenthSeparator;
+
+		private ToolStripMenuItem exportCsvMenu;
+
+		private ToolStripMenuItem exportXmlMenu;
+
+		private ToolStripMenuItem exportPdfMenu;
+
+		private ToolStripMenuItem exportExcelMenu;
+
+		private ToolStripMenuItem exportPrintMenu;
+
+		private ToolStripSeparator twentiethSeparator;
+
+		private ToolStripSeparator twentyFirstSeparator;
+
+		private ToolStripMenuItem resetButtonMenu;
+
+		private Button ContactButton;
+
+		private ToolStripMenuItem helpMenuItem;
+
+		private ToolStripMenuItem aboutMenuItem;
+
+		protected TabPage ExportTab;
+
+		protected Label activeTabLabel;
+
+		protected Label activeTabTitleLabel;
+
+		protected TextBox activeTabTextBox;
+
+		protected TextBox activeTabNoteTextBox;
+
+		protected Label activeTabDateLabel;
+
+		protected Label activeTabStatusLabel;
+
+		protected Button activeTabButton;
+
+		protected ComboBox activeTabComboBox;
+
+		protected ToolStripButton activeTabOpenButton;
+
+		protected ToolStripButton activeTabSaveButton;
+
+		protected ToolStripButton activeTabPrintButton;
+
+		private ToolStripSeparator twentySecondSeparator;
+
+		private ToolStripSeparator twentyThirdSeparator;
+
+		private ToolStripSeparator twentyFourthSeparator;
+
+		protected TabPage completedTab;
+
+		private ToolStripMenuItem completedOpenMenu;
+
+		private ToolStripMenuItem completedCopyMenu;
+
+		private ToolStripMenuItem completedSaveMenu;
+
+		private ToolStripMenuItem completedPrintMenu;
+
+		private ToolStripSeparator twentyFifthSeparator;
+
+		private ToolStripMenuItem completedDeleteMenu;
+
+		private ToolStripMenuItem completedRefreshMenu;
+
+		private ToolStripMenuItem completedFilterMenu;
+
+		public ToolStripMenuItem PublicMenuItem;
+
+		private Timer autoRefreshTimer;
+
+		private ToolStripMenuItem completedSortMenu;
+
+		private ToolStripMenuItem completedExportMenu;
+
+		private ToolStripSeparator twentySixthSeparator;
+
+		private FolderBrowserDialog folderBrowserDialog;
+
+		private ContextMenuStrip folderContextMenu;
+
+		private ToolStripMenuItem folderOpenMenu;
+
+		private ToolStripSeparator twentySeventhSeparator;
+
+		private ToolStripMenuItem folderCreateMenu;
+
+		private ToolStripMenuItem folderRenameMenu;
+
+		private ToolStripMenuItem folderDeleteMenu;
+
+		private ToolStripMenuItem folderMoveMenu;
+
+		private ToolStripMenuItem folderCopyMenu;
+
+		private ToolStripMenuItem folderPropertiesMenu;
+
+		private ToolStripMenuItem folderRefreshMenu;
+
+		private ToolStripMenuItem folderSortMenu;
+
+		private ToolStripMenuItem folderFilterMenu;
+
+		private ToolStripMenuItem folderExportMenu;
+
+		private ToolStripMenuItem folderImportMenu;
+
+		private ToolStripSeparator twentyEighthSeparator;
+
+		private ToolTip hintToolTip;
+
+		private ToolStripMenuItem HelpMenuItem;
+
+		private ToolStripMenuItem OptionsMenuItem;
+
+		private ToolStripSeparator twentyNinthSeparator;
+
+		private ToolStripMenuItem hintSaveMenu;
+
+		private ToolStripMenuItem hintPrintMenu;
+
+		private ToolStripSeparator thirtiethSeparator;
+
+		private ToolStripMenuItem hintDeleteMenu;
+
+		private ToolStripSeparator thirtyFirstSeparator;
+
+		private ToolStripMenuItem hintRefreshMenu;
+
+		private ToolStripSeparator thirtySecondSeparator;
+
+		private ToolStripMenuItem hintFilterMenu;
+
+		private ToolStripMenuItem hintSortMenu;
+
+		private ToolStripMenuItem hintExportMenu;
+
+		private ToolStripMenuItem hintImportMenu;
+
+		private ToolStripSeparator thirtyThirdSeparator;
+
+		private ToolStripMenuItem hintMoveMenu;
+
+		private ToolStripMenuItem hintRenameMenu;
+
+		private ToolStripMenuItem hintPropertiesMenu;
+
+		private ToolStripMenuItem hintShareMenu;
+
+		internal TextBox noteTextBox;
+
+		internal TextBox reportTextBox;
+
+		private ToolStripSeparator thirtyFourthSeparator;
+
+		private ToolStripMenuItem ToolsMenuItem;
+
+		private Button exitButton;
+
+		internal TabControl MainTabs;
+
+		private ToolStripMenuItem tabNewMenu;
+
+		private ToolStripMenuItem tabRenameMenu;
+
+		private ToolStripMenuItem tabMoveMenu;
+
+		private ToolStripSeparator thirtyFifthSeparator;
+
+		private ToolStripMenuItem tabDeleteMenu;
+
+		private OpenFileDialog openFileDialog;
+
+		private ToolStripMenuItem tabRefreshMenu;
+
+		private DataGridViewTextBoxColumn itemIdColumn;
+
+		private DataGridViewTextBoxColumn itemTitleColumn;
+
+		private DataGridViewTextBoxColumn itemPriceColumn;
+
+		private DataGridViewTextBoxColumn itemQuantityColumn;
+
+		private DataGridViewTextBoxColumn itemStatusColumn;
+
+		private DataGridViewTextBoxColumn itemDateColumn;
+
+		private DataGridViewTextBoxColumn itemSellerColumn;
+
+		private DataGridViewTextBoxColumn itemBuyerColumn;
+
+		private DataGridViewTextBoxColumn itemCategoryColumn;
+
+		private DataGridViewTextBoxColumn itemConditionColumn;
+
+		private DataGridViewTextBoxColumn itemShippingColumn;
+
+		private DataGridViewTextBoxColumn itemFeeColumn;
+
+		private DataGridViewTextBoxColumn itemTotalColumn;
+
+		private DataGridViewTextBoxColumn itemDeadlineColumn;
+
+		private DataGridViewTextBoxColumn itemNoteColumn;
+
+		private DataGridViewTextBoxColumn itemMemoColumn;
+
+		private DataGridViewTextBoxColumn bidIdColumn;
+
+		private DataGridViewTextBoxColumn bidAmountColumn;
+
+		private DataGridViewTextBoxColumn sellerNameColumn;
+
+		private DataGridViewTextBoxColumn bidderNameColumn;
+
+		private DataGridViewTextBoxColumn bidDateColumn;
+
+		private DataGridViewTextBoxColumn bidStatusColumn;
+
+		private DataGridViewTextBoxColumn bidNoteColumn;
+
+		private DataGridViewTextBoxColumn historyIdColumn;
+
+		private DataGridViewTextBoxColumn historyTitleColumn;
+
+		private DataGridViewTextBoxColumn historyDateColumn;
+
+		private DataGridViewTextBoxColumn historyPriceColumn;
+
+		private DataGridViewTextBoxColumn historyStatusColumn;
+
+		private DataGridViewTextBoxColumn historySellerColumn;
+
+		private DataGridViewTextBoxColumn historyBuyerColumn;
+
+		private DataGridViewTextBoxColumn historyNoteColumn;
+
+		private DataGridViewTextBoxColumn historyMemoColumn;
+
+		private DataGridViewTextBoxColumn pendingIdColumn;
+
+		private DataGridViewTextBoxColumn pendingSellerColumn;
+
+		private DataGridViewTextBoxColumn pendingTitleColumn;
+
+		private DataGridViewTextBoxColumn pendingPriceColumn;
+
+		private DataGridViewTextBoxColumn pendingDateColumn;
+
+		private DataGridViewTextBoxColumn pendingStatusColumn;
+
+		private DataGridViewTextBoxColumn pendingNoteColumn;
+
+		private DataGridViewTextBoxColumn completedIdColumn;
+
+		private DataGridViewTextBoxColumn completedTitleColumn;
+
+		private DataGridViewTextBoxColumn completedPriceColumn;
+
+		private DataGridViewTextBoxColumn completedDateColumn;
+
+		private DataGridViewTextBoxColumn completedStatusColumn;
+
+		private DataGridViewTextBoxColumn completedNoteColumn;
+
+		internal TextBox filterTextBox;
+
+		private DataGridViewTextBoxColumn sellerIdColumn;
+
+		private DataGridViewTextBoxColumn sellerTitleColumn;
+
+		private DataGridViewTextBoxColumn sellerPriceColumn;
+
+		private DataGridViewTextBoxColumn sellerDateColumn;
+
+		private DataGridViewTextBoxColumn sellerStatusColumn;
+
+		private ToolStripButton DetailButton;
+
+		/// <summary>
+		/// Creates the main window in seller mode (1, the default) or buyer mode (0). The title
+		/// treats any mode other than 1 as the buyer ("Bidder") label, but the buyer-specific
+		/// relabeling below runs only for exactly 0, so other values get a buyer title with seller
+		/// layout.
+		/// </summary>
+		public MainForm(int mode = 1)
+		{
+			InitializeComponent();
+			ListingMode = mode;
+			// The title repeats the version text by hand instead of reading AppVersion, so both
+			// need updating together.
+			Text = "取引ナビブラウザ2.92 BETA for " + ((ListingMode == 1) ? "Seller" : "Bidder");
+			// Each grid is bound to its own DataTable field. Code that refills these tables must
+			// clear and reload the same instances rather than assign new tables, or the grids stay
+			// bound to the old, stale objects.
+			AuctionGrid.DataSource = CurrentItemsTable;
+			messageViewGrid.DataSource = bidsTable;
+			NewMessageGrid.DataSource = NewMessagesTable;
+			SentMessageGrid.DataSource = SentMessagesTable;
+			CompletedGrid.DataSource = CompletedItemsTable;
+			ShippingCombo.DataSource = ShippingMethods;
+			PaymentCombo.DataSource = PaymentMethodsTable;
+			// Setting SelectedIndex to -1 after binding leaves both combos empty instead of
+			// auto-selecting the first shipping or payment row. If these lines moved above the
+			// DataSource assignments, binding would select the first row again.
+			ShippingCombo.SelectedIndex = -1;
+			PaymentCombo.SelectedIndex = -1;
+			// Both fonts are derived from the grid's designer font, so they exist only after
+			// InitializeComponent. The bold variant keeps the original style bits and adds Bold,
+			// so an italic grid font yields bold italic. Both are new Font objects owned by this
+			// form.
+			normalFont = new Font(AuctionGrid.Font, AuctionGrid.Font.Style);
+			boldFont = new Font(AuctionGrid.Font, AuctionGrid.Font.Style | FontStyle.Bold);
+			// In buyer mode the two list tabs and the counterpart column headers are retitled to
+			// refer to won lots and the seller, and the seller-only controls on the active-list
+			// tab are hidden. This has to run after InitializeComponent, which creates these
+			// controls and sets their seller-mode defaults.
+			if (ListingMode == 0)
+			{
+				ExportTab.Text = "取引中リスト（落札分）";
+				completedTab.Text = "取引完了リスト（落札分）";
+				pendingSellerColumn.HeaderText = "出品者";
+				sellerNameColumn.HeaderText = "出品者";
+				activeTabOpenButton.Visible = false;
+				activeTabPrintButton.Visible = true;
+				tabDeleteMenu.Visible = false;
+				activeTabSaveButton.Visible = false;
+				activeTabComboBox.Visible = false;
+				activeTabLabel.Visible = false;
+				activeTabStatusLabel.Visible = false;
+				activeTabDateLabel.Visible = false;
+				activeTabTitleLabel.Visible = false;
+				activeTabButton.Visible = false;
+				activeTabNoteTextBox.Visible = false;
+				activeTabTextBox.Visible = false;
+				exitButton.Visible = false;
+			}
+			// DoubleBuffered is a protected property of Control, so it can only be set from
+			// outside through reflection with NonPublic binding. Turning it on cuts flicker when
+			// large grids repaint or are recolored. If the property lookup returned null, SetValue
+			// would throw here and abort construction.
+			typeof(DataGridView).GetProperty("DoubleBuffered", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(AuctionGrid, true, null);
+			// The completed-deals grid gets the same double buffering; the other grids keep the
+			// default and may flicker on heavy redraws.
+			typeof(DataGridView).GetProperty("DoubleBuffered", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(CompletedGrid, true, null);
+		}
+
+		/// <summary>
+		/// Opens the Internet Options control panel from inetcpl.cpl. The parent handle owns the
+		/// dialog, and IntPtr.Zero gives it no owner.
+		/// </summary>
+		[DllImport("inetcpl.cpl")]
+		public static extern bool LaunchInternetControlPanel(IntPtr parent);
+	}
+}
