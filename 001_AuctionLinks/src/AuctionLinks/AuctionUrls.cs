@@ -92,7 +92,7 @@ namespace AuctionLinks
 		/// sold == 1 means myId is the seller (syid) and the target's yid is the buyer (bid).
 		/// Otherwise the roles are swapped.
 		/// </summary>
-		public static string BuildContactUrl(AuctionTarget target, string myId)
+		public static string BuildContactUrl(ItemSummary target, string myId)
 		{
 			// Value 2 selects the seller/ or buyer/ top page. Every other value uses the shared
 			// top page with the same query layout.
@@ -100,15 +100,15 @@ namespace AuctionLinks
 			{
 				if (target.sold == 1)
 				{
-					return "https://contact.auctions.yahoo.co.jp/seller/top?aid=" + target.aid + "&syid=" + myId + "&bid=" + target.yid;
+					return "https://contact.auctions.yahoo.co.jp/seller/top?aid=" + target.AuctionId + "&syid=" + myId + "&bid=" + target.UserId;
 				}
-				return "https://contact.auctions.yahoo.co.jp/buyer/top?aid=" + target.aid + "&syid=" + target.yid + "&bid=" + myId;
+				return "https://contact.auctions.yahoo.co.jp/buyer/top?aid=" + target.AuctionId + "&syid=" + target.UserId + "&bid=" + myId;
 			}
 			if (target.sold == 1)
 			{
-				return "https://contact.auctions.yahoo.co.jp/top?aid=" + target.aid + "&syid=" + myId + "&bid=" + target.yid;
+				return "https://contact.auctions.yahoo.co.jp/top?aid=" + target.AuctionId + "&syid=" + myId + "&bid=" + target.UserId;
 			}
-			return "https://contact.auctions.yahoo.co.jp/top?aid=" + target.aid + "&syid=" + target.yid + "&bid=" + myId;
+			return "https://contact.auctions.yahoo.co.jp/top?aid=" + target.AuctionId + "&syid=" + target.UserId + "&bid=" + myId;
 		}
 	}
 }

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using WelvaTix.NaviBrowser.Data;
 using AppSettings;
 using AuctionLinks;
+using AuctionCsvExport;
 
 namespace AuctionShipping
 {
@@ -23,7 +24,7 @@ namespace AuctionShipping
 
 		private MainForm owner;
 
-		private AuctionTarget currentTarget;
+		private ItemSummary currentTarget;
 
 		private int currentIndex;
 
@@ -78,7 +79,7 @@ namespace AuctionShipping
 				base.Bounds = UserSettings.Default.MultiSendFormSize;
 			}
 			owner = mainForm;
-			itemStatus.Items.AddRange(owner.mb.SellStatus.ToArray());
+			itemStatus.Items.AddRange(owner.AppConfig.SellStatus.ToArray());
 		}
 
 		private void SendButton_Click(object sender, EventArgs e)
@@ -106,7 +107,7 @@ namespace AuctionShipping
 			{
 				if (listView.Items[index].Checked)
 				{
-					currentTarget = (AuctionTarget)listView.Items[index].Tag;
+					currentTarget = (ItemSummary)listView.Items[index].Tag;
 					// Only easynavi value 2 gets a contact page here. Any other value is marked as
 					// not postable in the last column and skipped without navigating.
 					if (currentTarget.easynavi != 2)
@@ -118,7 +119,7 @@ namespace AuctionShipping
 					// position.
 					currentIndex = index;
 					sendState = SendState.Navigating;
-					webBrowser.Navigate(AuctionUrls.BuildContactUrl(currentTarget, owner.lh.asu()));
+					webBrowser.Navigate(AuctionUrls.BuildContactUrl(currentTarget, owner.Database.GetDatabaseName()));
 					return;
 				}
 			}
@@ -134,20 +135,20 @@ namespace AuctionShipping
 			// The selected index is sent as is, but the grid cell stores index + 1 as text. For
 			// example, index 0 is written as "1".
 			int statusIndex = itemStatus.SelectedIndex;
-			List<AuctionTarget> targets = new List<AuctionTarget>();
+			List<ItemSummary> targets = new List<ItemSummary>();
 			foreach (ListViewItem item in listView.CheckedItems)
 			{
 				// Builds each target from the auction ID column (0) and the recipient column (2).
 				// The last argument is always 0 here.
-				targets.Add(new AuctionTarget(item.SubItems[0].Text, item.SubItems[2].Text, owner.kt, 0));
+				targets.Add(new ItemSummary(item.SubItems[0].Text, item.SubItems[2].Text, owner.ListingMode, 0));
 			}
 			// The grid is touched only after the bulk update returns true. If it returns false, no
 			// row changes and one error is shown.
-			if (owner.lh.att(targets, statusIndex))
+			if (owner.Database.SetItemStatus(targets, statusIndex))
 			{
-				foreach (AuctionTarget target in targets)
+				foreach (ItemSummary target in targets)
 				{
-					DataGridViewRow row = owner.aet(target.aid, target.yid);
+					DataGridViewRow row = owner.FindCurrentRow(target.AuctionId, target.UserId);
 					if (row != null)
 					{
 						// Writes the cell only when the stored text differs, so a cell that
@@ -159,7 +160,7 @@ namespace AuctionShipping
 					}
 					else
 					{
-						MessageBox.Show(target.aid + ":" + target.yid + "のステータスの変更に失敗しました。");
+						MessageBox.Show(target.AuctionId + ":" + target.UserId + "のステータスの変更に失敗しました。");
 					}
 				}
 			}
@@ -169,34 +170,34 @@ namespace AuctionShipping
 			}
 		}
 
-		internal void AddAuctions(List<AuctionTarget> targets)
+		internal void AddAuctions(List<ItemSummary> targets)
 		{
 			// A null list adds nothing. An empty list still resizes the columns.
 			if (targets == null)
 			{
 				return;
 			}
-			foreach (AuctionTarget target in targets)
+			foreach (ItemSummary target in targets)
 			{
-				AuctionRecord record = owner.lh.atk(target.aid, target.yid);
+				AuctionItem record = owner.Database.GetItem(target.AuctionId, target.UserId);
 				// Targets without a record are dropped without notice, so the list can end up
 				// shorter than the input.
 				if (record != null)
 				{
 					string[] columns = new string[8];
-					columns[0] = record.aid;
+					columns[0] = record.AuctionId;
 					columns[1] = record.title;
-					columns[2] = record.yid;
+					columns[2] = record.UserId;
 					columns[3] = record.price.ToString("#,0 円");
 					columns[4] = record.quantity.ToString();
 					// "hh" gives a 12-hour clock with no AM/PM marker, so 15:05 shows as 03時05分.
-					columns[5] = record.endtime.ToString("MM月dd日(ddd) hh時mm分");
+					columns[5] = record.endtime.ToString("MM月dd日(ddd) HH時mm分");
 					columns[6] = record.memo;
 					columns[7] = "";
 					ListViewItem item = new ListViewItem(columns);
 					item.Checked = true;
-					// The Tag holds the object that SendNext casts back to AuctionTarget.
-					item.Tag = record.hc();
+					// The Tag holds the object that SendNext casts back to ItemSummary.
+					item.Tag = record.ToSummary();
 					listView.Items.Add(item);
 				}
 			}

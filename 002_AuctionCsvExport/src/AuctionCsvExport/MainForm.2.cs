@@ -90,13 +90,13 @@ namespace AuctionCsvExport
             // SetMessage runs after every field is filled, so it sees the values just shown.
             SetMessage();
             //リピート数をもとめ、リピートボタンに設定する
-            int repeatCount = Database.SelectSameProductRepeatCount(Settings.UserId);
+            int repeatCount = Database.CountPendingItems(Settings.UserId);
             // A same-product count above 1 shows the bundle count in bold, for example 3 gives
             // "同梱3件". Otherwise the total repeat count is used: 2 gives "リピート2回" in bold, and 0
             // gives "同梱なし" in the normal font.
             if (repeatCount <= 1)
             {
-                repeatCount = Database.SelectRepeatCount(Settings.UserId);
+                repeatCount = Database.CountCompletedItems(Settings.UserId);
                 if (repeatCount > 0)
                 {
                     applyFilterButton.Text = "リピート" + repeatCount.ToString() + "回";
@@ -185,7 +185,7 @@ namespace AuctionCsvExport
                 Settings.refusal_eval = SkipRatingCheck.Checked ? 1 : 0;
                 // One call writes both the buyer and the auction. isSorting comes from how
                 // ShowItemDetails obtained the buyer.
-                Database.UpdateAuctionPersonParams(Settings, OrderInfo, isSorting);
+                Database.UpdateCustomerAndItem(Settings, OrderInfo, isSorting);
                 SaveButton.Enabled = false;
                 // Single quotes are doubled because the ids are placed inside quoted literals in
                 // DataTable.Select filter strings. For example, O'B becomes 'O''B'.
@@ -322,7 +322,7 @@ namespace AuctionCsvExport
             // it is a reload.
             isBusy = isNext;
             //ページ数揃える
-            lastSearch = Database.SelectAuctionPersonPageMax(ListingMode);
+            lastSearch = Database.GetItemIdsToUpdate(ListingMode);
             // State is reset before the first request. Because of the pre-increment, the first
             // page requested is page 1.
             itemsByKey.Clear();
@@ -435,7 +435,7 @@ namespace AuctionCsvExport
             progressBar.Value=0;
             progressBar.Maximum = auctionRecords.Count;
             // Only the first record is navigated here, and step wait3 is set for what follows.
-            Browser.Navigate(UrlBuilder.ContactUrl(auctionRecords[pageIndex], Database.GetIgnoreAuctionFlag()));
+            Browser.Navigate(UrlBuilder.ContactUrl(auctionRecords[pageIndex], Database.GetDatabaseName()));
         }
         /// <summary>
         /// 選択したオークションのメッセージを取得する
@@ -483,7 +483,7 @@ namespace AuctionCsvExport
             progressStatusLabel.Text = "取引ナビのメッセージ取得中（" + (pageIndex + 1).ToString() + "/" + auctionRecords.Count.ToString() + "）";
             progressBar.Value = 0;
             progressBar.Maximum = auctionRecords.Count;
-            Browser.Navigate(UrlBuilder.ContactUrl(auctionRecords[pageIndex], Database.GetIgnoreAuctionFlag()));
+            Browser.Navigate(UrlBuilder.ContactUrl(auctionRecords[pageIndex], Database.GetDatabaseName()));
         }
         /// <summary>
         /// オークションのメッセージを１件取得する
@@ -502,7 +502,7 @@ namespace AuctionCsvExport
             progressStatusLabel.Text = "取引ナビのメッセージ取得中（" + (pageIndex + 1).ToString() + "/" + auctionRecords.Count.ToString() + "）";
             progressBar.Value = 0;
             progressBar.Maximum = auctionRecords.Count;
-            Browser.Navigate(UrlBuilder.ContactUrl(auctionRecords[pageIndex], Database.GetIgnoreAuctionFlag()));
+            Browser.Navigate(UrlBuilder.ContactUrl(auctionRecords[pageIndex], Database.GetDatabaseName()));
         }
         /// <summary>
         /// 取引完了一覧行選択時は表示を切り替える
@@ -965,7 +965,7 @@ namespace AuctionCsvExport
                     }
                 }
                 //DBに保存
-                if (Database.UpperAuctionStatus(list, status) == true)
+                if (Database.SetItemStatus(list, status) == true)
                 {
                     //リストに表示
                     foreach (DataGridViewRow row in AuctionGrid.SelectedRows)
@@ -1148,7 +1148,7 @@ namespace AuctionCsvExport
             }
             DataGridViewRow row = AuctionGrid.SelectedRows[0];
             // The stored messages are deleted first, so the refetch stores a fresh copy.
-            Database.DeleteAuctionMessages(row.Cells["currentColumnAID"].Value.ToString(), row.Cells["currentColumnYID"].Value.ToString());
+            Database.DeleteMessages(row.Cells["currentColumnAID"].Value.ToString(), row.Cells["currentColumnYID"].Value.ToString());
             FetchSingleMessage(row.Cells["currentColumnAID"].Value.ToString(), row.Cells["currentColumnYID"].Value.ToString(), int.Parse(row.Cells["currentColumnOld"].Value.ToString()));
         }
         /// <summary>
@@ -1200,7 +1200,7 @@ namespace AuctionCsvExport
                     }
                 }
                 //DBに保存
-                if (Database.ShiftAuctionStatus(list, step) == true)
+                if (Database.AddItemStatus(list, step) == true)
                 {
                     //リストに表示
                     foreach (DataGridViewRow row in AuctionGrid.SelectedRows)
@@ -1280,7 +1280,7 @@ namespace AuctionCsvExport
                 // rather than by column name.
                 list.Add(new ItemSummary(row.Cells[1].Value.ToString(), row.Cells[3].Value.ToString(), ListingMode, 0));
             }
-            if (list.Count > 0 && Database.DeleteAuctionPersonMessage(list) == true)
+            if (list.Count > 0 && Database.DeleteItems(list) == true)
             {
                 foreach (DataGridViewRow row in dataGridView.SelectedRows)
                 {
@@ -1330,7 +1330,7 @@ namespace AuctionCsvExport
             }
             // type 1 moves auctions to the completed list and type 0 moves them back. Both message
             // lists are redrawn either way.
-            if (list.Count > 0 && Database.MoveAreaAuctionMessage(list, type) == true)
+            if (list.Count > 0 && Database.SetItemCompleted(list, type) == true)
             {
                 // 対象行削除
                 foreach (DataGridViewRow row in dataGridView.SelectedRows)

@@ -101,7 +101,7 @@ namespace AuctionCsvExport
                 itemList.Add((WelvaTix.NaviBrowser.Data.AuctionItem)lvi.Tag);
             }
 
-            if (bidTool.Database.InsertSellingItemList(itemList, bidTool.AppConfig.ShippingDefaultCost, bidTool.AppConfig.AutoLoadShippingFree))
+            if (bidTool.Database.InsertItems(itemList, bidTool.AppConfig.ShippingDefaultCost, bidTool.AppConfig.AutoLoadShippingFree))
             {
 
                 bidTool.RefreshAuctionGrid(true);
@@ -125,7 +125,7 @@ namespace AuctionCsvExport
             this.collection.Clear();
             this.pageNum = 1;
                 webClient.Headers.Add("User-Agent", "Yahoo AppID: " + AppId);
-                webClient.DownloadStringAsync(new Uri(OpenAuctionsUrl + bidTool.Database.GetSellerId() + "&page=" + pageNum));
+                webClient.DownloadStringAsync(new Uri(OpenAuctionsUrl + bidTool.Database.GetDatabaseName() + "&page=" + pageNum));
         }
 
         /// <summary>
@@ -198,7 +198,7 @@ namespace AuctionCsvExport
                     return;
                 }
 
-                if (!html.Contains(bidTool.Database.GetSellerId()))
+                if (!html.Contains(bidTool.Database.GetDatabaseName()))
                 {
                     MessageBox.Show("ログイン中のIDをページ内に確認することができませんでした。", "ページ取得エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     this.Close();
@@ -359,7 +359,7 @@ namespace AuctionCsvExport
                 if (AuctionPageParser.ParseApiAuctions(e.Result, ref this.collection))
                 {
                     webClient.Headers.Add("User-Agent", "Yahoo AppID: " + AppId);
-                    webClient.DownloadStringAsync(new Uri(OpenAuctionsUrl + bidTool.Database.GetSellerId() + "&page=" + ++this.pageNum));
+                    webClient.DownloadStringAsync(new Uri(OpenAuctionsUrl + bidTool.Database.GetDatabaseName() + "&page=" + ++this.pageNum));
                 }
                 else
                 {
@@ -482,7 +482,7 @@ namespace AuctionCsvExport
             foreach (string aid in collection)
             {
 
-                if (bidTool.Database.ContainsAid(aid) == 0)
+                if (bidTool.Database.CountItemsByItemId(aid) == 0)
                 {
                     coll.Add(aid);
                     this.aidList.AppendText(aid + "\r\n");

@@ -128,7 +128,7 @@ namespace AuctionCsvExport
 					// DocumentCompleted handler writes its result to this row.
 					postedIndex = i;
 					currentRecord = (ItemSummary)listView.Items[i].Tag;
-					if (mainForm.Database.dh(currentRecord.UserId) == true)
+					if (mainForm.Database.IsRefusalCustomer(currentRecord.UserId) == true)
 					{
 						if (MessageBox.Show("評価不要にチェックされていますが、評価を行いますか？", "評価投稿の確認", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.No)
 						{
@@ -337,7 +337,7 @@ namespace AuctionCsvExport
 				// build the record for the status update.
 				records.Add(new ItemSummary(lvi.SubItems[0].Text, lvi.SubItems[2].Text, mainForm.ListingMode, 0));
 			}
-			if (mainForm.Database.cu(records, cmbIndex) == true)
+			if (mainForm.Database.SetItemStatus(records, cmbIndex) == true)
 			{
 				DataGridViewRow DGVR;
 				foreach (ItemSummary newdata in records)
@@ -376,7 +376,7 @@ namespace AuctionCsvExport
 			ListViewItem lvi;
 			foreach (ItemSummary record in records)
 			{
-				item = mainForm.Database.cl(record.AuctionId, record.UserId);
+				item = mainForm.Database.GetItem(record.AuctionId, record.UserId);
 				if (item != null)
 				{
 					lvi = new ListViewItem(new string[]
@@ -386,7 +386,7 @@ namespace AuctionCsvExport
 						item.UserId,
 						item.price.ToString("#,0 円"),
 						item.quantity.ToString(),
-						item.endtime.ToString("MM月dd日(ddd) hh時mm分"),
+						item.endtime.ToString("MM月dd日(ddd) HH時mm分"),
 						item.memo,
 						""
 					});

@@ -136,7 +136,7 @@ namespace AuctionCsvExport
 				// Each item moves through two page loads: Previewing fills and submits the entry
 				// form, and Sending handles the preview page that comes back. The
 				// DocumentCompleted handler moves the step forward.
-				webBrowser.Navigate(UrlBuilder.ContactUrl(currentItem, mainForm.Database.bu()));
+				webBrowser.Navigate(UrlBuilder.ContactUrl(currentItem, mainForm.Database.GetDatabaseName()));
 				return;
 			}
 
@@ -221,7 +221,7 @@ namespace AuctionCsvExport
 
 				// 取引相手系
 				txt = txt.Replace("[取引相手ID]", buyer.UserId);
-				txt = txt.Replace("[MyYahooID]", mainForm.Database.bu());
+				txt = txt.Replace("[MyYahooID]", mainForm.Database.GetDatabaseName());
 
 				//数量系
 				txt = txt.Replace("[数量]", soldItem.quantity.ToString());
@@ -318,7 +318,7 @@ namespace AuctionCsvExport
 					lists = new StringBuilder[] { new StringBuilder(), new StringBuilder(), new StringBuilder(), new StringBuilder(), new StringBuilder() };
 					totalPrice = 0;
 					totalQuantity = 0;
-					items = mainForm.Database.cn(soldItem.UserId, mainForm.ListingMode);
+					items = mainForm.Database.GetPendingItems(soldItem.UserId, mainForm.ListingMode);
 					foreach (AuctionItem item in items) {
 						lists[0].AppendLine(item.title);
 						lists[2].AppendLine("[" + item.AuctionId + "] " + item.title);
@@ -507,7 +507,7 @@ namespace AuctionCsvExport
 							// 本文を設定
 							foreach (HtmlElement textarea in contactForm.GetElementsByTagName("textarea")) {
 								if (textarea.Name == "comment") {
-									textarea.InnerText = ConvertTemplateTags(messageTextBox.Text, mainForm.Database.cl(currentItem.AuctionId, currentItem.UserId), mainForm.Database.dd(currentItem.UserId)).Trim();
+									textarea.InnerText = ConvertTemplateTags(messageTextBox.Text, mainForm.Database.GetItem(currentItem.AuctionId, currentItem.UserId), mainForm.Database.GetCustomer(currentItem.UserId)).Trim();
 									break;
 								}
 							}
@@ -566,7 +566,7 @@ namespace AuctionCsvExport
 							// 本文を設定
 							foreach (HtmlElement textarea in previewForm.GetElementsByTagName("textarea")) {
 								if (textarea.Name == "body") {
-									textarea.InnerText = ConvertTemplateTags(messageTextBox.Text, mainForm.Database.cl(currentItem.AuctionId, currentItem.UserId), mainForm.Database.dd(currentItem.UserId)).Trim();
+									textarea.InnerText = ConvertTemplateTags(messageTextBox.Text, mainForm.Database.GetItem(currentItem.AuctionId, currentItem.UserId), mainForm.Database.GetCustomer(currentItem.UserId)).Trim();
 									break;
 								}
 							}
@@ -656,7 +656,7 @@ namespace AuctionCsvExport
 				summaries.Add(new ItemSummary(item.SubItems[0].Text, item.SubItems[2].Text, mainForm.ListingMode, 0));
 			}
 			DataGridViewRow row;
-			if (mainForm.Database.cu(summaries, status)) {
+			if (mainForm.Database.SetItemStatus(summaries, status)) {
 				foreach (ItemSummary summary in summaries) {
 					row = mainForm.FindCurrentRow(summary.AuctionId, summary.UserId);
 					if (row != null) {
@@ -679,7 +679,7 @@ namespace AuctionCsvExport
 			if (summaries == null) { return; }
 
 			foreach (ItemSummary summary in summaries) {
-				AuctionItem item = mainForm.Database.cl(summary.AuctionId, summary.UserId);
+				AuctionItem item = mainForm.Database.GetItem(summary.AuctionId, summary.UserId);
 				if (item != null) {
 					// The column order here defines the SubItems indexes used elsewhere: 0 is the
 					// ID, 2 is the user, and 7 is the post status, which starts empty.

@@ -246,7 +246,7 @@ namespace AuctionCsvExport
 				result = " WHERE completed = 0";
 			}
 
-			m_Parent.Database.SearchMessageMulti(this.messageData, strQuery.ToString(), result);
+			m_Parent.Database.FillMessageSummaries(this.messageData, strQuery.ToString(), result);
 
 			if( this.messageData.Rows.Count > 0 )
 			{
@@ -360,7 +360,7 @@ namespace AuctionCsvExport
 				}
 			}
 			
-			m_Parent.Database.SearchAuctionsMulti(this.auctionData, strQuery.ToString());
+			m_Parent.Database.FillItemsFiltered(this.auctionData, strQuery.ToString());
 
 			if( this.auctionData.Rows.Count > 0 )
 			{
@@ -418,7 +418,7 @@ namespace AuctionCsvExport
                 }
             }
 
-            m_Parent.Database.SearchCustomerMulti( this.customerData, sqlWhere );
+            m_Parent.Database.FillCustomers( this.customerData, sqlWhere );
 
             if (this.customerData.Rows.Count > 0)
             {
@@ -434,7 +434,7 @@ namespace AuctionCsvExport
         private void SearchCustomerAuction( string yid )
         {
             this.customerAuctionData.Clear();
-            m_Parent.Database.GetCustomerAuction( this.customerAuctionData, yid );
+            m_Parent.Database.FillItemHistory( this.customerAuctionData, yid );
         }
 
         private void tabControl1_SelectedIndexChanged(object sender, EventArgs e)
@@ -642,7 +642,7 @@ namespace AuctionCsvExport
                 return;
             }
 
-            AuctionItem parent = m_Parent.Database.getOrCreateAuctionItem(
+            AuctionItem parent = m_Parent.Database.GetItem(
                 this.AuctionResult.SelectedRows[0].Cells["auctionColumnAID"].Value.ToString(),
                 this.AuctionResult.SelectedRows[0].Cells["auctionColumnYID"].Value.ToString() );
 
@@ -662,7 +662,7 @@ namespace AuctionCsvExport
                 return;
             }
 
-            AuctionItem parent = m_Parent.Database.getOrCreateAuctionItem(
+            AuctionItem parent = m_Parent.Database.GetItem(
                 this.MessageResult.SelectedRows[0].Cells["messageColumnAID"].Value.ToString(),
                 this.MessageResult.SelectedRows[0].Cells["messageColumnYID"].Value.ToString() );
 
@@ -709,7 +709,7 @@ namespace AuctionCsvExport
                 return;
             }
 
-            AuctionItem parent = m_Parent.Database.getOrCreateAuctionItem(
+            AuctionItem parent = m_Parent.Database.GetItem(
                 this.customerAuction.SelectedRows[0].Cells["customersAuctionAID"].Value.ToString(),
                 this.customerAuction.SelectedRows[0].Cells["customersAuctionYID"].Value.ToString() );
 

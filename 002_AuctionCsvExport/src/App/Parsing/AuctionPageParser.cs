@@ -195,7 +195,7 @@ namespace App.Parsing
                 return null;
             }
 
-            if (!html.Contains(@"<span\s*title=""ストア""\s*class=""Icon"">"))
+            if (Regex.IsMatch(html, @"<span\s*title=""ストア""\s*class=""Icon"">", RegexOptions.IgnoreCase | RegexOptions.Singleline))
             {
                 item.store = 1;
             }
@@ -460,11 +460,11 @@ namespace App.Parsing
                     }
                 }
             }
-            // Sorts by the position field, then renumbers from 1. The order after this point is
-            // the one the skip count and callers rely on.
+            // Sorts by date, then renumbers from 1. The order after this point is the one the skip
+            // count and callers rely on.
             messages.Sort(delegate (MailMessage a, MailMessage b)
             {
-                return a.position - b.position;
+                return a.date.CompareTo(b.date);
             });
             for (int i = 0; i < messages.Count; i++)
             {

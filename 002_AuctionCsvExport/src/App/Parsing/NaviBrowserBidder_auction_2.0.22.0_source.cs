@@ -601,6 +601,12 @@ namespace WelvaTix.NaviBrowser.Data
             set { labelValue = value; }
         }
 
+        public int cost
+        {
+            get { return costValue; }
+            set { costValue = value; }
+        }
+
         public int type
         {
             get { return typeValue; }

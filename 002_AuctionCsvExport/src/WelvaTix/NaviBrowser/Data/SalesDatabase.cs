@@ -883,7 +883,7 @@ namespace WelvaTix.NaviBrowser.Data
         {
             using (SQLiteCommand sQLiteCommand = this.connection.CreateCommand())
             {
-                sQLiteCommand.CommandText = "UPDATE message SET bold = -1 WHERE yid = sender";
+                sQLiteCommand.CommandText = "UPDATE message SET bold = -1 WHERE yid = sender COLLATE nocase";
                 sQLiteCommand.ExecuteNonQuery();
             }
         }
@@ -891,7 +891,7 @@ namespace WelvaTix.NaviBrowser.Data
         {
             using (SQLiteCommand sQLiteCommand = this.connection.CreateCommand())
             {
-                sQLiteCommand.CommandText = "UPDATE message SET bold = -1 WHERE yid != sender";
+                sQLiteCommand.CommandText = "UPDATE message SET bold = -1 WHERE yid != sender COLLATE nocase";
                 sQLiteCommand.ExecuteNonQuery();
             }
         }

@@ -41,8 +41,8 @@ namespace WelvaTix.NaviBrowser.Tool
 			mainForm = owner;
 			// The user ID is read once here. It names the database file, the backup, and the old
 			// folder that selection will accept.
-			userId = mainForm.Database.bu();
-			currentID.Text = currentID.Text + mainForm.Database.bu();
+			userId = mainForm.Database.GetDatabaseName();
+			currentID.Text = currentID.Text + mainForm.Database.GetDatabaseName();
 			// The folder dialog starts at the desktop. Selection still rejects any folder not
 			// named after the user ID.
 			folderBrowserDialog.SelectedPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop);
@@ -515,7 +515,7 @@ namespace WelvaTix.NaviBrowser.Tool
 				#endregion
 
 				// インポートした内容をデータベースに格納する
-				if (mainForm.Database.dg(auctions, messages, users, isOverride.Checked)) {
+				if (mainForm.Database.ImportRecords(auctions, messages, users, isOverride.Checked)) {
 					MessageBox.Show("インポート処理が完了しました。\r\nソフトウェアを再起動してください。", "インポート完了", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 					imported = true;
 				}
@@ -820,7 +820,7 @@ namespace WelvaTix.NaviBrowser.Tool
 				#endregion
 
 				// インポートした内容をデータベースに格納する
-				if (mainForm.Database.dg(auctions, messages, users, isOverride.Checked)) {
+				if (mainForm.Database.ImportRecords(auctions, messages, users, isOverride.Checked)) {
 					MessageBox.Show("インポート処理が完了しました。\r\nソフトウェアを再起動してください。", "インポート完了", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 					imported = true;
 				}

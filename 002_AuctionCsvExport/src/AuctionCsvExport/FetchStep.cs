@@ -1,0 +1,17 @@
+namespace AuctionCsvExport
+{
+	/// <summary>
+	/// State of MainForm's hidden browser (the field sorter): which page it is waiting for.
+	/// </summary>
+	internal enum FetchStep
+	{
+		none,
+		login,
+		wait1,
+		wait2,
+		wait3,
+		wait4,
+		cancel,
+		logout
+	}
+}
