@@ -93,6 +93,7 @@ namespace AuctionShipping
 			// postable are marked again.
 			currentIndex = 0;
 			sendButton.Enabled = false;
+			webBrowser.Visible = true;
 			SendNext();
 		}
 
@@ -128,6 +129,136 @@ namespace AuctionShipping
 			MessageBox.Show("発送連絡が完了しました。", "一括投稿完了", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 			sendButton.Enabled = true;
 			webBrowser.Visible = false;
+		}
+
+		/// <summary>
+		/// Drives one row's shipping notice. The trade page's "/seller/shipping/preview" form is
+		/// submitted, and on the confirmation page the "/seller/shipping/submit" form is submitted
+		/// too unless the confirmation page is to be shown; then the user sends it on the page. The
+		/// completion page or an error page writes the row's result and moves on to the next row.
+		/// </summary>
+		private void WebBrowser_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
+		{
+			string url = e.Url.ToString();
+			string html = webBrowser.Document.Body.InnerHtml;
+
+			// ヤフオクにログインしていない場合
+			if (url.Contains("login.yahoo.co.jp"))
+			{
+				MessageBox.Show("ヤフオクにログインしてください。", "お知らせ");
+				return;
+			}
+
+			// 証明書の警告ページが表示された場合
+			if (html.Contains("サイトのセキュリティ証明書には問題があります。"))
+			{
+				MessageBox.Show("現在の設定では取引ナビの情報を取得することができません。" + "\r\n\r\n" + "この後に開くインターネットオプションの詳細設定タブで" + "\r\n" + @"[サーバーの証明書失効を確認する] のチェックを解除してください。", "お知らせ", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				if (MainForm.LaunchInternetControlPanel(this.Handle))
+				{
+					webBrowser.Navigate(url);
+				}
+				else
+				{
+					MessageBox.Show("取引ナビブラウザからインターネットオプションを開くことができませんでした。" + "\r\n\r\n" + "コントロールパネルまたはInternetExplorerからインターネットオプションを開き、" + @"詳細設定タブの[サーバーの証明書失効を確認する] のチェックを解除してください。", "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+					return;
+				}
+			}
+
+			// 取引ナビ以外のドキュメントの場合はスキップして終了
+			if (!url.StartsWith("https://contact.auctions.yahoo.co.jp"))
+			{
+				return;
+			}
+
+			// 発送連絡の完了ページ
+			if (html.Contains(">発送連絡が完了しました<"))
+			{
+				// ローカルの情報を更新
+				owner.FetchSingleMessage(currentTarget.AuctionId, currentTarget.UserId, currentTarget.easynavi);
+				listView.Items[currentIndex++].SubItems[7].Text = "発送連絡完了";
+				SendNext();
+				return;
+			}
+
+			// 送信中でなければどんなドキュメントが表示されてもスルー
+			if (sendState != SendState.Navigating)
+			{
+				return;
+			}
+
+			if (html.Contains(">システムエラーが発生しました。"))
+			{
+				listView.Items[currentIndex++].SubItems[7].Text = "サーバーエラー";
+				SendNext();
+				return;
+			}
+			if (html.Contains("取引ナビにアクセスできませんでした。") || html.Contains("指定されたドキュメントは存在しません。"))
+			{
+				listView.Items[currentIndex++].SubItems[7].Text = "ページエラー";
+				SendNext();
+				return;
+			}
+			if (html.Contains("落札者削除済みのため、") || html.Contains("落札者削除されたため、"))
+			{
+				listView.Items[currentIndex++].SubItems[7].Text = "落札者削除";
+				SendNext();
+				return;
+			}
+
+			// ブラウザにフォーカスを置く。置かないと操作できなくなるため。
+			try
+			{
+				webBrowser.Focus();
+			}
+			catch
+			{
+			}
+
+			HtmlElement submitForm = null;
+			HtmlElement previewForm = null;
+			foreach (HtmlElement form in webBrowser.Document.Forms)
+			{
+				if (form.GetAttribute("action").Contains("/seller/shipping/submit"))
+				{
+					submitForm = form;
+				}
+				else if (form.GetAttribute("action").Contains("/seller/shipping/preview"))
+				{
+					previewForm = form;
+				}
+			}
+
+			if (submitForm != null)
+			{
+				// 確認ページ: with the confirmation page to be shown, the user sends it on the page,
+				// and only the completion page above moves the batch on.
+				try
+				{
+					sendState = SendState.Idle;
+					if (!previewCheckBox.Checked)
+					{
+						submitForm.InvokeMember("submit");
+					}
+				}
+				catch
+				{
+					listView.Items[currentIndex++].SubItems[7].Text = "送信エラー";
+					SendNext();
+				}
+				return;
+			}
+
+			// 取引ページ: a page without the shipping notice form (for example one whose notice
+			// was already sent) fails here and the row is marked.
+			try
+			{
+				previewForm.InvokeMember("submit");
+			}
+			catch
+			{
+				listView.Items[currentIndex++].SubItems[7].Text = "転送エラー";
+				SendNext();
+			}
 		}
 
 		private void ItemStatus_SelectedIndexChanged(object sender, EventArgs e)

@@ -653,19 +653,15 @@ namespace AuctionCsvExport
             {
                 AuctionGrid.ClearSelection();
             }
-            foreach (DataGridViewRow row in AuctionGrid.Rows)
+            // Only the first match is selected.
+            DataGridViewRow row = FindCurrentRow(Auctionid, Yid);
+            if (row != null)
             {
-                // The auction id must match exactly, but the user id is compared
-                // case-insensitively. Only the first match is selected.
-                if (row.Cells["currentColumnAID"].Value.ToString() == Auctionid && row.Cells["currentColumnYID"].Value.ToString().Equals(Yid, StringComparison.OrdinalIgnoreCase) )
+                row.Selected = true;
+                if (Clear == true)
                 {
-                    row.Selected = true;
-                    if (Clear == true)
-                    {
-                        //選択行が見えるようにスクロールする
-                        AuctionGrid.FirstDisplayedScrollingRowIndex = row.Index;
-                    }
-                    return;
+                    //選択行が見えるようにスクロールする
+                    AuctionGrid.FirstDisplayedScrollingRowIndex = row.Index;
                 }
             }
         }
@@ -785,7 +781,7 @@ namespace AuctionCsvExport
         {
             // Pending edits are saved before the dialog receives OrderInfo.
             SaveItemDetails();
-            ItemEditForm wedlg = new ItemEditForm(OrderInfo);
+            PriceDetailDialog wedlg = new PriceDetailDialog(OrderInfo);
             wedlg.ShowDialog();
             wedlg.Dispose();
         }

@@ -477,6 +477,7 @@ namespace AuctionCsvExport
             this.OptionsMenuItem.Enabled = enabled;
             this.tabDuplicateMenu.Enabled = enabled;
             this.tabPinMenu.Enabled = enabled;
+            this.importMenuItem.Enabled = enabled;
             this.BillingMenuItem.Enabled = enabled;
             this.ContactButton.Enabled = enabled;
             this.ToolsMenuItem.Enabled = enabled;
@@ -531,197 +532,203 @@ namespace AuctionCsvExport
         {
             if (this.MainTabs.SelectedTab == this.ExportTab)
             {
-                // The export runs only on the export tab, and only when at least one row is
-                // selected.
-                if (this.AuctionGrid.SelectedRows.Count == 0)
+                this.ExportItemsCsv(this.AuctionGrid, "取引中");
+            }
+        }
+
+        /// <summary>
+        /// Saves the selected rows of a trade list as CSV: AuctionGrid for "取引中" (OnExportCsvClick)
+        /// and CompletedGrid for "取引完了" (ExportCompletedCsv). listName starts the default file
+        /// name and names the list in the error message.
+        /// </summary>
+        private void ExportItemsCsv(DataGridView grid, string listName)
+        {
+            // The export runs only when at least one row is selected.
+            if (grid.SelectedRows.Count == 0)
+            {
+                this.ShowInfoMessage("CSVファイルに保存するオークションを1件以上選択してください。", "選択エラー");
+                return;
+            }
+            try
+            {
+                // The default file name uses the database name and the current time. The time
+                // uses "HH-mm" because ':' cannot appear in Windows file names.
+                this.csvSaveDialog.FileName = string.Concat(new string[]
                 {
-                    this.ShowInfoMessage("CSVファイルに保存するオークションを1件以上選択してください。", "選択エラー");
-                    return;
-                }
-                try
+                    listName,
+                    "（",
+                    (this.ListingMode == 1) ? "出品分" : "落札分",
+                    "）リスト[",
+                    this.Database.GetDatabaseName(),
+                    " ",
+                    DateTime.Now.ToString("yyyy-MM-dd HH-mm"),
+                    "].csv"
+                });
+                // Only the selected grid rows are exported, in grid order, after the user
+                // confirms a non-empty path.
+                if (this.csvSaveDialog.ShowDialog() == DialogResult.OK && this.csvSaveDialog.FileName != "")
                 {
-                    // The default file name uses the database name and the current time. The time
-                    // uses "HH-mm" because ':' cannot appear in Windows file names.
-                    this.csvSaveDialog.FileName = string.Concat(new string[]
-                    {
-                        "取引中（",
-                        (this.ListingMode == 1) ? "出品分" : "落札分",
-                        "）リスト[",
-                        this.Database.GetDatabaseName(),
-                        " ",
-                        DateTime.Now.ToString("yyyy-MM-dd HH-mm"),
-                        "].csv"
-                    });
-                    // Only the selected grid rows are exported, in grid order, after the user
-                    // confirms a non-empty path.
-                    if (this.csvSaveDialog.ShowDialog() == DialogResult.OK && this.csvSaveDialog.FileName != "")
-                    {
-                        // Pending edits are saved first, so the exported rows reflect what is on
-                        // screen.
-                        this.SaveItemDetails();
-                        StringBuilder csv = new StringBuilder();
-                        // The header has exactly one column per value appended below, in the same
-                        // order. The sixth header changes with ListingMode, so it names the trade
-                        // partner's role. The three custom labels come from settings and are not
-                        // quote-escaped.
-                        csv.AppendLine(string.Concat(new string[]
-                        {
-                            "\"オークションID\",\"タイトル\",\"落札価格(サイト)\",\"数量(サイト)\",\"終了日時\",\"",
-                            (this.ListingMode == 1) ? "落札者" : "出品者",
-                            "\",\"郵便番号\",\"住所\",\"氏名\",\"電話番号\",\"発送方法\",\"追跡番号\",\"商品名\",\"落札価格\",\"数量\",\"送料\",\"送料込み\",\"着払い\",\"手数料\",\"入金金額\",\"支払方法\",\"仕入単価\",\"",
-                            this.AppConfig.CustomLabel[0],
-                            "\",\"",
-                            this.AppConfig.CustomLabel[1],
-                            "\",\"",
-                            this.AppConfig.CustomLabel[2],
-                            "\",\"メールアドレス\",\"取引メモ\",\"ユーザーメモ\""
-                        }));
-                        IEnumerator enumerator = this.AuctionGrid.Rows.GetEnumerator();
-                        try
-                        {
-                            while (enumerator.MoveNext())
-                            {
-                                DataGridViewRow row = (DataGridViewRow)enumerator.Current;
-                                if (row.Selected)
-                                {
-                                    // The row is looked up by grid cells 1 and 3. If the detail
-                                    // reader is null, the row is skipped silently, so the file can
-                                    // hold fewer rows than were selected.
-                                    SQLiteDataReader reader = this.Database.GetItemDetail(row.Cells[1].Value.ToString(), row.Cells[3].Value.ToString());
-                                    if (reader != null)
-                                    {
-                                        // Each field is wrapped in double quotes, and any embedded
-                                        // quote is doubled, so commas, quotes and line breaks in
-                                        // memos stay inside one CSV cell.
-                                        csv.Append("\"" + reader["aid"].ToString().Replace("\"", "\"\"") + "\",");
-                                        csv.Append("\"" + reader["base_title"].ToString().Replace("\"", "\"\"") + "\",");
-                                        csv.Append("\"" + reader["base_price"].ToString().Replace("\"", "\"\"") + "\",");
-                                        csv.Append("\"" + reader["base_quantity"].ToString().Replace("\"", "\"\"") + "\",");
-                                        csv.Append("\"" + reader["endtime"].ToString().Replace("\"", "\"\"") + "\",");
-                                        csv.Append("\"" + reader["yid"].ToString().Replace("\"", "\"\"") + "\",");
-                                        csv.Append("\"" + reader["zipcode"].ToString().Replace("\"", "\"\"") + "\",");
-                                        csv.Append("\"" + reader["address"].ToString().Replace("\"", "\"\"") + "\",");
-                                        csv.Append("\"" + reader["name"].ToString().Replace("\"", "\"\"") + "\",");
-                                        csv.Append("\"" + JapaneseText.FormatPhoneNumber(reader["tel"].ToString()).Replace("\"", "\"\"") + "\",");
-                                        // A stored value of "-1" means no shipping method was
-                                        // chosen, and it is written as "(未選択)". An ID with no
-                                        // matching row in ShippingMethods gives an empty cell. The
-                                        // method name is not quote-doubled, unlike the reader
-                                        // columns.
-                                        if (reader["shipping"].ToString() == "-1")
-                                        {
-                                            csv.Append("\"(未選択)\",");
-                                        }
-                                        else
-                                        {
-                                            string shippingName = "";
-                                            foreach (DataRow shippingRow in this.ShippingMethods.Rows)
-                                            {
-                                                if (reader["shipping"].ToString() == shippingRow["ID"].ToString())
-                                                {
-                                                    shippingName = shippingRow["発送方法"].ToString();
-                                                    break;
-                                                }
-                                            }
-                                            csv.Append("\"" + shippingName + "\",");
-                                        }
-                                        csv.Append("\"" + reader["shipcode"].ToString().Replace("\"", "\"\"") + "\",");
-                                        csv.Append("\"" + reader["title"].ToString().Replace("\"", "\"\"") + "\",");
-                                        csv.Append("\"" + reader["price"].ToString().Replace("\"", "\"\"") + "\",");
-                                        csv.Append("\"" + reader["quantity"].ToString().Replace("\"", "\"\"") + "\",");
-                                        csv.Append("\"" + reader["shipcost"].ToString().Replace("\"", "\"\"") + "\",");
-                                        if (reader["shipfree"].ToString() == "1")
-                                        {
-                                            csv.Append("\"送料込み\",");
-                                        }
-                                        else
-                                        {
-                                            csv.Append("\"\",");
-                                        }
-                                        if (reader["shipafter"].ToString() == "1")
-                                        {
-                                            csv.Append("\"着払い\",");
-                                        }
-                                        else
-                                        {
-                                            csv.Append("\"\",");
-                                        }
-                                        csv.Append("\"" + reader["fee"].ToString().Replace("\"", "\"\"") + "\",");
-                                        // The received amount is price × quantity + fee, plus
-                                        // shipping only when neither "shipping included" nor "cash
-                                        // on delivery" is set. Example: price 1000, quantity 2,
-                                        // fee 300, shipcost 800, both flags off gives
-                                        // 1000×2+300+800 = 3100. With shipfree = "1" it is 2300.
-                                        // Any column that is not a number makes double.Parse
-                                        // throw, which ends up in the general error dialog.
-                                        double total = double.Parse(reader["price"].ToString()) * double.Parse(reader["quantity"].ToString()) + double.Parse(reader["fee"].ToString());
-                                        if (reader["shipafter"].ToString() != "1" && reader["shipfree"].ToString() != "1")
-                                        {
-                                            total += double.Parse(reader["shipcost"].ToString());
-                                        }
-                                        csv.Append("\"" + total.ToString() + "\",");
-                                        // Payment follows the same rule as shipping: "-1" is
-                                        // written as "(未選択)", and an unknown ID is written as an
-                                        // empty cell.
-                                        if (reader["payment"].ToString() == "-1")
-                                        {
-                                            csv.Append("\"(未選択)\",");
-                                        }
-                                        else
-                                        {
-                                            string paymentName = "";
-                                            foreach (DataRow paymentRow in this.PaymentMethodsTable.Rows)
-                                            {
-                                                if (reader["payment"].ToString() == paymentRow["ID"].ToString())
-                                                {
-                                                    paymentName = paymentRow["支払方法"].ToString();
-                                                    break;
-                                                }
-                                            }
-                                            csv.Append("\"" + paymentName + "\",");
-                                        }
-                                        csv.Append("\"" + reader["cost"].ToString().Replace("\"", "\"\"") + "\",");
-                                        csv.Append("\"" + reader["custom1"].ToString().Replace("\"", "\"\"") + "\",");
-                                        csv.Append("\"" + reader["custom2"].ToString().Replace("\"", "\"\"") + "\",");
-                                        csv.Append("\"" + reader["custom3"].ToString().Replace("\"", "\"\"") + "\",");
-                                        csv.Append("\"" + reader["mail"].ToString().Replace("\"", "\"\"") + "\",");
-                                        csv.Append("\"" + reader["item_memo"].ToString().Replace("\"", "\"\"") + "\",");
-                                        csv.AppendLine("\"" + reader["user_memo"].ToString().Replace("\"", "\"\"") + "\"");
-                                    }
-                                }
-                            }
-                        }
-                        finally
-                        {
-                            IDisposable disposable = enumerator as IDisposable;
-                            if (disposable != null)
-                            {
-                                disposable.Dispose();
-                            }
-                        }
-                        // The file is written as Shift_JIS. Characters outside that encoding are
-                        // replaced rather than preserved.
-                        File.WriteAllText(this.csvSaveDialog.FileName, csv.ToString(), Encoding.GetEncoding("Shift_JIS"));
-                        MessageBox.Show("CSVファイルに保存しました。\r\n\r\n" + this.csvSaveDialog.FileName, "CSV出力完了");
-                    }
-                }
-                catch (IOException ioException)
-                {
-                    // This checks for the Japanese system message "in use by another process", so
-                    // it only matches on a Japanese-language OS. Any other IOException is
-                    // swallowed with no notice at all.
-                    if (ioException.Message.Contains("別のプロセスで使用されているため"))
-                    {
-                        this.ShowInfoMessage("指定のファイルは別のソフトウェアで開かれているため上書きすることができません。\r\n別名で保存するか、ファイルを開いているソフトウェアを終了してから再度実行して下さい。", "お知らせ");
-                    }
-                }
-                catch (Exception ex)
-                {
-                    ExceptionForm errorForm = new ExceptionForm(ex, "取引中オークションのCSV出力時にエラーが発生しました。");
-                    errorForm.ShowDialog();
-                    errorForm.Dispose();
+                    // Pending edits are saved first, so the exported rows reflect what is on
+                    // screen.
+                    this.SaveItemDetails();
+                    // The file is written as Shift_JIS. Characters outside that encoding are
+                    // replaced rather than preserved.
+                    File.WriteAllText(this.csvSaveDialog.FileName, this.BuildItemsCsv(grid), Encoding.GetEncoding("Shift_JIS"));
+                    MessageBox.Show("CSVファイルに保存しました。\r\n\r\n" + this.csvSaveDialog.FileName, "CSV出力完了");
                 }
             }
+            catch (IOException ioException)
+            {
+                // This checks for the Japanese system message "in use by another process", so
+                // it only matches on a Japanese-language OS. Any other IOException is
+                // swallowed with no notice at all.
+                if (ioException.Message.Contains("別のプロセスで使用されているため"))
+                {
+                    this.ShowInfoMessage("指定のファイルは別のソフトウェアで開かれているため上書きすることができません。\r\n別名で保存するか、ファイルを開いているソフトウェアを終了してから再度実行して下さい。", "お知らせ");
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionForm errorForm = new ExceptionForm(ex, listName + "オークションのCSV出力時にエラーが発生しました。");
+                errorForm.ShowDialog();
+                errorForm.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// Builds the CSV text that ExportItemsCsv writes: a header line and one line per selected
+        /// row of grid, in grid order.
+        /// </summary>
+        private string BuildItemsCsv(DataGridView grid)
+        {
+            StringBuilder csv = new StringBuilder();
+            // The header has exactly one column per value appended below, in the same
+            // order. The sixth header changes with ListingMode, so it names the trade
+            // partner's role. The three custom labels come from settings and are not
+            // quote-escaped.
+            csv.AppendLine(string.Concat(new string[]
+            {
+                "\"オークションID\",\"タイトル\",\"落札価格(サイト)\",\"数量(サイト)\",\"終了日時\",\"",
+                (this.ListingMode == 1) ? "落札者" : "出品者",
+                "\",\"郵便番号\",\"住所\",\"氏名\",\"電話番号\",\"発送方法\",\"追跡番号\",\"商品名\",\"落札価格\",\"数量\",\"送料\",\"送料込み\",\"着払い\",\"手数料\",\"入金金額\",\"支払方法\",\"仕入単価\",\"",
+                this.AppConfig.CustomLabel[0],
+                "\",\"",
+                this.AppConfig.CustomLabel[1],
+                "\",\"",
+                this.AppConfig.CustomLabel[2],
+                "\",\"メールアドレス\",\"取引メモ\",\"ユーザーメモ\""
+            }));
+            foreach (DataGridViewRow row in grid.Rows)
+            {
+                if (row.Selected)
+                {
+                    // The row is looked up by grid cells 1 and 3. If the detail
+                    // reader is null, the row is skipped silently, so the file can
+                    // hold fewer rows than were selected.
+                    SQLiteDataReader reader = this.Database.GetItemDetail(row.Cells[1].Value.ToString(), row.Cells[3].Value.ToString());
+                    if (reader != null)
+                    {
+                        // Each field is wrapped in double quotes, and any embedded
+                        // quote is doubled, so commas, quotes and line breaks in
+                        // memos stay inside one CSV cell.
+                        csv.Append("\"" + reader["aid"].ToString().Replace("\"", "\"\"") + "\",");
+                        csv.Append("\"" + reader["base_title"].ToString().Replace("\"", "\"\"") + "\",");
+                        csv.Append("\"" + reader["base_price"].ToString().Replace("\"", "\"\"") + "\",");
+                        csv.Append("\"" + reader["base_quantity"].ToString().Replace("\"", "\"\"") + "\",");
+                        csv.Append("\"" + reader["endtime"].ToString().Replace("\"", "\"\"") + "\",");
+                        csv.Append("\"" + reader["yid"].ToString().Replace("\"", "\"\"") + "\",");
+                        csv.Append("\"" + reader["zipcode"].ToString().Replace("\"", "\"\"") + "\",");
+                        csv.Append("\"" + reader["address"].ToString().Replace("\"", "\"\"") + "\",");
+                        csv.Append("\"" + reader["name"].ToString().Replace("\"", "\"\"") + "\",");
+                        csv.Append("\"" + JapaneseText.FormatPhoneNumber(reader["tel"].ToString()).Replace("\"", "\"\"") + "\",");
+                        // A stored value of "-1" means no shipping method was
+                        // chosen, and it is written as "(未選択)". An ID with no
+                        // matching row in ShippingMethods gives an empty cell. The
+                        // method name is not quote-doubled, unlike the reader
+                        // columns.
+                        if (reader["shipping"].ToString() == "-1")
+                        {
+                            csv.Append("\"(未選択)\",");
+                        }
+                        else
+                        {
+                            string shippingName = "";
+                            foreach (DataRow shippingRow in this.ShippingMethods.Rows)
+                            {
+                                if (reader["shipping"].ToString() == shippingRow["ID"].ToString())
+                                {
+                                    shippingName = shippingRow["発送方法"].ToString();
+                                    break;
+                                }
+                            }
+                            csv.Append("\"" + shippingName + "\",");
+                        }
+                        csv.Append("\"" + reader["shipcode"].ToString().Replace("\"", "\"\"") + "\",");
+                        csv.Append("\"" + reader["title"].ToString().Replace("\"", "\"\"") + "\",");
+                        csv.Append("\"" + reader["price"].ToString().Replace("\"", "\"\"") + "\",");
+                        csv.Append("\"" + reader["quantity"].ToString().Replace("\"", "\"\"") + "\",");
+                        csv.Append("\"" + reader["shipcost"].ToString().Replace("\"", "\"\"") + "\",");
+                        if (reader["shipfree"].ToString() == "1")
+                        {
+                            csv.Append("\"送料込み\",");
+                        }
+                        else
+                        {
+                            csv.Append("\"\",");
+                        }
+                        if (reader["shipafter"].ToString() == "1")
+                        {
+                            csv.Append("\"着払い\",");
+                        }
+                        else
+                        {
+                            csv.Append("\"\",");
+                        }
+                        csv.Append("\"" + reader["fee"].ToString().Replace("\"", "\"\"") + "\",");
+                        // The received amount is price × quantity + fee, plus
+                        // shipping only when neither "shipping included" nor "cash
+                        // on delivery" is set. Example: price 1000, quantity 2,
+                        // fee 300, shipcost 800, both flags off gives
+                        // 1000×2+300+800 = 3100. With shipfree = "1" it is 2300.
+                        // Any column that is not a number makes double.Parse
+                        // throw, which ends up in the general error dialog.
+                        double total = double.Parse(reader["price"].ToString()) * double.Parse(reader["quantity"].ToString()) + double.Parse(reader["fee"].ToString());
+                        if (reader["shipafter"].ToString() != "1" && reader["shipfree"].ToString() != "1")
+                        {
+                            total += double.Parse(reader["shipcost"].ToString());
+                        }
+                        csv.Append("\"" + total.ToString() + "\",");
+                        // Payment follows the same rule as shipping: "-1" is
+                        // written as "(未選択)", and an unknown ID is written as an
+                        // empty cell.
+                        if (reader["payment"].ToString() == "-1")
+                        {
+                            csv.Append("\"(未選択)\",");
+                        }
+                        else
+                        {
+                            string paymentName = "";
+                            foreach (DataRow paymentRow in this.PaymentMethodsTable.Rows)
+                            {
+                                if (reader["payment"].ToString() == paymentRow["ID"].ToString())
+                                {
+                                    paymentName = paymentRow["支払方法"].ToString();
+                                    break;
+                                }
+                            }
+                            csv.Append("\"" + paymentName + "\",");
+                        }
+                        csv.Append("\"" + reader["cost"].ToString().Replace("\"", "\"\"") + "\",");
+                        csv.Append("\"" + reader["custom1"].ToString().Replace("\"", "\"\"") + "\",");
+                        csv.Append("\"" + reader["custom2"].ToString().Replace("\"", "\"\"") + "\",");
+                        csv.Append("\"" + reader["custom3"].ToString().Replace("\"", "\"\"") + "\",");
+                        csv.Append("\"" + reader["mail"].ToString().Replace("\"", "\"\"") + "\",");
+                        csv.Append("\"" + reader["item_memo"].ToString().Replace("\"", "\"\"") + "\",");
+                        csv.AppendLine("\"" + reader["user_memo"].ToString().Replace("\"", "\"\"") + "\"");
+                    }
+                }
+            }
+            return csv.ToString();
         }
     }
 }

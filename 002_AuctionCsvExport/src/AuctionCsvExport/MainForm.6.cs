@@ -291,6 +291,7 @@ namespace AuctionCsvExport
             this.twentyNinthSeparator = new System.Windows.Forms.ToolStripSeparator();
             this.tabDuplicateMenu = new System.Windows.Forms.ToolStripMenuItem();
             this.tabPinMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.importMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.twelfthSeparator = new System.Windows.Forms.ToolStripSeparator();
             this.exportExcelMenu = new System.Windows.Forms.ToolStripMenuItem();
             this.exportPrintMenu = new System.Windows.Forms.ToolStripMenuItem();
@@ -2232,6 +2233,7 @@ namespace AuctionCsvExport
             this.twentyNinthSeparator,
             this.tabDuplicateMenu,
             this.tabPinMenu,
+            this.importMenuItem,
             this.twelfthSeparator,
             this.exportExcelMenu,
             this.exportPrintMenu,
@@ -2274,6 +2276,11 @@ namespace AuctionCsvExport
             this.tabPinMenu.Size = new System.Drawing.Size(232, 22);
             this.tabPinMenu.Text = "売上の集計";
             this.tabPinMenu.Click += new System.EventHandler(this.ShowOptions);
+            this.importMenuItem.Enabled = false;
+            this.importMenuItem.Name = "toolStripMenuItem_Import";
+            this.importMenuItem.Size = new System.Drawing.Size(232, 22);
+            this.importMenuItem.Text = "データインポートフォーム";
+            this.importMenuItem.Click += new System.EventHandler(this.OnImportClick);
             this.twelfthSeparator.Name = "toolStripMenuItem12";
             this.twelfthSeparator.Size = new System.Drawing.Size(229, 6);
             this.exportExcelMenu.Name = "toolStripMenuItem_ShortCutCD";

@@ -293,6 +293,9 @@ namespace AuctionCsvExport
             else
             {
                 this.SaveItemDetails();
+                AuctionShipping.MultiShippingForm shippingForm = new AuctionShipping.MultiShippingForm(this);
+                shippingForm.AddAuctions(this.GetSelectedItems(this.AuctionGrid));
+                shippingForm.Show();
             }
         }
         #endregion

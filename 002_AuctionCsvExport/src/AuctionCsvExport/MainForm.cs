@@ -433,6 +433,8 @@ namespace AuctionCsvExport
 
 		private ToolStripMenuItem tabPinMenu;
 
+		private ToolStripMenuItem importMenuItem;
+
 		internal TextBox AddressBox;
 
 		internal TextBox NameBox;
@@ -747,7 +749,7 @@ namespace AuctionCsvExport
 
 		private ToolStripMenuItem tabDeleteMenu;
 
-		private OpenFileDialog openFileDialog;
+		private OpenFileDialog csvOpenDialog;
 
 		private ToolStripMenuItem tabRefreshMenu;
 
@@ -801,7 +803,7 @@ namespace AuctionCsvExport
 
 		private DataGridViewTextBoxColumn historyTitleColumn;
 
-		private DataGridViewTextBoxColumn historyDateColumn;
+		private DataGridViewTextBoxColumn completedMemoColumn;
 
 		private DataGridViewTextBoxColumn historyPriceColumn;
 

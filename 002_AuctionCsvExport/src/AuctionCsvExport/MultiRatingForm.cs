@@ -453,8 +453,9 @@ namespace AuctionCsvExport
 			try
 			{
 				templateComboBox.Items.Clear();																	// テンプレートコンボボックスを空にする
-				// The trailing backslash lets Replace strip the folder and separator in one step.
-				// Remove then drops the 4 characters of ".txt", so "thanks.txt" becomes "thanks".
+				// Path.GetFileName strips the folder whichever separator the file system put before
+				// the name (Mono returns "<folder>/<name>"). Remove then drops the 4 characters of
+				// ".txt", so "thanks.txt" becomes "thanks".
 				string template = mainForm.DataFolder + @"\template\" + ratingComboBox.SelectedItem.ToString() + "\\";		// テンプレートフォルダのパス
 				if (Directory.Exists(template))														// テンプレートフォルダが有れば
 				{
@@ -464,7 +465,7 @@ namespace AuctionCsvExport
 						string template2;
 						foreach (string tFil in tFils)											// テンプレートフォルダ内のテンプレートファイルをテンプレートコンボボックスに追加する
 						{
-							template2 = tFil.Replace(template, "");
+							template2 = Path.GetFileName(tFil);
 							templateComboBox.Items.Add(template2.Remove(template2.Length - 4));
 						}
 						// Setting the index raises Template_SelectedIndexChanged, which loads the

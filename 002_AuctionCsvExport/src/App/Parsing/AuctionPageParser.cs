@@ -526,6 +526,23 @@ namespace App.Parsing
             }
         }
 
+        /// <summary>
+        /// マイ・オークションのページからログイン中のIDを取得する
+        /// </summary>
+        /// <param name="html">UrlBuilder.UserStatusUrl のhtml</param>
+        /// <returns>ログイン中のID</returns>
+        public static string ParseLoginId(string html)
+        {
+            // The ID is the text of the element whose id is "myid", e.g. <span id="myid">user_01</span>.
+            var match = Regex.Match(html, @"\sid=""?myid""?[^>]*>\s*(?<ID>[^<\s]+)\s*<", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
+            if (!match.Success)
+            {
+                // A page without the ID is an error here, not an empty result.
+                throw new Exception("ログイン中のIDの取得に失敗しました。\r\n\r\n※同様のエラーが繰り返し表示される場合は、ページ仕様変更の可能性がありますので support@navitool.example へお問合せください。\r\n\r\n解析対象ページのソースコード：\r\n" + html);
+            }
+            return match.Groups["ID"].Value;
+        }
+
         #region ---------- Util ----------
 
         /// <summary>

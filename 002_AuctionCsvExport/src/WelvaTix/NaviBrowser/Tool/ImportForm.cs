@@ -838,6 +838,18 @@ namespace WelvaTix.NaviBrowser.Tool
 			System.Windows.Forms.MessageBox.Show("インポート後に不具合等がございましたらすぐにご連絡をお願い致します。\r\n\r\n不具合が発生した場合は、バックアップファイルを「ヤフーID.db3」に変更してデータフォルダに上書きを行いインポート前の状態に復旧させてください。\r\nデータの復旧作業は必ず取引ナビブラウザを終了した状態で行ってください。", "ご利用上の注意");
 		}
 		
+		/// <summary>
+		/// After an import the program restarts, as label3 tells the user, so the main window
+		/// reloads the database with the imported trades.
+		/// </summary>
+		private void ImportForm_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
+		{
+			if (imported)
+			{
+				System.Windows.Forms.Application.Restart();
+			}
+		}
+		
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing && components != null)
