@@ -4,9 +4,11 @@
 // events on the UI thread. Pages are not drawn.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -23,7 +25,8 @@ namespace Mono.WebKit
 		// One cookie store for the process, so every browser shares the login as IE does.
 		static readonly CookieContainer Cookies = new CookieContainer();
 		// AUCTION_SITE_URL (e.g. http://127.0.0.1:8080): https://host/path?q is fetched from SITE/host/path?q.
-		static readonly string Site = (Environment.GetEnvironmentVariable("AUCTION_SITE_URL") ?? "").TrimEnd('/');
+		// Read at each use, so a value set while the program runs applies to its next navigation.
+		static string Site => (Environment.GetEnvironmentVariable("AUCTION_SITE_URL") ?? "").TrimEnd('/');
 
 		Control control;
 		SynchronizationContext context;
@@ -89,8 +92,25 @@ namespace Mono.WebKit
 		public void Go(int offset, bool relative) { }
 		public void Go(string url) => Start(new Request { Url = ToFetch(url), Real = url });
 		public void Go(string url, LoadFlags flags) => Go(url);
-		public void Reload() => Start(new Request { Url = document.FetchUrl, Real = document.Url });
+		// Mono's Control calls Refresh() on itself when it is enabled, disabled, shown or hidden (all open
+		// windows are disabled while a modal dialog is up), and Mono's WebBrowser.Refresh reloads the page.
+		// Only a reload the program asks for is done; those from Windows Forms itself are ignored.
+		public void Reload() { if (!ByWinForms()) Start(new Request { Url = document.FetchUrl, Real = document.Url }); }
 		public void Reload(ReloadOption option) => Reload();
+
+		// Whether the caller of WebBrowser.Refresh is Windows Forms itself rather than the program.
+		static bool ByWinForms()
+		{
+			foreach (StackFrame frame in new StackTrace(false).GetFrames() ?? new StackFrame[0]) {
+				MethodBase method = frame.GetMethod();
+				Type type = method?.DeclaringType;
+				if (type == null || type.Assembly == typeof(WebBrowser).Assembly || (type == typeof(System.Windows.Forms.WebBrowser) && method.Name == "Refresh"))
+					continue;
+				return type.Assembly == typeof(Control).Assembly;
+			}
+			return false;
+		}
+
 		public void Stop() { serial++; }
 
 		// Fetches on a worker thread; the events are raised on the UI thread, the newest navigation wins.

@@ -3,12 +3,18 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using AuctionShipping;
 using WelvaTix.NaviBrowser.Data;
 using Xunit;
+
+// The window tests share one process-wide list of open forms (and the dialog timers that close
+// message boxes look there), so the test classes run one after another, not side by side.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace AuctionCsvExport.Tests
 {
@@ -41,6 +47,21 @@ namespace AuctionCsvExport.Tests
 
 		public BrowserFormsTests()
 		{
+			// The forms' browsers load trade pages; with the browser-engine stand-in those must go
+			// to a local address (the site stand-in's, which FetchFlowTests starts there), never
+			// to the real site. The engine reads the address once, when it is first used.
+			if (Environment.GetEnvironmentVariable("MONO_BROWSER_ENGINE") == null)
+			{
+				Environment.SetEnvironmentVariable("MONO_BROWSER_ENGINE", "webkit");
+			}
+			if (Environment.GetEnvironmentVariable("AUCTION_SITE_URL") == null)
+			{
+				TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+				probe.Start();
+				int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+				probe.Stop();
+				Environment.SetEnvironmentVariable("AUCTION_SITE_URL", "http://127.0.0.1:" + port);
+			}
 			dir = Path.Combine(Path.GetTempPath(), "browserforms_" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
 			main = new MainForm(1);
@@ -82,7 +103,7 @@ namespace AuctionCsvExport.Tests
 
 		public void Dispose()
 		{
-			foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f != main).ToList())
+			foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f is SendForm || f is EasyNaviForm || f is MultiRatingForm || f is MultiShippingForm).ToList())
 			{
 				form.Dispose();
 			}
@@ -167,7 +188,7 @@ namespace AuctionCsvExport.Tests
 			{
 				timer.Interval = 100;
 				timer.Tick += (sender, e) => {
-					Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType() == boxType && f.Visible);
+					Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType() == boxType && f.Visible && !f.InvokeRequired);
 					if (box == null) { return; }
 					messages.Add((string)boxType.GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
 					box.Close();

@@ -321,7 +321,6 @@ namespace AuctionShipping
 					columns[2] = record.UserId;
 					columns[3] = record.price.ToString("#,0 円");
 					columns[4] = record.quantity.ToString();
-					// "hh" gives a 12-hour clock with no AM/PM marker, so 15:05 shows as 03時05分.
 					columns[5] = record.endtime.ToString("MM月dd日(ddd) HH時mm分");
 					columns[6] = record.memo;
 					columns[7] = "";

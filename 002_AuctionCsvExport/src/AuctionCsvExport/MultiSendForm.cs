@@ -620,7 +620,7 @@ namespace AuctionCsvExport
 					if (files.Length > 0) {
 						string fileName;
 						foreach (string file in files) {
-							fileName = file.Replace(folder + @"\", "");
+							fileName = Path.GetFileName(file);
 							// The folder prefix and the 4-character ".txt" are stripped. For
 							// example, "...\お礼.txt" gives "お礼". LoadTemplate adds them back.
 							templateComboBox.Items.Add(fileName.Remove(fileName.Length - 4));

@@ -117,7 +117,7 @@ public class RatingForm : Form
                     {
                         // For example, "...\template\良い\thanks.txt" becomes "thanks.txt", and
                         // removing the last 4 characters leaves "thanks".
-                        string str3 = fileName.Replace(str, "");
+                        string str3 = Path.GetFileName(fileName);
                         ratingFileComboBox.Items.Add(str3.Remove(str3.Length - 4));
                     }
                     ratingFileComboBox.SelectedIndex = 0;

@@ -866,7 +866,7 @@ namespace AuctionCsvExport {
                         foreach (String file in files) {
                             // The list shows the file name without the folder and without its
                             // four-character ".txt" extension.
-                            String fileName = file.Replace(folder + "\\", "");
+                            String fileName = Path.GetFileName(file);
                             templateComboBox.Items.Add(fileName.Remove(fileName.Length - 4));
                         }
 
