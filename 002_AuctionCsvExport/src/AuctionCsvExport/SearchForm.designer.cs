@@ -151,17 +151,9 @@ namespace AuctionCsvExport
             //[1-9] 親フォーム保存
             m_Parent = parent;
 
-			//[1-10] 投稿タブの検索結果を表示するデータテーブル設定
-			this.MessageResult.DataSource = messageData;
-
-			//[1-11] オークションタブの検索結果を表示するデータテーブル設定
-			this.AuctionResult.DataSource = auctionData;
-
-            //[1-12] カスタマータブのユーザー検索結果を表示するデータテーブル設定
-            this.customerResult.DataSource = customerData;
-
-            //[1-13] カスタマータブのオークション検索結果を表示するデータテーブル設定
-            this.customerAuction.DataSource = customerAuctionData;
+			//[1-10]～[1-13] 検索結果を表示するデータテーブルは、最初の検索で列ができてから各一覧に設定する
+			// (a grid bound to a table that has no columns yet does not map the columns the first
+			// fill adds under Mono, and its SelectionChanged handlers then read empty cells).
 
             //[1-15] カスタムラベル名設定
             this.auctionColumnCustom1.HeaderText = m_Parent.AppConfig.CustomLabel[0] ;
@@ -247,6 +239,7 @@ namespace AuctionCsvExport
 			}
 
 			m_Parent.Database.FillMessageSummaries(this.messageData, strQuery.ToString(), result);
+			this.MessageResult.DataSource = messageData;
 
 			if( this.messageData.Rows.Count > 0 )
 			{
@@ -361,6 +354,7 @@ namespace AuctionCsvExport
 			}
 			
 			m_Parent.Database.FillItemsFiltered(this.auctionData, strQuery.ToString());
+			this.AuctionResult.DataSource = auctionData;
 
 			if( this.auctionData.Rows.Count > 0 )
 			{
@@ -419,6 +413,7 @@ namespace AuctionCsvExport
             }
 
             m_Parent.Database.FillCustomers( this.customerData, sqlWhere );
+            this.customerResult.DataSource = customerData;
 
             if (this.customerData.Rows.Count > 0)
             {
@@ -435,6 +430,7 @@ namespace AuctionCsvExport
         {
             this.customerAuctionData.Clear();
             m_Parent.Database.FillItemHistory( this.customerAuctionData, yid );
+            this.customerAuction.DataSource = customerAuctionData;
         }
 
         private void tabControl1_SelectedIndexChanged(object sender, EventArgs e)

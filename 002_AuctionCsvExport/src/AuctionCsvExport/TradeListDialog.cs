@@ -106,10 +106,10 @@ namespace AuctionCsvExport
 
             itemStatusComboBox.Items.AddRange(mainForm.AppConfig.SellStatus.ToArray());
 
-            // The table is bound before it is filled so the grid picks up the rows as they are
-            // added.
-            dataGridView.DataSource = itemTable;
+            // The table is bound after it is filled, so the grid maps its columns to the ones the
+            // fill created (Mono's grid does not map columns added after binding).
             database.FillItemsByCustomer(itemTable, partnerId, mainForm.ListingMode);
+            dataGridView.DataSource = itemTable;
             // Changing the index from -1 to 0 raises FilterComboBox_SelectedIndexChanged. That
             // applies the "completed = 0" filter and sets the first total, so the dialog opens
             // showing open trades only.
