@@ -159,7 +159,7 @@ namespace AuctionShipping
 				}
 				else
 				{
-					MessageBox.Show("取引ナビブラウザからインターネットオプションを開くことができませんでした。" + "\r\n\r\n" + "コントロールパネルまたはInternetExplorerからインターネットオプションを開き、" + @"詳細設定タブの[サーバーの証明書失効を確認する] のチェックを解除してください。", "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+					MessageBox.Show("インターネットオプションを開くことができませんでした。" + "\r\n\r\n" + "コントロールパネルまたはInternetExplorerからインターネットオプションを開き、" + @"詳細設定タブの[サーバーの証明書失効を確認する] のチェックを解除してください。", "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
 					return;
 				}
 			}

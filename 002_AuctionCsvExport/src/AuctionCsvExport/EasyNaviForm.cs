@@ -22,7 +22,7 @@ namespace AuctionCsvExport
         /// <summary>
         /// <see cref="EasyNaviForm"/> クラスの新しいインスタンスを初期化します。
         /// </summary>
-        /// <param name="owner">取引ナビブラウザ</param>
+        /// <param name="owner">メイン画面</param>
         /// <param name="auctionItem">商品データ</param>
         /// <param name="partner">ユーザーデータ（null の場合があります）。取引相手はページ上に表示されるため使用しません。</param>
         public EasyNaviForm(MainForm owner, AuctionItem auctionItem, Buyer partner)
