@@ -47,42 +47,12 @@ namespace AuctionCsvExport.Tests
 
 		public BrowserFormsTests()
 		{
-			// The forms' browsers load trade pages; with the browser-engine stand-in those must go
-			// to a local address (the site stand-in's, which FetchFlowTests starts there), never
-			// to the real site. The engine reads the address once, when it is first used.
-			if (Environment.GetEnvironmentVariable("MONO_BROWSER_ENGINE") == null)
-			{
-				Environment.SetEnvironmentVariable("MONO_BROWSER_ENGINE", "webkit");
-			}
-			if (Environment.GetEnvironmentVariable("AUCTION_SITE_URL") == null)
-			{
-				TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-				probe.Start();
-				int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-				probe.Stop();
-				Environment.SetEnvironmentVariable("AUCTION_SITE_URL", "http://127.0.0.1:" + port);
-			}
+			// The forms' browsers load trade pages, which must go to a local address.
+			TestMainWindow.UseLocalSite();
 			dir = Path.Combine(Path.GetTempPath(), "browserforms_" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
-			main = new MainForm(1);
-			main.DataFolder = dir;
-			main.AppConfig = Config.Load(dir + "\\" + MainForm.ConfigFileName);
-			main.Exporter = new ConfigDatabase(dir);
-			DataTable shipping = main.ShippingMethods;
-			DataTable payment = main.PaymentMethodsTable;
-			main.ItemAdapter = main.Exporter.LoadShippingAdapter(ref shipping);
-			main.BidAdapter = main.Exporter.LoadPaymentAdapter(ref payment);
-			ComboBox shippingCombo = (ComboBox)typeof(MainForm).GetField("ShippingCombo", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main);
-			ComboBox paymentCombo = (ComboBox)typeof(MainForm).GetField("PaymentCombo", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main);
-			shippingCombo.ValueMember = "ID";
-			shippingCombo.DisplayMember = "発送方法";
-			paymentCombo.ValueMember = "ID";
-			paymentCombo.DisplayMember = "支払方法";
-			shippingCombo.SelectedIndex = -1;
-			paymentCombo.SelectedIndex = -1;
-			main.zoomComboBox.Items.AddRange(main.AppConfig.SellStatus.ToArray());
+			main = TestMainWindow.Create(dir, MyId);
 			main.Arguments = (string[])typeof(MainForm).GetField("MessageSubjects", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-			main.Database = new SalesDatabase(dir, MyId);
 			main.CreateControl();
 			typeof(MainForm).GetField("showToolbar", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, false);
 

@@ -90,16 +90,7 @@ namespace AuctionCsvExport.Tests
 				SiteData seed = SiteData.Load(seedFile);
 				if (server == null)
 				{
-					if (Environment.GetEnvironmentVariable("MONO_BROWSER_ENGINE") == null)
-					{
-						// Mono reads it each time a WebBrowser is created.
-						Environment.SetEnvironmentVariable("MONO_BROWSER_ENGINE", "webkit");
-					}
-					if (Environment.GetEnvironmentVariable("AUCTION_SITE_URL") == null)
-					{
-						// The engine reads it for each page.
-						Environment.SetEnvironmentVariable("AUCTION_SITE_URL", "http://127.0.0.1:" + FreePort());
-					}
+					TestMainWindow.UseLocalSite();
 					Uri uri = new Uri(Environment.GetEnvironmentVariable("AUCTION_SITE_URL"));
 					Assert.Equal("127.0.0.1", uri.Host);
 					server = new AuctionSiteServer();
@@ -124,15 +115,6 @@ namespace AuctionCsvExport.Tests
 				{
 					change(server.Data);
 				}
-			}
-
-			private static int FreePort()
-			{
-				TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-				listener.Start();
-				int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-				listener.Stop();
-				return port;
 			}
 		}
 

@@ -32,21 +32,6 @@ namespace AuctionCsvExport.Tests
 			Directory.Delete(dir, true);
 		}
 
-		private MainForm NewMainForm()
-		{
-			MainForm mainForm = new MainForm();
-			mainForm.DataFolder = dir;
-			mainForm.AppConfig = Config.Load(dir + "\\" + MainForm.ConfigFileName);
-			mainForm.Exporter = new ConfigDatabase(dir);
-			DataTable shipping = mainForm.ShippingMethods;
-			DataTable payment = mainForm.PaymentMethodsTable;
-			mainForm.ItemAdapter = mainForm.Exporter.LoadShippingAdapter(ref shipping);
-			mainForm.BidAdapter = mainForm.Exporter.LoadPaymentAdapter(ref payment);
-			mainForm.zoomComboBox.Items.AddRange(mainForm.AppConfig.SellStatus.ToArray());
-			mainForm.Database = new SalesDatabase(dir, "seller_test");
-			return mainForm;
-		}
-
 		private static void Invoke(MainForm mainForm, string handler)
 		{
 			typeof(MainForm).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mainForm, new object[] { null, EventArgs.Empty });
@@ -86,7 +71,7 @@ namespace AuctionCsvExport.Tests
 		[Fact]
 		public void ConfigFormSavesWhatTheNextStartReads()
 		{
-			MainForm mainForm = NewMainForm();
+			MainForm mainForm = TestMainWindow.Create(dir, "seller_test");
 			string shippingName = mainForm.ShippingMethods.Rows[0]["発送方法"].ToString();
 
 			RunDialog<ConfigForm>(mainForm, "OnOptionsClick", form => {
@@ -122,7 +107,7 @@ namespace AuctionCsvExport.Tests
 		[Fact]
 		public void SalesReportFormTotalsTheDatabase()
 		{
-			MainForm mainForm = NewMainForm();
+			MainForm mainForm = TestMainWindow.Create(dir, "seller_test");
 			mainForm.Database.InsertItem(Item("a1", "buyer1", new DateTime(2023, 5, 10), 1000, 2), "", false);
 			mainForm.Database.InsertItem(Item("a2", "buyer2", new DateTime(2023, 5, 20), 500, 1), "", false);
 			mainForm.Database.InsertItem(Item("a3", "buyer1", new DateTime(2024, 1, 5), 3000, 1), "", false);
@@ -167,7 +152,7 @@ namespace AuctionCsvExport.Tests
 		[Fact]
 		public void AutoInputFormTransfersTheChosenValues()
 		{
-			MainForm mainForm = NewMainForm();
+			MainForm mainForm = TestMainWindow.Create(dir, "seller_test");
 			mainForm.PhoneBox.Text = "03-1111-2222";
 			mainForm.ShipCostBox.Text = "前の値";
 			TextBox message = (TextBox)typeof(MainForm).GetField("AutoInputTextBox", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(mainForm);

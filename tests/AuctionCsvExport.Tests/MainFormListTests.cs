@@ -29,25 +29,7 @@ namespace AuctionCsvExport.Tests
 		{
 			dir = Path.Combine(Path.GetTempPath(), "listtest_" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
-			form = new MainForm(1);
-			form.DataFolder = dir;
-			form.AppConfig = Config.Load(dir + "\\" + MainForm.ConfigFileName);
-			form.Exporter = new ConfigDatabase(dir);
-			DataTable shipping = form.ShippingMethods;
-			DataTable payment = form.PaymentMethodsTable;
-			form.ItemAdapter = form.Exporter.LoadShippingAdapter(ref shipping);
-			form.BidAdapter = form.Exporter.LoadPaymentAdapter(ref payment);
-			ComboBox shippingCombo = Get<ComboBox>("ShippingCombo");
-			ComboBox paymentCombo = Get<ComboBox>("PaymentCombo");
-			shippingCombo.ValueMember = "ID";
-			shippingCombo.DisplayMember = "発送方法";
-			paymentCombo.ValueMember = "ID";
-			paymentCombo.DisplayMember = "支払方法";
-			form.zoomComboBox.Items.AddRange(form.AppConfig.SellStatus.ToArray());
-			form.Database = new SalesDatabase(dir, "seller_test");
-			// The window is shown without its Load handler, which starts the login on the site;
-			// the lines above set up what it would.
-			typeof(Form).GetEvent("Load").RemoveEventHandler(form, Delegate.CreateDelegate(typeof(EventHandler), form, "OnFormLoad"));
+			form = TestMainWindow.Create(dir, "seller_test");
 			form.Show();
 			// What the startup flow does once the login is known (OnFormLoad also ends the
 			// startup guard of the status combo).

@@ -38,38 +38,11 @@ namespace AuctionCsvExport.Tests
 
 		public MainWindowJobsTests()
 		{
-			// The rating window's browser loads a feedback page; with the browser-engine stand-in it
-			// goes to a local address, never to the real site.
-			if (Environment.GetEnvironmentVariable("MONO_BROWSER_ENGINE") == null)
-			{
-				Environment.SetEnvironmentVariable("MONO_BROWSER_ENGINE", "webkit");
-			}
-			if (Environment.GetEnvironmentVariable("AUCTION_SITE_URL") == null)
-			{
-				TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-				probe.Start();
-				Environment.SetEnvironmentVariable("AUCTION_SITE_URL", "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port);
-				probe.Stop();
-			}
+			// The rating window's browser loads a feedback page, which must go to a local address.
+			TestMainWindow.UseLocalSite();
 			dir = Path.Combine(Path.GetTempPath(), "jobstest_" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
-			form = new MainForm(1);
-			form.DataFolder = dir;
-			form.AppConfig = Config.Load(dir + "\\" + MainForm.ConfigFileName);
-			form.Exporter = new ConfigDatabase(dir);
-			DataTable shipping = form.ShippingMethods;
-			DataTable payment = form.PaymentMethodsTable;
-			form.ItemAdapter = form.Exporter.LoadShippingAdapter(ref shipping);
-			form.BidAdapter = form.Exporter.LoadPaymentAdapter(ref payment);
-			Get<ComboBox>("ShippingCombo").ValueMember = "ID";
-			Get<ComboBox>("ShippingCombo").DisplayMember = "発送方法";
-			Get<ComboBox>("PaymentCombo").ValueMember = "ID";
-			Get<ComboBox>("PaymentCombo").DisplayMember = "支払方法";
-			form.zoomComboBox.Items.AddRange(form.AppConfig.SellStatus.ToArray());
-			form.Database = new SalesDatabase(dir, "seller_test");
-			// Shown without its Load handler, which starts the login on the site; the lines above
-			// set up what it would.
-			typeof(Form).GetEvent("Load").RemoveEventHandler(form, Delegate.CreateDelegate(typeof(EventHandler), form, "OnFormLoad"));
+			form = TestMainWindow.Create(dir, "seller_test");
 			form.Show();
 			typeof(MainForm).GetField("showToolbar", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, false);
 

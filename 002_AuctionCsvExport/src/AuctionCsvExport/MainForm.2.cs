@@ -238,11 +238,19 @@ namespace AuctionCsvExport
         /// <param name="e"></param>
         private void FormatCompletedCell(object sender, DataGridViewCellFormattingEventArgs e)
         {
+            FormatItemCell(CompletedGrid, "completed", e);
+        }
+        /// <summary>
+        /// 取引一覧画面のフォント色変更。列名は prefix + "Icon" / "CompletedDate" / "Title" / "Bold"
+        /// （取引完了リストは "completed"、取引中リストは "currentColumn"）。
+        /// </summary>
+        private void FormatItemCell(DataGridView grid, string prefix, DataGridViewCellFormattingEventArgs e)
+        {
             if (e.Value == null)
             {
                 return;
             }
-            if (CompletedGrid.Columns[e.ColumnIndex].Name == "completedIcon")
+            if (grid.Columns[e.ColumnIndex].Name == prefix + "Icon")
             {
                 //アイコン列は背景色で表示
                 int icon = int.Parse(e.Value.ToString()) - 1;
@@ -255,7 +263,7 @@ namespace AuctionCsvExport
                 e.FormattingApplied = true;
                 return;
             }
-            else if (CompletedGrid.Columns[e.ColumnIndex].Name == "completedCompletedDate")
+            else if (grid.Columns[e.ColumnIndex].Name == prefix + "CompletedDate")
             {
                 // A year of 1970 is treated as a date that was never set and is shown as "（未設定）".
                 if (((DateTime)e.Value).Year == 1970)
@@ -264,10 +272,10 @@ namespace AuctionCsvExport
                     return;
                 }
             }
-            else if (CompletedGrid.Columns[e.ColumnIndex].Name == "completedTitle")
+            else if (grid.Columns[e.ColumnIndex].Name == prefix + "Title")
             {
-                // A completedBold value of "1" marks the row's title for bold display.
-                if (CompletedGrid.Rows[e.RowIndex].Cells["completedBold"].Value.ToString() == "1")
+                // A Bold column value of "1" marks the row's title for bold display.
+                if (grid.Rows[e.RowIndex].Cells[prefix + "Bold"].Value.ToString() == "1")
                 {
                     e.CellStyle.Font = boldFont;
                 }

@@ -390,36 +390,7 @@ namespace AuctionCsvExport
 		/// </summary>
 		private void FormatCurrentCells(object sender, DataGridViewCellFormattingEventArgs e)
 		{
-			if (e.Value == null)
-			{
-				return;
-			}
-			if (AuctionGrid.Columns[e.ColumnIndex].Name == "currentColumnIcon")
-			{
-				//アイコン列は背景色で表示
-				int icon = int.Parse(e.Value.ToString()) - 1;
-				e.Value = e.Value.ToString();
-				e.CellStyle.BackColor = rowColors[icon % rowColors.Length];
-				e.CellStyle.SelectionBackColor = e.CellStyle.BackColor;
-				e.CellStyle.SelectionForeColor = Color.Black;
-				e.FormattingApplied = true;
-				return;
-			}
-			else if (AuctionGrid.Columns[e.ColumnIndex].Name == "currentColumnCompletedDate")
-			{
-				if (((DateTime)e.Value).Year == 1970)
-				{
-					e.Value = "（未設定）";
-					return;
-				}
-			}
-			else if (AuctionGrid.Columns[e.ColumnIndex].Name == "currentColumnTitle")
-			{
-				if (AuctionGrid.Rows[e.RowIndex].Cells["currentColumnBold"].Value.ToString() == "1")
-				{
-					e.CellStyle.Font = boldFont;
-				}
-			}
+			FormatItemCell(AuctionGrid, "currentColumn", e);
 		}
 
 		//----------
@@ -858,11 +829,7 @@ namespace AuctionCsvExport
 		/// </summary>
 		private void PasteKatakanaText(object sender, EventArgs e)
 		{
-			string text = GetSelectedMessageText();
-			if (text != "")
-			{
-				AddressBox.Text = JapaneseText.NormalizeAddress(text);
-			}
+			PasteInto(AddressBox, JapaneseText.NormalizeAddress(GetSelectedMessageText()));
 		}
 
 		/// <summary>
@@ -870,11 +837,7 @@ namespace AuctionCsvExport
 		/// </summary>
 		private void PasteTrimmedText(object sender, EventArgs e)
 		{
-			string text = GetSelectedMessageText();
-			if (text != "")
-			{
-				NameBox.Text = text;
-			}
+			PasteInto(NameBox, GetSelectedMessageText());
 		}
 
 		/// <summary>
@@ -882,11 +845,7 @@ namespace AuctionCsvExport
 		/// </summary>
 		private void PasteTelText(object sender, EventArgs e)
 		{
-			string text = GetSelectedMessageText();
-			if (text != "")
-			{
-				PhoneBox.Text = JapaneseText.FormatPhoneNumber(text);
-			}
+			PasteInto(PhoneBox, JapaneseText.FormatPhoneNumber(GetSelectedMessageText()));
 		}
 
 		/// <summary>
@@ -902,11 +861,7 @@ namespace AuctionCsvExport
 		/// </summary>
 		private void PasteHalfWidthText(object sender, EventArgs e)
 		{
-			string text = GetSelectedMessageText();
-			if (text != "")
-			{
-				filterTextBox.Text = JapaneseText.NormalizeDigits(text);
-			}
+			PasteInto(filterTextBox, JapaneseText.NormalizeDigits(GetSelectedMessageText()));
 		}
 
 		/// <summary>
@@ -914,11 +869,7 @@ namespace AuctionCsvExport
 		/// </summary>
 		private void PasteAddressText(object sender, EventArgs e)
 		{
-			string text = GetSelectedMessageText();
-			if (text != "")
-			{
-				PriceBox.Text = text;
-			}
+			PasteInto(PriceBox, GetSelectedMessageText());
 		}
 
 		/// <summary>
@@ -926,11 +877,7 @@ namespace AuctionCsvExport
 		/// </summary>
 		private void PasteZipText(object sender, EventArgs e)
 		{
-			string text = GetSelectedMessageText();
-			if (text != "")
-			{
-				QuantityBox.Text = text;
-			}
+			PasteInto(QuantityBox, GetSelectedMessageText());
 		}
 
 		/// <summary>
@@ -938,11 +885,7 @@ namespace AuctionCsvExport
 		/// </summary>
 		private void PasteEmailText(object sender, EventArgs e)
 		{
-			string text = GetSelectedMessageText();
-			if (text != "")
-			{
-				ShipCostBox.Text = text;
-			}
+			PasteInto(ShipCostBox, GetSelectedMessageText());
 		}
 
 		/// <summary>
@@ -950,11 +893,7 @@ namespace AuctionCsvExport
 		/// </summary>
 		private void PasteNameText(object sender, EventArgs e)
 		{
-			string text = GetSelectedMessageText();
-			if (text != "")
-			{
-				ItemTitleBox.Text = text;
-			}
+			PasteInto(ItemTitleBox, GetSelectedMessageText());
 		}
 
 		/// <summary>
@@ -963,6 +902,17 @@ namespace AuctionCsvExport
 		private void PasteMemoText(object sender, EventArgs e)
 		{
 			AppendToMemo(memoTextBox, GetSelectedMessageText());
+		}
+
+		/// <summary>
+		/// Pasted text (already normalised) replaces the field; an empty selection changes nothing.
+		/// </summary>
+		private static void PasteInto(TextBox box, string text)
+		{
+			if (text != "")
+			{
+				box.Text = text;
+			}
 		}
 
 		/// <summary>
