@@ -196,7 +196,12 @@ namespace AuctionCsvExport.Tests
 		/// <summary>Clicks a toolbar button or menu item as the user does (nothing happens while it is disabled).</summary>
 		private void Press(string itemField)
 		{
-			((ToolStripItem)Field(itemField)).PerformClick();
+			// Mono's PerformClick clicks a disabled item too.
+			ToolStripItem item = (ToolStripItem)Field(itemField);
+			if (item.Enabled)
+			{
+				item.PerformClick();
+			}
 		}
 
 		/// <summary>Presses a menu shortcut: the main menu's item with these ShortcutKeys.</summary>
@@ -410,6 +415,26 @@ namespace AuctionCsvExport.Tests
 			Assert.Equal("closeduser", browser.Url.AbsolutePath.Split('/')[1]);
 			Assert.Empty(ItemKeys());
 			Assert.True(((ToolStripItem)Field("ActionButton")).Enabled);
+			Assert.Empty(Errors);
+		}
+
+		[Fact]
+		public void CancelOnTheSignInPageAfterSwitchingIdsLeavesTheWindowWaitingForTheSignIn()
+		{
+			WriteSeed(Seller, "");
+			StartWindow();
+			WaitForDatabase();
+			WebBrowser browser = (WebBrowser)Field("Browser");
+
+			// IDを切り替える: the site signs out and shows its sign-in page; no database is open.
+			Press("contextOpenMenu");
+			PumpUntil(() => Step == FetchStep.login && browser.Url.Host == "login.yahoo.co.jp" && browser.Document.GetElementById("btnSubmit") != null);
+			Assert.Null(form.Database);
+			Press("ListingSwitchButton"); // 更新キャンセル
+
+			browser.Document.GetElementById("btnSubmit").InvokeMember("click");
+			WaitForDatabase();
+			Assert.Equal(Seller, form.Database.GetDatabaseName());
 			Assert.Empty(Errors);
 		}
 

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using WelvaTix.NaviBrowser.Data;
+using WelvaTix.NaviBrowser.Tool;
 using Xunit;
 
 namespace AuctionCsvExport.Tests
@@ -173,6 +174,25 @@ namespace AuctionCsvExport.Tests
 			Assert.Equal("03-1111-2222", mainForm.PhoneBox.Text);
 			Assert.Equal("前の値", mainForm.ShipCostBox.Text);
 			Assert.False(form.Visible);
+		}
+
+		[Fact]
+		public void ClosingTheImportFormAfterAnImportRestartsTheProgramOnce()
+		{
+			MainForm mainForm = TestMainWindow.Create(dir, "seller_test");
+			using (ImportForm form = new ImportForm(mainForm))
+			{
+				// What a finished import leaves.
+				typeof(ImportForm).GetField("imported", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, true);
+				MethodInfo closing = typeof(Form).GetMethod("OnFormClosing", BindingFlags.Instance | BindingFlags.NonPublic);
+
+				// The test's domain has no entry assembly, so Application.Restart shows itself by
+				// throwing NotSupportedException before it closes anything.
+				Exception restart = Record.Exception(() => closing.Invoke(form, new object[] { new FormClosingEventArgs(CloseReason.UserClosing, false) }));
+				Assert.IsType<NotSupportedException>(restart.InnerException);
+				// Restart closes the open forms, this one too: that closing restarts nothing.
+				closing.Invoke(form, new object[] { new FormClosingEventArgs(CloseReason.ApplicationExitCall, false) });
+			}
 		}
 	}
 }

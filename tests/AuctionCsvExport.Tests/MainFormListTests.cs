@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -202,6 +203,48 @@ namespace AuctionCsvExport.Tests
 		}
 
 		[Fact]
+		public void SavedShippingAndPaymentMethodsShowAgainAndSurviveASaveOfAnotherField()
+		{
+			// The methods' IDs come from config.db as Int64; the trade stores them as int.
+			long shipping = (long)form.ShippingMethods.Rows[1]["ID"];
+			long payment = (long)form.PaymentMethodsTable.Rows[1]["ID"];
+			AuctionItem item = form.Database.GetItem("x100000002", "buyer_b");
+			item.shipping = (int)shipping;
+			item.payment = (int)payment;
+			form.Database.UpdateItem(item);
+			form.RefreshAuctionGrid(true);
+
+			Select(AuctionGrid, "x100000002");
+			Assert.Equal(shipping, Get<ComboBox>("ShippingCombo").SelectedValue);
+			Assert.Equal(payment, Get<ComboBox>("PaymentCombo").SelectedValue);
+
+			Get<TextBox>("memoTextBox").Text = "取引メモ";
+			Click("OnRefreshClick"); // 保存
+			item = form.Database.GetItem("x100000002", "buyer_b");
+			Assert.Equal((int)shipping, item.shipping);
+			Assert.Equal((int)payment, item.payment);
+			Assert.Equal("取引メモ", item.memo);
+
+			// A trade with no method chosen (-1) shows none.
+			Select(AuctionGrid, "x100000003");
+			Assert.Equal(-1, Get<ComboBox>("ShippingCombo").SelectedIndex);
+			Assert.Equal(-1, Get<ComboBox>("PaymentCombo").SelectedIndex);
+		}
+
+		[Fact]
+		public void ChoosingAnOlderMessageInTheNewMessageListSelectsAndShowsOnlyThatMessage()
+		{
+			SelectTab(1);
+			Select(NewMessageGrid, "x100000001");
+
+			DataGridView messages = Get<DataGridView>("messageViewGrid");
+			Assert.Equal(2, messages.Rows.Count);
+			Assert.Single(messages.SelectedRows);
+			Assert.Contains("住所は", messages.SelectedRows[0].Cells["messageViewMessage"].Value.ToString());
+			Assert.Contains("住所は", Get<TextBox>("AutoInputTextBox").Text);
+		}
+
+		[Fact]
 		public void MarkUnreadAndReadFollowTheMenuLabelsOnBothTradeLists()
 		{
 			Select(AuctionGrid, "x100000002", "x100000003");
@@ -279,21 +322,22 @@ namespace AuctionCsvExport.Tests
 		[Fact]
 		public void MoveToCompletedAndBackRefillsBothListsAndTheMessageList()
 		{
-			Select(AuctionGrid, "x100000001");
+			// Not the last rows: the moved rows are the ones that leave the list.
+			Select(AuctionGrid, "x100000003", "x100000002");
 			Click("OnMoveToCompletedClick"); // 取引完了
 
-			Assert.Equal(new[] { "x100000003", "x100000002" }, Column(AuctionGrid, "currentColumnAID"));
-			Assert.Equal(new[] { "x100000001" }, Column(CompletedGrid, "completedAID"));
-			Assert.Equal(new[] { "x100000002" }, Column(NewMessageGrid, "newMessageAID"));
-			Assert.Equal(0, SentMessageGrid.Rows.Count);
+			Assert.Equal(new[] { "x100000001" }, Column(AuctionGrid, "currentColumnAID"));
+			Assert.Equal(new[] { "x100000002", "x100000003" }, Column(CompletedGrid, "completedAID").OrderBy(a => a).ToArray());
+			Assert.Equal(new[] { "x100000001" }, Column(NewMessageGrid, "newMessageAID"));
+			Assert.Equal(1, SentMessageGrid.Rows.Count);
 
 			SelectTab(3);
-			Select(CompletedGrid, "x100000001");
+			string back = Column(CompletedGrid, "completedAID")[0];
+			Select(CompletedGrid, back);
 			Click("OnCancelCompletedClick"); // 取引中リストに戻す
 
-			Assert.Equal(0, CompletedGrid.Rows.Count);
-			Assert.Equal(new[] { "x100000003", "x100000002", "x100000001" }, Column(AuctionGrid, "currentColumnAID"));
-			Assert.Equal(2, NewMessageGrid.Rows.Count);
+			Assert.Equal(new[] { "x100000002", "x100000003" }.Where(a => a != back).ToArray(), Column(CompletedGrid, "completedAID"));
+			Assert.Equal(new[] { "x100000001", back }.OrderByDescending(a => a).ToArray(), Column(AuctionGrid, "currentColumnAID"));
 		}
 
 		[Fact]
@@ -358,6 +402,38 @@ namespace AuctionCsvExport.Tests
 			Assert.Equal("status DESC", form.CurrentItemsTable.DefaultView.Sort);
 			Assert.Equal("x100000003", Column(AuctionGrid, "currentColumnAID").First());
 			Assert.Equal(new[] { "x100000002" }, SelectedIds(AuctionGrid, "currentColumnAID"));
+		}
+
+		[Fact]
+		public void SortingByAColumnHeaderKeepsTheSelectedTrades()
+		{
+			Select(AuctionGrid, "x100000003");
+			Assert.Equal(0, AuctionGrid.SelectedRows[0].Index);
+
+			// A click on the オークションID header, as the window raises it: down, up, click.
+			Rectangle header = AuctionGrid.GetCellDisplayRectangle(AuctionGrid.Columns["currentColumnAID"].Index, -1, false);
+			MouseEventArgs mouse = new MouseEventArgs(MouseButtons.Left, 1, header.X + header.Width / 2, header.Y + header.Height / 2, 0);
+			foreach (string name in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+			{
+				typeof(DataGridView).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(MouseEventArgs) }, null).Invoke(AuctionGrid, new object[] { mouse });
+			}
+
+			Assert.Equal(new[] { "x100000001", "x100000002", "x100000003" }, Column(AuctionGrid, "currentColumnAID"));
+			Assert.Equal(new[] { "x100000003" }, SelectedIds(AuctionGrid, "currentColumnAID"));
+		}
+
+		[Fact]
+		public void TrackingNumberImportAndShippingNoticeAreOfferedInTheSellerEditionOnly()
+		{
+			Assert.True(Get<ToolStripMenuItem>("tabDeleteMenu").Available); // 追跡番号のインポート
+			Assert.True(Get<ToolStripSeparator>("thirtyFifthSeparator").Available);
+			Assert.True(Get<ToolStripButton>("DetailButton").Available); // 発送連絡
+
+			using (MainForm buyer = new MainForm(0))
+			{
+				FieldInfo[] fields = { typeof(MainForm).GetField("tabDeleteMenu", BindingFlags.Instance | BindingFlags.NonPublic), typeof(MainForm).GetField("thirtyFifthSeparator", BindingFlags.Instance | BindingFlags.NonPublic), typeof(MainForm).GetField("DetailButton", BindingFlags.Instance | BindingFlags.NonPublic) };
+				Assert.All(fields, field => Assert.False(((ToolStripItem)field.GetValue(buyer)).Available));
+			}
 		}
 
 		[Fact]

@@ -32,6 +32,11 @@ namespace AuctionCsvExport
                 return;
             }
             // オークション情報設定
+            // Mono's bound combos, set to a value they lack, go to row 0 unless already there;
+            // cleared first with no trade loaded, their change handlers leave them alone.
+            OrderInfo = null;
+            this.ShippingCombo.SelectedIndex = -1;
+            this.PaymentCombo.SelectedIndex = -1;
             OrderInfo = dbAuction;
             //落札者情報が無い場合は新規に作成する
             if (dbAuctionPersonParams == null)
@@ -66,12 +71,12 @@ namespace AuctionCsvExport
             this.toDateTextBox.Text = OrderInfo.quantity.ToString();
             // unit is used directly as the combo index.
             this.activeTabComboBox.SelectedIndex = OrderInfo.unit;
-            this.ShippingCombo.SelectedValue = OrderInfo.shipping;
+            this.ShippingCombo.SelectedValue = (long)OrderInfo.shipping;
             this.ShippingCostBox.Text = OrderInfo.shipcost.ToString();
             // Any non-zero flag shows as checked. Saving writes it back as exactly 1 or 0.
             this.includeSoldCheck.Checked = OrderInfo.shipfree == 0 ? false : true;
             this.includeUnsoldCheck.Checked = OrderInfo.shipafter == 0 ? false : true;
-            this.PaymentCombo.SelectedValue = OrderInfo.payment;
+            this.PaymentCombo.SelectedValue = (long)OrderInfo.payment;
             this.PaymentFeeBox.Text = OrderInfo.fee.ToString();
             this.activeTabNoteTextBox.Text = OrderInfo.cost.ToString();
             this.filterTextBox.Text = OrderInfo.shipcode;
@@ -699,6 +704,7 @@ namespace AuctionCsvExport
         /// <param name="Auctionid"></param>
         private void SelectMessageRow(string Auctionid)
         {
+            messageViewGrid.ClearSelection();
             foreach (DataGridViewRow row in messageViewGrid.Rows)
             {
                 if (row.Cells[0].Value.ToString() == Auctionid)
@@ -1288,7 +1294,7 @@ namespace AuctionCsvExport
             {
                 foreach (DataGridViewRow row in dataGridView.SelectedRows)
                 {
-                    dataGridView.Rows.Remove(row);
+                    ((DataTable)dataGridView.DataSource).Rows.Remove(((DataRowView)row.DataBoundItem).Row);
                 }
             }
             else
@@ -1339,7 +1345,7 @@ namespace AuctionCsvExport
                 // 対象行削除
                 foreach (DataGridViewRow row in dataGridView.SelectedRows)
                 {
-                    dataGridView.Rows.Remove(row);
+                    ((DataTable)dataGridView.DataSource).Rows.Remove(((DataRowView)row.DataBoundItem).Row);
                 }
                 if (type == 1)
                 {

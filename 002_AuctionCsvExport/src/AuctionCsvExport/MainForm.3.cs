@@ -463,8 +463,8 @@ namespace AuctionCsvExport
             this.ReplyButton.Enabled = enabled;
             this.ExportDropDown.Enabled = enabled;
             // The listing switch is enabled opposite to everything else, so it works only while
-            // the other controls are locked.
-            this.ListingSwitchButton.Enabled = !enabled;
+            // the other controls are locked, and only with a database to redraw the lists from.
+            this.ListingSwitchButton.Enabled = !enabled && this.Database != null;
             this.PrintButton.Enabled = enabled;
             this.linkSaveMenu.Enabled = enabled;
             this.FileMenuItem.Enabled = enabled;

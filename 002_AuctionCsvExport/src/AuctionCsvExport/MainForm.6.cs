@@ -515,6 +515,7 @@ namespace AuctionCsvExport
             this.AuctionGrid.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.OnCurrentHeaderClick);
             this.AuctionGrid.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.OnCurrentCellClick);
             this.AuctionGrid.CellEndEdit += new System.Windows.Forms.DataGridViewCellEventHandler(this.OnMemoCellClick);
+            this.AuctionGrid.MouseDown += new System.Windows.Forms.MouseEventHandler(this.OnHeaderMouseDown);
             this.AuctionGrid.CellFormatting += new System.Windows.Forms.DataGridViewCellFormattingEventHandler(this.FormatCurrentCells);
             this.AuctionGrid.ColumnHeaderMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.OnSortHeaderClick);
             this.AuctionGrid.SelectionChanged += new System.EventHandler(this.UpdateSelectionStatus);
@@ -1104,6 +1105,7 @@ namespace AuctionCsvExport
             this.CompletedGrid.TabIndex = 5;
             this.CompletedGrid.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.OnCompletedHeaderClick);
             this.CompletedGrid.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.OnCompletedGridDoubleClick);
+            this.CompletedGrid.MouseDown += new System.Windows.Forms.MouseEventHandler(this.OnHeaderMouseDown);
             this.CompletedGrid.CellFormatting += new System.Windows.Forms.DataGridViewCellFormattingEventHandler(this.FormatCompletedCell);
             this.CompletedGrid.ColumnHeaderMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.OnResultsHeaderClick);
             this.CompletedGrid.SelectionChanged += new System.EventHandler(this.OnAuctionSelectionChanged);
@@ -2108,11 +2110,9 @@ namespace AuctionCsvExport
             this.ToolsMenuItem.Click += new System.EventHandler(this.BackupDatabase);
             this.thirtyFifthSeparator.Name = "toolStripMenuItem30";
             this.thirtyFifthSeparator.Size = new System.Drawing.Size(265, 6);
-            this.thirtyFifthSeparator.Visible = false;
             this.tabDeleteMenu.Name = "toolStripMenuItem_ImportCSV";
             this.tabDeleteMenu.Size = new System.Drawing.Size(268, 22);
             this.tabDeleteMenu.Text = "追跡番号のインポート";
-            this.tabDeleteMenu.Visible = false;
             this.tabDeleteMenu.Click += new System.EventHandler(this.ImportShipCodeCsv);
             this.windowMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.FileMenuItem,
@@ -2689,7 +2689,6 @@ namespace AuctionCsvExport
             this.DetailButton.Size = new System.Drawing.Size(76, 22);
             this.DetailButton.Text = "発送連絡";
             this.DetailButton.ToolTipText = "取引ナビ一括投稿（F9）";
-            this.DetailButton.Visible = false;
             this.DetailButton.Click += new System.EventHandler(this.NotifyShippingClick);
             this.RefreshButton.Enabled = false;
             this.RefreshButton.Image = (Image)resources.GetObject("openMultiRatingFormButton.Image");

@@ -483,6 +483,19 @@ namespace AuctionCsvExport
 		}
 
 		/// <summary>
+		/// 取引リストの列見出しを押した時に選択行を記録する。Mono's grid raises no CellClick for a
+		/// header and sorts before its other header events; MouseDown comes first on both.
+		/// </summary>
+		private void OnHeaderMouseDown(object sender, MouseEventArgs e)
+		{
+			DataGridView grid = (DataGridView)sender;
+			if (grid.HitTest(e.X, e.Y).Type == DataGridViewHitTestType.ColumnHeader)
+			{
+				extraSelection = GetSelectedItems(grid);
+			}
+		}
+
+		/// <summary>
 		/// 取引中リストの並べ替え後に選択行を戻す。
 		/// </summary>
 		private void RestorePendingSelection(object sender, EventArgs e)

@@ -904,6 +904,8 @@ namespace AuctionCsvExport
 				activeTabOpenButton.Visible = false;
 				activeTabPrintButton.Visible = true;
 				tabDeleteMenu.Visible = false;
+				thirtyFifthSeparator.Visible = false;
+				DetailButton.Visible = false;
 				activeTabSaveButton.Visible = false;
 				activeTabComboBox.Visible = false;
 				activeTabLabel.Visible = false;

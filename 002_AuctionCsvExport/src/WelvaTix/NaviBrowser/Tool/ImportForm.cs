@@ -846,6 +846,8 @@ namespace WelvaTix.NaviBrowser.Tool
 		{
 			if (imported)
 			{
+				// Restart closes the open forms, this one too, which raises this event again.
+				imported = false;
 				System.Windows.Forms.Application.Restart();
 			}
 		}
