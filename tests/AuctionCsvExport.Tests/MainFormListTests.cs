@@ -420,6 +420,7 @@ namespace AuctionCsvExport.Tests
 
 			Assert.Equal(new[] { "x100000001", "x100000002", "x100000003" }, Column(AuctionGrid, "currentColumnAID"));
 			Assert.Equal(new[] { "x100000003" }, SelectedIds(AuctionGrid, "currentColumnAID"));
+			Assert.Equal("x100000003", form.OrderInfo.AuctionId);
 		}
 
 		[Fact]

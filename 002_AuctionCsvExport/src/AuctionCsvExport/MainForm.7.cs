@@ -517,16 +517,10 @@ namespace AuctionCsvExport
 			{
 				return;
 			}
-			isInitialized = true;
-			try
-			{
-				SelectItems(grid, extraSelection, true);
-			}
-			finally
-			{
-				isInitialized = false;
-				extraSelection = new List<ItemSummary>();
-			}
+			// With the selection handlers running, the detail view shows the restored trade again
+			// (Mono's sort has shown the trade now on the selected row number).
+			SelectItems(grid, extraSelection, true);
+			extraSelection = new List<ItemSummary>();
 		}
 
 		/// <summary>
