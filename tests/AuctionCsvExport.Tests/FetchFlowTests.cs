@@ -428,7 +428,7 @@ namespace AuctionCsvExport.Tests
 
 			// IDを切り替える: the site signs out and shows its sign-in page; no database is open.
 			Press("contextOpenMenu");
-			PumpUntil(() => Step == FetchStep.login && browser.Url.Host == "login.yahoo.co.jp" && browser.Document.GetElementById("btnSubmit") != null);
+			PumpUntil(() => Step == FetchStep.login && ((ToolStripStatusLabel)Field("progressStatusLabel")).Text == "ヤフオク!にログインしてください");
 			Assert.Null(form.Database);
 			Press("ListingSwitchButton"); // 更新キャンセル
 

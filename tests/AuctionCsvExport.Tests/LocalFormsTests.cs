@@ -177,22 +177,21 @@ namespace AuctionCsvExport.Tests
 		}
 
 		[Fact]
-		public void ClosingTheImportFormAfterAnImportRestartsTheProgramOnce()
+		public void ClosingTheImportFormAfterAnImportLeavesTheRestartToTheMainWindow()
 		{
 			MainForm mainForm = TestMainWindow.Create(dir, "seller_test");
+			mainForm.Show();
 			using (ImportForm form = new ImportForm(mainForm))
 			{
 				// What a finished import leaves.
 				typeof(ImportForm).GetField("imported", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, true);
 				MethodInfo closing = typeof(Form).GetMethod("OnFormClosing", BindingFlags.Instance | BindingFlags.NonPublic);
 
-				// The test's domain has no entry assembly, so Application.Restart shows itself by
-				// throwing NotSupportedException before it closes anything.
-				Exception restart = Record.Exception(() => closing.Invoke(form, new object[] { new FormClosingEventArgs(CloseReason.UserClosing, false) }));
-				Assert.IsType<NotSupportedException>(restart.InnerException);
-				// Restart closes the open forms, this one too: that closing restarts nothing.
-				closing.Invoke(form, new object[] { new FormClosingEventArgs(CloseReason.ApplicationExitCall, false) });
+				// A restart while the dialog is still open would throw NotSupportedException here
+				// (the test's domain has no entry assembly).
+				closing.Invoke(form, new object[] { new FormClosingEventArgs(CloseReason.UserClosing, false) });
 			}
+			mainForm.Dispose();
 		}
 	}
 }

@@ -846,9 +846,10 @@ namespace WelvaTix.NaviBrowser.Tool
 		{
 			if (imported)
 			{
-				// Restart closes the open forms, this one too, which raises this event again.
-				imported = false;
-				System.Windows.Forms.Application.Restart();
+				// Restart closes the open forms, this one too, which would raise this event again, and
+				// this dialog's loop would take the quit message that it posts (Mono); so it runs from
+				// the main window once this dialog is gone.
+				mainForm.BeginInvoke(new System.Windows.Forms.MethodInvoker(System.Windows.Forms.Application.Restart));
 			}
 		}
 		
