@@ -230,6 +230,8 @@ namespace AuctionCsvExport.Tests
 			SelectTrades(OldAid);
 			Click("PostRatingToSelected");
 			MultiRatingForm form = Application.OpenForms.OfType<MultiRatingForm>().Single();
+			// The trade ended at 21:00.
+			Assert.EndsWith(" 21時00分", Find<ListView>(form, "listView").Items[0].SubItems[5].Text);
 			ComboBox rating = Find<ComboBox>(form, "rating");
 			ComboBox template = Find<ComboBox>(form, "template");
 			TextBox message = Find<TextBox>(form, "message");

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -174,6 +175,42 @@ namespace AuctionCsvExport.Tests
 			Assert.Equal("03-1111-2222", mainForm.PhoneBox.Text);
 			Assert.Equal("前の値", mainForm.ShipCostBox.Text);
 			Assert.False(form.Visible);
+		}
+
+		[Fact]
+		public void ImportOfAListFileThatIsNotXmlSaysSoAndOffersTheStepsAgain()
+		{
+			MainForm mainForm = TestMainWindow.Create(dir, "seller_test");
+			string old = Path.Combine(dir, "seller_test");
+			Directory.CreateDirectory(old);
+			File.WriteAllText(old + "\\closeitems.xml", "<AuctionList>");
+			File.WriteAllText(old + "\\backupitems.xml", "<AuctionList>");
+			List<string> messages = new List<string>();
+			Type boxType = typeof(Form).Assembly.GetType("System.Windows.Forms.MessageBox+MessageBoxForm");
+			using (ImportForm form = new ImportForm(mainForm))
+			using (Timer timer = new Timer())
+			{
+				// What step 2 leaves once the folder is chosen.
+				Find<TextBox>(form, "oldDataFolder").Text = old;
+				Button start = Find<Button>(form, "startImport");
+				start.Enabled = true;
+				timer.Interval = 100;
+				timer.Tick += (sender, e) => {
+					Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType() == boxType && f.Visible);
+					if (box == null) { return; }
+					messages.Add((string)boxType.GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
+					// The confirmation is answered "Yes".
+					box.DialogResult = DialogResult.Yes;
+				};
+				timer.Start();
+
+				typeof(ImportForm).GetMethod("startImport_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { start, EventArgs.Empty });
+
+				Assert.Equal(2, messages.Count);
+				Assert.StartsWith("リストファイルの読み込みに失敗しました。", messages[1]);
+				Assert.True(start.Enabled);
+			}
+			mainForm.Dispose();
 		}
 
 		[Fact]

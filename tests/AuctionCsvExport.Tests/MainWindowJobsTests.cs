@@ -189,6 +189,13 @@ namespace AuctionCsvExport.Tests
 			// Newest first; each older message is quoted one level deeper.
 			string text = Find<TextBox>(search, "auctionText").Text;
 			Assert.True(text.IndexOf("発送しました") >= 0 && text.IndexOf("発送しました") < text.IndexOf("> 住所は〒１２３４５６７です"), text);
+
+			// The end date filter takes this year's dates.
+			DateTimePicker endDate = Find<DateTimePicker>(search, "auctionFrom");
+			endDate.Checked = true;
+			endDate.Value = DateTime.Now.AddDays(-1).Date;
+			Find<Button>(search, "auctionSearch").PerformClick();
+			Assert.Equal(new[] { "x100000003" }, Column(trades, "auctionColumnAID"));
 			Assert.Empty(dialogs);
 		}
 
@@ -259,6 +266,43 @@ namespace AuctionCsvExport.Tests
 
 			Assert.Equal(new[] { "作成したCSVファイル(佐川e秘伝II用)を開きますか？\r\n\r\n※フォーマットの不備やご要望がございましたらお問合せ下さい。" }, dialogs);
 			Assert.Equal(",06-1111-2222,530-0001,\"大阪府大阪市北区梅田２－４－６\",\"梅田ビル１０１\",,\"佐藤　一郎\",,,,,,,,,,,,,\"腕時計\",,,,," + Environment.NewLine,
+				Encoding.GetEncoding("Shift_JIS").GetString(File.ReadAllBytes(savePath)));
+		}
+
+		[Fact]
+		public void SavingANumberBoxThatHoldsOnlyAMinusSignShowsAnErrorAndStoresNothing()
+		{
+			SelectTrade("x100000001");
+			Get<TextBox>("ShippingCostBox").Text = "-";
+
+			Click("OnRefreshClick"); // 保存
+
+			Assert.Equal(new[] { "入力情報の保存に失敗しました。" }, dialogs);
+			Assert.Equal(0, form.Database.GetItem("x100000001", Partner).shipcost);
+		}
+
+		[Fact]
+		public void AddressCsvFilesThatCannotBeWrittenShowTheError()
+		{
+			// A file name longer than the file system takes.
+			savePath = Path.Combine(dir, new string('a', 300) + ".csv");
+			SelectTrade("x100000001");
+
+			Click("ExportYuPrintCsvClick"); // Webゆうプリ アドレス帳
+			Click("ExportClickPostCsvClick"); // クリックポスト
+
+			Assert.Equal(2, dialogs.Count(d => d.Contains("CSVファイル作成時にエラーが発生しました。")));
+		}
+
+		[Fact]
+		public void WebYupackCsvClosesTheQuotesOfSenderFieldsLeftEmpty()
+		{
+			savePath = Path.Combine(dir, "webyupack.csv");
+			SelectTrade("x100000001");
+
+			Click("ExportWebYupackCsv"); // Webゆうパックプリント
+
+			Assert.Equal("\"1\",\"0\",,,,,\"1\",\"佐藤　一郎\",\"様\",,\"5300001\",\"大阪府\",\"大阪市北区\",\"梅田２－４－６　梅田ビル１０１\",,\"06-1111-2222\",,,\"\",,,,\"\",,,\"\",,\"\",\"\",\"\",\"\",\"\",,\"\",\"腕時計\",,,,,,,,,,,,,,,,,,,,,,,,,,,,,,0,,,,,,,0" + Environment.NewLine,
 				Encoding.GetEncoding("Shift_JIS").GetString(File.ReadAllBytes(savePath)));
 		}
 

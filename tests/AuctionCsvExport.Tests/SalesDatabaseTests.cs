@@ -302,6 +302,34 @@ namespace AuctionCsvExport.Tests
 		}
 
 		[Fact]
+		public void RepairTables_KeepsTheColumnsOfADatabaseUpgradedFromAnOlderDefinition()
+		{
+			// A plain database from before completed_date, manual and bold, which the upgrade adds
+			// after "created".
+			using (SQLiteConnection old = new SQLiteConnection("Data Source=" + Path.Combine(dir, MyId + ".db") + ";Version=3"))
+			{
+				old.Open();
+				using (SQLiteCommand command = old.CreateCommand())
+				{
+					command.CommandText = "CREATE TABLE item(aid TEXT NOT NULL, yid TEXT NOT NULL, sold INT NOT NULL, base_title TEXT NOT NULL, base_price INTEGER NOT NULL, base_quantity INT NOT NULL, endtime DATETIME NOT NULL, rating INT NOT NULL, store INT DEFAULT 0, old INT DEFAULT 0, status INT DEFAULT 0, title TEXT, price INTEGER, quantity INT, unit INT DEFAULT 0, shipping INT DEFAULT -1, shipcost INT DEFAULT 0, shipafter INT DEFAULT 0, shipfree INT DEFAULT 0, payment INT DEFAULT -1, fee INT DEFAULT 0, cost INTEGER DEFAULT 0, shipcode TEXT, custom1 TEXT, custom2 TEXT, custom3 TEXT, memo TEXT, completed INT DEFAULT 0, created DATETIME DEFAULT CURRENT_TIMESTAMP, PRIMARY KEY(aid, yid));"
+						+ "CREATE TABLE message(aid TEXT NOT NULL, yid TEXT NOT NULL, position INT NOT NULL, sender TEXT NOT NULL, subject TEXT NOT NULL, message TEXT, date DATETIME NOT NULL, created DATETIME DEFAULT CURRENT_TIMESTAMP, PRIMARY KEY(aid, yid, position));"
+						+ "CREATE TABLE customer(yid TEXT NOT NULL PRIMARY KEY, name TEXT, zipcode TEXT, address TEXT, tel TEXT, mail TEXT, refusal_eval INT DEFAULT 0, memo TEXT, created DATETIME DEFAULT CURRENT_TIMESTAMP);"
+						+ "CREATE TABLE version(version DATE NOT NULL PRIMARY KEY, installed DATETIME DEFAULT CURRENT_TIMESTAMP);"
+						+ "INSERT INTO version(version) VALUES('2013-06-01');"
+						+ "INSERT INTO item(aid, yid, sold, base_title, base_price, base_quantity, endtime, rating, title, price, quantity, completed, created) VALUES('x100000001', 'buyer_01', 1, '商品', 1000, 1, '2013-06-01 12:00:00', 0, '商品', 1000, 1, 1, '2013-06-02 09:00:00')";
+					command.ExecuteNonQuery();
+				}
+			}
+			Directory.CreateDirectory(Path.Combine(dir, "backup"));
+			SalesDatabase db = OpenDb();
+
+			db.RepairTables();
+
+			AuctionItem item = db.GetItem("x100000001", "buyer_01");
+			Assert.Equal(new object[] { 1, new DateTime(1970, 1, 1), 0, new DateTime(2013, 6, 2, 9, 0, 0) }, new object[] { item.completed, item.completed_date, item.bold, item.created });
+		}
+
+		[Fact]
 		public void GetItemIdsToUpdate_ListsTenNewestFetchedAids()
 		{
 			SalesDatabase db = OpenDb();

@@ -136,11 +136,17 @@ namespace AuctionCsvExport
                 return;
             }
 
-            // The fields are saved only while they still belong to the loaded auction and buyer.
-            // On any mismatch, nothing is written and an error is shown instead.
+            // The fields are saved only while they still belong to the loaded auction and buyer,
+            // and while each number box holds a number (the key filter lets a lone or inner '-'
+            // through). Otherwise nothing is written and an error is shown instead.
             if (OrderInfo.AuctionId == AuctionIdBox.Text 
                 && OrderInfo.UserId == Settings.UserId
-                && Settings.UserId == UserIdBox.Text)
+                && Settings.UserId == UserIdBox.Text
+                && (priceTextBox.Text.Length == 0 || double.TryParse(priceTextBox.Text, out _))
+                && (toDateTextBox.Text.Length == 0 || int.TryParse(toDateTextBox.Text, out _))
+                && (ShippingCostBox.Text.Length == 0 || int.TryParse(ShippingCostBox.Text, out _))
+                && (PaymentFeeBox.Text.Length == 0 || int.TryParse(PaymentFeeBox.Text, out _))
+                && (activeTabNoteTextBox.Text.Length == 0 || int.TryParse(activeTabNoteTextBox.Text, out _)))
             {
                 OrderInfo.title = noteTextBox.Text;
                 // An empty price is stored as 0 and an empty quantity as 1. Empty cost, fee and

@@ -577,15 +577,12 @@ namespace AuctionCsvExport
                     MessageBox.Show("CSVファイルに保存しました。\r\n\r\n" + this.csvSaveDialog.FileName, "CSV出力完了");
                 }
             }
-            catch (IOException ioException)
+            catch (IOException ioException) when (ioException.Message.Contains("別のプロセスで使用されているため"))
             {
                 // This checks for the Japanese system message "in use by another process", so
-                // it only matches on a Japanese-language OS. Any other IOException is
-                // swallowed with no notice at all.
-                if (ioException.Message.Contains("別のプロセスで使用されているため"))
-                {
-                    this.ShowInfoMessage("指定のファイルは別のソフトウェアで開かれているため上書きすることができません。\r\n別名で保存するか、ファイルを開いているソフトウェアを終了してから再度実行して下さい。", "お知らせ");
-                }
+                // it only matches on a Japanese-language OS. Any other IOException goes to the
+                // error window below.
+                this.ShowInfoMessage("指定のファイルは別のソフトウェアで開かれているため上書きすることができません。\r\n別名で保存するか、ファイルを開いているソフトウェアを終了してから再度実行して下さい。", "お知らせ");
             }
             catch (Exception ex)
             {
@@ -644,8 +641,7 @@ namespace AuctionCsvExport
                         // A stored value of "-1" means no shipping method was
                         // chosen, and it is written as "(未選択)". An ID with no
                         // matching row in ShippingMethods gives an empty cell. The
-                        // method name is not quote-doubled, unlike the reader
-                        // columns.
+                        // method name is quote-doubled like the reader columns.
                         if (reader["shipping"].ToString() == "-1")
                         {
                             csv.Append("\"(未選択)\",");
@@ -661,7 +657,7 @@ namespace AuctionCsvExport
                                     break;
                                 }
                             }
-                            csv.Append("\"" + shippingName + "\",");
+                            csv.Append("\"" + shippingName.Replace("\"", "\"\"") + "\",");
                         }
                         csv.Append("\"" + reader["shipcode"].ToString().Replace("\"", "\"\"") + "\",");
                         csv.Append("\"" + reader["title"].ToString().Replace("\"", "\"\"") + "\",");
@@ -716,7 +712,7 @@ namespace AuctionCsvExport
                                     break;
                                 }
                             }
-                            csv.Append("\"" + paymentName + "\",");
+                            csv.Append("\"" + paymentName.Replace("\"", "\"\"") + "\",");
                         }
                         csv.Append("\"" + reader["cost"].ToString().Replace("\"", "\"\"") + "\",");
                         csv.Append("\"" + reader["custom1"].ToString().Replace("\"", "\"\"") + "\",");
@@ -725,6 +721,7 @@ namespace AuctionCsvExport
                         csv.Append("\"" + reader["mail"].ToString().Replace("\"", "\"\"") + "\",");
                         csv.Append("\"" + reader["item_memo"].ToString().Replace("\"", "\"\"") + "\",");
                         csv.AppendLine("\"" + reader["user_memo"].ToString().Replace("\"", "\"\"") + "\"");
+                        reader.Close();
                     }
                 }
             }

@@ -78,6 +78,7 @@ namespace AuctionCsvExport
 								
 								// 電話番号
 								builder.AppendLine("\"" + JapaneseText.FormatPhoneNumber(reader["tel"].ToString()).Replace("\"", "\"\"") + "\"");
+								reader.Close();
 							}
 						}
 					}
@@ -90,13 +91,11 @@ namespace AuctionCsvExport
 					}
 				}
 				
-			} catch (IOException e) {
+			} catch (IOException e) when (e.Message.Contains("別のプロセスで使用されているため")) {
 				// This tests for the Japanese text of the sharing-violation message, so it only
-				// matches when that localized message is present. Any other IOException ends here
-				// and no message is shown.
-				if (e.Message.Contains("別のプロセスで使用されているため")) {
-					ShowInfoMessage("指定のファイルは別のソフトウェアで開かれているため上書きすることができません。\r\n別名で保存するか、ファイルを開いているソフトウェアを終了してから再度実行して下さい。", "お知らせ");
-				}
+				// matches when that localized message is present. Any other IOException goes to
+				// the error window below.
+				ShowInfoMessage("指定のファイルは別のソフトウェアで開かれているため上書きすることができません。\r\n別名で保存するか、ファイルを開いているソフトウェアを終了してから再度実行して下さい。", "お知らせ");
 				
 			} catch (Exception e) {
 				// The error window is modal and is disposed once it closes.
@@ -211,17 +210,17 @@ namespace AuctionCsvExport
 								builder.Append(AppConfig.YamatoName != "" ? AppConfig.YamatoName + ",,," : "[依頼主名],,,");
 								
 								// 品名
-								string title = reader["title"].ToString().Replace("\"", "\"\"");
-								// Quotes are doubled before the split, so the lengths count the
-								// doubled quotes. Above 50 characters, only the first two
+								string title = reader["title"].ToString();
+								// Quotes are doubled in each piece after the split, so no doubled
+								// pair is cut apart. Above 50 characters, only the first two
 								// 25-character pieces are written. For example, a 60-character
 								// title gives 25 + 25, and the last 10 are not written.
 								if (title.Length > 50) {
-									builder.Append("\"" + title.Substring(0, 25) + "\",,\"" + title.Substring(25, 25) + "\",,,,,,,,,,");
+									builder.Append("\"" + title.Substring(0, 25).Replace("\"", "\"\"") + "\",,\"" + title.Substring(25, 25).Replace("\"", "\"\"") + "\",,,,,,,,,,");
 								} else if (title.Length > 25) {
-									builder.Append("\"" + title.Substring(0, 25) + "\",,\"" + title.Substring(25) + "\",,,,,,,,,,");
+									builder.Append("\"" + title.Substring(0, 25).Replace("\"", "\"\"") + "\",,\"" + title.Substring(25).Replace("\"", "\"\"") + "\",,,,,,,,,,");
 								} else {
-									builder.Append("\"" + title + "\",,,,,,,,,,,,");
+									builder.Append("\"" + title.Replace("\"", "\"\"") + "\",,,,,,,,,,,,");
 								}
 								
 								// 請求先顧客コード
@@ -229,6 +228,7 @@ namespace AuctionCsvExport
 								
 								// 運賃管理番号
 								builder.AppendLine(AppConfig.YamatoCode != "" ? "\"" + AppConfig.YamatoCode + "\"" : "[運賃管理番号]");
+								reader.Close();
 							}
 						}
 					}
@@ -239,10 +239,8 @@ namespace AuctionCsvExport
 					}
 				}
 				
-			} catch (IOException e) {
-				if (e.Message.Contains("別のプロセスで使用されているため")) {
-					ShowInfoMessage("指定のファイルは別のソフトウェアで開かれているため上書きすることができません。\r\n別名で保存するか、ファイルを開いているソフトウェアを終了してから再度実行して下さい。", "お知らせ");
-				}
+			} catch (IOException e) when (e.Message.Contains("別のプロセスで使用されているため")) {
+				ShowInfoMessage("指定のファイルは別のソフトウェアで開かれているため上書きすることができません。\r\n別名で保存するか、ファイルを開いているソフトウェアを終了してから再度実行して下さい。", "お知らせ");
 				
 			} catch (Exception e) {
 				ExceptionForm w = new ExceptionForm(e, "CSVファイル作成時にエラーが発生しました。");
@@ -329,6 +327,7 @@ namespace AuctionCsvExport
 								// お届け先名
 								// 敬称
 								builder.AppendLine("\"" + reader["name"].ToString().Replace("\"", "\"\"") + "\",,様");
+								reader.Close();
 							}
 						}
 					}
@@ -339,10 +338,8 @@ namespace AuctionCsvExport
 					}
 				}
 				
-			} catch (IOException e) {
-				if (e.Message.Contains("別のプロセスで使用されているため")) {
-					ShowInfoMessage("指定のファイルは別のソフトウェアで開かれているため上書きすることができません。\r\n別名で保存するか、ファイルを開いているソフトウェアを終了してから再度実行して下さい。", "お知らせ");
-				}
+			} catch (IOException e) when (e.Message.Contains("別のプロセスで使用されているため")) {
+				ShowInfoMessage("指定のファイルは別のソフトウェアで開かれているため上書きすることができません。\r\n別名で保存するか、ファイルを開いているソフトウェアを終了してから再度実行して下さい。", "お知らせ");
 				
 			} catch (Exception e) {
 				ExceptionForm w = new ExceptionForm(e, "CSVファイル作成時にエラーが発生しました。");
@@ -500,6 +497,7 @@ namespace AuctionCsvExport
 								
 								// 依頼主メールアドレス
 								builder.AppendLine("\"" + (AppConfig.YupackMail != "" ? AppConfig.YupackMail + "\"" : "[依頼主メールアドレス]\""));
+								reader.Close();
 							}
 						}
 					}
@@ -510,10 +508,8 @@ namespace AuctionCsvExport
 					}
 				}
 				
-			} catch (IOException e) {
-				if (e.Message.Contains("別のプロセスで使用されているため")) {
-					ShowInfoMessage("指定のファイルは別のソフトウェアで開かれているため上書きすることができません。\r\n別名で保存するか、ファイルを開いているソフトウェアを終了してから再度実行して下さい。", "お知らせ");
-				}
+			} catch (IOException e) when (e.Message.Contains("別のプロセスで使用されているため")) {
+				ShowInfoMessage("指定のファイルは別のソフトウェアで開かれているため上書きすることができません。\r\n別名で保存するか、ファイルを開いているソフトウェアを終了してから再度実行して下さい。", "お知らせ");
 				
 			} catch (Exception e) {
 				ExceptionForm w = new ExceptionForm(e, "CSVファイル作成時にエラーが発生しました。");

@@ -101,6 +101,7 @@ namespace AuctionCsvExport
                                     stringBuilder.Append("\"" + singleLineTitle.Replace("\"", "\"\"") + "\",,,,,");
                                 }
                                 stringBuilder.AppendLine("");
+                                auctionDataReader.Close();
                             }
                         }
                     }
@@ -111,12 +112,9 @@ namespace AuctionCsvExport
                     }
                 }
             }
-            catch (IOException ioException)
+            catch (IOException ioException) when (ioException.Message.Contains("別のプロセスで使用されているため"))
             {
-                if (ioException.Message.Contains("別のプロセスで使用されているため"))
-                {
-                    ShowInfoMessage("指定のファイルは別のソフトウェアで開かれているため上書きすることができません。\r\n別名で保存するか、ファイルを開いているソフトウェアを終了してから再度実行して下さい。", "お知らせ");
-                }
+                ShowInfoMessage("指定のファイルは別のソフトウェアで開かれているため上書きすることができません。\r\n別名で保存するか、ファイルを開いているソフトウェアを終了してから再度実行して下さい。", "お知らせ");
             }
             catch (Exception exception1)
             {
@@ -179,6 +177,7 @@ namespace AuctionCsvExport
                                 //名前処理
                                 singleLineName = JapaneseText.ToFullWidth(auctionDataReader["name"].ToString().Replace(" ", "　"));
                                 stringBuilder.AppendLine("\"" + singleLineName.Replace("\"", "\"\"") + "\",,");
+                                auctionDataReader.Close();
                             }
                         }
                     }
@@ -189,12 +188,9 @@ namespace AuctionCsvExport
                     }
                 }
             }
-            catch (IOException ioException)
+            catch (IOException ioException) when (ioException.Message.Contains("別のプロセスで使用されているため"))
             {
-                if (ioException.Message.Contains("別のプロセスで使用されているため"))
-                {
-                    ShowInfoMessage("指定のファイルは別のソフトウェアで開かれているため上書きすることができません。\r\n別名で保存するか、ファイルを開いているソフトウェアを終了してから再度実行して下さい。", "お知らせ");
-                }
+                ShowInfoMessage("指定のファイルは別のソフトウェアで開かれているため上書きすることができません。\r\n別名で保存するか、ファイルを開いているソフトウェアを終了してから再度実行して下さい。", "お知らせ");
             }
             catch (Exception exception1)
             {
@@ -242,6 +238,7 @@ namespace AuctionCsvExport
         {
             SalesReportForm editConfigForm = new SalesReportForm(this);
             editConfigForm.ShowDialog();
+            editConfigForm.Dispose();
         }
 
         private void SelectWordAtCaret(object @as, EventArgs by)
@@ -383,8 +380,8 @@ namespace AuctionCsvExport
 
                                 if (matchResult.Success)
                                 {
-                                    stringBuilder.Append("\"" + matchResult.Groups["PREF"].Value.Trim() + "\",");
-                                    stringBuilder.Append("\"" + matchResult.Groups["CITY"].Value.Trim() + "\",");
+                                    stringBuilder.Append("\"" + JapaneseText.ToFullWidth(matchResult.Groups["PREF"].Value.Trim()).Replace("\"", "\"\"") + "\",");
+                                    stringBuilder.Append("\"" + JapaneseText.ToFullWidth(matchResult.Groups["CITY"].Value.Trim()).Replace("\"", "\"\"") + "\",");
                                     if (matchResult.Groups["BANTI"].Value.Trim().Contains("\r\n"))
                                     {
                                         String[] arrayAddressBanti = matchResult.Groups["BANTI"].Value.Replace("\r\n", "\n").Split('\n');
@@ -463,8 +460,8 @@ namespace AuctionCsvExport
                                 //メールアドレス
                                 stringBuilder.Append("\"" + auctionDataReader["mail"].ToString().Replace("\"", "") + "\",,,,");
                                 //発送者情報
-                                stringBuilder.Append("\"" + (this.AppConfig.YupackName1 != "" ? JapaneseText.ToFullWidth(this.AppConfig.YupackName1) + "\",,," : ",,,"));
-                                stringBuilder.Append("\"" + (this.AppConfig.YupackZip != "" ? JapaneseText.NormalizeDigits(this.AppConfig.YupackZip).Replace("-", "") + "\"," : ","));
+                                stringBuilder.Append("\"" + (this.AppConfig.YupackName1 != "" ? JapaneseText.ToFullWidth(this.AppConfig.YupackName1) + "\",,," : "\",,,"));
+                                stringBuilder.Append("\"" + (this.AppConfig.YupackZip != "" ? JapaneseText.NormalizeDigits(this.AppConfig.YupackZip).Replace("-", "") + "\"," : "\","));
                                 matchResult = Regex.Match(this.AppConfig.YupackAddress1, @"^(?<PREF>.+?[都道府県])(?<CITY>.+?)$", RegexOptions.Compiled | RegexOptions.Singleline);
                                 if (matchResult.Success)
                                 {
@@ -484,12 +481,13 @@ namespace AuctionCsvExport
                                 //品名表示が20文字を超える場合は切り捨てる
                                 if (auctionDataReader["title"].ToString().Trim().Length > 20)
                                 {
-                                    stringBuilder.AppendLine("\"" + JapaneseText.ToFullWidth(auctionDataReader["title"].ToString()).Substring(0, 20).Replace("\"", "\"\"") + "\",,,,,,,,,,,,,,,,,,,,,,,,,,,,,,0,,,,,,,0");
+                                    stringBuilder.AppendLine("\"" + JapaneseText.ToFullWidth(auctionDataReader["title"].ToString().Trim()).Substring(0, 20).Replace("\"", "\"\"") + "\",,,,,,,,,,,,,,,,,,,,,,,,,,,,,,0,,,,,,,0");
                                 }
                                 else
                                 {
-                                    stringBuilder.AppendLine("\"" + JapaneseText.ToFullWidth(auctionDataReader["title"].ToString()).Replace("\"", "\"\"") + "\",,,,,,,,,,,,,,,,,,,,,,,,,,,,,,0,,,,,,,0");
+                                    stringBuilder.AppendLine("\"" + JapaneseText.ToFullWidth(auctionDataReader["title"].ToString().Trim()).Replace("\"", "\"\"") + "\",,,,,,,,,,,,,,,,,,,,,,,,,,,,,,0,,,,,,,0");
                                 }
+                                auctionDataReader.Close();
                             }
                         }
                     }
@@ -500,12 +498,9 @@ namespace AuctionCsvExport
                     }
                 }
             }
-            catch (IOException ioException)
+            catch (IOException ioException) when (ioException.Message.Contains("別のプロセスで使用されているため"))
             {
-                if (ioException.Message.Contains("別のプロセスで使用されているため"))
-                {
-                    ShowInfoMessage("指定のファイルは別のソフトウェアで開かれているため上書きすることができません。\r\n別名で保存するか、ファイルを開いているソフトウェアを終了してから再度実行して下さい。", "お知らせ");
-                }
+                ShowInfoMessage("指定のファイルは別のソフトウェアで開かれているため上書きすることができません。\r\n別名で保存するか、ファイルを開いているソフトウェアを終了してから再度実行して下さい。", "お知らせ");
             }
             catch (Exception exception1)
             {

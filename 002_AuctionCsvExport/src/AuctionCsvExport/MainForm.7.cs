@@ -992,12 +992,9 @@ namespace AuctionCsvExport
 				}
 				ShowInfoMessage(count.ToString() + "件の追跡番号を取り込みました。", "インポート完了");
 			}
-			catch (IOException ioException)
+			catch (IOException ioException) when (ioException.Message.Contains("別のプロセスで使用されているため"))
 			{
-				if (ioException.Message.Contains("別のプロセスで使用されているため"))
-				{
-					ShowInfoMessage("指定のファイルは別のソフトウェアで開かれているため読み込むことができません。\r\nファイルを開いているソフトウェアを終了してから再度実行して下さい。", "お知らせ");
-				}
+				ShowInfoMessage("指定のファイルは別のソフトウェアで開かれているため読み込むことができません。\r\nファイルを開いているソフトウェアを終了してから再度実行して下さい。", "お知らせ");
 			}
 			catch (Exception ex)
 			{

@@ -48,8 +48,8 @@ namespace AuctionCsvExport
                                         Match match = Regex.Match(input, @"^(?<PREF>.+?[都道府県])(?<CITY>(余市町|田村市|玉村町|東村山市|武蔵村山市|羽村市|十日町市|上市町|野々市市|大町市|四日市市|下市町|廿日市市|大町町|大村市|.+?市.+?区|.+?[市町村]|.+?区))(?<BANTI>.+?)$", RegexOptions.Compiled | RegexOptions.Singleline);
                                         if (match.Success)
                                         {
-                                            builder.Append("\"" + match.Groups["PREF"].Value.Trim() + "\",");
-                                            builder.Append("\"" + match.Groups["CITY"].Value.Trim() + "\",");
+                                            builder.Append("\"" + JapaneseText.ToFullWidth(match.Groups["PREF"].Value.Trim()).Replace("\"", "\"\"") + "\",");
+                                            builder.Append("\"" + JapaneseText.ToFullWidth(match.Groups["CITY"].Value.Trim()).Replace("\"", "\"\"") + "\",");
                                             if (match.Groups["BANTI"].Value.Trim().Contains("\r\n"))
                                             {
                                                 string[] strArray = match.Groups["BANTI"].Value.Replace("\r\n", "\n").Split(new char[] { '\n' });
@@ -129,6 +129,7 @@ namespace AuctionCsvExport
                                         }
                                         builder.Append("\"" + JapaneseText.FormatPhoneNumber(reader["tel"].ToString()).Replace("\"", "") + "\",");
                                         builder.AppendLine("\"" + reader["mail"].ToString().Replace("\"", "") + "\",0,,,,,,");
+                                        reader.Close();
                                     }
                                 }
                             }
@@ -139,12 +140,9 @@ namespace AuctionCsvExport
                             }
                         }
                     }
-                    catch (IOException exception)
+                    catch (IOException exception) when (exception.Message.Contains("別のプロセスで使用されているため"))
                     {
-                        if (exception.Message.Contains("別のプロセスで使用されているため"))
-                        {
-                            this.ShowInfoMessage("指定のファイルは別のソフトウェアで開かれているため上書きすることができません。\r\n別名で保存するか、ファイルを開いているソフトウェアを終了してから再度実行して下さい。", "お知らせ");
-                        }
+                        this.ShowInfoMessage("指定のファイルは別のソフトウェアで開かれているため上書きすることができません。\r\n別名で保存するか、ファイルを開いているソフトウェアを終了してから再度実行して下さい。", "お知らせ");
                     }
                     catch (Exception exception2)
                     {
@@ -187,7 +185,7 @@ namespace AuctionCsvExport
                                         Match match = Regex.Match(input, @"^(?<PREF>.+?[都道府県])(?<CITY>(余市町|田村市|玉村町|東村山市|武蔵村山市|羽村市|十日町市|上市町|野々市市|大町市|四日市市|下市町|廿日市市|大町町|大村市|.+?市.+?区|.+?[市町村]|.+?区))(?<BANTI>.+?)$", RegexOptions.Compiled | RegexOptions.Singleline);
                                         if (match.Success)
                                         {
-                                            builder.Append("\"" + match.Groups["PREF"].Value.Trim() + match.Groups["CITY"].Value.Trim() + "\",");
+                                            builder.Append("\"" + (match.Groups["PREF"].Value.Trim() + match.Groups["CITY"].Value.Trim()).Replace("\"", "\"\"") + "\",");
                                             string[] strArray = match.Groups["BANTI"].Value.Replace("\r\n", "\n").Split(new char[] { '\n' });
                                             if (((strArray.Length == 3) && (strArray[0].Length <= 20)) && ((strArray[1].Length <= 20) && (strArray[2].Length <= 20)))
                                             {
@@ -257,6 +255,7 @@ namespace AuctionCsvExport
                                             }
                                         }
                                         builder.AppendLine("\"" + reader["title"].ToString().Replace("\"", "\"\"") + "\"");
+                                        reader.Close();
                                     }
                                 }
                             }
@@ -267,12 +266,9 @@ namespace AuctionCsvExport
                             }
                         }
                     }
-                    catch (IOException exception)
+                    catch (IOException exception) when (exception.Message.Contains("別のプロセスで使用されているため"))
                     {
-                        if (exception.Message.Contains("別のプロセスで使用されているため"))
-                        {
-                            this.ShowInfoMessage("指定のファイルは別のソフトウェアで開かれているため上書きすることができません。\r\n別名で保存するか、ファイルを開いているソフトウェアを終了してから再度実行して下さい。", "お知らせ");
-                        }
+                        this.ShowInfoMessage("指定のファイルは別のソフトウェアで開かれているため上書きすることができません。\r\n別名で保存するか、ファイルを開いているソフトウェアを終了してから再度実行して下さい。", "お知らせ");
                     }
                     catch (Exception exception2)
                     {
@@ -311,6 +307,8 @@ namespace AuctionCsvExport
                 object obj3 = key2.GetValue(str);
                 if (((obj2 != null) && (obj3 != null)) && (((int)obj2) == (major * 0x3e8)))
                 {
+                    key.Close();
+                    key2.Close();
                     return;
                 }
                 if (major < 11)

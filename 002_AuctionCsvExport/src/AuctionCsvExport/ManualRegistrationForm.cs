@@ -501,8 +501,10 @@ namespace AuctionCsvExport
                     return;
                 }
             }
-
-            MessageBox.Show("取得漏れの可能性があるオークションは見つかりませんでした。", "調査完了", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            else
+            {
+                MessageBox.Show("取得漏れの可能性があるオークションは見つかりませんでした。", "調査完了", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            }
 
             this.pageType = ParseMode.Idle;
 

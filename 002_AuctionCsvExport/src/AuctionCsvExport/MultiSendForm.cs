@@ -207,8 +207,8 @@ namespace AuctionCsvExport
 			double totalPaymentValue;
 
 			// Full-width brackets are normalized first, so a template works with either［tag］or
-			// [tag]. Any exception inside this block, such as an offset too large for int, makes
-			// the whole message empty.
+			// [tag]. Any exception inside this block, such as an offset too large for int, is
+			// shown and passed on, so the caller marks the row as failed and posts nothing.
 			try {
 				txt = txt.Replace("［", "[");
 				txt = txt.Replace("］", "]");
@@ -314,7 +314,7 @@ namespace AuctionCsvExport
 				}
 
 				// 複商品系
-				if (txt.Contains("[複数商品名]") || txt.Contains("[複数商品URL]") || txt.Contains("[複ID付商品名]") || txt.Contains("[複価格付商品名]") || txt.Contains("[複ID価格付商品名]") || txt.Contains("[合計落札価格]") || txt.Contains("[合計入金金額]")) {
+				if (txt.Contains("[複数商品名]") || txt.Contains("[複数商品URL]") || txt.Contains("[複ID付商品名]") || txt.Contains("[複価格付商品名]") || txt.Contains("[複ID価格付商品名]") || txt.Contains("[合計落札価格") || txt.Contains("[合計入金金額") || txt.Contains("[合計落札数]") || txt.Contains("[合計商品数]")) {
 					lists = new StringBuilder[] { new StringBuilder(), new StringBuilder(), new StringBuilder(), new StringBuilder(), new StringBuilder() };
 					totalPrice = 0;
 					totalQuantity = 0;
@@ -393,7 +393,7 @@ namespace AuctionCsvExport
 
 			} catch {
 				MessageBox.Show("メッセージの生成に失敗しました。", "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
-				return "";
+				throw;
 			}
 
 			return txt;

@@ -181,6 +181,7 @@ public class RatingForm : Form
         }
         catch
         {
+            MessageBox.Show("評価の投稿に失敗しました。", "エラー", MessageBoxButtons.OK, MessageBoxIcon.Hand);
         }
     }
 

@@ -191,7 +191,7 @@ namespace AuctionCsvExport
 			strQuery.Append("WHERE 1");
 			if( messageKeyword.Text != "" )
 			{
-				strQuery.Append(" AND message LIKE '%" + messageKeyword.Text.Replace("'", "''").Replace("%", "^%") + "%' ESCAPE '^'");
+				strQuery.Append(" AND message LIKE '%" + messageKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'");
 			}
 			
 			if( exceptSender.Checked == true )
@@ -272,39 +272,39 @@ namespace AuctionCsvExport
 				switch(auctionParam.SelectedIndex)
 				{
 					case 0:
-						strQuery.Append(" AND base_title LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("%", "^%") + "%' ESCAPE '^'");
+						strQuery.Append(" AND base_title LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'");
 						break;
 					case 1:
-						strQuery.Append(" AND aid        LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("%", "^%") + "%' ESCAPE '^'");
+						strQuery.Append(" AND aid        LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'");
 						break;
 					case 2:
-						strQuery.Append(" AND yid        LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("%", "^%") + "%' ESCAPE '^'");
+						strQuery.Append(" AND yid        LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'");
 						break;
 					case 3:
-						strQuery.Append(" AND shipcode   LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("%", "^%") + "%' ESCAPE '^'");
+						strQuery.Append(" AND shipcode   LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'");
 						break;
 					case 4:
-						strQuery.Append(" AND custom1    LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("%", "^%") + "%' ESCAPE '^'");
+						strQuery.Append(" AND custom1    LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'");
 						break;
 					case 5:
-						strQuery.Append(" AND custom2    LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("%", "^%") + "%' ESCAPE '^'");
+						strQuery.Append(" AND custom2    LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'");
 						break;
 					case 6:
-						strQuery.Append(" AND custom3    LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("%", "^%") + "%' ESCAPE '^'");
+						strQuery.Append(" AND custom3    LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'");
 						break;
 					case 7:
-						strQuery.Append(" AND memo       LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("%", "^%") + "%' ESCAPE '^'");
+						strQuery.Append(" AND memo       LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'");
 						break;
 					default:
 						strQuery.Append(" AND (");
-						strQuery.Append("base_title LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("%", "^%") + "%' ESCAPE '^' OR ");
-						strQuery.Append("aid LIKE '%"        + auctionKeyword.Text.Replace("'", "''").Replace("%", "^%") + "%' ESCAPE '^' OR ");
-						strQuery.Append("yid LIKE '%"        + auctionKeyword.Text.Replace("'", "''").Replace("%", "^%") + "%' ESCAPE '^' OR ");
-						strQuery.Append("shipcode LIKE '%"   + auctionKeyword.Text.Replace("'", "''").Replace("%", "^%") + "%' ESCAPE '^' OR ");
-						strQuery.Append("custom1 LIKE '%"     + auctionKeyword.Text.Replace("'", "''").Replace("%", "^%") + "%' ESCAPE '^' OR ");
-						strQuery.Append("custom2 LIKE '%"     + auctionKeyword.Text.Replace("'", "''").Replace("%", "^%") + "%' ESCAPE '^' OR ");
-						strQuery.Append("custom3 LIKE '%"     + auctionKeyword.Text.Replace("'", "''").Replace("%", "^%") + "%' ESCAPE '^' OR ");
-						strQuery.Append("memo LIKE '%"       + auctionKeyword.Text.Replace("'", "''").Replace("%", "^%") + "%' ESCAPE '^')");
+						strQuery.Append("base_title LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^' OR ");
+						strQuery.Append("aid LIKE '%"        + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^' OR ");
+						strQuery.Append("yid LIKE '%"        + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^' OR ");
+						strQuery.Append("shipcode LIKE '%"   + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^' OR ");
+						strQuery.Append("custom1 LIKE '%"     + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^' OR ");
+						strQuery.Append("custom2 LIKE '%"     + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^' OR ");
+						strQuery.Append("custom3 LIKE '%"     + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^' OR ");
+						strQuery.Append("memo LIKE '%"       + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^')");
 						break;
 				}
 			}
@@ -380,34 +380,34 @@ namespace AuctionCsvExport
                 switch (customerParam.SelectedIndex)
                 {
                     case 0:
-                        sqlWhere = "WHERE yid LIKE '%" + customerKeyword.Text.Replace("'", "''").Replace("%", "^%") + "%' ESCAPE '^'";
+                        sqlWhere = "WHERE yid LIKE '%" + customerKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'";
                         break;
                     case 1:
-                        sqlWhere = "WHERE name LIKE '%" + customerKeyword.Text.Replace("'", "''").Replace("%", "^%") + "%' ESCAPE '^'";
+                        sqlWhere = "WHERE name LIKE '%" + customerKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'";
                         break;
                     case 2:
-                        sqlWhere = "WHERE zipcode LIKE '%" + customerKeyword.Text.Replace("'", "''").Replace("%", "^%") + "%' ESCAPE '^'";
+                        sqlWhere = "WHERE zipcode LIKE '%" + customerKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'";
                         break;
                     case 3:
-                        sqlWhere = "WHERE address LIKE '%" + customerKeyword.Text.Replace("'", "''").Replace("%", "^%") + "%' ESCAPE '^'";
+                        sqlWhere = "WHERE address LIKE '%" + customerKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'";
                         break;
                     case 4:
-                        sqlWhere = "WHERE tel LIKE '%" + customerKeyword.Text.Replace("'", "''").Replace("%", "^%") + "%' ESCAPE '^'";
+                        sqlWhere = "WHERE tel LIKE '%" + customerKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'";
                         break;
                     case 5:
-                        sqlWhere = "WHERE mail LIKE '%" + customerKeyword.Text.Replace("'", "''").Replace("%", "^%") + "%' ESCAPE '^'";
+                        sqlWhere = "WHERE mail LIKE '%" + customerKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'";
                         break;
                     case 6:
-                        sqlWhere = "WHERE memo LIKE '%" + customerKeyword.Text.Replace("'", "''").Replace("%", "^%") + "%' ESCAPE '^'";
+                        sqlWhere = "WHERE memo LIKE '%" + customerKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'";
                         break;
                     default:
-                        sqlWhere = "WHERE yid LIKE '%"      + customerKeyword.Text.Replace("'", "''").Replace("%", "^%") + "%' ESCAPE '^' OR " +
-                                          "name LIKE '%"     + customerKeyword.Text.Replace("'", "''").Replace("%", "^%") + "%' ESCAPE '^' OR " +
-                                          "zipcode LIKE '%"   + customerKeyword.Text.Replace("'", "''").Replace("%", "^%") + "%' ESCAPE '^' OR " +
-                                          "address LIKE '%"   + customerKeyword.Text.Replace("'", "''").Replace("%", "^%") + "%' ESCAPE '^' OR " +
-                                          "tel LIKE '%"       + customerKeyword.Text.Replace("'", "''").Replace("%", "^%") + "%' ESCAPE '^' OR " +
-                                          "mail LIKE '%"      + customerKeyword.Text.Replace("'", "''").Replace("%", "^%") + "%' ESCAPE '^' OR " +
-                                          "memo LIKE '%"     + customerKeyword.Text.Replace("'", "''").Replace("%", "^%") + "%' ESCAPE '^'";
+                        sqlWhere = "WHERE yid LIKE '%"      + customerKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^' OR " +
+                                          "name LIKE '%"     + customerKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^' OR " +
+                                          "zipcode LIKE '%"   + customerKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^' OR " +
+                                          "address LIKE '%"   + customerKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^' OR " +
+                                          "tel LIKE '%"       + customerKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^' OR " +
+                                          "mail LIKE '%"      + customerKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^' OR " +
+                                          "memo LIKE '%"     + customerKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'";
                         break;
                 }
             }
@@ -1532,19 +1532,19 @@ namespace AuctionCsvExport
             // auctionTo
             // 
             this.auctionTo.Location = new System.Drawing.Point(261, 90);
-            this.auctionTo.MaxDate = new System.DateTime(2020, 12, 31, 0, 0, 0, 0);
+            this.auctionTo.MaxDate = new System.DateTime(2030, 12, 31, 0, 0, 0, 0);
             this.auctionTo.MinDate = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.auctionTo.Name = "auctionTo";
             this.auctionTo.Size = new System.Drawing.Size(121, 19);
             this.auctionTo.TabIndex = 10;
-            this.auctionTo.Value = new System.DateTime(2020, 12, 31, 0, 0, 0, 0);
+            this.auctionTo.Value = new System.DateTime(2030, 12, 31, 0, 0, 0, 0);
             this.auctionTo.Visible = false;
             // 
             // auctionFrom
             // 
             this.auctionFrom.Checked = false;
             this.auctionFrom.Location = new System.Drawing.Point(95, 89);
-            this.auctionFrom.MaxDate = new System.DateTime(2020, 12, 31, 0, 0, 0, 0);
+            this.auctionFrom.MaxDate = new System.DateTime(2030, 12, 31, 0, 0, 0, 0);
             this.auctionFrom.MinDate = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.auctionFrom.Name = "auctionFrom";
             this.auctionFrom.ShowCheckBox = true;

@@ -423,11 +423,9 @@ namespace AuctionCsvExport {
                 }
 
                 // The pending-item lookup runs only when a template uses one of these tags.
-                // [合計落札数] and [合計商品数] are replaced only inside this block, so on their own they
-                // stay as literal text.
                 if (message.Contains("[複数商品名]") || message.Contains("[複数商品URL]") || message.Contains("[複ID付商品名]") ||
-                    message.Contains("[複価格付商品名]") || message.Contains("[複ID価格付商品名]") || message.Contains("[合計落札価格]") ||
-                    message.Contains("[合計入金金額]")) {
+                    message.Contains("[複価格付商品名]") || message.Contains("[複ID価格付商品名]") || message.Contains("[合計落札価格") ||
+                    message.Contains("[合計入金金額") || message.Contains("[合計落札数]") || message.Contains("[合計商品数]")) {
                     StringBuilder[] sb = { new StringBuilder(), new StringBuilder(), new StringBuilder(), new StringBuilder(), new StringBuilder() };
                     long sum = 0;
                     int qua = 0;

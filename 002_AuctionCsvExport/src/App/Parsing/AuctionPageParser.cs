@@ -575,12 +575,13 @@ namespace App.Parsing
         /// </summary>
         public static string UnescapeHtml(string Content)
         {
-            Content = Content.Replace("&amp;", "&");
+            // "&amp;" is decoded last, so "&amp;lt;" becomes "&lt;" and not "<".
             Content = Content.Replace("&quot;", "\"");
             Content = Content.Replace("&apos;", "'");
             Content = Content.Replace("&lt;", "<");
             Content = Content.Replace("&gt;", ">");
             Content = Content.Replace("&nbsp;", " ");
+            Content = Content.Replace("&amp;", "&");
             return Content;
         }
 

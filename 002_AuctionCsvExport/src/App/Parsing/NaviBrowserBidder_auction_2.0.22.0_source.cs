@@ -419,6 +419,7 @@ namespace WelvaTix.NaviBrowser.Data
             // LAST_INSERT_ROWID is per connection, so the query runs on the adapter's own
             // connection, immediately after its INSERT.
             e.Row[ 0 ] = cmd.ExecuteScalar().ToString();
+            cmd.Dispose();
             System.Console.WriteLine( e.Row[ 0 ].ToString() );
         }
 

@@ -251,7 +251,7 @@ namespace WelvaTix.NaviBrowser.Data
                 {
                     sQLiteCommand.CommandText = "CREATE TABLE item2(aid TEXT NOT NULL, yid TEXT NOT NULL, sold INT NOT NULL, base_title TEXT NOT NULL, base_price INTEGER NOT NULL, base_quantity INT NOT NULL, endtime DATETIME NOT NULL, rating INT NOT NULL, store INT DEFAULT 0, old INT DEFAULT 0, status INT DEFAULT 0, title TEXT, price INTEGER, quantity INT, unit INT DEFAULT 0, shipping INT DEFAULT -1, shipcost INT DEFAULT 0, shipafter INT DEFAULT 0, shipfree INT DEFAULT 0, payment INT DEFAULT -1, fee INT DEFAULT 0, cost INTEGER DEFAULT 0, shipcode TEXT, custom1 TEXT, custom2 TEXT, custom3 TEXT, memo TEXT, completed INT DEFAULT 0, completed_date DATETIME DEFAULT '1970-01-01', manual INT DEFAULT 0, bold INT DEFAULT 0, created DATETIME DEFAULT CURRENT_TIMESTAMP, PRIMARY KEY(aid, yid))";
                     sQLiteCommand.ExecuteNonQuery();
-                    sQLiteCommand.CommandText = "INSERT OR IGNORE INTO item2 SELECT * FROM item";
+                    sQLiteCommand.CommandText = "INSERT OR IGNORE INTO item2 SELECT aid, yid, sold, base_title, base_price, base_quantity, endtime, rating, store, old, status, title, price, quantity, unit, shipping, shipcost, shipafter, shipfree, payment, fee, cost, shipcode, custom1, custom2, custom3, memo, completed, completed_date, manual, bold, created FROM item";
                     sQLiteCommand.ExecuteNonQuery();
                     sQLiteCommand.CommandText = "DROP TABLE item";
                     sQLiteCommand.ExecuteNonQuery();
@@ -407,6 +407,7 @@ namespace WelvaTix.NaviBrowser.Data
                 SQLiteDataReader sQLiteDataReader = sQLiteCommand.ExecuteReader();
                 if (!sQLiteDataReader.Read())
                 {
+                    sQLiteDataReader.Dispose();
                     return null;
                 }
                 return sQLiteDataReader;

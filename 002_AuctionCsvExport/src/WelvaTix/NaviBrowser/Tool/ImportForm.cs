@@ -183,15 +183,29 @@ namespace WelvaTix.NaviBrowser.Tool
 				// The XmlSerializer for AuctionList is created once and reused for
 				// backupitems.xml. It is then replaced by one for Information before the per-item
 				// files are read.
-				fs = new FileStream(folder + "\\closeitems.xml", FileMode.Open);
-				wonItems = (AuctionList)s.Deserialize(fs);
-				fs.Close();
+				try
+				{
+					using (fs = new FileStream(folder + "\\closeitems.xml", FileMode.Open))
+					{
+						wonItems = (AuctionList)s.Deserialize(fs);
+					}
 
-				logArea.AppendText("[取引完了リスト] " + folder + "\\backupitems.xml\r\n");
+					logArea.AppendText("[取引完了リスト] " + folder + "\\backupitems.xml\r\n");
 
-				fs = new FileStream(folder + "\\backupitems.xml", FileMode.Open);
-				backupItems = (AuctionList)s.Deserialize(fs);
-				fs.Close();
+					using (fs = new FileStream(folder + "\\backupitems.xml", FileMode.Open))
+					{
+						backupItems = (AuctionList)s.Deserialize(fs);
+					}
+				}
+				catch (Exception ex)
+				{
+					// Nothing is stored when a list can't be read, and the steps are offered again.
+					MessageBox.Show("リストファイルの読み込みに失敗しました。\r\n" + ex.Message, "ファイル読み込みエラー", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+					isOverride.Enabled = true;
+					selectFolder.Enabled = true;
+					startImport.Enabled = true;
+					return;
+				}
 
 				// 取引データ読み込み用にXMLシリアライズのインスタンスを再定義する
 				s = new XmlSerializer(typeof(Information));
@@ -253,9 +267,11 @@ namespace WelvaTix.NaviBrowser.Tool
 							{
 								logArea.AppendText("[取引データ(" + i + "/" + total + ")] " + folder + "\\" + ai.AucId + ".info\r\n");
 
-								fs = new FileStream(folder + "\\" + ai.AucId + ".info", FileMode.Open);
-								Information info = (Information)s.Deserialize(fs);
-								fs.Close();
+								Information info;
+								using (fs = new FileStream(folder + "\\" + ai.AucId + ".info", FileMode.Open))
+								{
+									info = (Information)s.Deserialize(fs);
+								}
 
 								auction.title = info.Name;
 								auction.price = info.AucPrice;
@@ -268,11 +284,8 @@ namespace WelvaTix.NaviBrowser.Tool
 								auction.custom3 = info.Custom3;
 								auction.memo = info.Memo.Replace("<br>", "\r\n");
 
-								// The auction is added before the buyer fields are read. An
-								// exception after this point leaves the auction in the list
-								// without its buyer.
-								auctions.Add(auction);
-
+								// The auction is added together with its buyer once every field
+								// is read, so an item excluded after an error leaves neither.
 								Buyer user = new Buyer(ai.UserId);
 
 								user.name = info.UserName;
@@ -282,6 +295,7 @@ namespace WelvaTix.NaviBrowser.Tool
 								user.mail = info.Mail;
 								user.refusal_eval = (info.NonEval) ? 1 : 0;
 
+								auctions.Add(auction);
 								users.Add(user);
 							}
 							else
@@ -423,9 +437,11 @@ namespace WelvaTix.NaviBrowser.Tool
 									// the second backup row logs 7/total.
 									logArea.AppendText("[取引データ(" + (wonItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + ai.AucId + ".info\r\n");
 
-									fs = new FileStream(folder + "\\backup\\" + ai.AucId + ".info", FileMode.Open);
-									Information info = (Information)s.Deserialize(fs);
-									fs.Close();
+									Information info;
+									using (fs = new FileStream(folder + "\\backup\\" + ai.AucId + ".info", FileMode.Open))
+									{
+										info = (Information)s.Deserialize(fs);
+									}
 
 									auction.title = info.Name;
 									auction.price = info.AucPrice;
@@ -438,8 +454,6 @@ namespace WelvaTix.NaviBrowser.Tool
 									auction.custom3 = info.Custom3;
 									auction.memo = info.Memo.Replace("<br>", "\r\n");
 
-									auctions.Add(auction);
-
 									Buyer user = new Buyer(ai.UserId);
 
 									user.name = info.UserName;
@@ -449,6 +463,7 @@ namespace WelvaTix.NaviBrowser.Tool
 									user.mail = info.Mail;
 									user.refusal_eval = (info.NonEval) ? 1 : 0;
 
+									auctions.Add(auction);
 									users.Add(user);
 								}
 								else
@@ -528,15 +543,29 @@ namespace WelvaTix.NaviBrowser.Tool
 				logArea.AppendText("[落札リスト] " + folder + "\\wonitems.xml\r\n");
 
 				s = new XmlSerializer(typeof(AuctionList));
-				fs = new FileStream(folder + "\\wonitems.xml", FileMode.Open);
-				wonItems = (AuctionList)s.Deserialize(fs);
-				fs.Close();
+				try
+				{
+					using (fs = new FileStream(folder + "\\wonitems.xml", FileMode.Open))
+					{
+						wonItems = (AuctionList)s.Deserialize(fs);
+					}
 
-				logArea.AppendText("[取引完了リスト] " + folder + "\\backupitems.xml\r\n");
+					logArea.AppendText("[取引完了リスト] " + folder + "\\backupitems.xml\r\n");
 
-				fs = new FileStream(folder + "\\backupitems.xml", FileMode.Open);
-				backupItems = (AuctionList)s.Deserialize(fs);
-				fs.Close();
+					using (fs = new FileStream(folder + "\\backupitems.xml", FileMode.Open))
+					{
+						backupItems = (AuctionList)s.Deserialize(fs);
+					}
+				}
+				catch (Exception ex)
+				{
+					// Nothing is stored when a list can't be read, and the steps are offered again.
+					MessageBox.Show("リストファイルの読み込みに失敗しました。\r\n" + ex.Message, "ファイル読み込みエラー", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+					isOverride.Enabled = true;
+					selectFolder.Enabled = true;
+					startImport.Enabled = true;
+					return;
+				}
 
 				// 取引データ読み込み用にXMLシリアライズのインスタンスを再定義する
 				s = new XmlSerializer(typeof(Information));
@@ -586,9 +615,11 @@ namespace WelvaTix.NaviBrowser.Tool
 							{
 								logArea.AppendText("[取引データ(" + i + "/" + total + ")] " + folder + "\\" + ai.AucId + ".info\r\n");
 
-								fs = new FileStream(folder + "\\" + ai.AucId + ".info", FileMode.Open);
-								Information info = (Information)s.Deserialize(fs);
-								fs.Close();
+								Information info;
+								using (fs = new FileStream(folder + "\\" + ai.AucId + ".info", FileMode.Open))
+								{
+									info = (Information)s.Deserialize(fs);
+								}
 
 								auction.title = info.Name;
 								auction.price = info.AucPrice;
@@ -601,8 +632,6 @@ namespace WelvaTix.NaviBrowser.Tool
 								auction.custom3 = info.Custom3;
 								auction.memo = info.Memo.Replace("<br>", "\r\n");
 
-								auctions.Add(auction);
-
 								Buyer user = new Buyer(ai.UserId);
 
 								user.name = info.UserName;
@@ -612,6 +641,7 @@ namespace WelvaTix.NaviBrowser.Tool
 								user.mail = info.Mail;
 								user.refusal_eval = (info.NonEval) ? 1 : 0;
 
+								auctions.Add(auction);
 								users.Add(user);
 							}
 							else
@@ -728,9 +758,11 @@ namespace WelvaTix.NaviBrowser.Tool
 								{
 									logArea.AppendText("[取引データ(" + (wonItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + ai.AucId + ".info\r\n");
 
-									fs = new FileStream(folder + "\\backup\\" + ai.AucId + ".info", FileMode.Open);
-									Information info = (Information)s.Deserialize(fs);
-									fs.Close();
+									Information info;
+									using (fs = new FileStream(folder + "\\backup\\" + ai.AucId + ".info", FileMode.Open))
+									{
+										info = (Information)s.Deserialize(fs);
+									}
 
 									auction.title = info.Name;
 									auction.price = info.AucPrice;
@@ -743,8 +775,6 @@ namespace WelvaTix.NaviBrowser.Tool
 									auction.custom3 = info.Custom3;
 									auction.memo = info.Memo.Replace("<br>", "\r\n");
 
-									auctions.Add(auction);
-
 									Buyer user = new Buyer(ai.UserId);
 
 									user.name = info.UserName;
@@ -754,6 +784,7 @@ namespace WelvaTix.NaviBrowser.Tool
 									user.mail = info.Mail;
 									user.refusal_eval = (info.NonEval) ? 1 : 0;
 
+									auctions.Add(auction);
 									users.Add(user);
 								}
 								else
