@@ -153,14 +153,13 @@ namespace AuctionCsvExport.Tests
 		/// </summary>
 		private void CloseMessageBoxes(Action action)
 		{
-			Type boxType = typeof(Form).Assembly.GetType("System.Windows.Forms.MessageBox+MessageBoxForm");
 			using (Timer timer = new Timer())
 			{
 				timer.Interval = 100;
 				timer.Tick += (sender, e) => {
-					Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType() == boxType && f.Visible && !f.InvokeRequired);
+					Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType() == TestMainWindow.MessageBoxType && f.Visible && !f.InvokeRequired);
 					if (box == null) { return; }
-					messages.Add((string)boxType.GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
+					messages.Add(TestMainWindow.DialogText(box));
 					box.Close();
 				};
 				timer.Start();

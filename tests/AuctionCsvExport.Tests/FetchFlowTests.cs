@@ -52,12 +52,11 @@ namespace AuctionCsvExport.Tests
 			dataFolder = Path.Combine(dir, "data");
 
 			// Modal boxes run their own loop, in which this timer closes them.
-			Type boxType = typeof(Form).Assembly.GetType("System.Windows.Forms.MessageBox+MessageBoxForm");
 			dialogTimer.Interval = 100;
 			dialogTimer.Tick += (sender, e) => {
-				foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && (f.GetType() == boxType || f is ExceptionForm)).ToList())
+				foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && (f.GetType() == TestMainWindow.MessageBoxType || f is ExceptionForm)).ToList())
 				{
-					dialogs.Add(box is ExceptionForm ? box.Controls.Cast<Control>().Aggregate("", (text, c) => text + c.Text + "\n") : (string)boxType.GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
+					dialogs.Add(TestMainWindow.DialogText(box));
 					box.Close();
 				}
 			};

@@ -186,7 +186,6 @@ namespace AuctionCsvExport.Tests
 			File.WriteAllText(old + "\\closeitems.xml", "<AuctionList>");
 			File.WriteAllText(old + "\\backupitems.xml", "<AuctionList>");
 			List<string> messages = new List<string>();
-			Type boxType = typeof(Form).Assembly.GetType("System.Windows.Forms.MessageBox+MessageBoxForm");
 			using (ImportForm form = new ImportForm(mainForm))
 			using (Timer timer = new Timer())
 			{
@@ -196,9 +195,9 @@ namespace AuctionCsvExport.Tests
 				start.Enabled = true;
 				timer.Interval = 100;
 				timer.Tick += (sender, e) => {
-					Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType() == boxType && f.Visible);
+					Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType() == TestMainWindow.MessageBoxType && f.Visible);
 					if (box == null) { return; }
-					messages.Add((string)boxType.GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
+					messages.Add(TestMainWindow.DialogText(box));
 					// The confirmation is answered "Yes".
 					box.DialogResult = DialogResult.Yes;
 				};

@@ -69,7 +69,6 @@ namespace AuctionCsvExport.Tests
 			form.Database.InsertCustomer(buyer);
 			form.RefreshAuctionGrid(true);
 
-			Type boxType = typeof(Form).Assembly.GetType("System.Windows.Forms.MessageBox+MessageBoxForm");
 			SaveFileDialog saveDialog = Get<SaveFileDialog>("csvSaveDialog");
 			Button saveButton = (Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(saveDialog);
 			ComboBox saveName = (ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(saveDialog);
@@ -81,7 +80,7 @@ namespace AuctionCsvExport.Tests
 					saveButton.PerformClick();
 					return;
 				}
-				foreach (Form modal in Application.OpenForms.Cast<Form>().Where(f => f.Visible && (f.GetType() == boxType || f is ExceptionForm || f is PriceDetailDialog)).ToList())
+				foreach (Form modal in Application.OpenForms.Cast<Form>().Where(f => f.Visible && (f.GetType() == TestMainWindow.MessageBoxType || f is ExceptionForm || f is PriceDetailDialog)).ToList())
 				{
 					if (modal is PriceDetailDialog)
 					{
@@ -89,7 +88,7 @@ namespace AuctionCsvExport.Tests
 					}
 					else
 					{
-						dialogs.Add(modal is ExceptionForm ? string.Concat(modal.Controls.Cast<Control>().Select(c => c.Text + "\n")) : (string)boxType.GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(modal));
+						dialogs.Add(TestMainWindow.DialogText(modal));
 					}
 					modal.Close();
 				}

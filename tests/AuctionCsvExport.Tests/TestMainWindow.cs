@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -62,6 +63,15 @@ namespace AuctionCsvExport.Tests
 				probe.Stop();
 				Environment.SetEnvironmentVariable("AUCTION_SITE_URL", "http://127.0.0.1:" + port);
 			}
+		}
+
+		/// <summary>The type of Mono's message box window.</summary>
+		public static readonly Type MessageBoxType = typeof(Form).Assembly.GetType("System.Windows.Forms.MessageBox+MessageBoxForm");
+
+		/// <summary>The text that a message box or the error window shows.</summary>
+		public static string DialogText(Form box)
+		{
+			return box is ExceptionForm ? string.Concat(box.Controls.Cast<Control>().Select(c => c.Text + "\n")) : (string)MessageBoxType.GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
 		}
 	}
 }
