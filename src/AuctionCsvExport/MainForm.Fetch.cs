@@ -153,7 +153,7 @@ namespace AuctionCsvExport
 				try
 				{
 					host = new DownloadControlHost(Browser);
-					host.DlControl |= ComFlags.Value4096 | ComFlags.Value1024 | ComFlags.Value256 | ComFlags.Value512 | ComFlags.Value128 | ComFlags.Value1073741824 | ComFlags.Value8192;
+					host.DlControl |= DLCTL.NO_FRAMEDOWNLOAD | DLCTL.NO_DLACTIVEXCTLS | DLCTL.NO_JAVA | DLCTL.NO_RUNACTIVEXCTLS | DLCTL.NO_SCRIPTS | DLCTL.SILENT | DLCTL.RESYNCHRONIZE;
 				}
 				catch (Exception)
 				{

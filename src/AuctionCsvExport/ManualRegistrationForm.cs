@@ -165,7 +165,7 @@ namespace AuctionCsvExport
                 if (this.browserCtrl == null)
                 {
                     this.browserCtrl = new DownloadControlHost(webBrowser);
-                    this.browserCtrl.DlControl |= ComFlags.Value4096 | ComFlags.Value1024 | ComFlags.Value256 | ComFlags.Value512 | ComFlags.Value128 | ComFlags.Value1073741824 | ComFlags.Value8192;
+                    this.browserCtrl.DlControl |= DLCTL.NO_FRAMEDOWNLOAD | DLCTL.NO_DLACTIVEXCTLS | DLCTL.NO_JAVA | DLCTL.NO_RUNACTIVEXCTLS | DLCTL.NO_SCRIPTS | DLCTL.SILENT | DLCTL.RESYNCHRONIZE;
                 }
             }
             catch (Exception ex)

@@ -4,24 +4,24 @@ using System.Runtime.InteropServices;
 namespace App.Parsing
 {
 	/// <summary>
-	/// Download-control flags (DLCTL_*) that DownloadControlHost hands to the browser through
+	/// Download-control flags that DownloadControlHost hands to the browser through
 	/// DISPID_AMBIENT_DLCONTROL.
 	/// </summary>
 	[Flags]
-	public enum ComFlags : int
+	public enum DLCTL : int
 	{
-		Value128 = 0x80,
-		Value256 = 0x100,
-		Value512 = 0x200,
-		Value1024 = 0x400,
-		Value4096 = 0x1000,
-		Value8192 = 0x2000,
-		Value1073741824 = 0x40000000
+		NO_SCRIPTS = 0x80,
+		NO_JAVA = 0x100,
+		NO_RUNACTIVEXCTLS = 0x200,
+		NO_DLACTIVEXCTLS = 0x400,
+		NO_FRAMEDOWNLOAD = 0x1000,
+		RESYNCHRONIZE = 0x2000,
+		SILENT = 0x40000000
 	}
 
-	/// <summary>IOleClientSite, in vtable order.</summary>
+	/// <summary>In vtable order.</summary>
 	[ComImport, Guid("00000118-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-	public interface IClientSite
+	public interface IOleClientSite
 	{
 		void SaveState();
 		void GetMoniker(int dwAssign, int dwWhichMoniker, [MarshalAs(UnmanagedType.Interface)] ref object ppmon);
@@ -31,19 +31,19 @@ namespace App.Parsing
 		void RequestLayout();
 	}
 
-	/// <summary>IOleObject, up to SetClientSite (its first slot).</summary>
+	/// <summary>Up to SetClientSite (its first slot).</summary>
 	[ComImport, Guid("00000112-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-	public interface IEmbeddedObject
+	public interface IOleObject
 	{
-		void SetClientSite(IClientSite pClientSite);
+		void SetClientSite(IOleClientSite pClientSite);
 	}
 
-	/// <summary>IOleControl, up to OnAmbientPropertyChange (third slot, called SetCursor here).</summary>
+	/// <summary>Up to OnAmbientPropertyChange (its third slot).</summary>
 	[ComImport, Guid("B196B288-BAB4-101A-B69C-00AA00341D07"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-	public interface IObjectDataHost
+	public interface IOleControl
 	{
 		void GetControlInfo(IntPtr pCI);
 		void OnMnemonic(IntPtr pMsg);
-		void SetCursor(int dispID);
+		void OnAmbientPropertyChange(int dispID);
 	}
 }
