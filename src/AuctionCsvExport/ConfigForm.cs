@@ -237,8 +237,8 @@ namespace AuctionCsvExport
 			BindingContext[shippingGrid.DataSource].EndCurrentEdit();
 			BindingContext[paymentGrid.DataSource].EndCurrentEdit();
 			try {
-				mainForm.ItemAdapter.Update(mainForm.ShippingMethods);
-				mainForm.BidAdapter.Update(mainForm.PaymentMethodsTable);
+				mainForm.ShippingAdapter.Update(mainForm.ShippingMethods);
+				mainForm.PaymentAdapter.Update(mainForm.PaymentMethodsTable);
 			} catch (Exception ex) {
 				new ExceptionForm(ex, "発送方法・支払方法の保存に失敗しました。").ShowDialog();
 				return;

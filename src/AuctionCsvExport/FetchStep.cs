@@ -1,7 +1,7 @@
 namespace AuctionCsvExport
 {
 	/// <summary>
-	/// State of MainForm's hidden browser (the field sorter): which page it is waiting for.
+	/// State of MainForm's hidden browser (the field fetchStep): which page it is waiting for.
 	/// </summary>
 	internal enum FetchStep
 	{

@@ -12,7 +12,7 @@ namespace AuctionCsvExport
 {
     public partial class MainForm : Form
     {
-        private void ExportSagawaCsv(object @as, EventArgs by)
+        private void ExportSagawaCsv(object sender, EventArgs by)
         {
             if (this.MainTabs.SelectedTab != this.ExportTab)
             {

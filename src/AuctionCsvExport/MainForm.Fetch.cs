@@ -37,9 +37,9 @@ namespace AuctionCsvExport
 			AppConfig = Config.Load(DataFolder + "\\" + ConfigFileName);
 
 			// 発送方法・支払方法マスタ
-			Exporter = new ConfigDatabase(DataFolder);
-			ItemAdapter = Exporter.LoadShippingAdapter(ref ShippingMethods);
-			BidAdapter = Exporter.LoadPaymentAdapter(ref PaymentMethodsTable);
+			ConfigDb = new ConfigDatabase(DataFolder);
+			ShippingAdapter = ConfigDb.LoadShippingAdapter(ref ShippingMethods);
+			PaymentAdapter = ConfigDb.LoadPaymentAdapter(ref PaymentMethodsTable);
 			ShippingCombo.ValueMember = "ID";
 			ShippingCombo.DisplayMember = "発送方法";
 			PaymentCombo.ValueMember = "ID";
@@ -51,15 +51,15 @@ namespace AuctionCsvExport
 			summaryLabel.Text = AppConfig.CustomLabel[0];
 			totalCountLabel.Text = AppConfig.CustomLabel[1];
 			countLabel.Text = AppConfig.CustomLabel[2];
-			Arguments = MessageSubjects;
+			MessageSubjectList = MessageSubjects;
 
 			RestoreLayout();
 
 			ConfigureBrowserEmulation();
-			showToolbar = false;
+			isChangingStatus = false;
 
 			// ログインIDの確認
-			sorter = FetchStep.login;
+			fetchStep = FetchStep.login;
 			Browser.Navigate(UrlBuilder.UserStatusUrl);
 		}
 
@@ -160,7 +160,7 @@ namespace AuctionCsvExport
 				}
 			}
 
-			switch (sorter)
+			switch (fetchStep)
 			{
 				case FetchStep.none:
 				case FetchStep.cancel:
@@ -172,7 +172,7 @@ namespace AuctionCsvExport
 					Database = null;
 					SetControlsEnabled(false);
 					progressStatusLabel.Text = "ログインIDの確認中";
-					sorter = FetchStep.login;
+					fetchStep = FetchStep.login;
 					Browser.BringToFront();
 					Browser.Navigate(UrlBuilder.LoginUrl);
 					return;
@@ -181,7 +181,7 @@ namespace AuctionCsvExport
 			if (uri.Contains("login.yahoo.co.jp"))
 			{
 				// ログインページはブラウザを表示してログインしてもらい、ログイン後にIDの確認からやり直す
-				sorter = FetchStep.login;
+				fetchStep = FetchStep.login;
 				progressStatusLabel.Text = "ヤフオク!にログインしてください";
 				Browser.BringToFront();
 				return;
@@ -191,7 +191,7 @@ namespace AuctionCsvExport
 
 			if (html.Contains(">Web ページへのナビゲーションは取り消されました</"))
 			{
-				sorter = FetchStep.none;
+				fetchStep = FetchStep.none;
 				progressBar.Value = 0;
 				progressStatusLabel.Text = "通信エラー";
 				MessageBox.Show("インターネットへの接続に失敗しました。\r\nセキュリティソフトのファイアウォールの設定を確認して下さい。", "通信エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -204,7 +204,7 @@ namespace AuctionCsvExport
 
 			try
 			{
-				switch (sorter)
+				switch (fetchStep)
 				{
 					case FetchStep.login:
 
@@ -224,11 +224,11 @@ namespace AuctionCsvExport
 						{
 							break;
 						}
-						// Paging stops at the first auction already stored (lastSearch) or at a
+						// Paging stops at the first auction already stored (storedAuctionIds) or at a
 						// page with fewer than 50 rows.
-						if (sorter == FetchStep.wait2 ? AuctionPageParser.ParseEndedAuctions(html, ref itemsByKey, lastSearch) : AuctionPageParser.ParseWonAuctions(html, ref itemsByKey, lastSearch))
+						if (fetchStep == FetchStep.wait2 ? AuctionPageParser.ParseEndedAuctions(html, ref itemsByKey, storedAuctionIds) : AuctionPageParser.ParseWonAuctions(html, ref itemsByKey, storedAuctionIds))
 						{
-							Browser.Navigate((sorter == FetchStep.wait2 ? UrlBuilder.ClosedSoldUrl : UrlBuilder.ClosedWonUrl) + (++pageIndex).ToString());
+							Browser.Navigate((fetchStep == FetchStep.wait2 ? UrlBuilder.ClosedSoldUrl : UrlBuilder.ClosedWonUrl) + (++pageIndex).ToString());
 						}
 						else
 						{
@@ -289,7 +289,7 @@ namespace AuctionCsvExport
 						if (messages.Count > 0)
 						{
 							Database.InsertMessages(messages);
-							sortColumn += messages.Count;
+							newMessageCount += messages.Count;
 						}
 						// 落札分は出品者の連絡先を登録する（新しい取引ナビのみ）
 						if (ListingMode == 0 && record.easynavi == 2 && Database.GetCustomer(record.UserId) == null)
@@ -305,14 +305,14 @@ namespace AuctionCsvExport
 						}
 						else
 						{
-							EndFetch("取引ナビの更新完了（新着" + sortColumn.ToString() + "件）");
+							EndFetch("取引ナビの更新完了（新着" + newMessageCount.ToString() + "件）");
 						}
 						break;
 				}
 			}
 			catch (Exception ex)
 			{
-				sorter = FetchStep.none;
+				fetchStep = FetchStep.none;
 				progressBar.Value = 0;
 				progressStatusLabel.Text = "";
 				ExceptionForm form = new ExceptionForm(ex, "ページ解析中にエラーが発生しました");
@@ -338,7 +338,7 @@ namespace AuctionCsvExport
 			RefreshSentMessageGrid();
 			RefreshCompleteGrid();
 			RestoreSortOrders();
-			sorter = FetchStep.none;
+			fetchStep = FetchStep.none;
 			SetControlsEnabled(true);
 			progressStatusLabel.Text = "ログインID：" + id;
 		}
@@ -354,7 +354,7 @@ namespace AuctionCsvExport
 			{
 				return true;
 			}
-			sorter = FetchStep.none;
+			fetchStep = FetchStep.none;
 			progressBar.Value = 0;
 			progressStatusLabel.Text = "";
 			MessageBox.Show("ログイン中のIDをページ内に確認することができませんでした。", "ページ取得エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -382,7 +382,7 @@ namespace AuctionCsvExport
 				EndAuctionList();
 				return;
 			}
-			sorter = FetchStep.wait4;
+			fetchStep = FetchStep.wait4;
 			progressBar.Value = 0;
 			progressBar.Maximum = pendingUrls.Count;
 			progressStatusLabel.Text = "オークション情報取得中（1/" + pendingUrls.Count.ToString() + "）";
@@ -394,10 +394,10 @@ namespace AuctionCsvExport
 		/// </summary>
 		private void EndAuctionList()
 		{
-			if (isBusy)
+			if (fetchMessagesAfterList)
 			{
 				FetchCurrentMessages(int.MaxValue);
-				if (sorter == FetchStep.wait3)
+				if (fetchStep == FetchStep.wait3)
 				{
 					return;
 				}
@@ -411,7 +411,7 @@ namespace AuctionCsvExport
 		/// <param name="message"></param>
 		private void EndFetch(string message)
 		{
-			sorter = FetchStep.none;
+			fetchStep = FetchStep.none;
 			progressStatusLabel.Text = message;
 			RefreshAuctionGrid(true);
 			RefreshNewMessageGrid();

@@ -41,16 +41,16 @@ namespace AuctionCsvExport
             //落札者情報が無い場合は新規に作成する
             if (dbAuctionPersonParams == null)
             {                
-                // With no stored buyer, a new Buyer is built from the auction's user id. isSorting
+                // With no stored buyer, a new Buyer is built from the auction's user id. isNewBuyer
                 // is set to true here and false for a stored buyer, and it is passed to
                 // UpdateAuctionPersonParams together with both records on save.
-                Settings = new Buyer(dbAuction.UserId);
-                isSorting = true;
+                CurrentBuyer = new Buyer(dbAuction.UserId);
+                isNewBuyer = true;
             }
             else
             {
-                Settings = dbAuctionPersonParams;
-                isSorting = false;
+                CurrentBuyer = dbAuctionPersonParams;
+                isNewBuyer = false;
             }
             // 画面設定
             if (zoomComboBox.Items.Count > dbAuction.status)
@@ -84,24 +84,24 @@ namespace AuctionCsvExport
             this.QuantityBox.Text = OrderInfo.custom2;
             this.ShipCostBox.Text = OrderInfo.custom3;
             this.memoTextBox.Text = OrderInfo.memo;
-            this.UserIdBox.Text = Settings.UserId;
-            this.NameBox.Text = Settings.name;
-            this.ZipCodeBox.Text = Settings.zipcode;
-            this.AddressBox.Text = Settings.address;
-            this.PhoneBox.Text = Settings.tel;
-            this.ItemTitleBox.Text = Settings.mail;
-            this.quantityTextBox.Text = Settings.memo;
-            this.SkipRatingCheck.Checked = Settings.refusal_eval == 0 ? false : true;
+            this.UserIdBox.Text = CurrentBuyer.UserId;
+            this.NameBox.Text = CurrentBuyer.name;
+            this.ZipCodeBox.Text = CurrentBuyer.zipcode;
+            this.AddressBox.Text = CurrentBuyer.address;
+            this.PhoneBox.Text = CurrentBuyer.tel;
+            this.ItemTitleBox.Text = CurrentBuyer.mail;
+            this.quantityTextBox.Text = CurrentBuyer.memo;
+            this.SkipRatingCheck.Checked = CurrentBuyer.refusal_eval == 0 ? false : true;
             // SetMessage runs after every field is filled, so it sees the values just shown.
             SetMessage();
             //リピート数をもとめ、リピートボタンに設定する
-            int repeatCount = Database.CountPendingItems(Settings.UserId);
+            int repeatCount = Database.CountPendingItems(CurrentBuyer.UserId);
             // A same-product count above 1 shows the bundle count in bold, for example 3 gives
             // "同梱3件". Otherwise the total repeat count is used: 2 gives "リピート2回" in bold, and 0
             // gives "同梱なし" in the normal font.
             if (repeatCount <= 1)
             {
-                repeatCount = Database.CountCompletedItems(Settings.UserId);
+                repeatCount = Database.CountCompletedItems(CurrentBuyer.UserId);
                 if (repeatCount > 0)
                 {
                     applyFilterButton.Text = "リピート" + repeatCount.ToString() + "回";
@@ -131,7 +131,7 @@ namespace AuctionCsvExport
             // Nothing is written unless a field was edited and both the auction and buyer objects
             // are loaded.
             if (isDirty == false ||
-                Settings == null || OrderInfo == null)
+                CurrentBuyer == null || OrderInfo == null)
             {
                 return;
             }
@@ -140,8 +140,8 @@ namespace AuctionCsvExport
             // and while each number box holds a number (the key filter lets a lone or inner '-'
             // through). Otherwise nothing is written and an error is shown instead.
             if (OrderInfo.AuctionId == AuctionIdBox.Text 
-                && OrderInfo.UserId == Settings.UserId
-                && Settings.UserId == UserIdBox.Text
+                && OrderInfo.UserId == CurrentBuyer.UserId
+                && CurrentBuyer.UserId == UserIdBox.Text
                 && (priceTextBox.Text.Length == 0 || double.TryParse(priceTextBox.Text, out _))
                 && (toDateTextBox.Text.Length == 0 || int.TryParse(toDateTextBox.Text, out _))
                 && (ShippingCostBox.Text.Length == 0 || int.TryParse(ShippingCostBox.Text, out _))
@@ -186,17 +186,17 @@ namespace AuctionCsvExport
                 bool updateMemo = (OrderInfo.memo == memoTextBox.Text ? false : true);
                 OrderInfo.memo = memoTextBox.Text;
 
-                bool updateName = (Settings.name == NameBox.Text ? false : true);
-                Settings.name = NameBox.Text;
-                Settings.zipcode = ZipCodeBox.Text;
-                Settings.address = AddressBox.Text;
-                Settings.tel = PhoneBox.Text;
-                Settings.mail = ItemTitleBox.Text;
-                Settings.memo = quantityTextBox.Text;
-                Settings.refusal_eval = SkipRatingCheck.Checked ? 1 : 0;
-                // One call writes both the buyer and the auction. isSorting comes from how
+                bool updateName = (CurrentBuyer.name == NameBox.Text ? false : true);
+                CurrentBuyer.name = NameBox.Text;
+                CurrentBuyer.zipcode = ZipCodeBox.Text;
+                CurrentBuyer.address = AddressBox.Text;
+                CurrentBuyer.tel = PhoneBox.Text;
+                CurrentBuyer.mail = ItemTitleBox.Text;
+                CurrentBuyer.memo = quantityTextBox.Text;
+                CurrentBuyer.refusal_eval = SkipRatingCheck.Checked ? 1 : 0;
+                // One call writes both the buyer and the auction. isNewBuyer comes from how
                 // ShowItemDetails obtained the buyer.
-                Database.UpdateCustomerAndItem(Settings, OrderInfo, isSorting);
+                Database.UpdateCustomerAndItem(CurrentBuyer, OrderInfo, isNewBuyer);
                 SaveButton.Enabled = false;
                 // Single quotes are doubled because the ids are placed inside quoted literals in
                 // DataTable.Select filter strings. For example, O'B becomes 'O''B'.
@@ -208,13 +208,13 @@ namespace AuctionCsvExport
                     DataRow[] rows = CurrentItemsTable.Select(string.Format("yid = '{0}'", userId));
                     foreach (DataRow row in rows)
                     {
-                        row["name"] = Settings.name;
+                        row["name"] = CurrentBuyer.name;
                     }
                     //取引完了一覧に反映する  
                     rows = CompletedItemsTable.Select(string.Format("yid = '{0}'", userId));
                     foreach (DataRow row in rows)
                     {
-                        row["name"] = Settings.name;
+                        row["name"] = CurrentBuyer.name;
                     }
                 }
                 // If the memo is unchanged, no grid row needs updating.
@@ -337,11 +337,11 @@ namespace AuctionCsvExport
         /// <param name="isNext"></param>
         private void NavigateAuctionList(bool isNext = false)
         {
-            // isBusy is true when the fetch is started from the winners-list button and false when
+            // fetchMessagesAfterList is true when the fetch is started from the winners-list button and false when
             // it is a reload.
-            isBusy = isNext;
+            fetchMessagesAfterList = isNext;
             //ページ数揃える
-            lastSearch = Database.GetItemIdsToUpdate(ListingMode);
+            storedAuctionIds = Database.GetItemIdsToUpdate(ListingMode);
             // State is reset before the first request. Because of the pre-increment, the first
             // page requested is page 1.
             itemsByKey.Clear();
@@ -349,16 +349,16 @@ namespace AuctionCsvExport
             progressBar.Value = 0;
             progressStatusLabel.Text = "オークションリスト取得中";
             // ListingMode 1 requests the closed-with-winner list and sets step wait2. Any other
-            // mode requests the won list and sets step wait1. sorter holds the step that is in
+            // mode requests the won list and sets step wait1. fetchStep holds the step that is in
             // progress while the browser loads.
             if (ListingMode == 1)
             {
-                sorter = FetchStep.wait2;
+                fetchStep = FetchStep.wait2;
                 Browser.Navigate("https://auctions.yahoo.co.jp/closeduser/jp/show/mystatus?select=closed&hasWinner=1&apg=" + (++pageIndex).ToString());
             }
             else
             {
-                sorter = FetchStep.wait1;
+                fetchStep = FetchStep.wait1;
                 Browser.Navigate("https://auctions.yahoo.co.jp/closeduser/jp/show/mystatus?select=won&apg=" + (++pageIndex).ToString());
             }
         }
@@ -392,7 +392,7 @@ namespace AuctionCsvExport
         {
             // Setting the step to cancel marks the fetch as stopped. The lists are then redrawn
             // from stored data and the controls are enabled again.
-            sorter = FetchStep.cancel;
+            fetchStep = FetchStep.cancel;
             progressStatusLabel.Text = "更新処理をキャンセルしました";
             RefreshAuctionGrid(true);
 
@@ -446,9 +446,9 @@ namespace AuctionCsvExport
             }
             // Here pageIndex is a position in auctionRecords, not a page number. The label shows
             // pageIndex + 1, for example "(1/5)" for the first of five.
-            sortColumn = 0;
+            newMessageCount = 0;
             pageIndex = 0;
-            sorter = FetchStep.wait3;
+            fetchStep = FetchStep.wait3;
             SetControlsEnabled(false);
             progressStatusLabel.Text = "取引ナビのメッセージ取得中（" + (pageIndex+1).ToString() + "/" + auctionRecords.Count.ToString() + "）";
             progressBar.Value=0;
@@ -495,9 +495,9 @@ namespace AuctionCsvExport
                     }
                 }
             }
-            sortColumn = 0;
+            newMessageCount = 0;
             pageIndex = 0;
-            sorter = FetchStep.wait3;
+            fetchStep = FetchStep.wait3;
             SetControlsEnabled(false);
             progressStatusLabel.Text = "取引ナビのメッセージ取得中（" + (pageIndex + 1).ToString() + "/" + auctionRecords.Count.ToString() + "）";
             progressBar.Value = 0;
@@ -515,9 +515,9 @@ namespace AuctionCsvExport
             SetControlsEnabled(false);
             auctionRecords.Clear();
             auctionRecords.Add(new ItemSummary(Auctionid, Yid, ListingMode, Old));
-            sortColumn = 0;
+            newMessageCount = 0;
             pageIndex = 0;
-            sorter = FetchStep.wait3;
+            fetchStep = FetchStep.wait3;
             progressStatusLabel.Text = "取引ナビのメッセージ取得中（" + (pageIndex + 1).ToString() + "/" + auctionRecords.Count.ToString() + "）";
             progressBar.Value = 0;
             progressBar.Maximum = auctionRecords.Count;
@@ -530,8 +530,8 @@ namespace AuctionCsvExport
         /// <param name="e"></param>
         private void OnAuctionSelectionChanged(object sender, EventArgs e)
         {
-            // All selection handlers in this form do nothing while isInitialized is true.
-            if (isInitialized == true)
+            // All selection handlers in this form do nothing while suppressSelectionEvents is true.
+            if (suppressSelectionEvents == true)
             {
                 return;
             }
@@ -597,7 +597,7 @@ namespace AuctionCsvExport
         /// <param name="e"></param>
         private void OnNewMessageSelectionChanged(object sender, EventArgs e)
         {
-            if (isInitialized == true)
+            if (suppressSelectionEvents == true)
             {
                 return;
             }
@@ -619,7 +619,7 @@ namespace AuctionCsvExport
         /// <param name="e"></param>
         private void OnOtherListSelectionChanged(object sender, EventArgs e)
         {
-            if (isInitialized == true)
+            if (suppressSelectionEvents == true)
             {
                 return;
             }
@@ -851,7 +851,7 @@ namespace AuctionCsvExport
         /// </summary>
         private void ClearMessageViews()
         {
-            bidsTable.Clear();
+            messagesTable.Clear();
             infoLabel.Text = "";
             AutoInputTextBox.Text = "";
         }
@@ -862,7 +862,7 @@ namespace AuctionCsvExport
         private void ClearItemFields()
         {
             OrderInfo = null;
-            Settings = null;
+            CurrentBuyer = null;
             //オークション情報（入力フィールド）
             this.noteTextBox.Text = "";
             this.AuctionIdBox.Text = "";
@@ -948,9 +948,9 @@ namespace AuctionCsvExport
         /// <param name="e"></param>
         private void ApplyIconToSelected(object sender, EventArgs e)
         {
-            // showToolbar blocks re-entry while a status change is running. isInitialized skips
+            // isChangingStatus blocks re-entry while a status change is running. suppressSelectionEvents skips
             // changes during setup.
-            if (showToolbar == true || isInitialized == true)
+            if (isChangingStatus == true || suppressSelectionEvents == true)
             {
                 return;
             }
@@ -969,7 +969,7 @@ namespace AuctionCsvExport
             }
             try
             {
-                showToolbar = true;
+                isChangingStatus = true;
                 Int32 status = zoomComboBox.SelectedIndex;
                 List<ItemSummary> list = new List<ItemSummary>();
                 foreach (DataGridViewRow row in AuctionGrid.SelectedRows)
@@ -998,7 +998,7 @@ namespace AuctionCsvExport
             }
             finally
             {
-                showToolbar = false;
+                isChangingStatus = false;
             }
         }
         /// <summary>
@@ -1034,13 +1034,13 @@ namespace AuctionCsvExport
             // normal form.
             if (OrderInfo.easynavi != 2)
             {
-                SendForm messageSendForm = new SendForm(this, OrderInfo, Settings);
+                SendForm messageSendForm = new SendForm(this, OrderInfo, CurrentBuyer);
                 messageSendForm.Owner = this;
                 messageSendForm.Show(); 
             }
             else
             {
-                EasyNaviForm messageSendSimpleForm = new EasyNaviForm(this, OrderInfo, Settings);
+                EasyNaviForm messageSendSimpleForm = new EasyNaviForm(this, OrderInfo, CurrentBuyer);
                 messageSendSimpleForm.Owner = this;
                 messageSendSimpleForm.Show();
             }
@@ -1087,7 +1087,7 @@ namespace AuctionCsvExport
             }
             if (OrderInfo.easynavi == 2)
             {
-                EasyNaviForm messageSendSimpleForm = new EasyNaviForm(this, OrderInfo, Settings);
+                EasyNaviForm messageSendSimpleForm = new EasyNaviForm(this, OrderInfo, CurrentBuyer);
                 messageSendSimpleForm.Owner = this;
                 // Unlike the other posting paths, this form is opened modally.
                 messageSendSimpleForm.ShowDialog();
@@ -1104,7 +1104,7 @@ namespace AuctionCsvExport
         {
             // Pending edits are saved and all lists are cleared before the logout page is loaded.
             ResetAuctionView();               
-            sorter = FetchStep.logout;    
+            fetchStep = FetchStep.logout;    
             Browser.Navigate("https://login.yahoo.co.jp/config/login?.lg=jp&.intl=jp&logout=1&.src=auc&.done=https%3A%2F%2Fauctions.yahoo.co.jp%2F");
         }
         /// <summary>
@@ -1191,7 +1191,7 @@ namespace AuctionCsvExport
         /// <param name="step"></param>
         private void ChangeSelectedIcons(int step = 1)
         {
-            if (showToolbar == true)
+            if (isChangingStatus == true)
             {
                 return;
             }
@@ -1201,7 +1201,7 @@ namespace AuctionCsvExport
             }
             try
             {
-                showToolbar = true;
+                isChangingStatus = true;
                 List<ItemSummary> list = new List<ItemSummary>();
                 foreach (DataGridViewRow row in AuctionGrid.SelectedRows)
                 {
@@ -1234,7 +1234,7 @@ namespace AuctionCsvExport
             }
             finally
             {
-                showToolbar = false;
+                isChangingStatus = false;
             }
         }
         /// <summary>

@@ -57,7 +57,7 @@ namespace AuctionCsvExport
 		{
 			List<EntryKey> selection = GetMessageEntries(NewMessageGrid);
 			int firstDisplayed = NewMessageGrid.FirstDisplayedScrollingRowIndex;
-			isInitialized = true;
+			suppressSelectionEvents = true;
 			try
 			{
 				Database.FillCustomerMessages(NewMessagesTable, ListingMode);
@@ -66,7 +66,7 @@ namespace AuctionCsvExport
 			}
 			finally
 			{
-				isInitialized = false;
+				suppressSelectionEvents = false;
 			}
 		}
 
@@ -77,7 +77,7 @@ namespace AuctionCsvExport
 		{
 			List<EntryKey> selection = GetMessageEntries(SentMessageGrid);
 			int firstDisplayed = SentMessageGrid.FirstDisplayedScrollingRowIndex;
-			isInitialized = true;
+			suppressSelectionEvents = true;
 			try
 			{
 				Database.FillSellerMessages(SentMessagesTable, ListingMode);
@@ -86,7 +86,7 @@ namespace AuctionCsvExport
 			}
 			finally
 			{
-				isInitialized = false;
+				suppressSelectionEvents = false;
 			}
 		}
 
@@ -94,13 +94,13 @@ namespace AuctionCsvExport
 		/// Reloads the trades of one list (completed 0 = in progress, 1 = completed) into the table
 		/// the grid is bound to. FillItems clears and refills that same instance, so the binding
 		/// stays. The rows selected before are selected again, and the scroll position is kept.
-		/// isInitialized keeps the selection handlers from reloading the detail view meanwhile.
+		/// suppressSelectionEvents keeps the selection handlers from reloading the detail view meanwhile.
 		/// </summary>
 		private void RefillItemGrid(DataGridView grid, DataTable table, int completed, bool keepSelection)
 		{
 			List<ItemSummary> selection = keepSelection ? GetSelectedItems(grid) : new List<ItemSummary>();
 			int firstDisplayed = grid.FirstDisplayedScrollingRowIndex;
-			isInitialized = true;
+			suppressSelectionEvents = true;
 			try
 			{
 				Database.FillItems(table, ListingMode, completed);
@@ -113,7 +113,7 @@ namespace AuctionCsvExport
 			}
 			finally
 			{
-				isInitialized = false;
+				suppressSelectionEvents = false;
 			}
 		}
 
@@ -253,7 +253,7 @@ namespace AuctionCsvExport
 		/// </summary>
 		private void UpdateSelectionStatus(object sender, EventArgs e)
 		{
-			if (isInitialized == true)
+			if (suppressSelectionEvents == true)
 			{
 				return;
 			}
@@ -305,8 +305,8 @@ namespace AuctionCsvExport
 			// Unsaved edits of the trade shown so far are saved before the fields are replaced.
 			SaveItemDetails();
 			AutoInputTextBox.Text = "";
-			Database.FillMessages(bidsTable, auctionId, userId);
-			BindFilledTable(messageViewGrid, bidsTable);
+			Database.FillMessages(messagesTable, auctionId, userId);
+			BindFilledTable(messageViewGrid, messagesTable);
 			infoLabel.Text = title;
 			ShowItemDetails(Database.GetCustomer(userId), Database.GetItem(auctionId, userId));
 			// The newest message (first row) goes to the viewer through the list's
@@ -427,7 +427,7 @@ namespace AuctionCsvExport
 			DataGridView grid = current ? AuctionGrid : CompletedGrid;
 			DataTable table = current ? CurrentItemsTable : CompletedItemsTable;
 			List<ItemSummary> selection = GetSelectedItems(grid);
-			isInitialized = true;
+			suppressSelectionEvents = true;
 			try
 			{
 				// Column 0 shows status + 1, and the table is sorted on the hidden status column.
@@ -438,7 +438,7 @@ namespace AuctionCsvExport
 			}
 			finally
 			{
-				isInitialized = false;
+				suppressSelectionEvents = false;
 			}
 		}
 
@@ -548,7 +548,7 @@ namespace AuctionCsvExport
 		/// <summary>
 		/// 選択したオークションを未読にする（メニュー「未読にする」）
 		/// </summary>
-		private void MarkSelectedAsRead(object sender, EventArgs e)
+		private void MarkSelectedAsUnread(object sender, EventArgs e)
 		{
 			SetSelectedItemsBold(1);
 		}
@@ -556,7 +556,7 @@ namespace AuctionCsvExport
 		/// <summary>
 		/// 選択したオークションを既読にする（メニュー「既読にする」）
 		/// </summary>
-		private void MarkSelectedAsUnread(object sender, EventArgs e)
+		private void MarkSelectedAsRead(object sender, EventArgs e)
 		{
 			SetSelectedItemsBold(0);
 		}
@@ -594,7 +594,7 @@ namespace AuctionCsvExport
 		/// <summary>
 		/// 選択したメッセージを未読にする（メニュー「未読にする」）
 		/// </summary>
-		private void MarkNewMessagesRead(object sender, EventArgs e)
+		private void MarkNewMessagesUnread(object sender, EventArgs e)
 		{
 			SetSelectedMessagesBold(1);
 		}
@@ -602,7 +602,7 @@ namespace AuctionCsvExport
 		/// <summary>
 		/// 選択したメッセージを既読にする（メニュー「既読にする」）
 		/// </summary>
-		private void MarkNewMessagesUnread(object sender, EventArgs e)
+		private void MarkNewMessagesRead(object sender, EventArgs e)
 		{
 			SetSelectedMessagesBold(0);
 		}

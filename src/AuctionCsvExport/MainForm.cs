@@ -43,9 +43,9 @@ namespace AuctionCsvExport
 
 		internal int ListingMode;
 
-		private FetchStep sorter;
+		private FetchStep fetchStep;
 
-		private bool isBusy;
+		private bool fetchMessagesAfterList;
 
 		private DownloadControlHost host;
 
@@ -61,11 +61,11 @@ namespace AuctionCsvExport
 		/// </summary>
 		private List<string> pendingUrls;
 
-		private string lastSearch = "";
+		private string storedAuctionIds = "";
 
 		private List<ItemSummary> auctionRecords = new List<ItemSummary>();
 
-		private int sortColumn;
+		private int newMessageCount;
 
 		private int sortDirection;
 
@@ -75,7 +75,7 @@ namespace AuctionCsvExport
 
 		internal DataTable CurrentItemsTable = new DataTable();
 
-		internal DataTable bidsTable = new DataTable();
+		internal DataTable messagesTable = new DataTable();
 
 		internal DataTable NewMessagesTable = new DataTable();
 
@@ -87,19 +87,19 @@ namespace AuctionCsvExport
 
 		internal DataTable PaymentMethodsTable = new DataTable();
 
-		internal SQLiteDataAdapter ItemAdapter;
+		internal SQLiteDataAdapter ShippingAdapter;
 
-		internal SQLiteDataAdapter BidAdapter;
+		internal SQLiteDataAdapter PaymentAdapter;
 
 		internal SalesDatabase Database;
 
 		internal AuctionItem OrderInfo;
 
-		internal Buyer Settings;
+		internal Buyer CurrentBuyer;
 
 		private bool isDirty;
 
-		private bool isSorting;
+		private bool isNewBuyer;
 
 		/// <summary>
 		/// Maps column names to grid column positions. A lookup of an unknown name will throw, so
@@ -141,9 +141,9 @@ namespace AuctionCsvExport
 
 		internal Config AppConfig;
 
-		internal ConfigDatabase Exporter;
+		internal ConfigDatabase ConfigDb;
 
-		internal string[] Arguments;
+		internal string[] MessageSubjectList;
 
 		/// <summary>
 		/// Rating levels ordered from best to worst. If code stores or compares ratings by
@@ -151,11 +151,11 @@ namespace AuctionCsvExport
 		/// </summary>
 		internal string[] ratingLevels = new string[5] { "veryGood", "good", "normal", "bad", "veryBad" };
 
-		private bool showToolbar = true;
+		private bool isChangingStatus = true;
 
 		private bool showStatusBar = true;
 
-		private bool isInitialized;
+		private bool suppressSelectionEvents;
 
 		private IContainer components;
 
@@ -874,7 +874,7 @@ namespace AuctionCsvExport
 			// clear and reload the same instances rather than assign new tables, or the grids stay
 			// bound to the old, stale objects.
 			AuctionGrid.DataSource = CurrentItemsTable;
-			messageViewGrid.DataSource = bidsTable;
+			messageViewGrid.DataSource = messagesTable;
 			NewMessageGrid.DataSource = NewMessagesTable;
 			SentMessageGrid.DataSource = SentMessagesTable;
 			CompletedGrid.DataSource = CompletedItemsTable;

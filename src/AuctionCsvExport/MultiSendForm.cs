@@ -76,7 +76,7 @@ namespace AuctionCsvExport
 			mainForm = owner;
 
 			itemStatusComboBox.Items.AddRange(mainForm.AppConfig.SellStatus.ToArray()); // 出品者ステータスリスト
-			subjectComboBox.Items.AddRange(mainForm.Arguments); // タイトルリスト
+			subjectComboBox.Items.AddRange(mainForm.MessageSubjectList); // タイトルリスト
 			previewCheckBox.Checked = mainForm.AppConfig.SendingPreview;
 
 			subjectComboBox.Select();

@@ -126,7 +126,7 @@ namespace AuctionCsvExport {
             // seller.
             partnerLabel.Text = (mainForm.ListingMode == 1) ? "落札者" : "出品者";
 
-            subjectComboBox.Items.AddRange(mainForm.Arguments); // タイトル
+            subjectComboBox.Items.AddRange(mainForm.MessageSubjectList); // タイトル
 
             // 旧のプレビュー設定の値を反映
             previewCheckBox.Checked = mainForm.AppConfig.SendingPreview;

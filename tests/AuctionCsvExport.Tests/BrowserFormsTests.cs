@@ -52,9 +52,9 @@ namespace AuctionCsvExport.Tests
 			dir = Path.Combine(Path.GetTempPath(), "browserforms_" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
 			main = TestMainWindow.Create(dir, MyId);
-			main.Arguments = (string[])typeof(MainForm).GetField("MessageSubjects", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+			main.MessageSubjectList = (string[])typeof(MainForm).GetField("MessageSubjects", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
 			main.CreateControl();
-			typeof(MainForm).GetField("showToolbar", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, false);
+			typeof(MainForm).GetField("isChangingStatus", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, false);
 
 			main.Database.InsertItems(new List<AuctionItem> {
 				Item(OldAid, OldBuyer, "腕時計", 3000, 2, 0),
@@ -130,7 +130,7 @@ namespace AuctionCsvExport.Tests
 		private T OpenPostForm<T>(string auctionId, string userId) where T : Form
 		{
 			main.OrderInfo = main.Database.GetItem(auctionId, userId);
-			main.Settings = main.Database.GetCustomer(userId);
+			main.CurrentBuyer = main.Database.GetCustomer(userId);
 			SetBox("AuctionIdBox", auctionId);
 			SetBox("UserIdBox", userId);
 			Click("OnPostMessageClick");
@@ -171,7 +171,7 @@ namespace AuctionCsvExport.Tests
 		public void SendFormReplacesTemplateTagsFromTheTradeAndItsBuyer()
 		{
 			main.AppConfig.AutoLoadNaviTemplate = false;
-			WriteTemplate(main.Arguments[1], "お支払い", "[苗字]様\r\n[ID付商品名]\r\n[落札価格×数量]円＋送料[送料]円＝[入金金額]円\r\n〒[郵便番号] [住所]\r\n[取引相手ID] / [MyYahooID]");
+			WriteTemplate(main.MessageSubjectList[1], "お支払い", "[苗字]様\r\n[ID付商品名]\r\n[落札価格×数量]円＋送料[送料]円＝[入金金額]円\r\n〒[郵便番号] [住所]\r\n[取引相手ID] / [MyYahooID]");
 
 			SendForm form = OpenPostForm<SendForm>(OldAid, OldBuyer);
 			Find<ComboBox>(form, "subject").SelectedIndex = 1;

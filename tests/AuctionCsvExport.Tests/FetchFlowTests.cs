@@ -162,7 +162,7 @@ namespace AuctionCsvExport.Tests
 
 		private FetchStep Step
 		{
-			get { return (FetchStep)Field("sorter"); }
+			get { return (FetchStep)Field("fetchStep"); }
 		}
 
 		private object Field(string name)

@@ -34,7 +34,7 @@ namespace AuctionCsvExport.Tests
 			form.Show();
 			// What the startup flow does once the login is known (OnFormLoad also ends the
 			// startup guard of the status combo).
-			SetField("showToolbar", false);
+			SetField("isChangingStatus", false);
 
 			form.Database.InsertItems(new List<AuctionItem> {
 				Item("x100000001", Partner, 3),
@@ -249,12 +249,12 @@ namespace AuctionCsvExport.Tests
 		{
 			Select(AuctionGrid, "x100000002", "x100000003");
 
-			Click("MarkSelectedAsRead"); // 未読にする
+			Click("MarkSelectedAsUnread"); // 未読にする
 			Assert.Equal(1, ItemBold("x100000002", "buyer_b"));
 			Assert.Equal(1, ItemBold("x100000003", "buyer_c"));
 			Assert.Equal(new[] { "1", "1" }, AuctionGrid.Rows.Cast<DataGridViewRow>().Where(r => r.Selected).Select(r => r.Cells["currentColumnBold"].Value.ToString()).ToArray());
 
-			Click("MarkSelectedAsUnread"); // 既読にする
+			Click("MarkSelectedAsRead"); // 既読にする
 			Assert.Equal(0, ItemBold("x100000002", "buyer_b"));
 			Assert.Equal(0, ItemBold("x100000003", "buyer_c"));
 
@@ -262,7 +262,7 @@ namespace AuctionCsvExport.Tests
 			RefreshAll();
 			SelectTab(3);
 			Select(CompletedGrid, "x100000003");
-			Click("MarkSelectedAsRead");
+			Click("MarkSelectedAsUnread");
 			Assert.Equal(1, ItemBold("x100000003", "buyer_c"));
 			Assert.Equal("1", CompletedGrid.Rows[0].Cells["completedBold"].Value.ToString());
 		}
@@ -299,9 +299,9 @@ namespace AuctionCsvExport.Tests
 
 			SelectTab(1);
 			Select(NewMessageGrid, "x100000001");
-			Click("MarkNewMessagesUnread"); // 既読にする
+			Click("MarkNewMessagesRead"); // 既読にする
 			Assert.Equal(0, MessageBold("x100000001", Partner, 1));
-			Click("MarkNewMessagesRead"); // 未読にする
+			Click("MarkNewMessagesUnread"); // 未読にする
 			Assert.Equal(1, MessageBold("x100000001", Partner, 1));
 
 			Select(NewMessageGrid, "x100000001");

@@ -44,7 +44,7 @@ namespace AuctionCsvExport.Tests
 			Directory.CreateDirectory(dir);
 			form = TestMainWindow.Create(dir, "seller_test");
 			form.Show();
-			typeof(MainForm).GetField("showToolbar", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, false);
+			typeof(MainForm).GetField("isChangingStatus", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, false);
 
 			form.Database.InsertItems(new List<AuctionItem> {
 				Item("x100000001", Partner, "腕時計", 1000, 3),

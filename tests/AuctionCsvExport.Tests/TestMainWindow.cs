@@ -24,11 +24,11 @@ namespace AuctionCsvExport.Tests
 			MainForm form = new MainForm(1);
 			form.DataFolder = dir;
 			form.AppConfig = Config.Load(dir + "\\" + MainForm.ConfigFileName);
-			form.Exporter = new ConfigDatabase(dir);
+			form.ConfigDb = new ConfigDatabase(dir);
 			DataTable shipping = form.ShippingMethods;
 			DataTable payment = form.PaymentMethodsTable;
-			form.ItemAdapter = form.Exporter.LoadShippingAdapter(ref shipping);
-			form.BidAdapter = form.Exporter.LoadPaymentAdapter(ref payment);
+			form.ShippingAdapter = form.ConfigDb.LoadShippingAdapter(ref shipping);
+			form.PaymentAdapter = form.ConfigDb.LoadPaymentAdapter(ref payment);
 			ComboBox shippingCombo = (ComboBox)typeof(MainForm).GetField("ShippingCombo", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
 			ComboBox paymentCombo = (ComboBox)typeof(MainForm).GetField("PaymentCombo", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
 			shippingCombo.ValueMember = "ID";
