@@ -200,7 +200,7 @@ namespace AuctionCsvExport
             }
         }
 
-        private void OpenReportForm(object @as, EventArgs by)
+        private void OpenClickPostForm(object @as, EventArgs by)
         {
             TransferForm listSortForm = new TransferForm(this);
             listSortForm.Show();
@@ -234,7 +234,7 @@ namespace AuctionCsvExport
             ShowInfoMessage("バックアップを取得しました。" + "\r\n\r\n" + pathAuctionBackup + "\r\n" + pathConfigBackup, "バックアップ完了");
         }
 
-        private void ShowOptions(object @as, EventArgs by)
+        private void ShowSalesReport(object @as, EventArgs by)
         {
             SalesReportForm editConfigForm = new SalesReportForm(this);
             editConfigForm.ShowDialog();
@@ -279,7 +279,7 @@ namespace AuctionCsvExport
             catch { }
         }
 
-        private void OnTabChanged(object @as, EventArgs by)
+        private void OnSaveSelectedCsvClick(object @as, EventArgs by)
         {
             if (MainTabs.SelectedIndex == 0) { OnExportCsvClick(null, null); return; };
             if (MainTabs.SelectedIndex == 3) { ExportCompletedCsv(null, null); return; };

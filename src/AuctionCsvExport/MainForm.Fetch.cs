@@ -419,7 +419,7 @@ namespace AuctionCsvExport
 			RefreshCompleteGrid();
 			if (OrderInfo != null)
 			{
-				ShowMessageDetail(OrderInfo.AuctionId, OrderInfo.UserId, OrderInfo.title);
+				ShowTradeDetail(OrderInfo.AuctionId, OrderInfo.UserId, OrderInfo.title);
 			}
 			SetControlsEnabled(true);
 		}

@@ -92,8 +92,8 @@ namespace AuctionCsvExport
             this.ItemTitleBox.Text = CurrentBuyer.mail;
             this.quantityTextBox.Text = CurrentBuyer.memo;
             this.SkipRatingCheck.Checked = CurrentBuyer.refusal_eval == 0 ? false : true;
-            // SetMessage runs after every field is filled, so it sees the values just shown.
-            SetMessage();
+            // UpdateTotals runs after every field is filled, so it sees the values just shown.
+            UpdateTotals();
             //リピート数をもとめ、リピートボタンに設定する
             int repeatCount = Database.CountPendingItems(CurrentBuyer.UserId);
             // A same-product count above 1 shows the bundle count in bold, for example 3 gives
@@ -312,15 +312,15 @@ namespace AuctionCsvExport
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void OnResultsHeaderClick(object sender, DataGridViewCellMouseEventArgs e)
+        private void OnCompletedSortHeaderClick(object sender, DataGridViewCellMouseEventArgs e)
         {
-            // Only a click on column 0 calls ToggleCurrentSort, and any exception from it is
+            // Only a click on column 0 calls ToggleStatusSort, and any exception from it is
             // ignored. A click on any other column clears the sort glyph on column 0.
             if (e.ColumnIndex == 0)
             {
                 try
                 {
-                    ToggleCurrentSort(false);
+                    ToggleStatusSort(false);
                 }
                 catch
                 {
@@ -367,7 +367,7 @@ namespace AuctionCsvExport
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void OnWinnersListClick(object sender, EventArgs e)
+        private void OnUpdateAllClick(object sender, EventArgs e)
         {
             NavigateAuctionList(true);
         }
@@ -528,7 +528,7 @@ namespace AuctionCsvExport
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void OnAuctionSelectionChanged(object sender, EventArgs e)
+        private void OnCompletedSelectionChanged(object sender, EventArgs e)
         {
             // All selection handlers in this form do nothing while suppressSelectionEvents is true.
             if (suppressSelectionEvents == true)
@@ -552,7 +552,7 @@ namespace AuctionCsvExport
                 DataGridViewRow row = CompletedGrid.SelectedRows[0];
                 if (row != null && row.Cells["completedAID"].Value != null)
                 {
-                    ShowMessageDetail(row.Cells["completedAID"].Value.ToString(), row.Cells["completedYID"].Value.ToString(), row.Cells["completedTitle"].Value.ToString());
+                    ShowTradeDetail(row.Cells["completedAID"].Value.ToString(), row.Cells["completedYID"].Value.ToString(), row.Cells["completedTitle"].Value.ToString());
                     // The timer is always stopped and is started again only when the newly
                     // selected row is bold.
                     autoRefreshTimer.Stop();
@@ -568,7 +568,7 @@ namespace AuctionCsvExport
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void ShowMessageDetail(object sender, EventArgs e)
+        private void OnMessageRowSelected(object sender, EventArgs e)
         {
             if (messageViewGrid.SelectedRows.Count == 1)
             {
@@ -617,7 +617,7 @@ namespace AuctionCsvExport
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void OnOtherListSelectionChanged(object sender, EventArgs e)
+        private void OnSentMessageSelectionChanged(object sender, EventArgs e)
         {
             if (suppressSelectionEvents == true)
             {
@@ -797,7 +797,7 @@ namespace AuctionCsvExport
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void OnEditItemClick(object sender, EventArgs e)
+        private void OnPriceDetailClick(object sender, EventArgs e)
         {
             // Pending edits are saved before the dialog receives OrderInfo.
             SaveItemDetails();
@@ -819,7 +819,7 @@ namespace AuctionCsvExport
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void OnSellerProfileClick(object sender, EventArgs e)
+        private void OnTradeListClick(object sender, EventArgs e)
         {
             if (UserIdBox.Text == "")
             {
@@ -912,7 +912,7 @@ namespace AuctionCsvExport
         {
             isDirty = true;
             SaveButton.Enabled = true;
-            SetMessage();
+            UpdateTotals();
         }
         /// <summary>
         /// オークション情報を入力した場合に保存可能にする
@@ -929,7 +929,7 @@ namespace AuctionCsvExport
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void OnPriceKeyPress(object sender, KeyPressEventArgs e)
+        private void OnNumericKeyPress(object sender, KeyPressEventArgs e)
         {
             // Only digits, backspace and '-' pass. Text pasted into the box does not go through
             // this filter.
@@ -946,7 +946,7 @@ namespace AuctionCsvExport
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void ApplyIconToSelected(object sender, EventArgs e)
+        private void ApplyStatusToSelected(object sender, EventArgs e)
         {
             // isChangingStatus blocks re-entry while a status change is running. suppressSelectionEvents skips
             // changes during setup.
@@ -1172,24 +1172,24 @@ namespace AuctionCsvExport
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void OnIconUpClick(object sender, EventArgs e)
+        private void OnStatusUpClick(object sender, EventArgs e)
         {
-            ChangeSelectedIcons(1);
+            ChangeSelectedStatus(1);
         }
         /// <summary>
         /// 選択したオークションのステータスを一つ下げる
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void OnIconDownClick(object sender, EventArgs e)
+        private void OnStatusDownClick(object sender, EventArgs e)
         {
-            ChangeSelectedIcons(-1);
+            ChangeSelectedStatus(-1);
         }
         /// <summary>
         /// 選択したオークションのステータスをstep分だけ変更する
         /// </summary>
         /// <param name="step"></param>
-        private void ChangeSelectedIcons(int step = 1)
+        private void ChangeSelectedStatus(int step = 1)
         {
             if (isChangingStatus == true)
             {
@@ -1242,7 +1242,7 @@ namespace AuctionCsvExport
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void OnDeleteCurrentMenuClick(object sender, EventArgs e)
+        private void OnOpenItemMenuClick(object sender, EventArgs e)
         {
             OnOpenAuctionClick(null, null);
         }
@@ -1251,7 +1251,7 @@ namespace AuctionCsvExport
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void OnDeleteCompletedMenuClick(object sender, EventArgs e)
+        private void OnOpenRatingMenuClick(object sender, EventArgs e)
         {
             OnOpenBidderPageClick(null, null);
         }
@@ -1322,7 +1322,7 @@ namespace AuctionCsvExport
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void OnCancelCompletedClick(object sender, EventArgs e)
+        private void OnMoveToCurrentClick(object sender, EventArgs e)
         {
             MoveAuctionsBetweenLists(CompletedGrid, 0);
         }

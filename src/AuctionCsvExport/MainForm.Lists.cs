@@ -249,7 +249,7 @@ namespace AuctionCsvExport
 		//----------
 
 		/// <summary>
-		/// 取引中リストの行選択時は表示を切り替える（取引完了リストの OnAuctionSelectionChanged と対）
+		/// 取引中リストの行選択時は表示を切り替える（取引完了リストの OnCompletedSelectionChanged と対）
 		/// </summary>
 		private void UpdateSelectionStatus(object sender, EventArgs e)
 		{
@@ -258,7 +258,7 @@ namespace AuctionCsvExport
 				return;
 			}
 			// On the completed tab the status bar and the detail view belong to the completed
-			// list (OnAuctionSelectionChanged), whose selection clears this one.
+			// list (OnCompletedSelectionChanged), whose selection clears this one.
 			if (MainTabs.SelectedTab == completedTab)
 			{
 				return;
@@ -273,7 +273,7 @@ namespace AuctionCsvExport
 				{
 					// Loaded at once: SelectAuctionsFromGrid selects the message row right after
 					// selecting the auction.
-					ShowMessageDetail(row.Cells["currentColumnAID"].Value.ToString(), row.Cells["currentColumnYID"].Value.ToString(), row.Cells["currentColumnTitle"].Value.ToString());
+					ShowTradeDetail(row.Cells["currentColumnAID"].Value.ToString(), row.Cells["currentColumnYID"].Value.ToString(), row.Cells["currentColumnTitle"].Value.ToString());
 					boldTimer.Stop();
 					if (row.Cells["currentColumnBold"].Value.ToString() == "1")
 					{
@@ -294,7 +294,7 @@ namespace AuctionCsvExport
 		/// <summary>
 		/// オークションのメッセージ一覧・タイトル・取引情報を表示する。
 		/// </summary>
-		private void ShowMessageDetail(string auctionId, string userId, string title)
+		private void ShowTradeDetail(string auctionId, string userId, string title)
 		{
 			// Mono's grids clear their selection while the window is being disposed, which raises
 			// the selection handlers once more.
@@ -316,14 +316,14 @@ namespace AuctionCsvExport
 			{
 				messageViewGrid.ClearSelection();
 				messageViewGrid.Rows[0].Selected = true;
-				ShowMessageDetail(null, null);
+				OnMessageRowSelected(null, null);
 			}
 		}
 
 		/// <summary>
 		/// 入金金額と収益を入力中の値から計算して表示する。
 		/// </summary>
-		private void SetMessage()
+		private void UpdateTotals()
 		{
 			if (OrderInfo == null)
 			{
@@ -398,15 +398,15 @@ namespace AuctionCsvExport
 		//----------
 
 		/// <summary>
-		/// 取引中一覧画面での表示順序変更（OnResultsHeaderClick と同じ）
+		/// 取引中一覧画面での表示順序変更（OnCompletedSortHeaderClick と同じ）
 		/// </summary>
-		private void OnSortHeaderClick(object sender, DataGridViewCellMouseEventArgs e)
+		private void OnCurrentSortHeaderClick(object sender, DataGridViewCellMouseEventArgs e)
 		{
 			if (e.ColumnIndex == 0)
 			{
 				try
 				{
-					ToggleCurrentSort(true);
+					ToggleStatusSort(true);
 				}
 				catch
 				{
@@ -422,7 +422,7 @@ namespace AuctionCsvExport
 		/// ステータス列（列0）で並べ替える。昇順と降順を交互に切り替える。
 		/// current が true なら取引中リスト、false なら取引完了リスト。
 		/// </summary>
-		private void ToggleCurrentSort(bool current)
+		private void ToggleStatusSort(bool current)
 		{
 			DataGridView grid = current ? AuctionGrid : CompletedGrid;
 			DataTable table = current ? CurrentItemsTable : CompletedItemsTable;
@@ -526,12 +526,12 @@ namespace AuctionCsvExport
 		/// <summary>
 		/// タブ切替時は、表示するリストの並べ替え表示と選択中の取引を表示し直す。
 		/// </summary>
-		private void RefreshCompletedSort(object sender, EventArgs e)
+		private void OnTabSelectedIndexChanged(object sender, EventArgs e)
 		{
 			if (MainTabs.SelectedTab == completedTab)
 			{
 				ApplySortGlyph(CompletedGrid, CompletedItemsTable);
-				OnAuctionSelectionChanged(null, null);
+				OnCompletedSelectionChanged(null, null);
 			}
 			else
 			{
@@ -637,7 +637,7 @@ namespace AuctionCsvExport
 		/// <summary>
 		/// 選択したメッセージを新着・送信メッセージの一覧から削除する（取引のメッセージは残る）
 		/// </summary>
-		private void DeleteSelectedRows(object sender, EventArgs e)
+		private void DeleteSelectedMessages(object sender, EventArgs e)
 		{
 			DataGridView grid;
 			if (MainTabs.SelectedTab == activeListTab)
@@ -678,7 +678,7 @@ namespace AuctionCsvExport
 		/// <summary>
 		/// 表示中の一覧（新着または送信メッセージ）から全メッセージを削除する（取引のメッセージは残る）
 		/// </summary>
-		private void ClearTables(object sender, EventArgs e)
+		private void DeleteAllListedMessages(object sender, EventArgs e)
 		{
 			if (MainTabs.SelectedTab == activeListTab)
 			{
@@ -709,7 +709,7 @@ namespace AuctionCsvExport
 		/// <summary>
 		/// 表示中の取引・メッセージを一定時間後に既読にする（boldTimer: "current"、autoRefreshTimer: "completed"）
 		/// </summary>
-		private void OnRefreshTimerTick(object sender, EventArgs e)
+		private void OnMarkReadTimerTick(object sender, EventArgs e)
 		{
 			Timer timer = (Timer)sender;
 			// Each selection starts its timer once; both timers are enabled from the start,
@@ -760,7 +760,7 @@ namespace AuctionCsvExport
 		/// <summary>
 		/// 取引中リストで取引メモを編集したら保存する。
 		/// </summary>
-		private void OnMemoCellClick(object sender, DataGridViewCellEventArgs e)
+		private void OnMemoCellEndEdit(object sender, DataGridViewCellEventArgs e)
 		{
 			if (e.RowIndex < 0 || AuctionGrid.Columns[e.ColumnIndex].Name != "currentColumnMemo")
 			{
@@ -816,7 +816,7 @@ namespace AuctionCsvExport
 		/// <summary>
 		/// 郵便番号に貼り付け
 		/// </summary>
-		private void PasteHiraganaText(object sender, EventArgs e)
+		private void PasteZipCodeText(object sender, EventArgs e)
 		{
 			string text = GetSelectedMessageText();
 			if (text == "")
@@ -834,7 +834,7 @@ namespace AuctionCsvExport
 		/// <summary>
 		/// 住所に貼り付け
 		/// </summary>
-		private void PasteKatakanaText(object sender, EventArgs e)
+		private void PasteAddressText(object sender, EventArgs e)
 		{
 			PasteInto(AddressBox, JapaneseText.NormalizeAddress(GetSelectedMessageText()));
 		}
@@ -842,7 +842,7 @@ namespace AuctionCsvExport
 		/// <summary>
 		/// 氏名に貼り付け
 		/// </summary>
-		private void PasteTrimmedText(object sender, EventArgs e)
+		private void PasteNameText(object sender, EventArgs e)
 		{
 			PasteInto(NameBox, GetSelectedMessageText());
 		}
@@ -858,7 +858,7 @@ namespace AuctionCsvExport
 		/// <summary>
 		/// ユーザーメモに貼り付け（メモの末尾に追加）
 		/// </summary>
-		private void PasteTitleText(object sender, EventArgs e)
+		private void PasteUserMemoText(object sender, EventArgs e)
 		{
 			AppendToMemo(quantityTextBox, GetSelectedMessageText());
 		}
@@ -866,7 +866,7 @@ namespace AuctionCsvExport
 		/// <summary>
 		/// 追跡番号に貼り付け
 		/// </summary>
-		private void PasteHalfWidthText(object sender, EventArgs e)
+		private void PasteShipCodeText(object sender, EventArgs e)
 		{
 			PasteInto(filterTextBox, JapaneseText.NormalizeDigits(GetSelectedMessageText()));
 		}
@@ -874,7 +874,7 @@ namespace AuctionCsvExport
 		/// <summary>
 		/// カスタム1に貼り付け
 		/// </summary>
-		private void PasteAddressText(object sender, EventArgs e)
+		private void PasteCustom1Text(object sender, EventArgs e)
 		{
 			PasteInto(PriceBox, GetSelectedMessageText());
 		}
@@ -882,7 +882,7 @@ namespace AuctionCsvExport
 		/// <summary>
 		/// カスタム2に貼り付け
 		/// </summary>
-		private void PasteZipText(object sender, EventArgs e)
+		private void PasteCustom2Text(object sender, EventArgs e)
 		{
 			PasteInto(QuantityBox, GetSelectedMessageText());
 		}
@@ -890,7 +890,7 @@ namespace AuctionCsvExport
 		/// <summary>
 		/// カスタム3に貼り付け
 		/// </summary>
-		private void PasteEmailText(object sender, EventArgs e)
+		private void PasteCustom3Text(object sender, EventArgs e)
 		{
 			PasteInto(ShipCostBox, GetSelectedMessageText());
 		}
@@ -898,7 +898,7 @@ namespace AuctionCsvExport
 		/// <summary>
 		/// メールアドレスに貼り付け
 		/// </summary>
-		private void PasteNameText(object sender, EventArgs e)
+		private void PasteMailText(object sender, EventArgs e)
 		{
 			PasteInto(ItemTitleBox, GetSelectedMessageText());
 		}
@@ -1022,7 +1022,7 @@ namespace AuctionCsvExport
 		/// <summary>
 		/// 取引中リストのダブルクリックでメッセージ画面（無ければ簡易投稿画面）を開く。
 		/// </summary>
-		private void OnCurrentCellClick(object sender, DataGridViewCellEventArgs e)
+		private void OnCurrentCellDoubleClick(object sender, DataGridViewCellEventArgs e)
 		{
 			// A double click on the memo cell edits the memo instead.
 			if (e.RowIndex < 0 || (e.ColumnIndex >= 0 && AuctionGrid.Columns[e.ColumnIndex].Name == "currentColumnMemo"))
@@ -1035,7 +1035,7 @@ namespace AuctionCsvExport
 		/// <summary>
 		/// 新着メッセージのダブルクリックでメッセージ画面（無ければ簡易投稿画面）を開く。
 		/// </summary>
-		private void OnNewMessageCellClick(object sender, DataGridViewCellEventArgs e)
+		private void OnNewMessageCellDoubleClick(object sender, DataGridViewCellEventArgs e)
 		{
 			if (e.RowIndex >= 0)
 			{
@@ -1057,7 +1057,7 @@ namespace AuctionCsvExport
 		/// <summary>
 		/// 表示中のオークションの取引ナビを更新する。
 		/// </summary>
-		private void OpenSelectedAuction(object sender, EventArgs e)
+		private void FetchShownTradeMessages(object sender, EventArgs e)
 		{
 			if (OrderInfo == null)
 			{
@@ -1070,7 +1070,7 @@ namespace AuctionCsvExport
 		/// <summary>
 		/// データの検索画面を開く。
 		/// </summary>
-		private void OpenSecondaryForm(object sender, EventArgs e)
+		private void OpenSearchForm(object sender, EventArgs e)
 		{
 			SaveItemDetails();
 			SearchForm searchForm = new SearchForm(this);
@@ -1080,15 +1080,15 @@ namespace AuctionCsvExport
 		/// <summary>
 		/// メニューから手動登録画面を開く。
 		/// </summary>
-		private void OnOpenNotificationClick(object sender, EventArgs e)
+		private void OnManualRegistrationMenuClick(object sender, EventArgs e)
 		{
-			OpenNotificationForm(null, null);
+			OpenManualRegistrationForm(null, null);
 		}
 
 		/// <summary>
 		/// オークションの手動登録画面を開く（登録すると取引中リストを再表示する）
 		/// </summary>
-		private void OpenNotificationForm(object sender, EventArgs e)
+		private void OpenManualRegistrationForm(object sender, EventArgs e)
 		{
 			SaveItemDetails();
 			ManualRegistrationForm registrationForm = new ManualRegistrationForm(this);

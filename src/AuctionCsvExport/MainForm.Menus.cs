@@ -452,7 +452,7 @@ namespace AuctionCsvExport
             }
         }
 
-        private void OnRefreshClick(object sender, EventArgs e)
+        private void OnManualSaveClick(object sender, EventArgs e)
         {
             this.SaveItemDetails();
         }
@@ -483,17 +483,17 @@ namespace AuctionCsvExport
             this.ToolsMenuItem.Enabled = enabled;
         }
 
-        private void OnDetailViewClick(object sender, EventArgs e)
+        private void OnUpdateAllMenuClick(object sender, EventArgs e)
         {
-            this.OnWinnersListClick(null, null);
+            this.OnUpdateAllClick(null, null);
         }
 
-        private void OnExtraActionClick(object sender, EventArgs e)
+        private void OnReloadAuctionsMenuClick(object sender, EventArgs e)
         {
             this.ReloadAuctionList(null, null);
         }
 
-        private void OnSyncClick(object sender, EventArgs e)
+        private void OnFetchAllMessagesMenuClick(object sender, EventArgs e)
         {
             this.OnFetchAllMessagesClick(null, null);
         }
@@ -523,9 +523,9 @@ namespace AuctionCsvExport
             this.OnAutoInputClick(null, null);
         }
 
-        private void OnFetchClick(object sender, EventArgs e)
+        private void OnTradeListMenuClick(object sender, EventArgs e)
         {
-            this.OnSellerProfileClick(null, null);
+            this.OnTradeListClick(null, null);
         }
 
         private void OnExportCsvClick(object sender, EventArgs e)

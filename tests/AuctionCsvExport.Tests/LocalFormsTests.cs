@@ -116,7 +116,7 @@ namespace AuctionCsvExport.Tests
 
 			string[][] yearly = null;
 			string[][] monthly = null;
-			RunDialog<SalesReportForm>(mainForm, "ShowOptions", form => {
+			RunDialog<SalesReportForm>(mainForm, "ShowSalesReport", form => {
 				TabControl tabs = Find<TabControl>(form, "tabControl");
 				yearly = Cells(Find<DataGridView>(form, "yearlyGrid"));
 				tabs.SelectedIndex = 1;

@@ -219,7 +219,7 @@ namespace AuctionCsvExport.Tests
 			Assert.Equal(payment, Get<ComboBox>("PaymentCombo").SelectedValue);
 
 			Get<TextBox>("memoTextBox").Text = "取引メモ";
-			Click("OnRefreshClick"); // 保存
+			Click("OnManualSaveClick"); // 保存
 			item = form.Database.GetItem("x100000002", "buyer_b");
 			Assert.Equal((int)shipping, item.shipping);
 			Assert.Equal((int)payment, item.payment);
@@ -274,20 +274,20 @@ namespace AuctionCsvExport.Tests
 			Select(AuctionGrid, "x100000001");
 			Assert.Equal(1, ItemBold("x100000001", Partner)); // the partner wrote
 
-			Call("OnRefreshTimerTick", boldTimer, EventArgs.Empty);
+			Call("OnMarkReadTimerTick", boldTimer, EventArgs.Empty);
 			Assert.Equal(0, ItemBold("x100000001", Partner));
 			Assert.False(boldTimer.Enabled);
 
 			// The new-message list shows the sender "buyer_a"; the stored trade is "Buyer_A".
 			SelectTab(1);
 			Select(NewMessageGrid, "x100000001");
-			Call("OnRefreshTimerTick", boldTimer, EventArgs.Empty);
+			Call("OnMarkReadTimerTick", boldTimer, EventArgs.Empty);
 			Assert.Equal(0, MessageBold("x100000001", Partner, 1));
 
 			form.Database = null;
 			Timer completedTimer = Get<Timer>("autoRefreshTimer");
 			completedTimer.Start();
-			Call("OnRefreshTimerTick", completedTimer, EventArgs.Empty);
+			Call("OnMarkReadTimerTick", completedTimer, EventArgs.Empty);
 			Assert.False(completedTimer.Enabled);
 		}
 
@@ -305,13 +305,13 @@ namespace AuctionCsvExport.Tests
 			Assert.Equal(1, MessageBold("x100000001", Partner, 1));
 
 			Select(NewMessageGrid, "x100000001");
-			Click("DeleteSelectedRows");
+			Click("DeleteSelectedMessages");
 			Assert.Equal(new[] { "x100000002" }, Column(NewMessageGrid, "newMessageAID"));
 			Assert.Equal(-1, MessageBold("x100000001", Partner, 1));
 
 			SelectTab(2);
 			Select(SentMessageGrid, "x100000001");
-			Click("DeleteSelectedRows");
+			Click("DeleteSelectedMessages");
 			Assert.Equal(0, SentMessageGrid.Rows.Count);
 			// Only the lists lose them: the trade keeps its messages.
 			Assert.Equal(2, form.Database.GetMessages("x100000001", Partner).Count);
@@ -334,7 +334,7 @@ namespace AuctionCsvExport.Tests
 			SelectTab(3);
 			string back = Column(CompletedGrid, "completedAID")[0];
 			Select(CompletedGrid, back);
-			Click("OnCancelCompletedClick"); // 取引中リストに戻す
+			Click("OnMoveToCurrentClick"); // 取引中リストに戻す
 
 			Assert.Equal(new[] { "x100000002", "x100000003" }.Where(a => a != back).ToArray(), Column(CompletedGrid, "completedAID"));
 			Assert.Equal(new[] { "x100000001", back }.OrderByDescending(a => a).ToArray(), Column(AuctionGrid, "currentColumnAID"));
@@ -392,13 +392,13 @@ namespace AuctionCsvExport.Tests
 			form.RefreshAuctionGrid(true);
 			Select(AuctionGrid, "x100000002");
 
-			Call("ToggleCurrentSort", true);
+			Call("ToggleStatusSort", true);
 			Assert.Equal("status ASC", form.CurrentItemsTable.DefaultView.Sort);
 			Assert.Equal("x100000003", Column(AuctionGrid, "currentColumnAID").Last());
 			Assert.Equal(SortOrder.Ascending, AuctionGrid.Columns[0].HeaderCell.SortGlyphDirection);
 			Assert.Equal(new[] { "x100000002" }, SelectedIds(AuctionGrid, "currentColumnAID"));
 
-			Call("ToggleCurrentSort", true);
+			Call("ToggleStatusSort", true);
 			Assert.Equal("status DESC", form.CurrentItemsTable.DefaultView.Sort);
 			Assert.Equal("x100000003", Column(AuctionGrid, "currentColumnAID").First());
 			Assert.Equal(new[] { "x100000002" }, SelectedIds(AuctionGrid, "currentColumnAID"));
@@ -444,11 +444,11 @@ namespace AuctionCsvExport.Tests
 			TextBox viewer = Get<TextBox>("AutoInputTextBox");
 			viewer.Text = "〒１２３４５６７\r\n山田　太郎";
 			viewer.Select(1, 7);
-			Click("PasteHiraganaText"); // 郵便番号に貼り付け
+			Click("PasteZipCodeText"); // 郵便番号に貼り付け
 			Assert.Equal("123-4567", Get<TextBox>("ZipCodeBox").Text);
 
 			viewer.Select(viewer.Text.IndexOf("山田"), 5);
-			Click("PasteTrimmedText"); // 氏名に貼り付け
+			Click("PasteNameText"); // 氏名に貼り付け
 			Click("PasteMemoText"); // 取引メモに貼り付け
 			Click("PasteMemoText");
 			Assert.Equal("山田 太郎", Get<TextBox>("NameBox").Text);

@@ -167,7 +167,7 @@ namespace AuctionCsvExport.Tests
 		[Fact]
 		public void SearchFindsMessagesAndTradesAndShowsTheSelectedOnesText()
 		{
-			Click("OpenSecondaryForm"); // データの検索
+			Click("OpenSearchForm"); // データの検索
 			SearchForm search = Application.OpenForms.OfType<SearchForm>().Single();
 			TabControl tabs = Find<TabControl>(search, "tabControl");
 
@@ -206,7 +206,7 @@ namespace AuctionCsvExport.Tests
 			form.RefreshAuctionGrid(true);
 			SelectTrade("x100000001");
 
-			Click("OnSellerProfileClick"); // 同梱商品の確認
+			Click("OnTradeListClick"); // 同梱商品の確認
 			TradeListDialog list = Application.OpenForms.OfType<TradeListDialog>().Single();
 			DataGridView grid = Find<DataGridView>(list, "dataGridView");
 			ToolStripStatusLabel total = (ToolStripStatusLabel)list.Controls.OfType<StatusStrip>().Single().Items[0];
@@ -247,7 +247,7 @@ namespace AuctionCsvExport.Tests
 			Get<TextBox>("ShippingCostBox").Text = "800";
 			Get<CheckBox>("includeSoldCheck").CheckState = CheckState.Checked; // 送料込み
 
-			Click("OnEditItemClick"); // 収益明細
+			Click("OnPriceDetailClick"); // 収益明細
 
 			// 1,000 × 2 − 400 × 2 − 800 − fee on the site's price and quantity (1,000 × 1 → 88).
 			Assert.Equal(new[] {
@@ -274,7 +274,7 @@ namespace AuctionCsvExport.Tests
 			SelectTrade("x100000001");
 			Get<TextBox>("ShippingCostBox").Text = "-";
 
-			Click("OnRefreshClick"); // 保存
+			Click("OnManualSaveClick"); // 保存
 
 			Assert.Equal(new[] { "入力情報の保存に失敗しました。" }, dialogs);
 			Assert.Equal(0, form.Database.GetItem("x100000001", Partner).shipcost);
