@@ -78,10 +78,10 @@ namespace AuctionCsvExport
 			if (zipCheckBox.Checked) { mainForm.ZipCodeBox.Text = zipTextBox.Text; }
 			if (addressCheckBox.Checked) { mainForm.AddressBox.Text = addressTextBox.Text; }
 			if (phoneCheckBox.Checked) { mainForm.PhoneBox.Text = phoneTextBox.Text; }
-			if (mailCheckBox.Checked) { mainForm.ItemTitleBox.Text = mailTextBox.Text; }
-			if (custom1CheckBox.Checked) { mainForm.PriceBox.Text = custom1TextBox.Text; }
-			if (custom2CheckBox.Checked) { mainForm.QuantityBox.Text = custom2TextBox.Text; }
-			if (custom3CheckBox.Checked) { mainForm.ShipCostBox.Text = custom3TextBox.Text; }
+			if (mailCheckBox.Checked) { mainForm.MailBox.Text = mailTextBox.Text; }
+			if (custom1CheckBox.Checked) { mainForm.Custom1Box.Text = custom1TextBox.Text; }
+			if (custom2CheckBox.Checked) { mainForm.Custom2Box.Text = custom2TextBox.Text; }
+			if (custom3CheckBox.Checked) { mainForm.Custom3Box.Text = custom3TextBox.Text; }
 			Close();
 		}
 
@@ -381,7 +381,7 @@ namespace AuctionCsvExport
 			//
 			cancelButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
 			cancelButton.Location = new Point(494, 270);
-			cancelButton.Name = "cancelButton";
+			cancelButton.Name = "copyAddressButton";
 			cancelButton.Size = new Size(90, 28);
 			cancelButton.TabIndex = 17;
 			cancelButton.Text = "キャンセル";

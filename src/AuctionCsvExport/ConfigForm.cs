@@ -246,11 +246,11 @@ namespace AuctionCsvExport
 
 			// Clearing the status combo leaves it unselected, which changes no trade's status;
 			// selecting a trade selects its status again.
-			mainForm.zoomComboBox.Items.Clear();
-			mainForm.zoomComboBox.Items.AddRange(config.SellStatus.ToArray());
-			mainForm.summaryLabel.Text = config.CustomLabel[0];
-			mainForm.totalCountLabel.Text = config.CustomLabel[1];
-			mainForm.countLabel.Text = config.CustomLabel[2];
+			mainForm.StatusCombo.Items.Clear();
+			mainForm.StatusCombo.Items.AddRange(config.SellStatus.ToArray());
+			mainForm.Custom1Label.Text = config.CustomLabel[0];
+			mainForm.Custom2Label.Text = config.CustomLabel[1];
+			mainForm.Custom3Label.Text = config.CustomLabel[2];
 
 			DialogResult = DialogResult.OK;
 		}
@@ -983,7 +983,7 @@ namespace AuctionCsvExport
 			cancelButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
 			cancelButton.DialogResult = DialogResult.Cancel;
 			cancelButton.Location = new Point(530, 416);
-			cancelButton.Name = "cancelButton";
+			cancelButton.Name = "copyAddressButton";
 			cancelButton.Size = new Size(90, 26);
 			cancelButton.TabIndex = 2;
 			cancelButton.Text = "キャンセル";

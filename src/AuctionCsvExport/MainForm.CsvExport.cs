@@ -18,7 +18,7 @@ namespace AuctionCsvExport
 		private void ExportAddressLabelCsv(object sender, System.EventArgs eventArgs)
 		{
 			// 実行
-			if (MainTabs.SelectedTab != ExportTab) {
+			if (MainTabs.SelectedTab != currentTab) {
 				// These export handlers do nothing unless the export tab is the one showing.
 				return;
 			}
@@ -112,7 +112,7 @@ namespace AuctionCsvExport
 		private void ExportYamatoB2Csv(object sender, System.EventArgs eventArgs) 
 		{
 			// 実行
-			if (MainTabs.SelectedTab != ExportTab) {
+			if (MainTabs.SelectedTab != currentTab) {
 				return;
 			}
 			
@@ -256,7 +256,7 @@ namespace AuctionCsvExport
 		private void ExportYamatoDmCsv(object sender, System.EventArgs eventArgs)
 		{
 			// 実行
-			if (MainTabs.SelectedTab != ExportTab) {
+			if (MainTabs.SelectedTab != currentTab) {
 				return;
 			}
 			
@@ -355,7 +355,7 @@ namespace AuctionCsvExport
 		private void ExportYupackPrintCsv(object sender, System.EventArgs eventArgs)
 		{
 			// 実行
-			if (MainTabs.SelectedTab != ExportTab) {
+			if (MainTabs.SelectedTab != currentTab) {
 				return;
 			}
 			

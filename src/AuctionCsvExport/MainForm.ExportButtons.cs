@@ -19,7 +19,7 @@ namespace AuctionCsvExport
 
         private void ExportYuPrintCsvClick(object sender, EventArgs e)
         {
-            if (this.MainTabs.SelectedTab == this.ExportTab)
+            if (this.MainTabs.SelectedTab == this.currentTab)
             {
                 if (this.AuctionGrid.SelectedRows.Count == 0)
                 {
@@ -156,7 +156,7 @@ namespace AuctionCsvExport
 
         private void ExportClickPostCsvClick(object sender, EventArgs e)
         {
-            if (this.MainTabs.SelectedTab == this.ExportTab)
+            if (this.MainTabs.SelectedTab == this.currentTab)
             {
                 if (this.AuctionGrid.SelectedRows.Count == 0)
                 {

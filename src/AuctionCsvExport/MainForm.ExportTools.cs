@@ -14,7 +14,7 @@ namespace AuctionCsvExport
     {
         private void ExportSagawaCsv(object sender, EventArgs by)
         {
-            if (this.MainTabs.SelectedTab != this.ExportTab)
+            if (this.MainTabs.SelectedTab != this.currentTab)
             {
                 return;
             }
@@ -126,7 +126,7 @@ namespace AuctionCsvExport
 
         private void ExportSagawaMailCsv(object @as, EventArgs by)
         {
-            if (this.MainTabs.SelectedTab != this.ExportTab)
+            if (this.MainTabs.SelectedTab != this.currentTab)
             {
                 return;
             }
@@ -287,7 +287,7 @@ namespace AuctionCsvExport
 
         private void ExportWebYupackCsv(object @as, EventArgs by)
         {
-            if (this.MainTabs.SelectedTab != this.ExportTab)
+            if (this.MainTabs.SelectedTab != this.currentTab)
             {
                 return;
             }

@@ -47,10 +47,10 @@ namespace AuctionCsvExport
 			ShippingCombo.SelectedIndex = -1;
 			PaymentCombo.SelectedIndex = -1;
 
-			zoomComboBox.Items.AddRange(AppConfig.SellStatus.ToArray());
-			summaryLabel.Text = AppConfig.CustomLabel[0];
-			totalCountLabel.Text = AppConfig.CustomLabel[1];
-			countLabel.Text = AppConfig.CustomLabel[2];
+			StatusCombo.Items.AddRange(AppConfig.SellStatus.ToArray());
+			Custom1Label.Text = AppConfig.CustomLabel[0];
+			Custom2Label.Text = AppConfig.CustomLabel[1];
+			Custom3Label.Text = AppConfig.CustomLabel[2];
 			MessageSubjectList = MessageSubjects;
 
 			RestoreLayout();

@@ -53,44 +53,44 @@ namespace AuctionCsvExport
                 isNewBuyer = false;
             }
             // 画面設定
-            if (zoomComboBox.Items.Count > dbAuction.status)
+            if (StatusCombo.Items.Count > dbAuction.status)
             {
                 // The stored status is used directly as the combo index, so status 0 is the first
                 // item. A value at or past the item count leaves the combo with nothing selected.
-                zoomComboBox.SelectedIndex = dbAuction.status;
+                StatusCombo.SelectedIndex = dbAuction.status;
             }
             else
             {
                 //項目に無いステータスはステータスを未選択にする
-                zoomComboBox.SelectedIndex = -1;
+                StatusCombo.SelectedIndex = -1;
             }
             
             this.AuctionIdBox.Text = OrderInfo.AuctionId;
-            this.noteTextBox.Text = OrderInfo.title;
+            this.ItemTitleBox.Text = OrderInfo.title;
             this.priceTextBox.Text = OrderInfo.price.ToString();
-            this.toDateTextBox.Text = OrderInfo.quantity.ToString();
+            this.QuantityBox.Text = OrderInfo.quantity.ToString();
             // unit is used directly as the combo index.
-            this.activeTabComboBox.SelectedIndex = OrderInfo.unit;
+            this.UnitCombo.SelectedIndex = OrderInfo.unit;
             this.ShippingCombo.SelectedValue = (long)OrderInfo.shipping;
             this.ShippingCostBox.Text = OrderInfo.shipcost.ToString();
             // Any non-zero flag shows as checked. Saving writes it back as exactly 1 or 0.
-            this.includeSoldCheck.Checked = OrderInfo.shipfree == 0 ? false : true;
-            this.includeUnsoldCheck.Checked = OrderInfo.shipafter == 0 ? false : true;
+            this.ShipFreeCheck.Checked = OrderInfo.shipfree == 0 ? false : true;
+            this.ShipAfterCheck.Checked = OrderInfo.shipafter == 0 ? false : true;
             this.PaymentCombo.SelectedValue = (long)OrderInfo.payment;
             this.PaymentFeeBox.Text = OrderInfo.fee.ToString();
-            this.activeTabNoteTextBox.Text = OrderInfo.cost.ToString();
-            this.filterTextBox.Text = OrderInfo.shipcode;
-            this.PriceBox.Text = OrderInfo.custom1;
-            this.QuantityBox.Text = OrderInfo.custom2;
-            this.ShipCostBox.Text = OrderInfo.custom3;
+            this.CostBox.Text = OrderInfo.cost.ToString();
+            this.ShipCodeBox.Text = OrderInfo.shipcode;
+            this.Custom1Box.Text = OrderInfo.custom1;
+            this.Custom2Box.Text = OrderInfo.custom2;
+            this.Custom3Box.Text = OrderInfo.custom3;
             this.memoTextBox.Text = OrderInfo.memo;
             this.UserIdBox.Text = CurrentBuyer.UserId;
             this.NameBox.Text = CurrentBuyer.name;
             this.ZipCodeBox.Text = CurrentBuyer.zipcode;
             this.AddressBox.Text = CurrentBuyer.address;
             this.PhoneBox.Text = CurrentBuyer.tel;
-            this.ItemTitleBox.Text = CurrentBuyer.mail;
-            this.quantityTextBox.Text = CurrentBuyer.memo;
+            this.MailBox.Text = CurrentBuyer.mail;
+            this.UserMemoBox.Text = CurrentBuyer.memo;
             this.SkipRatingCheck.Checked = CurrentBuyer.refusal_eval == 0 ? false : true;
             // UpdateTotals runs after every field is filled, so it sees the values just shown.
             UpdateTotals();
@@ -104,19 +104,19 @@ namespace AuctionCsvExport
                 repeatCount = Database.CountCompletedItems(CurrentBuyer.UserId);
                 if (repeatCount > 0)
                 {
-                    applyFilterButton.Text = "リピート" + repeatCount.ToString() + "回";
-                    applyFilterButton.Font = boldFont;
+                    openTradeListButton.Text = "リピート" + repeatCount.ToString() + "回";
+                    openTradeListButton.Font = boldFont;
                 }
                 else
                 {
-                    applyFilterButton.Text = "同梱なし";
-                    applyFilterButton.Font = normalFont;
+                    openTradeListButton.Text = "同梱なし";
+                    openTradeListButton.Font = normalFont;
                 }
             }
             else
             {
-                applyFilterButton.Text = "同梱" + repeatCount.ToString() + "件";
-                applyFilterButton.Font = boldFont;
+                openTradeListButton.Text = "同梱" + repeatCount.ToString() + "件";
+                openTradeListButton.Font = boldFont;
             }
             //表示直後は未編集
             isDirty = false;
@@ -143,17 +143,17 @@ namespace AuctionCsvExport
                 && OrderInfo.UserId == CurrentBuyer.UserId
                 && CurrentBuyer.UserId == UserIdBox.Text
                 && (priceTextBox.Text.Length == 0 || double.TryParse(priceTextBox.Text, out _))
-                && (toDateTextBox.Text.Length == 0 || int.TryParse(toDateTextBox.Text, out _))
+                && (QuantityBox.Text.Length == 0 || int.TryParse(QuantityBox.Text, out _))
                 && (ShippingCostBox.Text.Length == 0 || int.TryParse(ShippingCostBox.Text, out _))
                 && (PaymentFeeBox.Text.Length == 0 || int.TryParse(PaymentFeeBox.Text, out _))
-                && (activeTabNoteTextBox.Text.Length == 0 || int.TryParse(activeTabNoteTextBox.Text, out _)))
+                && (CostBox.Text.Length == 0 || int.TryParse(CostBox.Text, out _)))
             {
-                OrderInfo.title = noteTextBox.Text;
+                OrderInfo.title = ItemTitleBox.Text;
                 // An empty price is stored as 0 and an empty quantity as 1. Empty cost, fee and
                 // shipping boxes below are stored as 0.
                 OrderInfo.price = double.Parse(priceTextBox.Text.Length == 0 ? "0" : priceTextBox.Text);
-                OrderInfo.quantity = int.Parse(toDateTextBox.Text.Length == 0 ? "1" : toDateTextBox.Text);
-                OrderInfo.unit = activeTabComboBox.SelectedIndex;
+                OrderInfo.quantity = int.Parse(QuantityBox.Text.Length == 0 ? "1" : QuantityBox.Text);
+                OrderInfo.unit = UnitCombo.SelectedIndex;
                 if (ShippingCombo.SelectedValue != null)
                 {
                     OrderInfo.shipping = int.Parse(ShippingCombo.SelectedValue.ToString());
@@ -165,8 +165,8 @@ namespace AuctionCsvExport
                     OrderInfo.shipping = -1;
                 }
                 OrderInfo.shipcost = ShippingCostBox.Text.Length == 0 ? 0 : int.Parse(ShippingCostBox.Text);
-                OrderInfo.shipfree = includeSoldCheck.Checked ? 1 : 0;
-                OrderInfo.shipafter = includeUnsoldCheck.Checked ? 1 : 0;
+                OrderInfo.shipfree = ShipFreeCheck.Checked ? 1 : 0;
+                OrderInfo.shipafter = ShipAfterCheck.Checked ? 1 : 0;
                 if (PaymentCombo.SelectedValue != null)
                 {
                     OrderInfo.payment = int.Parse(PaymentCombo.SelectedValue.ToString());
@@ -176,11 +176,11 @@ namespace AuctionCsvExport
                     OrderInfo.payment = -1;
                 }
                 OrderInfo.fee = PaymentFeeBox.Text.Length == 0 ? 0 : int.Parse(PaymentFeeBox.Text);
-                OrderInfo.cost = activeTabNoteTextBox.Text.Length == 0 ? 0 : int.Parse(activeTabNoteTextBox.Text);
-                OrderInfo.shipcode = filterTextBox.Text;
-                OrderInfo.custom1 = PriceBox.Text;
-                OrderInfo.custom2 = QuantityBox.Text;
-                OrderInfo.custom3 = ShipCostBox.Text;
+                OrderInfo.cost = CostBox.Text.Length == 0 ? 0 : int.Parse(CostBox.Text);
+                OrderInfo.shipcode = ShipCodeBox.Text;
+                OrderInfo.custom1 = Custom1Box.Text;
+                OrderInfo.custom2 = Custom2Box.Text;
+                OrderInfo.custom3 = Custom3Box.Text;
                 // The memo and name are compared before they are overwritten, because the old
                 // values are gone afterwards. The flags decide whether the grids are updated.
                 bool updateMemo = (OrderInfo.memo == memoTextBox.Text ? false : true);
@@ -191,8 +191,8 @@ namespace AuctionCsvExport
                 CurrentBuyer.zipcode = ZipCodeBox.Text;
                 CurrentBuyer.address = AddressBox.Text;
                 CurrentBuyer.tel = PhoneBox.Text;
-                CurrentBuyer.mail = ItemTitleBox.Text;
-                CurrentBuyer.memo = quantityTextBox.Text;
+                CurrentBuyer.mail = MailBox.Text;
+                CurrentBuyer.memo = UserMemoBox.Text;
                 CurrentBuyer.refusal_eval = SkipRatingCheck.Checked ? 1 : 0;
                 // One call writes both the buyer and the auction. isNewBuyer comes from how
                 // ShowItemDetails obtained the buyer.
@@ -555,10 +555,10 @@ namespace AuctionCsvExport
                     ShowTradeDetail(row.Cells["completedAID"].Value.ToString(), row.Cells["completedYID"].Value.ToString(), row.Cells["completedTitle"].Value.ToString());
                     // The timer is always stopped and is started again only when the newly
                     // selected row is bold.
-                    autoRefreshTimer.Stop();
+                    completedReadTimer.Stop();
                     if (row.Cells["completedBold"].Value.ToString() == "1")
                     {
-                        autoRefreshTimer.Start();
+                        completedReadTimer.Start();
                     }
                 }
             }
@@ -605,10 +605,10 @@ namespace AuctionCsvExport
             if (NewMessageGrid.SelectedRows.Count == 1)
             {
                 DataGridViewRow row = NewMessageGrid.SelectedRows[0];
-                boldTimer.Stop();
+                currentReadTimer.Stop();
                 if (row.Cells["newMessageBold"].Value.ToString() == "1")
                 {
-                    boldTimer.Start();
+                    currentReadTimer.Start();
                 }
             }
         }
@@ -768,23 +768,23 @@ namespace AuctionCsvExport
             {
                 case 0:
                     // リスト表示
-                    this.zoomComboBox.Enabled = true;
+                    this.StatusCombo.Enabled = true;
                     if (AuctionGrid.SelectedRows.Count == 0)
                     {
                         statusLabel.Text = "";
                     }
                     break;
                 case 1:
-                    this.zoomComboBox.Enabled = true;
+                    this.StatusCombo.Enabled = true;
                     NewMessageGrid.ClearSelection();
                     break;
                 case 2:
-                    this.zoomComboBox.Enabled = true;
+                    this.StatusCombo.Enabled = true;
                     SentMessageGrid.ClearSelection();
                     break;
                 case 3:
                     // 取引完了一覧
-                    this.zoomComboBox.Enabled = false;
+                    this.StatusCombo.Enabled = false;
                     if (CompletedGrid.SelectedRows.Count == 0)
                     {
                         statusLabel.Text = "";
@@ -852,7 +852,7 @@ namespace AuctionCsvExport
         private void ClearMessageViews()
         {
             messagesTable.Clear();
-            infoLabel.Text = "";
+            auctionTitleLabel.Text = "";
             AutoInputTextBox.Text = "";
         }
 
@@ -864,34 +864,34 @@ namespace AuctionCsvExport
             OrderInfo = null;
             CurrentBuyer = null;
             //オークション情報（入力フィールド）
-            this.noteTextBox.Text = "";
+            this.ItemTitleBox.Text = "";
             this.AuctionIdBox.Text = "";
-            this.activeTabNoteTextBox.Text = "";
-            this.PriceBox.Text = "";
-            this.QuantityBox.Text = "";
-            this.ShipCostBox.Text = "";
+            this.CostBox.Text = "";
+            this.Custom1Box.Text = "";
+            this.Custom2Box.Text = "";
+            this.Custom3Box.Text = "";
             this.PaymentFeeBox.Text = "";
             this.memoTextBox.Text = "";
             this.PaymentCombo.SelectedIndex = -1;
             this.priceTextBox.Text = "";
-            this.toDateTextBox.Text = "";
-            this.includeUnsoldCheck.Checked = false;
-            this.filterTextBox.Text = "";
+            this.QuantityBox.Text = "";
+            this.ShipAfterCheck.Checked = false;
+            this.ShipCodeBox.Text = "";
             this.ShippingCostBox.Text = "";
-            this.includeSoldCheck.Checked = false;
+            this.ShipFreeCheck.Checked = false;
             this.ShippingCombo.SelectedIndex = -1;
-            this.zoomComboBox.SelectedIndex = -1;
+            this.StatusCombo.SelectedIndex = -1;
             //落札者フィールド
             this.AddressBox.Text = "";
-            this.ItemTitleBox.Text = "";
-            this.quantityTextBox.Text = "";
+            this.MailBox.Text = "";
+            this.UserMemoBox.Text = "";
             this.NameBox.Text = "";
             this.SkipRatingCheck.Checked = false;
             this.PhoneBox.Text = "";
             this.UserIdBox.Text = "";
             this.ZipCodeBox.Text = "";
-            this.reportTextBox.Text = "";
-            this.activeTabTextBox.Text = "";
+            this.TotalPriceBox.Text = "";
+            this.BenefitBox.Text = "";
             this.SaveButton.Enabled = false;
         }
         /// <summary>
@@ -963,14 +963,14 @@ namespace AuctionCsvExport
             {
                 return;
             }
-            if (zoomComboBox.SelectedIndex < 0)
+            if (StatusCombo.SelectedIndex < 0)
             {
                 return;
             }
             try
             {
                 isChangingStatus = true;
-                Int32 status = zoomComboBox.SelectedIndex;
+                Int32 status = StatusCombo.SelectedIndex;
                 List<ItemSummary> list = new List<ItemSummary>();
                 foreach (DataGridViewRow row in AuctionGrid.SelectedRows)
                 {
@@ -1210,7 +1210,7 @@ namespace AuctionCsvExport
                     // only if it is below the combo item count.
                     int status = int.Parse(row.Cells["currentColumnIcon"].Value.ToString()) + step - 1;
                     //ステータスの範囲外になる場合は変更対象外
-                    if (status < zoomComboBox.Items.Count && status >= 0)
+                    if (status < StatusCombo.Items.Count && status >= 0)
                     {
                         list.Add(new ItemSummary(row.Cells["currentColumnAID"].Value.ToString(), row.Cells["currentColumnYID"].Value.ToString(), ListingMode, 0));
                     }
@@ -1222,7 +1222,7 @@ namespace AuctionCsvExport
                     foreach (DataGridViewRow row in AuctionGrid.SelectedRows)
                     {
                         int status = int.Parse(row.Cells["currentColumnIcon"].Value.ToString()) + step - 1;
-                        if (status < zoomComboBox.Items.Count && status >= 0)
+                        if (status < StatusCombo.Items.Count && status >= 0)
                         {
                             row.Cells["currentColumnIcon"].Value = (status + 1).ToString();
                         }

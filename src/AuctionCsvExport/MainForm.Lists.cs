@@ -274,10 +274,10 @@ namespace AuctionCsvExport
 					// Loaded at once: SelectAuctionsFromGrid selects the message row right after
 					// selecting the auction.
 					ShowTradeDetail(row.Cells["currentColumnAID"].Value.ToString(), row.Cells["currentColumnYID"].Value.ToString(), row.Cells["currentColumnTitle"].Value.ToString());
-					boldTimer.Stop();
+					currentReadTimer.Stop();
 					if (row.Cells["currentColumnBold"].Value.ToString() == "1")
 					{
-						boldTimer.Start();
+						currentReadTimer.Start();
 					}
 				}
 			}
@@ -307,7 +307,7 @@ namespace AuctionCsvExport
 			AutoInputTextBox.Text = "";
 			Database.FillMessages(messagesTable, auctionId, userId);
 			BindFilledTable(messageViewGrid, messagesTable);
-			infoLabel.Text = title;
+			auctionTitleLabel.Text = title;
 			ShowItemDetails(Database.GetCustomer(userId), Database.GetItem(auctionId, userId));
 			// The newest message (first row) goes to the viewer through the list's
 			// SelectionChanged handler, which is called here as well in case the row was already
@@ -331,27 +331,27 @@ namespace AuctionCsvExport
 			}
 			// Empty boxes count as 0 and an empty quantity as 1, as SaveItemDetails stores them.
 			double price = ParseAmount(priceTextBox.Text, 0);
-			double quantity = ParseAmount(toDateTextBox.Text, 1);
+			double quantity = ParseAmount(QuantityBox.Text, 1);
 			double shipcost = ParseAmount(ShippingCostBox.Text, 0);
 			double fee = ParseAmount(PaymentFeeBox.Text, 0);
-			double cost = ParseAmount(activeTabNoteTextBox.Text, 0);
+			double cost = ParseAmount(CostBox.Text, 0);
 			// 入金金額: the same formula as the CSV export and AuctionItem.GetTotalCost. Shipping
 			// is added only when neither 送料込み nor 着払 is checked.
 			double total = price * quantity + fee;
-			if (includeUnsoldCheck.Checked == false && includeSoldCheck.Checked == false)
+			if (ShipAfterCheck.Checked == false && ShipFreeCheck.Checked == false)
 			{
 				total += shipcost;
 			}
-			reportTextBox.Text = total.ToString("#,0");
+			TotalPriceBox.Text = total.ToString("#,0");
 			// 収益: the same formula as PriceDetailDialog. Shipping is deducted when the seller
 			// bears it, and the site fee is computed from the site's price and quantity.
 			double benefit = price * quantity - cost * quantity;
-			if (includeSoldCheck.Checked && shipcost > 0)
+			if (ShipFreeCheck.Checked && shipcost > 0)
 			{
 				benefit -= shipcost;
 			}
 			benefit -= Math.Floor((Math.Round((double)(OrderInfo.base_price * OrderInfo.base_quantity * 0.08)) * 1.1));
-			activeTabTextBox.Text = benefit.ToString("#,0");
+			BenefitBox.Text = benefit.ToString("#,0");
 		}
 
 		/// <summary>
@@ -575,8 +575,8 @@ namespace AuctionCsvExport
 				return;
 			}
 			// A pending read-after-delay would undo "mark as unread" for the trade on view.
-			boldTimer.Stop();
-			autoRefreshTimer.Stop();
+			currentReadTimer.Stop();
+			completedReadTimer.Stop();
 			if (Database.SetItemBold(list, bold) == true)
 			{
 				foreach (DataGridViewRow row in grid.SelectedRows)
@@ -610,7 +610,7 @@ namespace AuctionCsvExport
 		private void SetSelectedMessagesBold(int bold)
 		{
 			// Only the new-message list shows read and unread; the sent list has no bold column.
-			if (MainTabs.SelectedTab != activeListTab)
+			if (MainTabs.SelectedTab != newMessageTab)
 			{
 				return;
 			}
@@ -619,7 +619,7 @@ namespace AuctionCsvExport
 			{
 				return;
 			}
-			boldTimer.Stop();
+			currentReadTimer.Stop();
 			if (Database.SetMessageBold(list, bold) == true)
 			{
 				foreach (DataGridViewRow row in NewMessageGrid.SelectedRows)
@@ -640,11 +640,11 @@ namespace AuctionCsvExport
 		private void DeleteSelectedMessages(object sender, EventArgs e)
 		{
 			DataGridView grid;
-			if (MainTabs.SelectedTab == activeListTab)
+			if (MainTabs.SelectedTab == newMessageTab)
 			{
 				grid = NewMessageGrid;
 			}
-			else if (MainTabs.SelectedTab == completedListTab)
+			else if (MainTabs.SelectedTab == sentMessageTab)
 			{
 				grid = SentMessageGrid;
 			}
@@ -680,7 +680,7 @@ namespace AuctionCsvExport
 		/// </summary>
 		private void DeleteAllListedMessages(object sender, EventArgs e)
 		{
-			if (MainTabs.SelectedTab == activeListTab)
+			if (MainTabs.SelectedTab == newMessageTab)
 			{
 				if (NewMessageGrid.Rows.Count == 0)
 				{
@@ -692,7 +692,7 @@ namespace AuctionCsvExport
 					RefreshNewMessageGrid();
 				}
 			}
-			else if (MainTabs.SelectedTab == completedListTab)
+			else if (MainTabs.SelectedTab == sentMessageTab)
 			{
 				if (SentMessageGrid.Rows.Count == 0)
 				{
@@ -741,7 +741,7 @@ namespace AuctionCsvExport
 					row.Cells["currentColumnBold"].Value = "0";
 				}
 			}
-			if (MainTabs.SelectedTab == activeListTab && NewMessageGrid.SelectedRows.Count == 1)
+			if (MainTabs.SelectedTab == newMessageTab && NewMessageGrid.SelectedRows.Count == 1)
 			{
 				DataGridViewRow row = NewMessageGrid.SelectedRows[0];
 				if (row.Cells["newMessageBold"].Value.ToString() == "1")
@@ -860,7 +860,7 @@ namespace AuctionCsvExport
 		/// </summary>
 		private void PasteUserMemoText(object sender, EventArgs e)
 		{
-			AppendToMemo(quantityTextBox, GetSelectedMessageText());
+			AppendToMemo(UserMemoBox, GetSelectedMessageText());
 		}
 
 		/// <summary>
@@ -868,7 +868,7 @@ namespace AuctionCsvExport
 		/// </summary>
 		private void PasteShipCodeText(object sender, EventArgs e)
 		{
-			PasteInto(filterTextBox, JapaneseText.NormalizeDigits(GetSelectedMessageText()));
+			PasteInto(ShipCodeBox, JapaneseText.NormalizeDigits(GetSelectedMessageText()));
 		}
 
 		/// <summary>
@@ -876,7 +876,7 @@ namespace AuctionCsvExport
 		/// </summary>
 		private void PasteCustom1Text(object sender, EventArgs e)
 		{
-			PasteInto(PriceBox, GetSelectedMessageText());
+			PasteInto(Custom1Box, GetSelectedMessageText());
 		}
 
 		/// <summary>
@@ -884,7 +884,7 @@ namespace AuctionCsvExport
 		/// </summary>
 		private void PasteCustom2Text(object sender, EventArgs e)
 		{
-			PasteInto(QuantityBox, GetSelectedMessageText());
+			PasteInto(Custom2Box, GetSelectedMessageText());
 		}
 
 		/// <summary>
@@ -892,7 +892,7 @@ namespace AuctionCsvExport
 		/// </summary>
 		private void PasteCustom3Text(object sender, EventArgs e)
 		{
-			PasteInto(ShipCostBox, GetSelectedMessageText());
+			PasteInto(Custom3Box, GetSelectedMessageText());
 		}
 
 		/// <summary>
@@ -900,7 +900,7 @@ namespace AuctionCsvExport
 		/// </summary>
 		private void PasteMailText(object sender, EventArgs e)
 		{
-			PasteInto(ItemTitleBox, GetSelectedMessageText());
+			PasteInto(MailBox, GetSelectedMessageText());
 		}
 
 		/// <summary>
@@ -981,7 +981,7 @@ namespace AuctionCsvExport
 							{
 								bool dirty = isDirty;
 								OrderInfo.shipcode = shipCode;
-								filterTextBox.Text = shipCode;
+								ShipCodeBox.Text = shipCode;
 								isDirty = dirty;
 								SaveButton.Enabled = dirty;
 							}

@@ -92,19 +92,19 @@ namespace AuctionCsvExport
                 }
                 if (fields[4] != "")
                 {
-                    this.ItemTitleBox.Text = fields[4];
+                    this.MailBox.Text = fields[4];
                 }
                 if (fields[5] != "")
                 {
-                    this.PriceBox.Text = fields[5];
+                    this.Custom1Box.Text = fields[5];
                 }
                 if (fields[6] != "")
                 {
-                    this.QuantityBox.Text = fields[6];
+                    this.Custom2Box.Text = fields[6];
                 }
                 if (fields[7] != "")
                 {
-                    this.ShipCostBox.Text = fields[7];
+                    this.Custom3Box.Text = fields[7];
                     // This return is the last step of the transfer branch, so it does not change
                     // the outcome.
                     return;
@@ -459,27 +459,27 @@ namespace AuctionCsvExport
 
         private void SetControlsEnabled(bool enabled)
         {
-            this.ActionButton.Enabled = enabled;
-            this.ReplyButton.Enabled = enabled;
-            this.ExportDropDown.Enabled = enabled;
+            this.loadAllButton.Enabled = enabled;
+            this.loadAuctionButton.Enabled = enabled;
+            this.loadMessageButton.Enabled = enabled;
             // The listing switch is enabled opposite to everything else, so it works only while
             // the other controls are locked, and only with a database to redraw the lists from.
-            this.ListingSwitchButton.Enabled = !enabled && this.Database != null;
-            this.PrintButton.Enabled = enabled;
+            this.loadStopButton.Enabled = !enabled && this.Database != null;
+            this.openManualRegistrationButton.Enabled = enabled;
             this.linkSaveMenu.Enabled = enabled;
             this.FileMenuItem.Enabled = enabled;
             this.EditMenuItem.Enabled = enabled;
             this.ViewMenuItem.Enabled = enabled;
-            this.contextButton.Enabled = enabled;
-            this.DetailButton.Enabled = enabled;
+            this.openMultiSendFormButton.Enabled = enabled;
+            this.openMultiShippingFormButton.Enabled = enabled;
             this.HelpMenuItem.Enabled = enabled;
-            this.RefreshButton.Enabled = enabled;
+            this.openMultiRatingFormButton.Enabled = enabled;
             this.OptionsMenuItem.Enabled = enabled;
             this.tabDuplicateMenu.Enabled = enabled;
             this.tabPinMenu.Enabled = enabled;
             this.importMenuItem.Enabled = enabled;
             this.BillingMenuItem.Enabled = enabled;
-            this.ContactButton.Enabled = enabled;
+            this.loadCurrentMessageButton.Enabled = enabled;
             this.ToolsMenuItem.Enabled = enabled;
         }
 
@@ -530,7 +530,7 @@ namespace AuctionCsvExport
 
         private void OnExportCsvClick(object sender, EventArgs e)
         {
-            if (this.MainTabs.SelectedTab == this.ExportTab)
+            if (this.MainTabs.SelectedTab == this.currentTab)
             {
                 this.ExportItemsCsv(this.AuctionGrid, "取引中");
             }

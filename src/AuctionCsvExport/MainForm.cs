@@ -167,11 +167,11 @@ namespace AuctionCsvExport
 
 		private DataGridView AuctionGrid;
 
-		private TabPage activeListTab;
+		private TabPage newMessageTab;
 
 		private DataGridView NewMessageGrid;
 
-		private TabPage completedListTab;
+		private TabPage sentMessageTab;
 
 		private DataGridView SentMessageGrid;
 
@@ -195,9 +195,9 @@ namespace AuctionCsvExport
 
 		private ToolStrip toolBar;
 
-		private ToolStripButton ReplyButton;
+		private ToolStripButton loadAuctionButton;
 
-		private ToolStripDropDownButton ExportDropDown;
+		private ToolStripDropDownButton loadMessageButton;
 
 		private ToolStripMenuItem editMenu;
 
@@ -223,9 +223,9 @@ namespace AuctionCsvExport
 
 		private ToolStripMenuItem closeMenu;
 
-		private ToolStripButton ActionButton;
+		private ToolStripButton loadAllButton;
 
-		private ToolStripButton ListingSwitchButton;
+		private ToolStripButton loadStopButton;
 
 		private ToolStripMenuItem navigateMenu;
 
@@ -243,15 +243,15 @@ namespace AuctionCsvExport
 
 		private Panel MessagePanel;
 
-		private ToolStripButton searchButton;
+		private ToolStripButton openViewFormButton;
 
-		private ToolStripButton clearButton;
+		private ToolStripButton openEvaluateButton;
 
-		private ToolStripButton stopButton;
+		private ToolStripButton openSendFormButton;
 
 		private ToolStripLabel toolStatusLabel;
 
-		private Label infoLabel;
+		private Label auctionTitleLabel;
 
 		private GroupBox filterGroup;
 
@@ -261,63 +261,63 @@ namespace AuctionCsvExport
 
 		private Panel filterPanel;
 
-		private Button applyFilterButton;
+		private Button openTradeListButton;
 
-		private Label sellerLabel;
+		private Label itemTitleLabel;
 
 		private ComboBox PaymentCombo;
 
 		private ComboBox ShippingCombo;
 
-		private Label categoryLabel;
+		private Label totalPriceLabel;
 
-		private Label priceLabel;
+		private Label paymentLabel;
 
 		private TextBox priceTextBox;
 
-		private Label minPriceLabel;
-
-		private Label maxPriceLabel;
-
-		private Label dateLabel;
-
-		private Label fromDateLabel;
-
-		private Label toDateLabel;
-
-		private TextBox PaymentFeeBox;
-
-		private TextBox toDateTextBox;
-
-		private TextBox ShippingCostBox;
-
-		private CheckBox includeSoldCheck;
-
-		private CheckBox includeUnsoldCheck;
-
-		private SplitContainer detailSplitContainer;
-
-		private Label detailLabel;
-
-		private TextBox UserIdBox;
-
-		private Label lotLabel;
-
-		private Label priceDetailLabel;
-
 		private Label shippingLabel;
+
+		private Label priceLabel;
 
 		private Label feeLabel;
 
-		private Label totalLabel;
+		private Label shipCostLabel;
 
-		private Button updateButton;
+		private Label quantityLabel;
 
-        private Label quantityLabel;
+		private TextBox PaymentFeeBox;
 
-        private TextBox quantityTextBox;
+		private TextBox QuantityBox;
 
-        private Label unitLabel;
+		private TextBox ShippingCostBox;
+
+		private CheckBox ShipFreeCheck;
+
+		private CheckBox ShipAfterCheck;
+
+		private SplitContainer detailSplitContainer;
+
+		private Label addressLabel;
+
+		private TextBox UserIdBox;
+
+		private Label nameLabel;
+
+		private Label userIdLabel;
+
+		private Label shipCodeLabel;
+
+		private Label mailLabel;
+
+		private Label phoneLabel;
+
+		private Button openShipCheckerButton;
+
+        private Label userMemoLabel;
+
+        private TextBox UserMemoBox;
+
+        private Label tradeMemoLabel;
 
         private TextBox memoTextBox;
 
@@ -331,19 +331,19 @@ namespace AuctionCsvExport
 
 		private ToolStrip bottomToolBar;
 
-		private ToolStripButton saveButtonTool;
+		private ToolStripButton openItemPageButton;
 
-		private ToolStripButton printButtonTool;
+		private ToolStripButton openRatingPageButton;
 
-		private ToolStripButton closeButtonTool;
+		private ToolStripButton openAutoInputButton;
 
 		private CheckBox SkipRatingCheck;
 
 		private TextBox AutoInputTextBox;
 
-		private Button goButton;
+		private Button openZipCheckerButton;
 
-		private Label resultLabel;
+		private Label zipCodeLabel;
 
 		private Panel resultPanel;
 
@@ -351,7 +351,7 @@ namespace AuctionCsvExport
 
 		private ToolStripSeparator firstSeparator;
 
-		private Label contextLabel;
+		private Label auctionIdLabel;
 
 		private TextBox AuctionIdBox;
 
@@ -359,7 +359,7 @@ namespace AuctionCsvExport
 
 		private ToolStripMenuItem contextCopyMenu;
 
-		private ToolStripButton contextButton;
+		private ToolStripButton openMultiSendFormButton;
 
 		private ToolStripMenuItem contextSaveMenu;
 
@@ -439,13 +439,13 @@ namespace AuctionCsvExport
 
 		internal TextBox NameBox;
 
-		internal TextBox PriceBox;
+		internal TextBox Custom1Box;
 
-		internal TextBox ItemTitleBox;
+		internal TextBox MailBox;
 
-		internal TextBox ShipCostBox;
+		internal TextBox Custom3Box;
 
-		internal TextBox QuantityBox;
+		internal TextBox Custom2Box;
 
 		internal TextBox PhoneBox;
 
@@ -473,15 +473,15 @@ namespace AuctionCsvExport
 
 		private ToolStripProgressBar progressBar;
 
-		private Button cancelButton;
+		private Button copyAddressButton;
 
 		internal TextBox ZipCodeBox;
 
 		private ToolStripButton SaveButton;
 
-		private ToolStripButton RefreshButton;
+		private ToolStripButton openMultiRatingFormButton;
 
-		internal ToolStripComboBox zoomComboBox;
+		internal ToolStripComboBox StatusCombo;
 
 		private ToolStripMenuItem windowMenu;
 
@@ -509,15 +509,15 @@ namespace AuctionCsvExport
 
 		private SaveFileDialog csvSaveDialog;
 
-		internal Label summaryLabel;
+		internal Label Custom1Label;
 
-		internal Label countLabel;
+		internal Label Custom3Label;
 
-		internal Label totalCountLabel;
+		internal Label Custom2Label;
 
-		private ToolStripButton PrintButton;
+		private ToolStripButton openManualRegistrationButton;
 
-		private Timer boldTimer;
+		private Timer currentReadTimer;
 
 		private ToolStripSeparator fourteenthSeparator;
 
@@ -591,35 +591,35 @@ namespace AuctionCsvExport
 
 		private ToolStripMenuItem resetButtonMenu;
 
-		private Button ContactButton;
+		private Button loadCurrentMessageButton;
 
 		private ToolStripMenuItem helpMenuItem;
 
 		private ToolStripMenuItem aboutMenuItem;
 
-		protected TabPage ExportTab;
+		protected TabPage currentTab;
 
-		protected Label activeTabLabel;
+		protected Label benefitLabel;
 
-		protected Label activeTabTitleLabel;
+		protected Label costLabel;
 
-		protected TextBox activeTabTextBox;
+		protected TextBox BenefitBox;
 
-		protected TextBox activeTabNoteTextBox;
+		protected TextBox CostBox;
 
 		protected Label activeTabDateLabel;
 
 		protected Label activeTabStatusLabel;
 
-		protected Button activeTabButton;
+		protected Button openPriceDetailButton;
 
-		protected ComboBox activeTabComboBox;
+		protected ComboBox UnitCombo;
 
-		protected ToolStripButton activeTabOpenButton;
+		protected ToolStripButton launchBidderButton;
 
-		protected ToolStripButton activeTabSaveButton;
+		protected ToolStripButton openRelistFormButton;
 
-		protected ToolStripButton activeTabPrintButton;
+		protected ToolStripButton launchSellerButton;
 
 		private ToolStripSeparator twentySecondSeparator;
 
@@ -647,7 +647,7 @@ namespace AuctionCsvExport
 
 		public ToolStripMenuItem PublicMenuItem;
 
-		private Timer autoRefreshTimer;
+		private Timer completedReadTimer;
 
 		private ToolStripMenuItem completedSortMenu;
 
@@ -727,15 +727,15 @@ namespace AuctionCsvExport
 
 		private ToolStripMenuItem hintShareMenu;
 
-		internal TextBox noteTextBox;
+		internal TextBox ItemTitleBox;
 
-		internal TextBox reportTextBox;
+		internal TextBox TotalPriceBox;
 
 		private ToolStripSeparator thirtyFourthSeparator;
 
 		private ToolStripMenuItem ToolsMenuItem;
 
-		private Button exitButton;
+		private Button openClickPostButton;
 
 		internal TabControl MainTabs;
 
@@ -843,7 +843,7 @@ namespace AuctionCsvExport
 
 		private DataGridViewTextBoxColumn completedNoteColumn;
 
-		internal TextBox filterTextBox;
+		internal TextBox ShipCodeBox;
 
 		private DataGridViewTextBoxColumn sellerIdColumn;
 
@@ -855,7 +855,7 @@ namespace AuctionCsvExport
 
 		private DataGridViewTextBoxColumn sellerStatusColumn;
 
-		private ToolStripButton DetailButton;
+		private ToolStripButton openMultiShippingFormButton;
 
 		/// <summary>
 		/// Creates the main window in seller mode (1, the default) or buyer mode (0). The title
@@ -897,25 +897,25 @@ namespace AuctionCsvExport
 			// controls and sets their seller-mode defaults.
 			if (ListingMode == 0)
 			{
-				ExportTab.Text = "取引中リスト（落札分）";
+				currentTab.Text = "取引中リスト（落札分）";
 				completedTab.Text = "取引完了リスト（落札分）";
 				pendingSellerColumn.HeaderText = "出品者";
 				sellerNameColumn.HeaderText = "出品者";
-				activeTabOpenButton.Visible = false;
-				activeTabPrintButton.Visible = true;
+				launchBidderButton.Visible = false;
+				launchSellerButton.Visible = true;
 				tabDeleteMenu.Visible = false;
 				thirtyFifthSeparator.Visible = false;
-				DetailButton.Visible = false;
-				activeTabSaveButton.Visible = false;
-				activeTabComboBox.Visible = false;
-				activeTabLabel.Visible = false;
+				openMultiShippingFormButton.Visible = false;
+				openRelistFormButton.Visible = false;
+				UnitCombo.Visible = false;
+				benefitLabel.Visible = false;
 				activeTabStatusLabel.Visible = false;
 				activeTabDateLabel.Visible = false;
-				activeTabTitleLabel.Visible = false;
-				activeTabButton.Visible = false;
-				activeTabNoteTextBox.Visible = false;
-				activeTabTextBox.Visible = false;
-				exitButton.Visible = false;
+				costLabel.Visible = false;
+				openPriceDetailButton.Visible = false;
+				CostBox.Visible = false;
+				BenefitBox.Visible = false;
+				openClickPostButton.Visible = false;
 			}
 			// DoubleBuffered is a protected property of Control, so it can only be set from
 			// outside through reflection with NonPublic binding. Turning it on cuts flicker when

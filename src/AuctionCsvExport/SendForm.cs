@@ -976,7 +976,7 @@ namespace AuctionCsvExport {
 
             // Merge:メインフォームと同じインスタンスを通す
             if (item.AuctionId == mainForm.OrderInfo.AuctionId && item.UserId == mainForm.OrderInfo.UserId) {
-                mainForm.zoomComboBox.SelectedIndex = status;
+                mainForm.StatusCombo.SelectedIndex = status;
                 return;
             }
 

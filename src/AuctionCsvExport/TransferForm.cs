@@ -89,7 +89,7 @@ namespace AuctionCsvExport
                 webclickpost.Document.GetElementById("package_print_title").SetAttribute("value", "");
 
                 // 2. 配送情報の取得
-                printTitle = ownerForm.noteTextBox.Text;
+                printTitle = ownerForm.ItemTitleBox.Text;
                 receiverName = ownerForm.NameBox.Text;
                 zipCode = ownerForm.ZipCodeBox.Text;
                 address = ownerForm.AddressBox.Text;
@@ -169,9 +169,9 @@ namespace AuctionCsvExport
                 // The tracking box is written straight away when it is empty; if it already holds
                 // a different number, it is overwritten only after the user confirms. When it
                 // already equals the issued number, nothing is asked and nothing is written.
-                if (ownerForm.filterTextBox.Text == "" || (ownerForm.filterTextBox.Text != strNumber && MessageBox.Show("追跡番号欄にお問い合わせ番号を上書きしますか？", "上書きの確認", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes))
+                if (ownerForm.ShipCodeBox.Text == "" || (ownerForm.ShipCodeBox.Text != strNumber && MessageBox.Show("追跡番号欄にお問い合わせ番号を上書きしますか？", "上書きの確認", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes))
                 {
-                    ownerForm.filterTextBox.Text = strNumber;
+                    ownerForm.ShipCodeBox.Text = strNumber;
                     MessageBox.Show("お問い合わせ番号（" + strNumber + "）を追跡番号欄に転記しました。", "お問い合わせ番号の入力完了", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
 

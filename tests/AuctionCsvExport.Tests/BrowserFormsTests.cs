@@ -191,11 +191,11 @@ namespace AuctionCsvExport.Tests
 			form.Show();
 			ComboBox status = Find<ComboBox>(form, "status");
 			Assert.Equal(2, status.SelectedIndex);
-			Assert.Equal(-1, main.zoomComboBox.SelectedIndex);
+			Assert.Equal(-1, main.StatusCombo.SelectedIndex);
 
 			// The trade shown in the main window goes through the main window's status combo.
 			status.SelectedIndex = 4;
-			Assert.Equal(4, main.zoomComboBox.SelectedIndex);
+			Assert.Equal(4, main.StatusCombo.SelectedIndex);
 
 			TextBox message = Find<TextBox>(form, "message");
 			message.Text = "ありがとうございます";

@@ -274,9 +274,9 @@ namespace AuctionCsvExport.Tests
 			Assert.True(form.ShippingMethods.Rows.Count > 0);
 			Assert.Equal("ID", shipping.ValueMember);
 			Assert.Equal(-1, shipping.SelectedIndex);
-			Assert.Equal(form.AppConfig.SellStatus.Count, form.zoomComboBox.Items.Count);
+			Assert.Equal(form.AppConfig.SellStatus.Count, form.StatusCombo.Items.Count);
 			// The lists are usable: 全更新 is enabled.
-			Assert.True(((ToolStripItem)Field("ActionButton")).Enabled);
+			Assert.True(((ToolStripItem)Field("loadAllButton")).Enabled);
 			Assert.Empty(Errors);
 		}
 
@@ -310,7 +310,7 @@ namespace AuctionCsvExport.Tests
 			WaitForDatabase();
 
 			// オークション更新: the lists and auction pages only.
-			Press("ReplyButton");
+			Press("loadAuctionButton");
 			PumpUntil(() => Step == FetchStep.none);
 
 			Assert.Equal(new List<string> { "x100000001/" + BuyerA, "x100000002/" + BuyerA, "x100000002/" + BuyerB }, ItemKeys());
@@ -335,7 +335,7 @@ namespace AuctionCsvExport.Tests
 				Auction("x100000002", Seller, "new", "2024-03-05T22:00:00", "文庫本セット", Trade(BuyerB, 1, 750, Message(BuyerB, "2024-03-06T08:10:00", "同梱でお願いします。"))));
 			StartWindow();
 			WaitForDatabase();
-			Press("ReplyButton");
+			Press("loadAuctionButton");
 			PumpUntil(() => Step == FetchStep.none);
 
 			// 取引ナビ更新 → 全件
@@ -403,9 +403,9 @@ namespace AuctionCsvExport.Tests
 			browser.DocumentCompleted += (sender, e) => pages++;
 
 			// オークション更新, then 更新キャンセル before the list page has come.
-			Press("ReplyButton");
+			Press("loadAuctionButton");
 			Assert.Equal(FetchStep.wait2, Step);
-			Press("ListingSwitchButton");
+			Press("loadStopButton");
 			PumpUntil(() => pages > 0);
 			Pump(1000);
 
@@ -413,7 +413,7 @@ namespace AuctionCsvExport.Tests
 			Assert.Equal(1, pages);
 			Assert.Equal("closeduser", browser.Url.AbsolutePath.Split('/')[1]);
 			Assert.Empty(ItemKeys());
-			Assert.True(((ToolStripItem)Field("ActionButton")).Enabled);
+			Assert.True(((ToolStripItem)Field("loadAllButton")).Enabled);
 			Assert.Empty(Errors);
 		}
 
@@ -429,7 +429,7 @@ namespace AuctionCsvExport.Tests
 			Press("contextOpenMenu");
 			PumpUntil(() => Step == FetchStep.login && ((ToolStripStatusLabel)Field("progressStatusLabel")).Text == "ヤフオク!にログインしてください");
 			Assert.Null(form.Database);
-			Press("ListingSwitchButton"); // 更新キャンセル
+			Press("loadStopButton"); // 更新キャンセル
 
 			browser.Document.GetElementById("btnSubmit").InvokeMember("click");
 			WaitForDatabase();

@@ -102,8 +102,8 @@ namespace AuctionCsvExport.Tests
 			new ConfigDatabase(dir).LoadShippingAdapter(ref shipping);
 			Assert.Equal(777L, Convert.ToInt64(shipping.Select().First(r => r["発送方法"].ToString() == shippingName)["基本送料"]));
 
-			Assert.Equal(new object[] { "[1] 未連絡", "[2] 発送済み" }, mainForm.zoomComboBox.Items.Cast<object>().ToArray());
-			Assert.Equal("仕入先", mainForm.summaryLabel.Text);
+			Assert.Equal(new object[] { "[1] 未連絡", "[2] 発送済み" }, mainForm.StatusCombo.Items.Cast<object>().ToArray());
+			Assert.Equal("仕入先", mainForm.Custom1Label.Text);
 		}
 
 		[Fact]
@@ -156,7 +156,7 @@ namespace AuctionCsvExport.Tests
 		{
 			MainForm mainForm = TestMainWindow.Create(dir, "seller_test");
 			mainForm.PhoneBox.Text = "03-1111-2222";
-			mainForm.ShipCostBox.Text = "前の値";
+			mainForm.Custom3Box.Text = "前の値";
 			TextBox message = (TextBox)typeof(MainForm).GetField("AutoInputTextBox", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(mainForm);
 			message.Text = "よろしくお願いします。\r\n氏名：山田 太郎\r\n郵便番号：1234567\r\n住所：東京都千代田区1-2-3\r\n電話番号：09012345678\r\nメールアドレス：taro@example.com\r\nカスタム1：赤\r\n";
 
@@ -169,11 +169,11 @@ namespace AuctionCsvExport.Tests
 
 			Assert.Equal("山田 太郎", mainForm.NameBox.Text);
 			Assert.Equal("123-4567", mainForm.ZipCodeBox.Text);
-			Assert.Equal("taro@example.com", mainForm.ItemTitleBox.Text);
-			Assert.Equal("赤", mainForm.PriceBox.Text);
-			Assert.Equal("L", mainForm.QuantityBox.Text);
+			Assert.Equal("taro@example.com", mainForm.MailBox.Text);
+			Assert.Equal("赤", mainForm.Custom1Box.Text);
+			Assert.Equal("L", mainForm.Custom2Box.Text);
 			Assert.Equal("03-1111-2222", mainForm.PhoneBox.Text);
-			Assert.Equal("前の値", mainForm.ShipCostBox.Text);
+			Assert.Equal("前の値", mainForm.Custom3Box.Text);
 			Assert.False(form.Visible);
 		}
 

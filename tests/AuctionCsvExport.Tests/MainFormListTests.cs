@@ -165,7 +165,7 @@ namespace AuctionCsvExport.Tests
 			Select(AuctionGrid, "x100000002");
 			// The status combo of the detail view: the program writes the status for the selected
 			// trade; the list shows what the database holds after a refill.
-			form.zoomComboBox.SelectedIndex = 2;
+			form.StatusCombo.SelectedIndex = 2;
 			form.Database.InsertItems(new List<AuctionItem> { Item("x100000004", "buyer_d", 0) }, "0", false);
 
 			form.RefreshAuctionGrid(true);
@@ -184,22 +184,22 @@ namespace AuctionCsvExport.Tests
 			Select(AuctionGrid, "x100000001");
 
 			Assert.Equal("x100000001", form.OrderInfo.AuctionId);
-			Assert.Equal("商品 x100000001", Get<Label>("infoLabel").Text);
+			Assert.Equal("商品 x100000001", Get<Label>("auctionTitleLabel").Text);
 			Assert.Equal(2, Get<DataGridView>("messageViewGrid").Rows.Count);
 			Assert.Contains("発送しました", Get<TextBox>("AutoInputTextBox").Text);
 
 			// 入金金額 = price × quantity + fee + shipping (unless 送料込み/着払);
 			// 収益 = price × quantity − cost × quantity − shipping borne − site fee (1000 → 88).
-			Get<TextBox>("toDateTextBox").Text = "2";
+			Get<TextBox>("QuantityBox").Text = "2";
 			Get<TextBox>("ShippingCostBox").Text = "800";
 			Get<TextBox>("PaymentFeeBox").Text = "300";
-			Get<TextBox>("activeTabNoteTextBox").Text = "400";
-			Assert.Equal("3,100", Get<TextBox>("reportTextBox").Text);
-			Assert.Equal("1,112", Get<TextBox>("activeTabTextBox").Text);
+			Get<TextBox>("CostBox").Text = "400";
+			Assert.Equal("3,100", Get<TextBox>("TotalPriceBox").Text);
+			Assert.Equal("1,112", Get<TextBox>("BenefitBox").Text);
 			// The box is wired to CheckStateChanged, which Mono raises for CheckState only.
-			Get<CheckBox>("includeSoldCheck").CheckState = CheckState.Checked;
-			Assert.Equal("2,300", Get<TextBox>("reportTextBox").Text);
-			Assert.Equal("312", Get<TextBox>("activeTabTextBox").Text);
+			Get<CheckBox>("ShipFreeCheck").CheckState = CheckState.Checked;
+			Assert.Equal("2,300", Get<TextBox>("TotalPriceBox").Text);
+			Assert.Equal("312", Get<TextBox>("BenefitBox").Text);
 		}
 
 		[Fact]
@@ -270,7 +270,7 @@ namespace AuctionCsvExport.Tests
 		[Fact]
 		public void ReadAfterDelayMarksTheViewedTradeAndMessageAndCopesWithNoDatabase()
 		{
-			Timer boldTimer = Get<Timer>("boldTimer");
+			Timer boldTimer = Get<Timer>("currentReadTimer");
 			Select(AuctionGrid, "x100000001");
 			Assert.Equal(1, ItemBold("x100000001", Partner)); // the partner wrote
 
@@ -285,7 +285,7 @@ namespace AuctionCsvExport.Tests
 			Assert.Equal(0, MessageBold("x100000001", Partner, 1));
 
 			form.Database = null;
-			Timer completedTimer = Get<Timer>("autoRefreshTimer");
+			Timer completedTimer = Get<Timer>("completedReadTimer");
 			completedTimer.Start();
 			Call("OnMarkReadTimerTick", completedTimer, EventArgs.Empty);
 			Assert.False(completedTimer.Enabled);
@@ -428,11 +428,11 @@ namespace AuctionCsvExport.Tests
 		{
 			Assert.True(Get<ToolStripMenuItem>("tabDeleteMenu").Available); // 追跡番号のインポート
 			Assert.True(Get<ToolStripSeparator>("thirtyFifthSeparator").Available);
-			Assert.True(Get<ToolStripButton>("DetailButton").Available); // 発送連絡
+			Assert.True(Get<ToolStripButton>("openMultiShippingFormButton").Available); // 発送連絡
 
 			using (MainForm buyer = new MainForm(0))
 			{
-				FieldInfo[] fields = { typeof(MainForm).GetField("tabDeleteMenu", BindingFlags.Instance | BindingFlags.NonPublic), typeof(MainForm).GetField("thirtyFifthSeparator", BindingFlags.Instance | BindingFlags.NonPublic), typeof(MainForm).GetField("DetailButton", BindingFlags.Instance | BindingFlags.NonPublic) };
+				FieldInfo[] fields = { typeof(MainForm).GetField("tabDeleteMenu", BindingFlags.Instance | BindingFlags.NonPublic), typeof(MainForm).GetField("thirtyFifthSeparator", BindingFlags.Instance | BindingFlags.NonPublic), typeof(MainForm).GetField("openMultiShippingFormButton", BindingFlags.Instance | BindingFlags.NonPublic) };
 				Assert.All(fields, field => Assert.False(((ToolStripItem)field.GetValue(buyer)).Available));
 			}
 		}

@@ -242,10 +242,10 @@ namespace AuctionCsvExport.Tests
 		public void EditItemShowsTheProfitOfTheTradeAsEdited()
 		{
 			SelectTrade("x100000001");
-			Get<TextBox>("toDateTextBox").Text = "2"; // 数量
-			Get<TextBox>("activeTabNoteTextBox").Text = "400"; // 仕入単価
+			Get<TextBox>("QuantityBox").Text = "2"; // 数量
+			Get<TextBox>("CostBox").Text = "400"; // 仕入単価
 			Get<TextBox>("ShippingCostBox").Text = "800";
-			Get<CheckBox>("includeSoldCheck").CheckState = CheckState.Checked; // 送料込み
+			Get<CheckBox>("ShipFreeCheck").CheckState = CheckState.Checked; // 送料込み
 
 			Click("OnPriceDetailClick"); // 収益明細
 

@@ -37,7 +37,7 @@ namespace AuctionCsvExport.Tests
 			paymentCombo.DisplayMember = "支払方法";
 			shippingCombo.SelectedIndex = -1;
 			paymentCombo.SelectedIndex = -1;
-			form.zoomComboBox.Items.AddRange(form.AppConfig.SellStatus.ToArray());
+			form.StatusCombo.Items.AddRange(form.AppConfig.SellStatus.ToArray());
 			form.Database = new SalesDatabase(dir, userId);
 			typeof(Form).GetEvent("Load").RemoveEventHandler(form, Delegate.CreateDelegate(typeof(EventHandler), form, "OnFormLoad"));
 			return form;
