@@ -7,10 +7,10 @@ namespace AuctionCsvExport
 	{
 		none,
 		login,
-		wait1,
-		wait2,
-		wait3,
-		wait4,
+		wonList,
+		soldList,
+		tradeMessages,
+		auctionPages,
 		cancel,
 		logout
 	}

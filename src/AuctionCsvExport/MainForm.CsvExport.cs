@@ -161,11 +161,11 @@ namespace AuctionCsvExport
 								builder.Append("\"" + JapaneseText.FormatPhoneNumber(reader["tel"].ToString()).Replace("\"", "") + "\",,");
 								
 								// お届け先郵便番号
-								string yid = JapaneseText.NormalizeDigits(reader["zipcode"].ToString().Replace("\"", ""));
-								if (yid.Length == 7) {
-									yid = yid.Substring(0, 3) + "-" + yid.Substring(3);
+								string zipcode = JapaneseText.NormalizeDigits(reader["zipcode"].ToString().Replace("\"", ""));
+								if (zipcode.Length == 7) {
+									zipcode = zipcode.Substring(0, 3) + "-" + zipcode.Substring(3);
 								}
-								builder.Append(yid + ",");
+								builder.Append(zipcode + ",");
 								
 								// お届け先住所
 								if (reader["address"].ToString().Trim().Contains("\r\n")) {

@@ -144,9 +144,9 @@ namespace AuctionCsvExport
                     {
                         this.ShowInfoMessage("指定のファイルは別のソフトウェアで開かれているため上書きすることができません。\r\n別名で保存するか、ファイルを開いているソフトウェアを終了してから再度実行して下さい。", "お知らせ");
                     }
-                    catch (Exception exception2)
+                    catch (Exception ex)
                     {
-                        ExceptionForm errorForm = new ExceptionForm(exception2, "CSVファイル作成時にエラーが発生しました。");
+                        ExceptionForm errorForm = new ExceptionForm(ex, "CSVファイル作成時にエラーが発生しました。");
                         errorForm.ShowDialog();
                         errorForm.Dispose();
                     }
@@ -270,9 +270,9 @@ namespace AuctionCsvExport
                     {
                         this.ShowInfoMessage("指定のファイルは別のソフトウェアで開かれているため上書きすることができません。\r\n別名で保存するか、ファイルを開いているソフトウェアを終了してから再度実行して下さい。", "お知らせ");
                     }
-                    catch (Exception exception2)
+                    catch (Exception ex)
                     {
-                        ExceptionForm errorForm = new ExceptionForm(exception2, "CSVファイル作成時にエラーが発生しました。");
+                        ExceptionForm errorForm = new ExceptionForm(ex, "CSVファイル作成時にエラーが発生しました。");
                         errorForm.ShowDialog();
                         errorForm.Dispose();
                     }
@@ -297,28 +297,28 @@ namespace AuctionCsvExport
         #endregion
         private void ConfigureBrowserEmulation()
         {
-            string str = Path.GetFileName(Environment.GetCommandLineArgs()[0]);
+            string exeName = Path.GetFileName(Environment.GetCommandLineArgs()[0]);
             int major = this.Browser.Version.Major;
             try
             {
-                RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Internet Explorer\Main\FeatureControl\FEATURE_BROWSER_EMULATION");
-                object obj2 = key.GetValue(str);
-                RegistryKey key2 = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Internet Explorer\Main\FeatureControl\FEATURE_DOCUMENT_COMPATIBLE_MODE");
-                object obj3 = key2.GetValue(str);
-                if (((obj2 != null) && (obj3 != null)) && (((int)obj2) == (major * 0x3e8)))
+                RegistryKey emulationKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Internet Explorer\Main\FeatureControl\FEATURE_BROWSER_EMULATION");
+                object emulationValue = emulationKey.GetValue(exeName);
+                RegistryKey compatibleModeKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Internet Explorer\Main\FeatureControl\FEATURE_DOCUMENT_COMPATIBLE_MODE");
+                object compatibleModeValue = compatibleModeKey.GetValue(exeName);
+                if (((emulationValue != null) && (compatibleModeValue != null)) && (((int)emulationValue) == (major * 0x3e8)))
                 {
-                    key.Close();
-                    key2.Close();
+                    emulationKey.Close();
+                    compatibleModeKey.Close();
                     return;
                 }
                 if (major < 11)
                 {
                     this.ShowWarningMessage(("ご利用中のPCにインストールされているInternetExplorer" + major.ToString() + "は、\r\nヤフオク!が推奨するバージョン11に満たないため、サイトの表示を正常に行えない可能性があります。\r\n\r\n可能な場合はInternetExplorerをアップデートしてください。"), "InternetExplorerのバージョンについて");
                 }
-                key.SetValue(str, major * 0x3e8, RegistryValueKind.DWord);
-                key2.SetValue(str, Math.Min(major * 0x2710, 0x186a0), RegistryValueKind.DWord);
-                key.Close();
-                key2.Close();
+                emulationKey.SetValue(exeName, major * 0x3e8, RegistryValueKind.DWord);
+                compatibleModeKey.SetValue(exeName, Math.Min(major * 0x2710, 0x186a0), RegistryValueKind.DWord);
+                emulationKey.Close();
+                compatibleModeKey.Close();
             }
             catch (Exception exception)
             {

@@ -12,7 +12,7 @@ namespace AuctionCsvExport
 {
     public partial class MainForm : Form
     {
-        private void ExportSagawaCsv(object sender, EventArgs by)
+        private void ExportSagawaCsv(object sender, EventArgs e)
         {
             if (this.MainTabs.SelectedTab != this.currentTab)
             {
@@ -116,15 +116,15 @@ namespace AuctionCsvExport
             {
                 ShowInfoMessage("指定のファイルは別のソフトウェアで開かれているため上書きすることができません。\r\n別名で保存するか、ファイルを開いているソフトウェアを終了してから再度実行して下さい。", "お知らせ");
             }
-            catch (Exception exception1)
+            catch (Exception ex)
             {
-                ExceptionForm exceptionForm = new ExceptionForm(exception1, "CSVファイル作成時にエラーが発生しました。");
+                ExceptionForm exceptionForm = new ExceptionForm(ex, "CSVファイル作成時にエラーが発生しました。");
                 exceptionForm.ShowDialog();
                 exceptionForm.Dispose();
             }
         }
 
-        private void ExportSagawaMailCsv(object @as, EventArgs by)
+        private void ExportSagawaMailCsv(object sender, EventArgs e)
         {
             if (this.MainTabs.SelectedTab != this.currentTab)
             {
@@ -192,21 +192,21 @@ namespace AuctionCsvExport
             {
                 ShowInfoMessage("指定のファイルは別のソフトウェアで開かれているため上書きすることができません。\r\n別名で保存するか、ファイルを開いているソフトウェアを終了してから再度実行して下さい。", "お知らせ");
             }
-            catch (Exception exception1)
+            catch (Exception ex)
             {
-                ExceptionForm exceptionForm = new ExceptionForm(exception1, "CSVファイル作成時にエラーが発生しました。");
+                ExceptionForm exceptionForm = new ExceptionForm(ex, "CSVファイル作成時にエラーが発生しました。");
                 exceptionForm.ShowDialog();
                 exceptionForm.Dispose();
             }
         }
 
-        private void OpenClickPostForm(object @as, EventArgs by)
+        private void OpenClickPostForm(object sender, EventArgs e)
         {
             TransferForm listSortForm = new TransferForm(this);
             listSortForm.Show();
         }
 
-        private void BackupDatabase(object @as, EventArgs by)
+        private void BackupDatabase(object sender, EventArgs e)
         {
             String pathAuction = this.DataFolder + "\\" + this.Database.GetDatabaseName() + ".db3";
             String pathConfig = this.DataFolder + "\\config.db";
@@ -234,18 +234,18 @@ namespace AuctionCsvExport
             ShowInfoMessage("バックアップを取得しました。" + "\r\n\r\n" + pathAuctionBackup + "\r\n" + pathConfigBackup, "バックアップ完了");
         }
 
-        private void ShowSalesReport(object @as, EventArgs by)
+        private void ShowSalesReport(object sender, EventArgs e)
         {
             SalesReportForm editConfigForm = new SalesReportForm(this);
             editConfigForm.ShowDialog();
             editConfigForm.Dispose();
         }
 
-        private void SelectWordAtCaret(object @as, EventArgs by)
+        private void SelectWordAtCaret(object sender, EventArgs e)
         {
             try
             {
-                TextBox textbox = (TextBox)@as;
+                TextBox textbox = (TextBox)sender;
                 if (textbox.SelectedText.Length == 0)
                 {
                     return;
@@ -253,14 +253,14 @@ namespace AuctionCsvExport
                 int start = textbox.SelectionStart;
                 int length = 1;
                 char first = textbox.SelectedText[0];
-                BidPhase stringType = JapaneseText.GetCharKind(first);
-                if (stringType == BidPhase.未定義)
+                CharKind charKind = JapaneseText.GetCharKind(first);
+                if (charKind == CharKind.未定義)
                 {
                     return;
                 }
                 for (int i = textbox.SelectionStart - 1; i >= 0; i--)
                 {
-                    if (stringType != JapaneseText.GetCharKind(textbox.Text[i]))
+                    if (charKind != JapaneseText.GetCharKind(textbox.Text[i]))
                     {
                         break;
                     }
@@ -268,7 +268,7 @@ namespace AuctionCsvExport
                 }
                 for (int i = textbox.SelectionStart + 1; i < textbox.Text.Length; i++)
                 {
-                    if (stringType != JapaneseText.GetCharKind(textbox.Text[i]))
+                    if (charKind != JapaneseText.GetCharKind(textbox.Text[i]))
                     {
                         break;
                     }
@@ -279,13 +279,13 @@ namespace AuctionCsvExport
             catch { }
         }
 
-        private void OnSaveSelectedCsvClick(object @as, EventArgs by)
+        private void OnSaveSelectedCsvClick(object sender, EventArgs e)
         {
             if (MainTabs.SelectedIndex == 0) { OnExportCsvClick(null, null); return; };
             if (MainTabs.SelectedIndex == 3) { ExportCompletedCsv(null, null); return; };
         }
 
-        private void ExportWebYupackCsv(object @as, EventArgs by)
+        private void ExportWebYupackCsv(object sender, EventArgs e)
         {
             if (this.MainTabs.SelectedTab != this.currentTab)
             {
@@ -502,9 +502,9 @@ namespace AuctionCsvExport
             {
                 ShowInfoMessage("指定のファイルは別のソフトウェアで開かれているため上書きすることができません。\r\n別名で保存するか、ファイルを開いているソフトウェアを終了してから再度実行して下さい。", "お知らせ");
             }
-            catch (Exception exception1)
+            catch (Exception ex)
             {
-                ExceptionForm exceptionForm = new ExceptionForm(exception1, "CSVファイル作成時にエラーが発生しました。");
+                ExceptionForm exceptionForm = new ExceptionForm(ex, "CSVファイル作成時にエラーが発生しました。");
                 exceptionForm.ShowDialog();
                 exceptionForm.Dispose();
             }

@@ -217,8 +217,8 @@ namespace AuctionCsvExport
 						OpenDatabase(AuctionPageParser.ParseLoginId(html));
 						break;
 
-					case FetchStep.wait1:
-					case FetchStep.wait2:
+					case FetchStep.wonList:
+					case FetchStep.soldList:
 
 						if (!IsOwnPage(html))
 						{
@@ -226,9 +226,9 @@ namespace AuctionCsvExport
 						}
 						// Paging stops at the first auction already stored (storedAuctionIds) or at a
 						// page with fewer than 50 rows.
-						if (fetchStep == FetchStep.wait2 ? AuctionPageParser.ParseEndedAuctions(html, ref itemsByKey, storedAuctionIds) : AuctionPageParser.ParseWonAuctions(html, ref itemsByKey, storedAuctionIds))
+						if (fetchStep == FetchStep.soldList ? AuctionPageParser.ParseEndedAuctions(html, ref itemsByKey, storedAuctionIds) : AuctionPageParser.ParseWonAuctions(html, ref itemsByKey, storedAuctionIds))
 						{
-							Browser.Navigate((fetchStep == FetchStep.wait2 ? UrlBuilder.ClosedSoldUrl : UrlBuilder.ClosedWonUrl) + (++pageIndex).ToString());
+							Browser.Navigate((fetchStep == FetchStep.soldList ? UrlBuilder.ClosedSoldUrl : UrlBuilder.ClosedWonUrl) + (++pageIndex).ToString());
 						}
 						else
 						{
@@ -236,7 +236,7 @@ namespace AuctionCsvExport
 						}
 						break;
 
-					case FetchStep.wait4:
+					case FetchStep.auctionPages:
 
 						if (!IsOwnPage(html))
 						{
@@ -281,7 +281,7 @@ namespace AuctionCsvExport
 						}
 						break;
 
-					case FetchStep.wait3:
+					case FetchStep.tradeMessages:
 
 						ItemSummary record = auctionRecords[pageIndex];
 						// Messages already stored are skipped, so only new ones are added.
@@ -382,7 +382,7 @@ namespace AuctionCsvExport
 				EndAuctionList();
 				return;
 			}
-			fetchStep = FetchStep.wait4;
+			fetchStep = FetchStep.auctionPages;
 			progressBar.Value = 0;
 			progressBar.Maximum = pendingUrls.Count;
 			progressStatusLabel.Text = "オークション情報取得中（1/" + pendingUrls.Count.ToString() + "）";
@@ -397,7 +397,7 @@ namespace AuctionCsvExport
 			if (fetchMessagesAfterList)
 			{
 				FetchCurrentMessages(int.MaxValue);
-				if (fetchStep == FetchStep.wait3)
+				if (fetchStep == FetchStep.tradeMessages)
 				{
 					return;
 				}

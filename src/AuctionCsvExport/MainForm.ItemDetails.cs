@@ -19,12 +19,12 @@ namespace AuctionCsvExport
         /// <summary>
         /// 選択されたオークションの情報を詳細情報画面に表示する。
         /// </summary>
-        /// <param name="dbAuctionPersonParams"></param>
-        /// <param name="dbAuction"></param>
-        private void ShowItemDetails(Buyer dbAuctionPersonParams, AuctionItem dbAuction)
+        /// <param name="buyer"></param>
+        /// <param name="item"></param>
+        private void ShowItemDetails(Buyer buyer, AuctionItem item)
         {
             //同じオークションと落札者が表示済みの場合は何もしない
-            if (AuctionIdBox.Text == dbAuction.AuctionId && dbAuctionPersonParams != null && dbAuctionPersonParams.UserId == UserIdBox.Text)
+            if (AuctionIdBox.Text == item.AuctionId && buyer != null && buyer.UserId == UserIdBox.Text)
             {
                 // Returning here keeps unsaved edits in the fields from being overwritten when the
                 // same auction and buyer are selected again. It only applies when a buyer record
@@ -37,27 +37,27 @@ namespace AuctionCsvExport
             OrderInfo = null;
             this.ShippingCombo.SelectedIndex = -1;
             this.PaymentCombo.SelectedIndex = -1;
-            OrderInfo = dbAuction;
+            OrderInfo = item;
             //落札者情報が無い場合は新規に作成する
-            if (dbAuctionPersonParams == null)
+            if (buyer == null)
             {                
                 // With no stored buyer, a new Buyer is built from the auction's user id. isNewBuyer
                 // is set to true here and false for a stored buyer, and it is passed to
                 // UpdateAuctionPersonParams together with both records on save.
-                CurrentBuyer = new Buyer(dbAuction.UserId);
+                CurrentBuyer = new Buyer(item.UserId);
                 isNewBuyer = true;
             }
             else
             {
-                CurrentBuyer = dbAuctionPersonParams;
+                CurrentBuyer = buyer;
                 isNewBuyer = false;
             }
             // 画面設定
-            if (StatusCombo.Items.Count > dbAuction.status)
+            if (StatusCombo.Items.Count > item.status)
             {
                 // The stored status is used directly as the combo index, so status 0 is the first
                 // item. A value at or past the item count leaves the combo with nothing selected.
-                StatusCombo.SelectedIndex = dbAuction.status;
+                StatusCombo.SelectedIndex = item.status;
             }
             else
             {
@@ -334,12 +334,12 @@ namespace AuctionCsvExport
         /// <summary>
         /// オークションリストの取得を開始する
         /// </summary>
-        /// <param name="isNext"></param>
-        private void NavigateAuctionList(bool isNext = false)
+        /// <param name="fetchMessagesAfter"></param>
+        private void NavigateAuctionList(bool fetchMessagesAfter = false)
         {
             // fetchMessagesAfterList is true when the fetch is started from the winners-list button and false when
             // it is a reload.
-            fetchMessagesAfterList = isNext;
+            fetchMessagesAfterList = fetchMessagesAfter;
             //ページ数揃える
             storedAuctionIds = Database.GetItemIdsToUpdate(ListingMode);
             // State is reset before the first request. Because of the pre-increment, the first
@@ -348,17 +348,17 @@ namespace AuctionCsvExport
             pageIndex = 0;
             progressBar.Value = 0;
             progressStatusLabel.Text = "オークションリスト取得中";
-            // ListingMode 1 requests the closed-with-winner list and sets step wait2. Any other
-            // mode requests the won list and sets step wait1. fetchStep holds the step that is in
+            // ListingMode 1 requests the closed-with-winner list and sets step soldList. Any other
+            // mode requests the won list and sets step wonList. fetchStep holds the step that is in
             // progress while the browser loads.
             if (ListingMode == 1)
             {
-                fetchStep = FetchStep.wait2;
+                fetchStep = FetchStep.soldList;
                 Browser.Navigate("https://auctions.yahoo.co.jp/closeduser/jp/show/mystatus?select=closed&hasWinner=1&apg=" + (++pageIndex).ToString());
             }
             else
             {
-                fetchStep = FetchStep.wait1;
+                fetchStep = FetchStep.wonList;
                 Browser.Navigate("https://auctions.yahoo.co.jp/closeduser/jp/show/mystatus?select=won&apg=" + (++pageIndex).ToString());
             }
         }
@@ -448,12 +448,12 @@ namespace AuctionCsvExport
             // pageIndex + 1, for example "(1/5)" for the first of five.
             newMessageCount = 0;
             pageIndex = 0;
-            fetchStep = FetchStep.wait3;
+            fetchStep = FetchStep.tradeMessages;
             SetControlsEnabled(false);
             progressStatusLabel.Text = "取引ナビのメッセージ取得中（" + (pageIndex+1).ToString() + "/" + auctionRecords.Count.ToString() + "）";
             progressBar.Value=0;
             progressBar.Maximum = auctionRecords.Count;
-            // Only the first record is navigated here, and step wait3 is set for what follows.
+            // Only the first record is navigated here, and step tradeMessages is set for what follows.
             Browser.Navigate(UrlBuilder.ContactUrl(auctionRecords[pageIndex], Database.GetDatabaseName()));
         }
         /// <summary>
@@ -497,7 +497,7 @@ namespace AuctionCsvExport
             }
             newMessageCount = 0;
             pageIndex = 0;
-            fetchStep = FetchStep.wait3;
+            fetchStep = FetchStep.tradeMessages;
             SetControlsEnabled(false);
             progressStatusLabel.Text = "取引ナビのメッセージ取得中（" + (pageIndex + 1).ToString() + "/" + auctionRecords.Count.ToString() + "）";
             progressBar.Value = 0;
@@ -507,17 +507,17 @@ namespace AuctionCsvExport
         /// <summary>
         /// オークションのメッセージを１件取得する
         /// </summary>
-        /// <param name="Auctionid"></param>
-        /// <param name="Yid"></param>
-        /// <param name="Old"></param>
-        internal void FetchSingleMessage(string Auctionid, string Yid, Int32 Old)
+        /// <param name="auctionId"></param>
+        /// <param name="userId"></param>
+        /// <param name="easynavi"></param>
+        internal void FetchSingleMessage(string auctionId, string userId, Int32 easynavi)
         {
             SetControlsEnabled(false);
             auctionRecords.Clear();
-            auctionRecords.Add(new ItemSummary(Auctionid, Yid, ListingMode, Old));
+            auctionRecords.Add(new ItemSummary(auctionId, userId, ListingMode, easynavi));
             newMessageCount = 0;
             pageIndex = 0;
-            fetchStep = FetchStep.wait3;
+            fetchStep = FetchStep.tradeMessages;
             progressStatusLabel.Text = "取引ナビのメッセージ取得中（" + (pageIndex + 1).ToString() + "/" + auctionRecords.Count.ToString() + "）";
             progressBar.Value = 0;
             progressBar.Maximum = auctionRecords.Count;
@@ -662,22 +662,22 @@ namespace AuctionCsvExport
         /// <summary>
         /// オークション一覧で該当する行を選択する
         /// </summary>
-        /// <param name="Auctionid"></param>
-        /// <param name="Yid"></param>
-        /// <param name="Clear"></param>
-        internal void SelectCurrentAuction(string Auctionid, string Yid, bool Clear = false)
+        /// <param name="auctionId"></param>
+        /// <param name="userId"></param>
+        /// <param name="clear"></param>
+        internal void SelectCurrentAuction(string auctionId, string userId, bool clear = false)
         {
             //オークション一覧で全て解除する
-            if (Clear == true)
+            if (clear == true)
             {
                 AuctionGrid.ClearSelection();
             }
             // Only the first match is selected.
-            DataGridViewRow row = FindCurrentRow(Auctionid, Yid);
+            DataGridViewRow row = FindCurrentRow(auctionId, userId);
             if (row != null)
             {
                 row.Selected = true;
-                if (Clear == true)
+                if (clear == true)
                 {
                     //選択行が見えるようにスクロールする
                     AuctionGrid.FirstDisplayedScrollingRowIndex = row.Index;
@@ -687,15 +687,15 @@ namespace AuctionCsvExport
         /// <summary>
         /// 取引完了一覧で該当する行を選択する
         /// </summary>
-        /// <param name="Auctionid"></param>
-        /// <param name="Yid"></param>
-        internal void SelectCompletedAuction(string Auctionid, string Yid)
+        /// <param name="auctionId"></param>
+        /// <param name="userId"></param>
+        internal void SelectCompletedAuction(string auctionId, string userId)
         {
             //取引完了一覧で全て解除する
             CompletedGrid.ClearSelection();
             foreach (DataGridViewRow row in CompletedGrid.Rows)
             {
-                if (row.Cells["completedAID"].Value.ToString() == Auctionid && row.Cells["completedYID"].Value.ToString().Equals(Yid, StringComparison.OrdinalIgnoreCase))
+                if (row.Cells["completedAID"].Value.ToString() == auctionId && row.Cells["completedYID"].Value.ToString().Equals(userId, StringComparison.OrdinalIgnoreCase))
                 {
                     row.Selected = true;
                     //選択行が見えるようにスクロールする
@@ -707,13 +707,13 @@ namespace AuctionCsvExport
         /// <summary>
         /// 取引ナビのメッセージ一覧で先頭列が一致する行を選択する
         /// </summary>
-        /// <param name="Auctionid"></param>
-        private void SelectMessageRow(string Auctionid)
+        /// <param name="messageId"></param>
+        private void SelectMessageRow(string messageId)
         {
             messageViewGrid.ClearSelection();
             foreach (DataGridViewRow row in messageViewGrid.Rows)
             {
-                if (row.Cells[0].Value.ToString() == Auctionid)
+                if (row.Cells[0].Value.ToString() == messageId)
                 {
                     row.Selected = true;
                     return;

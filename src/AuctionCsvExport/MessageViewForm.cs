@@ -250,10 +250,10 @@ namespace AuctionCsvExport
 				int iLength = 1;
 
 				char chDouble = textBox.SelectedText[0];
-				BidPhase chDoubleKind = JapaneseText.GetCharKind(chDouble);
+				CharKind chDoubleKind = JapaneseText.GetCharKind(chDouble);
 				// Characters whose kind is None (as JapaneseText.GetCharKind classifies them) keep
 				// the default selection.
-				if (chDoubleKind == BidPhase.None) return;
+				if (chDoubleKind == CharKind.None) return;
 			
 				// Walks left from the character before the selection, moving the start back one
 				// position per matching character.

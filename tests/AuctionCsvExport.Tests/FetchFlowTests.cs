@@ -404,7 +404,7 @@ namespace AuctionCsvExport.Tests
 
 			// オークション更新, then 更新キャンセル before the list page has come.
 			Press("loadAuctionButton");
-			Assert.Equal(FetchStep.wait2, Step);
+			Assert.Equal(FetchStep.soldList, Step);
 			Press("loadStopButton");
 			PumpUntil(() => pages > 0);
 			Pump(1000);

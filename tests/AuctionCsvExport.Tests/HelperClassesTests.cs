@@ -44,15 +44,15 @@ namespace AuctionCsvExport.Tests
 		[Fact]
 		public void GetCharKindGroupsRunsOfTheSameKind()
 		{
-			Assert.Equal(BidPhase.Hiragana, JapaneseText.GetCharKind('あ'));
-			Assert.Equal(BidPhase.Katakana, JapaneseText.GetCharKind('ー'));
-			Assert.Equal(BidPhase.Kanji, JapaneseText.GetCharKind('々'));
+			Assert.Equal(CharKind.Hiragana, JapaneseText.GetCharKind('あ'));
+			Assert.Equal(CharKind.Katakana, JapaneseText.GetCharKind('ー'));
+			Assert.Equal(CharKind.Kanji, JapaneseText.GetCharKind('々'));
 			Assert.Equal(JapaneseText.GetCharKind('1'), JapaneseText.GetCharKind('-'));
 			Assert.Equal(JapaneseText.GetCharKind('a'), JapaneseText.GetCharKind('@'));
 			Assert.NotEqual(JapaneseText.GetCharKind('1'), JapaneseText.GetCharKind('１'));
-			Assert.Equal(BidPhase.None, JapaneseText.GetCharKind(' '));
-			Assert.Equal(BidPhase.未定義, JapaneseText.GetCharKind('\n'));
-			Assert.Equal(BidPhase.None, JapaneseText.GetCharKind('。'));
+			Assert.Equal(CharKind.None, JapaneseText.GetCharKind(' '));
+			Assert.Equal(CharKind.未定義, JapaneseText.GetCharKind('\n'));
+			Assert.Equal(CharKind.None, JapaneseText.GetCharKind('。'));
 		}
 	}
 
