@@ -301,9 +301,9 @@ namespace AuctionCsvExport
             int major = this.Browser.Version.Major;
             try
             {
-                RegistryKey emulationKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Internet Explorer\Main\FeatureControl\FEATURE_BROWSER_EMULATION");
+                RegistryKey emulationKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(BrowserEmulationKey);
                 object emulationValue = emulationKey.GetValue(exeName);
-                RegistryKey compatibleModeKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Internet Explorer\Main\FeatureControl\FEATURE_DOCUMENT_COMPATIBLE_MODE");
+                RegistryKey compatibleModeKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(DocumentCompatibleModeKey);
                 object compatibleModeValue = compatibleModeKey.GetValue(exeName);
                 if (((emulationValue != null) && (compatibleModeValue != null)) && (((int)emulationValue) == (major * 0x3e8)))
                 {

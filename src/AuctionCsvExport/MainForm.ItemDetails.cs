@@ -354,12 +354,12 @@ namespace AuctionCsvExport
             if (ListingMode == 1)
             {
                 fetchStep = FetchStep.soldList;
-                Browser.Navigate("https://auctions.yahoo.co.jp/closeduser/jp/show/mystatus?select=closed&hasWinner=1&apg=" + (++pageIndex).ToString());
+                Browser.Navigate(UrlBuilder.ClosedSoldUrl + (++pageIndex).ToString());
             }
             else
             {
                 fetchStep = FetchStep.wonList;
-                Browser.Navigate("https://auctions.yahoo.co.jp/closeduser/jp/show/mystatus?select=won&apg=" + (++pageIndex).ToString());
+                Browser.Navigate(UrlBuilder.ClosedWonUrl + (++pageIndex).ToString());
             }
         }
         /// <summary>
@@ -1105,7 +1105,7 @@ namespace AuctionCsvExport
             // Pending edits are saved and all lists are cleared before the logout page is loaded.
             ResetAuctionView();               
             fetchStep = FetchStep.logout;    
-            Browser.Navigate("https://login.yahoo.co.jp/config/login?.lg=jp&.intl=jp&logout=1&.src=auc&.done=https%3A%2F%2Fauctions.yahoo.co.jp%2F");
+            Browser.Navigate(UrlBuilder.LogoutUrl);
         }
         /// <summary>
         /// 選択したオークションのメッセージを取得する

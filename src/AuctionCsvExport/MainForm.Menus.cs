@@ -149,10 +149,10 @@ namespace AuctionCsvExport
         {
             if (this.ZipCodeBox.Text == "")
             {
-                Process.Start("https://www.post.japanpost.jp/cgi-zip/zipcode.php");
+                Process.Start(ZipCodeSearchUrl);
                 return;
             }
-            Process.Start("https://www.post.japanpost.jp/cgi-zip/zipcode.php?zip=" + this.ZipCodeBox.Text);
+            Process.Start(ZipCodeSearchUrl + "?zip=" + this.ZipCodeBox.Text);
         }
 
         private void OnRatingClick(object sender, EventArgs e)
@@ -201,52 +201,52 @@ namespace AuctionCsvExport
 
         private void OnMyStatusClick(object sender, EventArgs e)
         {
-            Process.Start("https://auctions.yahoo.co.jp/user/jp/show/mystatus");
+            Process.Start(UrlBuilder.UserStatusUrl);
         }
 
         private void OnWatchListClick(object sender, EventArgs e)
         {
-            Process.Start("https://auctions.yahoo.co.jp/openwatchlist/jp/show/mystatus?select=watchlist&watchclosed=0");
+            Process.Start(UrlBuilder.WatchlistUrl);
         }
 
         private void OnSellingClick(object sender, EventArgs e)
         {
-            Process.Start("https://auctions.yahoo.co.jp/openuser/jp/show/mystatus?alocale=0jp&select=selling&s1=bids&o1=a&apg=");
+            Process.Start(UrlBuilder.OpenSellingUrl);
         }
 
         private void OnWonClosedClick(object sender, EventArgs e)
         {
-            Process.Start("https://auctions.yahoo.co.jp/closeduser/jp/show/mystatus?select=closed&hasWinner=1&apg=");
+            Process.Start(UrlBuilder.ClosedSoldUrl);
         }
 
         private void OnUnwonClosedClick(object sender, EventArgs e)
         {
-            Process.Start("https://auctions.yahoo.co.jp/closeduser/jp/show/mystatus?select=closed&hasWinner=0");
+            Process.Start(UrlBuilder.ClosedUnsoldUrl);
         }
 
         private void OnBiddingClick(object sender, EventArgs e)
         {
-            Process.Start("https://auctions.yahoo.co.jp/openuser/jp/show/mystatus?select=bidding&apg=");
+            Process.Start(UrlBuilder.OpenBiddingUrl);
         }
 
         private void OnWonClick(object sender, EventArgs e)
         {
-            Process.Start("https://auctions.yahoo.co.jp/closeduser/jp/show/mystatus?select=won&apg=");
+            Process.Start(UrlBuilder.ClosedWonUrl);
         }
 
         private void OnPaymentDetailsClick(object sender, EventArgs e)
         {
-            Process.Start("https://details.payment.yahoo.co.jp/PaymentDetailList");
+            Process.Start(UrlBuilder.PaymentDetailsUrl);
         }
 
         private void OnBillingDetailsClick(object sender, EventArgs e)
         {
-            Process.Start("https://auctions.yahoo.co.jp/billing/c/details");
+            Process.Start(UrlBuilder.BillingDetailsUrl);
         }
 
         private void OnWalletClick(object sender, EventArgs e)
         {
-            Process.Start("https://receive.wallet.yahoo.co.jp/list");
+            Process.Start(UrlBuilder.WalletReceiveUrl);
         }
 
         private void OnHomepageLinkClicked(object sender, LinkLabelLinkClickedEventArgs e)

@@ -867,9 +867,7 @@ namespace AuctionCsvExport
 		{
 			InitializeComponent();
 			ListingMode = mode;
-			// The title repeats the version text by hand instead of reading AppVersion, so both
-			// need updating together.
-			Text = "取引ナビブラウザ2.92 BETA for " + ((ListingMode == 1) ? "Seller" : "Bidder");
+			Text = "取引ナビブラウザ" + AppVersion + " BETA for " + ((ListingMode == 1) ? "Seller" : "Bidder");
 			// Each grid is bound to its own DataTable field. Code that refills these tables must
 			// clear and reload the same instances rather than assign new tables, or the grids stay
 			// bound to the old, stale objects.

@@ -213,7 +213,7 @@ namespace AuctionCsvExport
                             
                             if (AuctionPageParser.ParseEndedAuctions(html, ref this.collection, ""))
                             {
-                                webBrowser.Navigate("https://auctions.yahoo.co.jp/closeduser/jp/show/mystatus?select=closed&hasWinner=1&apg=" + (++this.pageNum));
+                                webBrowser.Navigate(UrlBuilder.ClosedSoldUrl + (++this.pageNum));
                             }
                             else
                             {
@@ -225,7 +225,7 @@ namespace AuctionCsvExport
 
                             if (AuctionPageParser.ParseWonAuctions(html, ref this.collection, ""))
                             {
-                                webBrowser.Navigate("https://auctions.yahoo.co.jp/closeduser/jp/show/mystatus?select=won&apg=" + (++this.pageNum));
+                                webBrowser.Navigate(UrlBuilder.ClosedWonUrl + (++this.pageNum));
                             }
                             else
                             {
@@ -460,12 +460,12 @@ namespace AuctionCsvExport
             if (bidTool.ListingMode == 1)
             {
                 this.pageType = ParseMode.ClosedWithWinner;
-                webBrowser.Navigate("https://auctions.yahoo.co.jp/closeduser/jp/show/mystatus?select=closed&hasWinner=1&apg=" + (++this.pageNum));
+                webBrowser.Navigate(UrlBuilder.ClosedSoldUrl + (++this.pageNum));
             }
             else
             {
                 this.pageType = ParseMode.Won;
-                webBrowser.Navigate("https://auctions.yahoo.co.jp/closeduser/jp/show/mystatus?select=won&apg=" + (++this.pageNum));
+                webBrowser.Navigate(UrlBuilder.ClosedWonUrl + (++this.pageNum));
             }   
 
         }

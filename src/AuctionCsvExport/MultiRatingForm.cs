@@ -19,7 +19,7 @@ namespace AuctionCsvExport
 	///	</summary>
 	public class MultiRatingForm : Form
 	{
-		private const int PostCycleCount = 7;										// 一括投稿を行うサイクルの数
+		private const int StatusColumnIndex = 7;
 		private MainForm mainForm;													// 親フォームの MainForm クラスのオブジェクト
 		private ItemSummary currentRecord;											// 現在評価を投稿中のオークションのレコード
 		private int postedIndex;													// 投稿を実施したアイテム数
@@ -94,7 +94,7 @@ namespace AuctionCsvExport
 			{
 				// Column 7 is the posting status column, empty until a result is written. A single
 				// Yes confirms all already-posted rows at once; No cancels the whole batch.
-				if (lvi.SubItems[7].Text.Length > 0)
+				if (lvi.SubItems[StatusColumnIndex].Text.Length > 0)
 				{
 					if (MessageBox.Show("評価投稿済みのオークションが選択されています。\r\n再度評価を投稿しますか？", "再投稿の確認", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
 					{
@@ -135,7 +135,7 @@ namespace AuctionCsvExport
 							// Skipping a row recurses through MainProc, so depth grows with each
 							// run of declined rows; the return keeps this call from navigating
 							// too.
-							listView.Items[postedIndex++].SubItems[7].Text = "評価キャンセル";
+							listView.Items[postedIndex++].SubItems[StatusColumnIndex].Text = "評価キャンセル";
 							MainProc();
 							return;
 						}
@@ -204,19 +204,19 @@ namespace AuctionCsvExport
 			// re-enters MainProc for the next checked row.
 			if (StrDoc.Contains("自動的に、評価一覧ページに移動します。"))									// 評価投稿が完了したら
 			{
-				listView.Items[postedIndex++].SubItems[7].Text = "投稿完了";
+				listView.Items[postedIndex++].SubItems[StatusColumnIndex].Text = "投稿完了";
 				MainProc();
 				return;
 			}
 			if (StrDoc.Contains("同じコメントが既に存在しています。"))										// 評価コメントが重複したら
 			{
-				listView.Items[postedIndex++].SubItems[7].Text = "重複コメント";
+				listView.Items[postedIndex++].SubItems[StatusColumnIndex].Text = "重複コメント";
 				MainProc();
 				return;
 			}
 			if (StrDoc.Contains("商品の落札者あるいは出品者ではないため、評価を行うことはできません。") || StrDoc.Contains("指定されたドキュメントは存在しません。"))
 			{
-				listView.Items[postedIndex++].SubItems[7].Text = "アクセスエラー";
+				listView.Items[postedIndex++].SubItems[StatusColumnIndex].Text = "アクセスエラー";
 				MainProc();
 				return;
 			}
@@ -244,7 +244,7 @@ namespace AuctionCsvExport
 					}
 					catch
 					{
-						listView.Items[postedIndex++].SubItems[7].Text = "転送エラー";
+						listView.Items[postedIndex++].SubItems[StatusColumnIndex].Text = "転送エラー";
 						MainProc();
 					}
 					break;
@@ -258,7 +258,7 @@ namespace AuctionCsvExport
 					}
 					catch
 					{
-						listView.Items[postedIndex++].SubItems[7].Text = "送信エラー";
+						listView.Items[postedIndex++].SubItems[StatusColumnIndex].Text = "送信エラー";
 						MainProc();
 					}
 					break;

@@ -97,7 +97,7 @@ namespace AuctionCsvExport
 			// The repost question is asked once for the whole batch, and No is the default. Any
 			// text in the status column counts as already posted, error texts included.
 			foreach (ListViewItem item in listView.CheckedItems) {
-				if (item.SubItems[7].Text.Length > 0) {
+				if (item.SubItems[StatusColumnIndex].Text.Length > 0) {
 					if (MessageBox.Show("メッセージ投稿済みのオークションが選択されています。" + "\r\n" + "再度メッセージを投稿しますか？", "再投稿の確認", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) != DialogResult.Yes) { return; }
 					break;
 				}
@@ -127,7 +127,7 @@ namespace AuctionCsvExport
 
 				// 新型取引ナビへの投稿はスキップする
 				if (currentItem.easynavi == 2) {
-					listView.Items[index].SubItems[7].Text = "新型取引ナビにつき投稿不可";
+					listView.Items[index].SubItems[StatusColumnIndex].Text = "新型取引ナビにつき投稿不可";
 					continue;
 				}
 
@@ -436,7 +436,7 @@ namespace AuctionCsvExport
 				// The post-increment marks the current row and makes SendNext resume from the
 				// following row. Every error branch below follows the same pattern, so each item
 				// is visited only once per batch.
-				listView.Items[currentIndex++].SubItems[7].Text = "投稿完了";
+				listView.Items[currentIndex++].SubItems[StatusColumnIndex].Text = "投稿完了";
 				SendNext();
 				return;
 			}
@@ -446,25 +446,25 @@ namespace AuctionCsvExport
 
 			// システムエラーまたは投稿制限の場合
 			if (html.Contains(">システムエラーが発生しました。")) {
-				listView.Items[currentIndex++].SubItems[7].Text = "サーバーエラー";
+				listView.Items[currentIndex++].SubItems[StatusColumnIndex].Text = "サーバーエラー";
 				SendNext();
 				return;
 			}
 
 			if (html.Contains("取引ナビにアクセスできませんでした。") || html.Contains("指定されたドキュメントは存在しません。")) {
-				listView.Items[currentIndex++].SubItems[7].Text = "ページエラー";
+				listView.Items[currentIndex++].SubItems[StatusColumnIndex].Text = "ページエラー";
 				SendNext();
 				return;
 			}
 
 			if (html.Contains("あなたの投稿可能回数の上限に達したため")) {
-				listView.Items[currentIndex++].SubItems[7].Text = "投稿回数制限";
+				listView.Items[currentIndex++].SubItems[StatusColumnIndex].Text = "投稿回数制限";
 				SendNext();
 				return;
 			}
 
 			if (html.Contains("落札者削除済みのため、") || html.Contains("落札者削除されたため、")) {
-				listView.Items[currentIndex++].SubItems[7].Text = "落札者削除";
+				listView.Items[currentIndex++].SubItems[StatusColumnIndex].Text = "落札者削除";
 				SendNext();
 				return;
 			}
@@ -516,7 +516,7 @@ namespace AuctionCsvExport
 							// submitを発行
 							contactForm.InvokeMember("submit");
 						} catch {
-							listView.Items[currentIndex++].SubItems[7].Text = "転送エラー(旧)";
+							listView.Items[currentIndex++].SubItems[StatusColumnIndex].Text = "転送エラー(旧)";
 							SendNext();
 						}
 						break;
@@ -534,7 +534,7 @@ namespace AuctionCsvExport
 								webBrowser.Document.Forms[1].InvokeMember("submit");
 							}
 						} catch {
-							listView.Items[currentIndex++].SubItems[7].Text = "送信エラー(旧)";
+							listView.Items[currentIndex++].SubItems[StatusColumnIndex].Text = "送信エラー(旧)";
 							SendNext();
 						}
 						break;
@@ -576,7 +576,7 @@ namespace AuctionCsvExport
 							previewForm.InvokeMember("submit");
 						} catch (Exception ex) {
 							MessageBox.Show(ex.ToString());
-							listView.Items[currentIndex++].SubItems[7].Text = "転送エラー";
+							listView.Items[currentIndex++].SubItems[StatusColumnIndex].Text = "転送エラー";
 							SendNext();
 						}
 						break;
@@ -599,7 +599,7 @@ namespace AuctionCsvExport
 								}
 							}
 						} catch {
-							listView.Items[currentIndex++].SubItems[7].Text = "送信エラー";
+							listView.Items[currentIndex++].SubItems[StatusColumnIndex].Text = "送信エラー";
 							SendNext();
 						}
 						break;

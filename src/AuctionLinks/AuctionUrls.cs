@@ -61,18 +61,18 @@ namespace AuctionLinks
 				return url;
 			}
 			referralLinkUsed = true;
-			return "http://link.referral.example/yahoo/?code=1002&link=" + Uri.EscapeDataString(url);
+			return ReferralLinkPrefix + Uri.EscapeDataString(url);
 		}
 
 		public static string BuildRatingLink(string userId)
 		{
-			string url = "https://auctions.yahoo.co.jp/jp/show/rating?userID=" + userId;
+			string url = RatingUrl + userId;
 			if (referralLinkUsed)
 			{
 				return url;
 			}
 			referralLinkUsed = true;
-			return "http://link.referral.example/yahoo/?code=1002&link=" + Uri.EscapeDataString(url);
+			return ReferralLinkPrefix + Uri.EscapeDataString(url);
 		}
 
 		/// <summary>

@@ -113,7 +113,7 @@ namespace AuctionShipping
 					// not postable in the last column and skipped without navigating.
 					if (currentTarget.easynavi != 2)
 					{
-						listView.Items[index].SubItems[7].Text = "旧型取引ナビにつき投稿不可";
+						listView.Items[index].SubItems[StatusColumnIndex].Text = "旧型取引ナビにつき投稿不可";
 						continue;
 					}
 					// Stores the index of the row being sent so the next call can resume from this
@@ -175,7 +175,7 @@ namespace AuctionShipping
 			{
 				// ローカルの情報を更新
 				owner.FetchSingleMessage(currentTarget.AuctionId, currentTarget.UserId, currentTarget.easynavi);
-				listView.Items[currentIndex++].SubItems[7].Text = "発送連絡完了";
+				listView.Items[currentIndex++].SubItems[StatusColumnIndex].Text = "発送連絡完了";
 				SendNext();
 				return;
 			}
@@ -188,19 +188,19 @@ namespace AuctionShipping
 
 			if (html.Contains(">システムエラーが発生しました。"))
 			{
-				listView.Items[currentIndex++].SubItems[7].Text = "サーバーエラー";
+				listView.Items[currentIndex++].SubItems[StatusColumnIndex].Text = "サーバーエラー";
 				SendNext();
 				return;
 			}
 			if (html.Contains("取引ナビにアクセスできませんでした。") || html.Contains("指定されたドキュメントは存在しません。"))
 			{
-				listView.Items[currentIndex++].SubItems[7].Text = "ページエラー";
+				listView.Items[currentIndex++].SubItems[StatusColumnIndex].Text = "ページエラー";
 				SendNext();
 				return;
 			}
 			if (html.Contains("落札者削除済みのため、") || html.Contains("落札者削除されたため、"))
 			{
-				listView.Items[currentIndex++].SubItems[7].Text = "落札者削除";
+				listView.Items[currentIndex++].SubItems[StatusColumnIndex].Text = "落札者削除";
 				SendNext();
 				return;
 			}
@@ -242,7 +242,7 @@ namespace AuctionShipping
 				}
 				catch
 				{
-					listView.Items[currentIndex++].SubItems[7].Text = "送信エラー";
+					listView.Items[currentIndex++].SubItems[StatusColumnIndex].Text = "送信エラー";
 					SendNext();
 				}
 				return;
@@ -256,7 +256,7 @@ namespace AuctionShipping
 			}
 			catch
 			{
-				listView.Items[currentIndex++].SubItems[7].Text = "転送エラー";
+				listView.Items[currentIndex++].SubItems[StatusColumnIndex].Text = "転送エラー";
 				SendNext();
 			}
 		}

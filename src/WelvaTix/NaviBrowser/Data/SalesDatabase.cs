@@ -152,7 +152,7 @@ namespace WelvaTix.NaviBrowser.Data
                     {
                         sQLiteCommand.CommandText = "SELECT MAX(version) FROM version";
                         DateTime dateTime = DateTime.Parse((string)sQLiteCommand.ExecuteScalar());
-                        if (dateTime < DateTime.Parse("2013-10-30"))
+                        if (dateTime < DateTime.Parse(DefinitionVersion))
                         {
                             File.Copy(path, backupPath);
                             if (dateTime < DateTime.Parse("2013-10-26"))
@@ -180,7 +180,7 @@ namespace WelvaTix.NaviBrowser.Data
                         }
                         else
                         {
-                            if (dateTime > DateTime.Parse("2013-10-30"))
+                            if (dateTime > DateTime.Parse(DefinitionVersion))
                             {
                                 throw new NaviDataException("データベース定義よりも古いバージョンはご利用いただくことはできません。\r\n定義バージョン：2013-10-30");
                             }
