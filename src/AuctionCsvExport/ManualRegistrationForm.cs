@@ -15,13 +15,13 @@ namespace AuctionCsvExport
         private enum ParseMode { Idle = 0, ClosedWithWinner = 1, Won = 2, AuctionDetail = 3 };
         private const string OpenAuctionsUrl = "https://auctions.yahooapis.jp/AuctionWebService/V2/sellingList?sort=bids&order=d&buynow=1&adf=1&sellerID=";
         private const string AppId = "YOUR_APP_ID";
-        private MainForm bidTool = null;
+        private MainForm mainForm = null;
         private WebClient webClient = null;
         private DownloadControlHost browserCtrl = null;
-        private List<string> aidCollection = null;
+        private List<string> auctionIds = null;
         private int pageNum = 1;
-        private ParseMode pageType = ParseMode.Idle;
-        private Dictionary<string, WelvaTix.NaviBrowser.Data.AuctionItem> collection = new Dictionary<string, WelvaTix.NaviBrowser.Data.AuctionItem>();
+        private ParseMode parseMode = ParseMode.Idle;
+        private Dictionary<string, WelvaTix.NaviBrowser.Data.AuctionItem> itemsById = new Dictionary<string, WelvaTix.NaviBrowser.Data.AuctionItem>();
 
         private System.ComponentModel.IContainer components = null;
         private TextBox aidList;
@@ -42,7 +42,7 @@ namespace AuctionCsvExport
         private ColumnHeader endTimeColumnHeader;
         private Button checkOmissionsButton;
 
-        public ManualRegistrationForm(MainForm tool)
+        public ManualRegistrationForm(MainForm owner)
         {
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
 
@@ -53,9 +53,9 @@ namespace AuctionCsvExport
                 this.Bounds = Properties.AppSettings2.Default.ManualRegistrationFormSize;
             }
 
-            this.bidTool = tool;
+            this.mainForm = owner;
 
-            if (bidTool.ListingMode == 0)
+            if (mainForm.ListingMode == 0)
             {
                 loadSellingItemButton.Visible = false;
             }
@@ -73,10 +73,10 @@ namespace AuctionCsvExport
         /// <param name="e"></param>
         private void ClearListButtonClick(object sender, EventArgs e)
         {
-            this.collection.Clear();
-            if (this.aidCollection != null)
+            this.itemsById.Clear();
+            if (this.auctionIds != null)
             {
-                this.aidCollection.Clear();
+                this.auctionIds.Clear();
             }
             this.listView.Items.Clear();
         }
@@ -101,10 +101,10 @@ namespace AuctionCsvExport
                 itemList.Add((WelvaTix.NaviBrowser.Data.AuctionItem)lvi.Tag);
             }
 
-            if (bidTool.Database.InsertItems(itemList, bidTool.AppConfig.ShippingDefaultCost, bidTool.AppConfig.AutoLoadShippingFree))
+            if (mainForm.Database.InsertItems(itemList, mainForm.AppConfig.ShippingDefaultCost, mainForm.AppConfig.AutoLoadShippingFree))
             {
 
-                bidTool.RefreshAuctionGrid(true);
+                mainForm.RefreshAuctionGrid(true);
 
                 MessageBox.Show("オークションの登録を完了しました。", "登録完了", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 
@@ -120,12 +120,12 @@ namespace AuctionCsvExport
         /// <param name="e"></param>
         private void LoadSellingItemButtonClick(object sender, EventArgs e)
         {
-            this.SetFarmEnabled(false);
+            this.SetFormEnabled(false);
 
-            this.collection.Clear();
+            this.itemsById.Clear();
             this.pageNum = 1;
                 webClient.Headers.Add("User-Agent", "Yahoo AppID: " + AppId);
-                webClient.DownloadStringAsync(new Uri(OpenAuctionsUrl + bidTool.Database.GetDatabaseName() + "&page=" + pageNum));
+                webClient.DownloadStringAsync(new Uri(OpenAuctionsUrl + mainForm.Database.GetDatabaseName() + "&page=" + pageNum));
         }
 
         /// <summary>
@@ -135,14 +135,14 @@ namespace AuctionCsvExport
         /// <param name="e"></param>
         private void LoadItemButtonClick(object sender, EventArgs e)
         {
-            this.SetFarmEnabled(false);
-            this.collection.Clear();
+            this.SetFormEnabled(false);
+            this.itemsById.Clear();
             
             foreach (string line in this.aidList.Lines)
             {
-                if (line != "" && Regex.IsMatch(line.Trim(), @"^[0-9a-z]\d{7,10}$", RegexOptions.Compiled) && !collection.ContainsKey(line.Trim()))
+                if (line != "" && Regex.IsMatch(line.Trim(), @"^[0-9a-z]\d{7,10}$", RegexOptions.Compiled) && !itemsById.ContainsKey(line.Trim()))
                 {
-                    this.collection.Add(line.Trim(), new WelvaTix.NaviBrowser.Data.AuctionItem(line.Trim()));
+                    this.itemsById.Add(line.Trim(), new WelvaTix.NaviBrowser.Data.AuctionItem(line.Trim()));
                 }
             }
 
@@ -198,7 +198,7 @@ namespace AuctionCsvExport
                     return;
                 }
 
-                if (!html.Contains(bidTool.Database.GetDatabaseName()))
+                if (!html.Contains(mainForm.Database.GetDatabaseName()))
                 {
                     MessageBox.Show("ログイン中のIDをページ内に確認することができませんでした。", "ページ取得エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     this.Close();
@@ -207,44 +207,44 @@ namespace AuctionCsvExport
 
                 try
                 {
-                    switch (this.pageType)
+                    switch (this.parseMode)
                     {
                         case ParseMode.ClosedWithWinner:
                             
-                            if (AuctionPageParser.ParseEndedAuctions(html, ref this.collection, ""))
+                            if (AuctionPageParser.ParseEndedAuctions(html, ref this.itemsById, ""))
                             {
                                 webBrowser.Navigate(UrlBuilder.ClosedSoldUrl + (++this.pageNum));
                             }
                             else
                             {
-                                this.CheckOmissions(this.collection.Keys.ToList());
+                                this.CheckOmissions(this.itemsById.Keys.ToList());
                             }
                             break;
 
                         case ParseMode.Won:
 
-                            if (AuctionPageParser.ParseWonAuctions(html, ref this.collection, ""))
+                            if (AuctionPageParser.ParseWonAuctions(html, ref this.itemsById, ""))
                             {
                                 webBrowser.Navigate(UrlBuilder.ClosedWonUrl + (++this.pageNum));
                             }
                             else
                             {
-                                this.CheckOmissions(this.collection.Keys.ToList());
+                                this.CheckOmissions(this.itemsById.Keys.ToList());
                             }
                             break;
 
                         case ParseMode.AuctionDetail:
 
-                            if (uri.Contains(this.aidCollection[this.pageNum]) && this.collection.ContainsKey(this.aidCollection[this.pageNum]))
+                            if (uri.Contains(this.auctionIds[this.pageNum]) && this.itemsById.ContainsKey(this.auctionIds[this.pageNum]))
                             {
                                 html = Regex.Replace(html, @"\ssizcache\d+=""?\d+""?", "", RegexOptions.Compiled | RegexOptions.IgnoreCase | RegexOptions.Singleline);
                                 html = Regex.Replace(html, @"\ssizset=""?\d+""?", "", RegexOptions.Compiled | RegexOptions.IgnoreCase | RegexOptions.Singleline);
 
                                 try
                                 {
-                                    if (bidTool.ListingMode == 1)
+                                    if (mainForm.ListingMode == 1)
                                     {
-                                        foreach (WelvaTix.NaviBrowser.Data.AuctionItem item in AuctionPageParser.ParseSoldItems(html, this.collection[this.aidCollection[this.pageNum]]))
+                                        foreach (WelvaTix.NaviBrowser.Data.AuctionItem item in AuctionPageParser.ParseSoldItems(html, this.itemsById[this.auctionIds[this.pageNum]]))
                                         {
                                             item.manual = 1;
 
@@ -266,7 +266,7 @@ namespace AuctionCsvExport
                                     }
                                     else
                                     {
-                                        WelvaTix.NaviBrowser.Data.AuctionItem item = AuctionPageParser.ParseWonItem(html, this.collection[this.aidCollection[this.pageNum]]);
+                                        WelvaTix.NaviBrowser.Data.AuctionItem item = AuctionPageParser.ParseWonItem(html, this.itemsById[this.auctionIds[this.pageNum]]);
                                         item.manual = 1;
 
                                         string[] row = { 
@@ -292,13 +292,13 @@ namespace AuctionCsvExport
                             }
 
 
-                            if (this.aidCollection.Count > ++this.pageNum)
+                            if (this.auctionIds.Count > ++this.pageNum)
                             {
-                                webBrowser.Navigate(UrlBuilder.AuctionPageUrl(this.aidCollection[this.pageNum]));
+                                webBrowser.Navigate(UrlBuilder.AuctionPageUrl(this.auctionIds[this.pageNum]));
                             }
                             else
                             {
-                                this.SetFarmEnabled(true);
+                                this.SetFormEnabled(true);
                             }
                             break;
                     }
@@ -309,7 +309,7 @@ namespace AuctionCsvExport
                     ExceptionForm form = new ExceptionForm(ex, "ページ解析中にエラーが発生しました（手動登録フォーム）");
                     form.ShowDialog();
                     form.Dispose();
-                    this.SetFarmEnabled(true);
+                    this.SetFormEnabled(true);
 
                 }
             }
@@ -323,20 +323,20 @@ namespace AuctionCsvExport
         /// </summary>
         private void StartItemLoad()
         {
-            this.aidCollection = this.collection.Keys.ToList();
+            this.auctionIds = this.itemsById.Keys.ToList();
 
-            if (aidCollection.Count == 0)
+            if (auctionIds.Count == 0)
             {
                 MessageBox.Show("取得するオークションIDが指定されていません。", "入力エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                this.SetFarmEnabled(true);
+                this.SetFormEnabled(true);
                 return;
             }
 
             this.pageNum = 0;
             
-            this.pageType = ParseMode.AuctionDetail;
+            this.parseMode = ParseMode.AuctionDetail;
 
-            webBrowser.Navigate(UrlBuilder.AuctionPageUrl(this.aidCollection[this.pageNum]));
+            webBrowser.Navigate(UrlBuilder.AuctionPageUrl(this.auctionIds[this.pageNum]));
         }
 
         /// <summary>
@@ -350,30 +350,30 @@ namespace AuctionCsvExport
             if (e.Error != null)
             {
                 MessageBox.Show(e.Error.Message, "通信エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                this.SetFarmEnabled(true);
+                this.SetFormEnabled(true);
 
             }
             else
             {
 
-                if (AuctionPageParser.ParseApiAuctions(e.Result, ref this.collection))
+                if (AuctionPageParser.ParseApiAuctions(e.Result, ref this.itemsById))
                 {
                     webClient.Headers.Add("User-Agent", "Yahoo AppID: " + AppId);
-                    webClient.DownloadStringAsync(new Uri(OpenAuctionsUrl + bidTool.Database.GetDatabaseName() + "&page=" + ++this.pageNum));
+                    webClient.DownloadStringAsync(new Uri(OpenAuctionsUrl + mainForm.Database.GetDatabaseName() + "&page=" + ++this.pageNum));
                 }
                 else
                 {
 
-                    this.aidCollection = this.collection.Keys.ToList();
+                    this.auctionIds = this.itemsById.Keys.ToList();
 
-                    if (this.aidCollection.Count > 0)
+                    if (this.auctionIds.Count > 0)
                     {
                         this.StartItemLoad();
                     }
                     else
                     {
                         MessageBox.Show("落札者がいる開催中のオークションは見つかりませんでした。", "調査完了", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                        this.SetFarmEnabled(true);
+                        this.SetFormEnabled(true);
                     }
                 }
             }
@@ -393,7 +393,7 @@ namespace AuctionCsvExport
         /// 操作の可否を切り替える
         /// </summary>
         /// <param name="isEnabled"></param>
-        private void SetFarmEnabled(bool isEnabled)
+        private void SetFormEnabled(bool isEnabled)
         {
             this.loadItemButton.Enabled = isEnabled;
             this.saveItemButton.Enabled = isEnabled;
@@ -421,7 +421,7 @@ namespace AuctionCsvExport
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void OnLoad(object sender, EventArgs e)
+        private void ManualRegistrationForm_Load(object sender, EventArgs e)
         {
             this.webBrowser.Navigate("about:blank()");        
         }
@@ -431,7 +431,7 @@ namespace AuctionCsvExport
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void OnFormClosing(object sender, FormClosingEventArgs e)
+        private void ManualRegistrationForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             if (this.WindowState == FormWindowState.Minimized)
             {
@@ -451,20 +451,20 @@ namespace AuctionCsvExport
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void LoadOmissionsButtonClick(object sender, EventArgs e)
+        private void CheckOmissionsButtonClick(object sender, EventArgs e)
         {
-            this.SetFarmEnabled(false);
-            this.collection.Clear();
+            this.SetFormEnabled(false);
+            this.itemsById.Clear();
             this.pageNum = 0;
 
-            if (bidTool.ListingMode == 1)
+            if (mainForm.ListingMode == 1)
             {
-                this.pageType = ParseMode.ClosedWithWinner;
+                this.parseMode = ParseMode.ClosedWithWinner;
                 webBrowser.Navigate(UrlBuilder.ClosedSoldUrl + (++this.pageNum));
             }
             else
             {
-                this.pageType = ParseMode.Won;
+                this.parseMode = ParseMode.Won;
                 webBrowser.Navigate(UrlBuilder.ClosedWonUrl + (++this.pageNum));
             }   
 
@@ -474,25 +474,25 @@ namespace AuctionCsvExport
         /// <summary>
         /// 終了済みオークションから、データベースに存在しないオークションを導きだす
         /// </summary>
-        /// <param name="collection"></param>
-        private void CheckOmissions(List<String> collection)
+        /// <param name="listedIds"></param>
+        private void CheckOmissions(List<String> listedIds)
         {
-            List<string> coll = new List<string>(); 
+            List<string> missingIds = new List<string>(); 
 
-            foreach (string aid in collection)
+            foreach (string aid in listedIds)
             {
 
-                if (bidTool.Database.CountItemsByItemId(aid) == 0)
+                if (mainForm.Database.CountItemsByItemId(aid) == 0)
                 {
-                    coll.Add(aid);
+                    missingIds.Add(aid);
                     this.aidList.AppendText(aid + "\r\n");
                 }
             }
 
-            if (coll.Count > 0)
+            if (missingIds.Count > 0)
             {
                 if (MessageBox.Show(
-                                "取得漏れの可能性があるオークションが" + coll.Count.ToString() + "件見つかりました。\r\n" +
+                                "取得漏れの可能性があるオークションが" + missingIds.Count.ToString() + "件見つかりました。\r\n" +
                                 "※削除後マイオークションに残っている場合も含まれます。\r\n\r\n" +
                                 "これらのオークションの詳細情報を取得しますか？", 
                                 "データ取得の確認", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
@@ -506,9 +506,9 @@ namespace AuctionCsvExport
                 MessageBox.Show("取得漏れの可能性があるオークションは見つかりませんでした。", "調査完了", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
 
-            this.pageType = ParseMode.Idle;
+            this.parseMode = ParseMode.Idle;
 
-            this.SetFarmEnabled(true);
+            this.SetFormEnabled(true);
         }
 
         protected override void Dispose(bool disposing)
@@ -692,7 +692,7 @@ namespace AuctionCsvExport
             this.checkOmissionsButton.TabIndex = 0;
             this.checkOmissionsButton.Text = "取得漏れをチェック";
             this.checkOmissionsButton.UseVisualStyleBackColor = true;
-            this.checkOmissionsButton.Click += new EventHandler(this.LoadOmissionsButtonClick);
+            this.checkOmissionsButton.Click += new EventHandler(this.CheckOmissionsButtonClick);
             // 
             // ManualRegistrationForm
             // 
@@ -711,8 +711,8 @@ namespace AuctionCsvExport
             this.KeyPreview = true;
             this.Name = "ManualRegistrationForm";
             this.Text = "オークション手動登録フォーム";
-            this.FormClosing += new FormClosingEventHandler(this.OnFormClosing);
-            this.Load += new EventHandler(this.OnLoad);
+            this.FormClosing += new FormClosingEventHandler(this.ManualRegistrationForm_FormClosing);
+            this.Load += new EventHandler(this.ManualRegistrationForm_Load);
             this.KeyDown += new KeyEventHandler(this.KeyDownHandler);
             this.ResumeLayout(false);
             this.PerformLayout();

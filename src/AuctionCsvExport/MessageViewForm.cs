@@ -55,10 +55,10 @@ namespace AuctionCsvExport
 
 
 		//==============================================================
-		public MessageViewForm(MainForm asMainform, AuctionItem byItem, string doMessage) 
+		public MessageViewForm(MainForm owner, AuctionItem item, string message) 
 		{
 			// コンポーネント初期化
-			msInitializeComponent();
+			InitializeComponent();
 
 			// フォーム設定
 			if (AppSettings2.Default.ViewFormSize.Width != 0) 
@@ -67,15 +67,15 @@ namespace AuctionCsvExport
 			}
 			
 			// 一時フィールド初期化
-			mainForm = asMainform;
-			database = asMainform.Database;
-			item = byItem;
+			mainForm = owner;
+			database = owner.Database;
+			this.item = item;
 
-			linkTitle.Text = "[" + item.AuctionId + "] " + item.title;
-			messageText.Text = doMessage;
-			this.Text = item.title;
-			linkCustomer.Text = item.UserId;
-			dateLabel.Text = item.endtime.ToString("MM月dd日(ddd) HH時mm分");
+            linkTitle.Text = "[" + this.item.AuctionId + "] " + this.item.title;
+			messageText.Text = message;
+			this.Text = this.item.title;
+            linkCustomer.Text = this.item.UserId;
+            dateLabel.Text = this.item.endtime.ToString("MM月dd日(ddd) HH時mm分");
 			
 			// Mode 1 labels the partner as the winning bidder; any other value labels them as the
 			// seller. The print output uses the same rule.
@@ -95,7 +95,7 @@ namespace AuctionCsvExport
 
 		//==============================================================
 
-		private void mbOnClickReplyButton(object asSender, EventArgs byEventArgs) 
+		private void replyButton_Click(object sender, EventArgs e) 
 		{
 			// A value of 2 opens the EasyNaviForm; every other value uses the ordinary SendForm.
 			if (item.easynavi != 2) 
@@ -115,7 +115,7 @@ namespace AuctionCsvExport
 		
 		//==============================================================
 
-		private void mbOnClickLinkTitle(object asSender, LinkLabelLinkClickedEventArgs byEventArgs) 
+		private void linkTitle_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e) 
 		{
 			Process.Start(UrlBuilder.AuctionPageShareUrl(item.AuctionId));
 		}
@@ -123,7 +123,7 @@ namespace AuctionCsvExport
 		
 		//==============================================================
 
-		private void mbOnClickLinkCustomer(object asSender, LinkLabelLinkClickedEventArgs byEventArgs) 
+		private void linkCustomer_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e) 
 		{
 			Process.Start(UrlBuilder.RatingPageShareUrl(item.UserId));
 		}
@@ -131,10 +131,10 @@ namespace AuctionCsvExport
 		
 		//==============================================================
 
-		private void mbOnKeyDown(object asSender, KeyEventArgs byEventArgs)
+		private void MessageViewForm_KeyDown(object sender, KeyEventArgs e)
 		{
 			// フォームを閉じる ( ESC )
-			if (byEventArgs.KeyCode == Keys.Escape) 
+			if (e.KeyCode == Keys.Escape) 
 			{
 				// KeyPreview is on, so Escape closes the form even while the message box has
 				// focus.
@@ -145,7 +145,7 @@ namespace AuctionCsvExport
 
 		//==============================================================
 
-		private void mbOnClickPrint(object asSender, EventArgs byEventArgs) 
+		private void printButton_Click(object sender, EventArgs e) 
 		{
 			// A message of only whitespace counts as empty, and no file is written for it.
 			if (messageText.Text.Trim() == "") 
@@ -206,19 +206,19 @@ namespace AuctionCsvExport
 		
 		//==============================================================
 
-		private void mbOnKeyDownEx(object asSender, KeyEventArgs byEventArgs)
+		private void messageText_KeyDown(object sender, KeyEventArgs e)
 		{
 			// 全選択 ( Ctrl-A )
-			if (byEventArgs.KeyCode == Keys.A && byEventArgs.Control) 
+			if (e.KeyCode == Keys.A && e.Control) 
 			{
-				((TextBox)asSender).SelectAll();
+				((TextBox)sender).SelectAll();
 			}
 		}
 
 
 		//==============================================================
 
-		private void mbOnFormClosing(object asSender, FormClosingEventArgs byEventArgs)
+		private void MessageViewForm_FormClosing(object sender, FormClosingEventArgs e)
 		{
 			// A minimized window's Bounds would be the minimized size, so nothing is saved in that
 			// state.
@@ -235,7 +235,7 @@ namespace AuctionCsvExport
 
 		//==============================================================
 
-		private void mbOnDoubleClick(object sender, EventArgs e)
+		private void messageText_DoubleClick(object sender, EventArgs e)
 		{
 			// Any exception while widening the selection is swallowed, so a double-click never
 			// fails; the selection then stays as the text box set it.
@@ -246,44 +246,44 @@ namespace AuctionCsvExport
 				// selected there is nothing to extend.
 				if (textBox.SelectedText.Length == 0) return;
 				
-				int iStart = textBox.SelectionStart;
-				int iLength = 1;
+				int start = textBox.SelectionStart;
+				int length = 1;
 
-				char chDouble = textBox.SelectedText[0];
-				CharKind chDoubleKind = JapaneseText.GetCharKind(chDouble);
+				char clickedChar = textBox.SelectedText[0];
+				CharKind clickedKind = JapaneseText.GetCharKind(clickedChar);
 				// Characters whose kind is None (as JapaneseText.GetCharKind classifies them) keep
 				// the default selection.
-				if (chDoubleKind == CharKind.None) return;
+				if (clickedKind == CharKind.None) return;
 			
 				// Walks left from the character before the selection, moving the start back one
 				// position per matching character.
-				int iCursorPoint = textBox.SelectionStart - 1;
-				while (iCursorPoint >= 0) 
+				int position = textBox.SelectionStart - 1;
+				while (position >= 0) 
 				{
-					if (chDoubleKind != JapaneseText.GetCharKind(textBox.Text[iCursorPoint])) 
+					if (clickedKind != JapaneseText.GetCharKind(textBox.Text[position])) 
 					{
 						break;
 					}
-					iStart--;
-					iLength++;
-					iCursorPoint--;
+					start--;
+					length++;
+					position--;
 				}
 
 				// Walks right from the character after the selection start, so the result is the
 				// whole run of same-kind characters around it; e.g. a double-click inside a run of
 				// five matching characters selects all five.
-				iCursorPoint = textBox.SelectionStart + 1;
-				while (iCursorPoint < textBox.Text.Length) 
+				position = textBox.SelectionStart + 1;
+				while (position < textBox.Text.Length) 
 				{
-					if (chDoubleKind != JapaneseText.GetCharKind(textBox.Text[iCursorPoint])) 
+					if (clickedKind != JapaneseText.GetCharKind(textBox.Text[position])) 
 					{
 						break;
 					}
-					iLength++;
-					iCursorPoint++;
+					length++;
+					position++;
 				}
 				
-				textBox.Select(iStart, iLength);
+				textBox.Select(start, length);
 			}
 			catch 
 			{
@@ -309,7 +309,7 @@ namespace AuctionCsvExport
 		// フォーム デザイナ生成コード
 		//==============================================================
 
-		private void msInitializeComponent()
+		private void InitializeComponent()
 		{
 			this.labelCustomer = new System.Windows.Forms.Label();
 			this.labelTitle = new System.Windows.Forms.Label();
@@ -355,7 +355,7 @@ namespace AuctionCsvExport
 			this.linkTitle.TabStop = true;
 			this.linkTitle.Text = "title";
 			this.linkTitle.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-			this.linkTitle.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.mbOnClickLinkTitle);
+			this.linkTitle.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkTitle_LinkClicked);
 			// 
 			// linkCustomer
 			// 
@@ -366,7 +366,7 @@ namespace AuctionCsvExport
 			this.linkCustomer.TabStop = true;
 			this.linkCustomer.Text = "yid";
 			this.linkCustomer.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-			this.linkCustomer.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.mbOnClickLinkCustomer);
+			this.linkCustomer.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkCustomer_LinkClicked);
 			// 
 			// label3
 			// 
@@ -415,8 +415,8 @@ namespace AuctionCsvExport
 			this.messageText.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
 			this.messageText.Size = new System.Drawing.Size(575, 285);
 			this.messageText.TabIndex = 5;
-			this.messageText.DoubleClick += new System.EventHandler(this.mbOnDoubleClick);
-			this.messageText.KeyDown += new System.Windows.Forms.KeyEventHandler(this.mbOnKeyDownEx);
+			this.messageText.DoubleClick += new System.EventHandler(this.messageText_DoubleClick);
+			this.messageText.KeyDown += new System.Windows.Forms.KeyEventHandler(this.messageText_KeyDown);
 			// 
 			// replyButton
 			// 
@@ -427,7 +427,7 @@ namespace AuctionCsvExport
 			this.replyButton.Size = new System.Drawing.Size(61, 23);
 			this.replyButton.TabIndex = 0;
 			this.replyButton.Text = "返信";
-			this.replyButton.Click += new System.EventHandler(this.mbOnClickReplyButton);
+			this.replyButton.Click += new System.EventHandler(this.replyButton_Click);
 			// 
 			// printButton
 			// 
@@ -438,7 +438,7 @@ namespace AuctionCsvExport
 			this.printButton.Size = new System.Drawing.Size(61, 23);
 			this.printButton.TabIndex = 1;
 			this.printButton.Text = "印刷";
-			this.printButton.Click += new System.EventHandler(this.mbOnClickPrint);
+			this.printButton.Click += new System.EventHandler(this.printButton_Click);
 			// 
 			// ViewForm
 			// 
@@ -456,8 +456,8 @@ namespace AuctionCsvExport
 			this.KeyPreview = true;
 			this.MinimumSize = new System.Drawing.Size(300, 200);
 			this.Name = "ViewForm";
-			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.mbOnFormClosing);
-			this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.mbOnKeyDown);
+			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MessageViewForm_FormClosing);
+			this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.MessageViewForm_KeyDown);
 			this.panel1.ResumeLayout(false);
 			this.panel1.PerformLayout();
 			this.ResumeLayout(false);

@@ -22,7 +22,7 @@ namespace AuctionCsvExport
 		private const int StatusColumnIndex = 7;
 		private MainForm mainForm;													// 親フォームの MainForm クラスのオブジェクト
 		private ItemSummary currentRecord;											// 現在評価を投稿中のオークションのレコード
-		private int postedIndex;													// 投稿を実施したアイテム数
+		private int currentIndex;													// 投稿中のアイテムの行番号
 		private RatingPhase phase = RatingPhase.Idle;								// どのタイミングのイベント処理なのかを識別するためのフラグ
 	    private IContainer components;												// フォーム上のボタンなどすべてのコンポーネントを入れておく入れ物
 		private Label templateLabel;
@@ -105,7 +105,7 @@ namespace AuctionCsvExport
 			}
 			// Starts from the first row each time, so rows that were already posted are sent again
 			// if they are still checked.
-			postedIndex = 0;
+			currentIndex = 0;
 			ratingComboBox.Enabled = false;
 			templateComboBox.Enabled = false;
 			sendButton.Enabled = false;
@@ -118,15 +118,15 @@ namespace AuctionCsvExport
 		///	</summary>
 		private void MainProc()
 		{
-			// Resumes from postedIndex, so every caller must advance it past the row it just
+			// Resumes from currentIndex, so every caller must advance it past the row it just
 			// finished; otherwise the same checked row is picked again and posted twice.
-			for (int i = postedIndex; i < listView.Items.Count; i++)
+			for (int i = currentIndex; i < listView.Items.Count; i++)
 			{
 				if (listView.Items[i].Checked == true)
 				{
-					// postedIndex now marks the row whose page is loading, and the
+					// currentIndex now marks the row whose page is loading, and the
 					// DocumentCompleted handler writes its result to this row.
-					postedIndex = i;
+					currentIndex = i;
 					currentRecord = (ItemSummary)listView.Items[i].Tag;
 					if (mainForm.Database.IsRefusalCustomer(currentRecord.UserId) == true)
 					{
@@ -135,7 +135,7 @@ namespace AuctionCsvExport
 							// Skipping a row recurses through MainProc, so depth grows with each
 							// run of declined rows; the return keeps this call from navigating
 							// too.
-							listView.Items[postedIndex++].SubItems[StatusColumnIndex].Text = "評価キャンセル";
+							listView.Items[currentIndex++].SubItems[StatusColumnIndex].Text = "評価キャンセル";
 							MainProc();
 							return;
 						}
@@ -147,7 +147,7 @@ namespace AuctionCsvExport
 					return;
 				}
 			}
-			// Reached only when no checked row remains at or after postedIndex, which also covers
+			// Reached only when no checked row remains at or after currentIndex, which also covers
 			// a list with nothing checked.
 			phase = RatingPhase.Idle;
 			toolStripStatus.Text = "一括投稿が完了しました";
@@ -158,19 +158,19 @@ namespace AuctionCsvExport
 			webBrowser.Visible = false;
 		}
 		/// <summary>
-		/// <para>メソッド WriteEvalTemplate の概要の説明です。</para>
+		/// <para>メソッド ReadRatingTemplate の概要の説明です。</para>
 		/// <para>このメソッドは指定されたテンプレートを開き、その内容を返します。</para>
-		///	<param name="tplate">テンプレートファイル名です。</param>
+		///	<param name="templateName">テンプレートファイル名です。</param>
 		///	<param name="item">オークションの情報です。</param>
 		///	<param name="evaluation">入金もしくは発送の評価を行う際の情報です。</param>
 		///	<returns>読み込んだテンプレートを返します。</returns>
 		///	</summary>
-		private string WriteEvalTemplate(string tplate, AuctionItem item = null, Buyer evaluation = null)
+		private string ReadRatingTemplate(string templateName, AuctionItem item = null, Buyer evaluation = null)
 		{
 			string template = "";
 			try
 			{
-				template = JapaneseText.DecodeBytes(File.ReadAllBytes(mainForm.DataFolder + @"\template\" + ratingComboBox.SelectedItem.ToString() + @"\" + tplate + ".txt")).Trim();
+				template = JapaneseText.DecodeBytes(File.ReadAllBytes(mainForm.DataFolder + @"\template\" + ratingComboBox.SelectedItem.ToString() + @"\" + templateName + ".txt")).Trim();
 				// A leading BOM character that survives decoding is dropped so it does not reach
 				// the comment box.
 				if (template.Length > 0 && template[0] == '\uFEFF') template = template.Remove(0, 1);
@@ -183,40 +183,40 @@ namespace AuctionCsvExport
 			return template;
 		}
 		/// <summary>
-		/// <para>メソッド WbCommentSender_DocumentCompleted の概要の説明です。</para>
+		/// <para>メソッド WebBrowser_DocumentCompleted の概要の説明です。</para>
 		/// <para>このメソッドはドキュメントの読み込みを完了したときに実行されるイベントメソッドです。</para>
 		///	<param name="sender">このイベントメソッドを呼び出したオブジェクトです。</param>
 		///	<param name="e">イベントの動作を制御するデータが含まれています。</param>
 		///	</summary>
-		private void WbCommentSender_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
+		private void WebBrowser_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
 		{
-			// Login redirect: the batch stops here without advancing postedIndex or changing the
+			// Login redirect: the batch stops here without advancing currentIndex or changing the
 			// phase, so nothing resumes on its own after the user signs in.
 			string url = e.Url.ToString();
-			string StrDoc = webBrowser.Document.Body.InnerHtml;
+			string html = webBrowser.Document.Body.InnerHtml;
 			if (url.Contains("login.yahoo.co.jp"))															// 未ログインエラーなら
 			{
 				MessageBox.Show("ヤフオクにログインしてください。", "お知らせ");
 				return;
 			}
 			// Result pages are checked before the phase switch because any navigation can land on
-			// them. Each outcome writes column 7 of the current row, advances postedIndex and
+			// them. Each outcome writes column 7 of the current row, advances currentIndex and
 			// re-enters MainProc for the next checked row.
-			if (StrDoc.Contains("自動的に、評価一覧ページに移動します。"))									// 評価投稿が完了したら
+			if (html.Contains("自動的に、評価一覧ページに移動します。"))									// 評価投稿が完了したら
 			{
-				listView.Items[postedIndex++].SubItems[StatusColumnIndex].Text = "投稿完了";
+				listView.Items[currentIndex++].SubItems[StatusColumnIndex].Text = "投稿完了";
 				MainProc();
 				return;
 			}
-			if (StrDoc.Contains("同じコメントが既に存在しています。"))										// 評価コメントが重複したら
+			if (html.Contains("同じコメントが既に存在しています。"))										// 評価コメントが重複したら
 			{
-				listView.Items[postedIndex++].SubItems[StatusColumnIndex].Text = "重複コメント";
+				listView.Items[currentIndex++].SubItems[StatusColumnIndex].Text = "重複コメント";
 				MainProc();
 				return;
 			}
-			if (StrDoc.Contains("商品の落札者あるいは出品者ではないため、評価を行うことはできません。") || StrDoc.Contains("指定されたドキュメントは存在しません。"))
+			if (html.Contains("商品の落札者あるいは出品者ではないため、評価を行うことはできません。") || html.Contains("指定されたドキュメントは存在しません。"))
 			{
-				listView.Items[postedIndex++].SubItems[StatusColumnIndex].Text = "アクセスエラー";
+				listView.Items[currentIndex++].SubItems[StatusColumnIndex].Text = "アクセスエラー";
 				MainProc();
 				return;
 			}
@@ -244,7 +244,7 @@ namespace AuctionCsvExport
 					}
 					catch
 					{
-						listView.Items[postedIndex++].SubItems[StatusColumnIndex].Text = "転送エラー";
+						listView.Items[currentIndex++].SubItems[StatusColumnIndex].Text = "転送エラー";
 						MainProc();
 					}
 					break;
@@ -258,7 +258,7 @@ namespace AuctionCsvExport
 					}
 					catch
 					{
-						listView.Items[postedIndex++].SubItems[StatusColumnIndex].Text = "送信エラー";
+						listView.Items[currentIndex++].SubItems[StatusColumnIndex].Text = "送信エラー";
 						MainProc();
 					}
 					break;
@@ -419,7 +419,7 @@ namespace AuctionCsvExport
 		///	</summary>
 		private void Template_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			messageTextBox.Text = WriteEvalTemplate(templateComboBox.SelectedItem.ToString()).Trim();	// 指定したテンプレートを評価欄のテキストボックスへ入力する
+			messageTextBox.Text = ReadRatingTemplate(templateComboBox.SelectedItem.ToString()).Trim();	// 指定したテンプレートを評価欄のテキストボックスへ入力する
 		}
 		/// <summary>
 		/// <para>メソッド MultiRatingForm_FormClosing の概要の説明です。</para>
@@ -719,7 +719,7 @@ namespace AuctionCsvExport
 			this.webBrowser.TabIndex = 3;
 			this.webBrowser.TabStop = false;
 			this.webBrowser.Visible = false;
-			this.webBrowser.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(this.WbCommentSender_DocumentCompleted);
+			this.webBrowser.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(this.WebBrowser_DocumentCompleted);
 			this.messageTextBox.Anchor = ((AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right));
 			this.messageTextBox.BackColor = System.Drawing.SystemColors.Window;
 			this.messageTextBox.Font = new Font("MS UI Gothic", 11.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(128)));

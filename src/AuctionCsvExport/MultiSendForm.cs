@@ -160,34 +160,34 @@ namespace AuctionCsvExport
 		/// <returns>テンプレートの内容</returns>
 		private string LoadTemplate(string templateName)
 		{
-			string funcResult = null;
+			string template = null;
 
 			try {
 				// The path is DataFolder\template\<subject>\<name>.txt. It must match the folder
 				// listing done in Subject_SelectedIndexChanged.
-				funcResult = JapaneseText.DecodeBytes(File.ReadAllBytes(mainForm.DataFolder + @"\template\" + subjectComboBox.SelectedItem.ToString() + @"\" + templateName + ".txt")).Trim();
+				template = JapaneseText.DecodeBytes(File.ReadAllBytes(mainForm.DataFolder + @"\template\" + subjectComboBox.SelectedItem.ToString() + @"\" + templateName + ".txt")).Trim();
 
 				// 先頭がBOMの場合BOMを削除
-				if (funcResult[0] == 0xFEFF) {
-					funcResult = funcResult.Remove(0, 1);
+				if (template[0] == 0xFEFF) {
+					template = template.Remove(0, 1);
 				}
 			} catch {
 				MessageBox.Show("テンプレートファイルの読み込みに失敗しました。", "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
-				funcResult = "";
+				template = "";
 			}
 
-			return funcResult;
+			return template;
 		}
 
 		/// <summary>
 		/// メッセージテンプレートタグの変換を行います
 		/// </summary>
-		/// <param name="txt">変換前の文字列</param>
+		/// <param name="message">変換前の文字列</param>
 		/// <param name="soldItem">落札者商品情報</param>
 		/// <param name="buyer">落札者情報</param>
 		/// <returns>変換後の文字列</returns>
 
-		private string ConvertTemplateTags(string txt, AuctionItem soldItem, Buyer buyer)
+		private string ConvertTemplateTags(string message, AuctionItem soldItem, Buyer buyer)
 		{
 			if (buyer == null) { buyer = new Buyer(soldItem.UserId); }
 			string plainName;
@@ -210,56 +210,56 @@ namespace AuctionCsvExport
 			// [tag]. Any exception inside this block, such as an offset too large for int, is
 			// shown and passed on, so the caller marks the row as failed and posts nothing.
 			try {
-				txt = txt.Replace("［", "[");
-				txt = txt.Replace("］", "]");
+				message = message.Replace("［", "[");
+				message = message.Replace("］", "]");
 
 				// 商品系
-				txt = txt.Replace("[商品ID]", soldItem.AuctionId);
-				txt = txt.Replace("[商品URL]", UrlBuilder.AuctionPageUrl(soldItem.AuctionId));
-				txt = txt.Replace("[ID付商品名]", "[" + soldItem.AuctionId + "] " + soldItem.title);
-				txt = txt.Replace("[商品名]", soldItem.title);
+				message = message.Replace("[商品ID]", soldItem.AuctionId);
+				message = message.Replace("[商品URL]", UrlBuilder.AuctionPageUrl(soldItem.AuctionId));
+				message = message.Replace("[ID付商品名]", "[" + soldItem.AuctionId + "] " + soldItem.title);
+				message = message.Replace("[商品名]", soldItem.title);
 
 				// 取引相手系
-				txt = txt.Replace("[取引相手ID]", buyer.UserId);
-				txt = txt.Replace("[MyYahooID]", mainForm.Database.GetDatabaseName());
+				message = message.Replace("[取引相手ID]", buyer.UserId);
+				message = message.Replace("[MyYahooID]", mainForm.Database.GetDatabaseName());
 
 				//数量系
-				txt = txt.Replace("[数量]", soldItem.quantity.ToString());
+				message = message.Replace("[数量]", soldItem.quantity.ToString());
 
 				//住所系
-				txt = txt.Replace("[郵便番号]", buyer.zipcode);
-				txt = txt.Replace("[住所]", buyer.address);
-				txt = txt.Replace("[氏名]", buyer.name);
+				message = message.Replace("[郵便番号]", buyer.zipcode);
+				message = message.Replace("[住所]", buyer.address);
+				message = message.Replace("[氏名]", buyer.name);
 				plainName = buyer.name.Replace("\u3000", " ");
-				txt = txt.Replace("[苗字]", plainName.Contains(" ") ? plainName.Substring(0, plainName.IndexOf(" ")) : buyer.name);
-				txt = txt.Replace("[電話番号]", buyer.tel);
-				txt = txt.Replace("[追跡番号]", soldItem.shipcode);
+				message = message.Replace("[苗字]", plainName.Contains(" ") ? plainName.Substring(0, plainName.IndexOf(" ")) : buyer.name);
+				message = message.Replace("[電話番号]", buyer.tel);
+				message = message.Replace("[追跡番号]", soldItem.shipcode);
 
 				// カスタムテンプレートタグ系
-				txt = txt.Replace("[カスタム1]", soldItem.custom1);
-				txt = txt.Replace("[カスタム2]", soldItem.custom2);
-				txt = txt.Replace("[カスタム3]", soldItem.custom3);
-				txt = txt.Replace("[自動取込1]", mainForm.AppConfig.AutoInputTag[0]);
-				txt = txt.Replace("[自動取込2]", mainForm.AppConfig.AutoInputTag[1]);
-				txt = txt.Replace("[自動取込3]", mainForm.AppConfig.AutoInputTag[2]);
-				txt = txt.Replace("[自動取込4]", mainForm.AppConfig.AutoInputTag[3]);
-				txt = txt.Replace("[自動取込5]", mainForm.AppConfig.AutoInputTag[4]);
-				txt = txt.Replace("[自動取込6]", mainForm.AppConfig.AutoInputTag[5]);
-				txt = txt.Replace("[自動取込7]", mainForm.AppConfig.AutoInputTag[6]);
-				txt = txt.Replace("[自動取込8]", mainForm.AppConfig.AutoInputTag[7]);
-				txt = txt.Replace("[取引メモ]", soldItem.memo);
-				txt = txt.Replace("[ユーザーメモ]", buyer.memo);
+				message = message.Replace("[カスタム1]", soldItem.custom1);
+				message = message.Replace("[カスタム2]", soldItem.custom2);
+				message = message.Replace("[カスタム3]", soldItem.custom3);
+				message = message.Replace("[自動取込1]", mainForm.AppConfig.AutoInputTag[0]);
+				message = message.Replace("[自動取込2]", mainForm.AppConfig.AutoInputTag[1]);
+				message = message.Replace("[自動取込3]", mainForm.AppConfig.AutoInputTag[2]);
+				message = message.Replace("[自動取込4]", mainForm.AppConfig.AutoInputTag[3]);
+				message = message.Replace("[自動取込5]", mainForm.AppConfig.AutoInputTag[4]);
+				message = message.Replace("[自動取込6]", mainForm.AppConfig.AutoInputTag[5]);
+				message = message.Replace("[自動取込7]", mainForm.AppConfig.AutoInputTag[6]);
+				message = message.Replace("[自動取込8]", mainForm.AppConfig.AutoInputTag[7]);
+				message = message.Replace("[取引メモ]", soldItem.memo);
+				message = message.Replace("[ユーザーメモ]", buyer.memo);
 
 				// 単位
 				if (soldItem.unit >= 0 && soldItem.unit < mainForm.countUnits.Length) {
-					txt = txt.Replace("[単位]", mainForm.countUnits[soldItem.unit]);
+					message = message.Replace("[単位]", mainForm.countUnits[soldItem.unit]);
 				}
 
 				// 発送
 				if (soldItem.shipping >= 0) {
 					shippingRows = mainForm.ShippingMethods.Select("id = " + soldItem.shipping);
 					if (shippingRows.Length > 0) {
-						txt = txt.Replace("[発送方法]", shippingRows[0][2].ToString());
+						message = message.Replace("[発送方法]", shippingRows[0][2].ToString());
 					}
 				}
 
@@ -267,54 +267,54 @@ namespace AuctionCsvExport
 				if (soldItem.payment >= 0) {
 					paymentRows = mainForm.PaymentMethodsTable.Select("id = " + soldItem.payment);
 					if (paymentRows.Length > 0) {
-						txt = txt.Replace("[支払方法]", paymentRows[0][1].ToString());
-						txt = txt.Replace("[振込口座]", paymentRows[0][2].ToString());
+						message = message.Replace("[支払方法]", paymentRows[0][1].ToString());
+						message = message.Replace("[振込口座]", paymentRows[0][2].ToString());
 					}
 				}
 				// Bank detail tags are always removed. The account text comes through [振込口座]
 				// instead.
-				txt = txt.Replace("[銀行名]", "");
-				txt = txt.Replace("[支店名]", "");
-				txt = txt.Replace("[口座番号]", "");
-				txt = txt.Replace("[口座名義]", "");
+				message = message.Replace("[銀行名]", "");
+				message = message.Replace("[支店名]", "");
+				message = message.Replace("[口座番号]", "");
+				message = message.Replace("[口座名義]", "");
 
 				//送料や価格に関係する項目
-				txt = txt.Replace("[落札価格]", soldItem.price.ToString("#,0"));
-				txt = txt.Replace("[落札価格×数量]", ((soldItem.price * soldItem.quantity)).ToString("#,0"));
-				txt = txt.Replace("[送料]", soldItem.shipcost.ToString("#,0"));
-				txt = txt.Replace("[手数料]", soldItem.fee.ToString("#,0"));
-				txt = txt.Replace("[入金金額]", soldItem.GetTotalCost().ToString("#,0"));
+				message = message.Replace("[落札価格]", soldItem.price.ToString("#,0"));
+				message = message.Replace("[落札価格×数量]", ((soldItem.price * soldItem.quantity)).ToString("#,0"));
+				message = message.Replace("[送料]", soldItem.shipcost.ToString("#,0"));
+				message = message.Replace("[手数料]", soldItem.fee.ToString("#,0"));
+				message = message.Replace("[入金金額]", soldItem.GetTotalCost().ToString("#,0"));
 				// Offset tags add a signed yen amount, and commas are allowed in it. With a price
 				// of 3000, [落札価格:+1,500円] becomes "4,500". Each exact tag text is replaced once
 				// per match.
-				matches = Regex.Matches(txt, @"\[落札価格:(?<PARAM1>[+-]?[0-9,]+)円\]", RegexOptions.Compiled);
+				matches = Regex.Matches(message, @"\[落札価格:(?<PARAM1>[+-]?[0-9,]+)円\]", RegexOptions.Compiled);
 				foreach (Match match in matches) {
 					priceValue = soldItem.price + int.Parse(match.Groups["PARAM1"].Value.Replace(",", ""));
-					txt = txt.Replace("[落札価格:" + match.Groups["PARAM1"].Value + "円]", priceValue.ToString("#,0"));
+					message = message.Replace("[落札価格:" + match.Groups["PARAM1"].Value + "円]", priceValue.ToString("#,0"));
 				}
-				matches = Regex.Matches(txt, @"\[落札価格×数量:(?<PARAM1>[+-]?[0-9,]+)円\]", RegexOptions.Compiled);
+				matches = Regex.Matches(message, @"\[落札価格×数量:(?<PARAM1>[+-]?[0-9,]+)円\]", RegexOptions.Compiled);
 				foreach (Match match in matches) {
 					subtotalValue = ((soldItem.price * soldItem.quantity)) + int.Parse(match.Groups["PARAM1"].Value.Replace(",", ""));
-					txt = txt.Replace("[落札価格×数量:" + match.Groups["PARAM1"].Value + "円]", subtotalValue.ToString("#,0"));
+					message = message.Replace("[落札価格×数量:" + match.Groups["PARAM1"].Value + "円]", subtotalValue.ToString("#,0"));
 				}
-				matches = Regex.Matches(txt, @"\[送料:(?<PARAM1>[+-]?[0-9,]+)円\]", RegexOptions.Compiled);
+				matches = Regex.Matches(message, @"\[送料:(?<PARAM1>[+-]?[0-9,]+)円\]", RegexOptions.Compiled);
 				foreach (Match match in matches) {
 					shipcostValue = soldItem.shipcost + int.Parse(match.Groups["PARAM1"].Value.Replace(",", ""));
-					txt = txt.Replace("[送料:" + match.Groups["PARAM1"].Value + "円]", shipcostValue.ToString("#,0"));
+					message = message.Replace("[送料:" + match.Groups["PARAM1"].Value + "円]", shipcostValue.ToString("#,0"));
 				}
-				matches = Regex.Matches(txt, @"\[手数料:(?<PARAM1>[+-]?[0-9,]+)円\]", RegexOptions.Compiled);
+				matches = Regex.Matches(message, @"\[手数料:(?<PARAM1>[+-]?[0-9,]+)円\]", RegexOptions.Compiled);
 				foreach (Match match in matches) {
 					feeValue = soldItem.fee + int.Parse(match.Groups["PARAM1"].Value.Replace(",", ""));
-					txt = txt.Replace("[手数料:" + match.Groups["PARAM1"].Value + "円]", feeValue.ToString("#,0"));
+					message = message.Replace("[手数料:" + match.Groups["PARAM1"].Value + "円]", feeValue.ToString("#,0"));
 				}
-				matches = Regex.Matches(txt, @"\[入金金額:(?<PARAM1>[+-]?[0-9,]+)円\]", RegexOptions.Compiled);
+				matches = Regex.Matches(message, @"\[入金金額:(?<PARAM1>[+-]?[0-9,]+)円\]", RegexOptions.Compiled);
 				foreach (Match match in matches) {
 					paymentValue = soldItem.GetTotalCost() + int.Parse(match.Groups["PARAM1"].Value.Replace(",", ""));
-					txt = txt.Replace("[入金金額:" + match.Groups["PARAM1"].Value + "円]", paymentValue.ToString("#,0"));
+					message = message.Replace("[入金金額:" + match.Groups["PARAM1"].Value + "円]", paymentValue.ToString("#,0"));
 				}
 
 				// 複商品系
-				if (txt.Contains("[複数商品名]") || txt.Contains("[複数商品URL]") || txt.Contains("[複ID付商品名]") || txt.Contains("[複価格付商品名]") || txt.Contains("[複ID価格付商品名]") || txt.Contains("[合計落札価格") || txt.Contains("[合計入金金額") || txt.Contains("[合計落札数]") || txt.Contains("[合計商品数]")) {
+				if (message.Contains("[複数商品名]") || message.Contains("[複数商品URL]") || message.Contains("[複ID付商品名]") || message.Contains("[複価格付商品名]") || message.Contains("[複ID価格付商品名]") || message.Contains("[合計落札価格") || message.Contains("[合計入金金額") || message.Contains("[合計落札数]") || message.Contains("[合計商品数]")) {
 					lists = new StringBuilder[] { new StringBuilder(), new StringBuilder(), new StringBuilder(), new StringBuilder(), new StringBuilder() };
 					totalPrice = 0;
 					totalQuantity = 0;
@@ -336,59 +336,59 @@ namespace AuctionCsvExport
 						totalQuantity += item.quantity;
 					}
 
-					txt = txt.Replace("[複数商品名]", lists[0].ToString());
-					txt = txt.Replace("[複数商品URL]", lists[4].ToString());
-					txt = txt.Replace("[複価格付商品名]", lists[1].ToString());
-					txt = txt.Replace("[複ID付商品名]", lists[2].ToString());
-					txt = txt.Replace("[複ID価格付商品名]", lists[3].ToString());
-					txt = txt.Replace("[合計落札価格]", totalPrice.ToString("#,0"));
-					txt = txt.Replace("[合計落札数]", items.Count.ToString());
-					txt = txt.Replace("[合計商品数]", totalQuantity.ToString());
-					matches = Regex.Matches(txt, @"\[合計落札価格:(?<PARAM1>[+-]?[0-9,]+)円\]", RegexOptions.Compiled);
+					message = message.Replace("[複数商品名]", lists[0].ToString());
+					message = message.Replace("[複数商品URL]", lists[4].ToString());
+					message = message.Replace("[複価格付商品名]", lists[1].ToString());
+					message = message.Replace("[複ID付商品名]", lists[2].ToString());
+					message = message.Replace("[複ID価格付商品名]", lists[3].ToString());
+					message = message.Replace("[合計落札価格]", totalPrice.ToString("#,0"));
+					message = message.Replace("[合計落札数]", items.Count.ToString());
+					message = message.Replace("[合計商品数]", totalQuantity.ToString());
+					matches = Regex.Matches(message, @"\[合計落札価格:(?<PARAM1>[+-]?[0-9,]+)円\]", RegexOptions.Compiled);
 					foreach (Match match in matches) {
 						totalPriceValue = totalPrice + int.Parse(match.Groups["PARAM1"].Value.Replace(",", ""));
-						txt = txt.Replace("[合計落札価格:" + match.Groups["PARAM1"].Value + "円]", totalPriceValue.ToString("#,0"));
+						message = message.Replace("[合計落札価格:" + match.Groups["PARAM1"].Value + "円]", totalPriceValue.ToString("#,0"));
 					}
 					// The fee and the shipping cost come from the item being sent and are added
 					// only once to the total over all items. Shipping is included only when both
 					// shipafter and shipfree are 0.
 					totalPrice += soldItem.fee;
 					if (soldItem.shipafter == 0 && soldItem.shipfree == 0) { totalPrice += soldItem.shipcost; }
-					txt = txt.Replace("[合計入金金額]", totalPrice.ToString("#,0"));
-					matches = Regex.Matches(txt, @"\[合計入金金額:(?<PARAM1>[+-]?[0-9,]+)円\]", RegexOptions.Compiled);
+					message = message.Replace("[合計入金金額]", totalPrice.ToString("#,0"));
+					matches = Regex.Matches(message, @"\[合計入金金額:(?<PARAM1>[+-]?[0-9,]+)円\]", RegexOptions.Compiled);
 					foreach (Match match in matches) {
 						totalPaymentValue = totalPrice + int.Parse(match.Groups["PARAM1"].Value.Replace(",", ""));
-						txt = txt.Replace("[合計入金金額:" + match.Groups["PARAM1"].Value + "円]", totalPaymentValue.ToString("#,0"));
+						message = message.Replace("[合計入金金額:" + match.Groups["PARAM1"].Value + "円]", totalPaymentValue.ToString("#,0"));
 					}
 				}
 
 				// 日付
-				txt = txt.Replace("[一昨日]", DateTime.Now.AddDays(-2).ToString("M月d日"));
-				txt = txt.Replace("[昨日]", DateTime.Now.AddDays(-1).ToString("M月d日"));
-				txt = txt.Replace("[昨日曜日]", DateTime.Now.AddDays(-1).ToString("M月d日(ddd)"));
-				txt = txt.Replace("[今日]", DateTime.Now.ToString("M月d日"));
-				txt = txt.Replace("[今日曜日]", DateTime.Now.ToString("M月d日(ddd)"));
-				txt = txt.Replace("[明日]", DateTime.Now.AddDays(1).ToString("M月d日"));
-				txt = txt.Replace("[明日曜日]", DateTime.Now.AddDays(1).ToString("M月d日(ddd)"));
-				txt = txt.Replace("[明後日]", DateTime.Now.AddDays(2).ToString("M月d日"));
-				txt = txt.Replace("[先月]", DateTime.Now.AddMonths(-1).ToString("M月"));
-				txt = txt.Replace("[今月]", DateTime.Now.ToString("M月"));
-				txt = txt.Replace("[来月]", DateTime.Now.AddMonths(1).ToString("M月"));
-				matches = Regex.Matches(txt, @"\[日付:(?<PARAM1>[+-]?[0-9]+)日後\]", RegexOptions.Compiled);
+				message = message.Replace("[一昨日]", DateTime.Now.AddDays(-2).ToString("M月d日"));
+				message = message.Replace("[昨日]", DateTime.Now.AddDays(-1).ToString("M月d日"));
+				message = message.Replace("[昨日曜日]", DateTime.Now.AddDays(-1).ToString("M月d日(ddd)"));
+				message = message.Replace("[今日]", DateTime.Now.ToString("M月d日"));
+				message = message.Replace("[今日曜日]", DateTime.Now.ToString("M月d日(ddd)"));
+				message = message.Replace("[明日]", DateTime.Now.AddDays(1).ToString("M月d日"));
+				message = message.Replace("[明日曜日]", DateTime.Now.AddDays(1).ToString("M月d日(ddd)"));
+				message = message.Replace("[明後日]", DateTime.Now.AddDays(2).ToString("M月d日"));
+				message = message.Replace("[先月]", DateTime.Now.AddMonths(-1).ToString("M月"));
+				message = message.Replace("[今月]", DateTime.Now.ToString("M月"));
+				message = message.Replace("[来月]", DateTime.Now.AddMonths(1).ToString("M月"));
+				matches = Regex.Matches(message, @"\[日付:(?<PARAM1>[+-]?[0-9]+)日後\]", RegexOptions.Compiled);
 				foreach (Match match in matches) {
-					txt = txt.Replace("[日付:" + match.Groups["PARAM1"].Value + "日後]", DateTime.Now.AddDays(int.Parse(match.Groups["PARAM1"].Value)).ToString("M月d日"));
+					message = message.Replace("[日付:" + match.Groups["PARAM1"].Value + "日後]", DateTime.Now.AddDays(int.Parse(match.Groups["PARAM1"].Value)).ToString("M月d日"));
 				}
-				matches = Regex.Matches(txt, @"\[日付曜日:(?<PARAM1>[+-]?[0-9]+)日後\]", RegexOptions.Compiled);
+				matches = Regex.Matches(message, @"\[日付曜日:(?<PARAM1>[+-]?[0-9]+)日後\]", RegexOptions.Compiled);
 				foreach (Match match in matches) {
-					txt = txt.Replace("[日付曜日:" + match.Groups["PARAM1"].Value + "日後]", DateTime.Now.AddDays(int.Parse(match.Groups["PARAM1"].Value)).ToString("M月d日(ddd)"));
+					message = message.Replace("[日付曜日:" + match.Groups["PARAM1"].Value + "日後]", DateTime.Now.AddDays(int.Parse(match.Groups["PARAM1"].Value)).ToString("M月d日(ddd)"));
 				}
-				matches = Regex.Matches(txt, @"\[年日付:(?<PARAM1>[+-]?[0-9]+)日後\]", RegexOptions.Compiled);
+				matches = Regex.Matches(message, @"\[年日付:(?<PARAM1>[+-]?[0-9]+)日後\]", RegexOptions.Compiled);
 				foreach (Match match in matches) {
-					txt = txt.Replace("[年日付:" + match.Groups["PARAM1"].Value + "日後]", DateTime.Now.AddDays(int.Parse(match.Groups["PARAM1"].Value)).ToString("yyyy年M月d日"));
+					message = message.Replace("[年日付:" + match.Groups["PARAM1"].Value + "日後]", DateTime.Now.AddDays(int.Parse(match.Groups["PARAM1"].Value)).ToString("yyyy年M月d日"));
 				}
-				matches = Regex.Matches(txt, @"\[年日付曜日:(?<PARAM1>[+-]?[0-9]+)日後\]", RegexOptions.Compiled);
+				matches = Regex.Matches(message, @"\[年日付曜日:(?<PARAM1>[+-]?[0-9]+)日後\]", RegexOptions.Compiled);
 				foreach (Match match in matches) {
-					txt = txt.Replace("[年日付曜日:" + match.Groups["PARAM1"].Value + "日後]", DateTime.Now.AddDays(int.Parse(match.Groups["PARAM1"].Value)).ToString("yyyy年M月d日(ddd)"));
+					message = message.Replace("[年日付曜日:" + match.Groups["PARAM1"].Value + "日後]", DateTime.Now.AddDays(int.Parse(match.Groups["PARAM1"].Value)).ToString("yyyy年M月d日(ddd)"));
 				}
 
 			} catch {
@@ -396,7 +396,7 @@ namespace AuctionCsvExport
 				throw;
 			}
 
-			return txt;
+			return message;
 		}
 
 		private void WebBrowser_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)

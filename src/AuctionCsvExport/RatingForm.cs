@@ -54,14 +54,14 @@ public class RatingForm : Form
             {
                 if (File.Exists(mainForm.DataFolder + @"\template\" + ratingValueComboBox.SelectedItem!.ToString() + @"\" + ratingFileComboBox.SelectedItem!.ToString() + ".txt"))
                 {
-                    string str = JapaneseText.DecodeBytes(File.ReadAllBytes(mainForm.DataFolder + @"\template\" + ratingValueComboBox.SelectedItem!.ToString() + @"\" + ratingFileComboBox.SelectedItem!.ToString() + ".txt")).Trim();
+                    string comment = JapaneseText.DecodeBytes(File.ReadAllBytes(mainForm.DataFolder + @"\template\" + ratingValueComboBox.SelectedItem!.ToString() + @"\" + ratingFileComboBox.SelectedItem!.ToString() + ".txt")).Trim();
                     // Trim() does not remove U+FEFF, so a byte-order mark that decodes into the
                     // text would otherwise be written into the comment field.
-                    if (str.Length > 0 && str[0] == '\uFEFF')
+                    if (comment.Length > 0 && comment[0] == '\uFEFF')
                     {
-                        str = str.Remove(0, 1);
+                        comment = comment.Remove(0, 1);
                     }
-                    webBrowser.Document.GetElementById("rate").SetAttribute("value", str);
+                    webBrowser.Document.GetElementById("rate").SetAttribute("value", comment);
                 }
             }
         }
@@ -107,18 +107,18 @@ public class RatingForm : Form
         try
         {
             ratingFileComboBox.Items.Clear();
-            string str = mainForm.DataFolder + "\\template\\" + ratingValueComboBox.SelectedItem!.ToString() + "\\";
-            if (Directory.Exists(str))
+            string templateFolder = mainForm.DataFolder + "\\template\\" + ratingValueComboBox.SelectedItem!.ToString() + "\\";
+            if (Directory.Exists(templateFolder))
             {
-                string[] fileNames = Directory.GetFiles(str, "*.txt");
+                string[] fileNames = Directory.GetFiles(templateFolder, "*.txt");
                 if (fileNames.Length >= 1)
                 {
                     foreach (var fileName in fileNames)
                     {
                         // For example, "...\template\良い\thanks.txt" becomes "thanks.txt", and
                         // removing the last 4 characters leaves "thanks".
-                        string str3 = Path.GetFileName(fileName);
-                        ratingFileComboBox.Items.Add(str3.Remove(str3.Length - 4));
+                        string name = Path.GetFileName(fileName);
+                        ratingFileComboBox.Items.Add(name.Remove(name.Length - 4));
                     }
                     ratingFileComboBox.SelectedIndex = 0;
                 }
@@ -127,7 +127,7 @@ public class RatingForm : Form
             {
                 // The folder is created so the user has a place to put templates for this rating
                 // next time.
-                Directory.CreateDirectory(str);
+                Directory.CreateDirectory(templateFolder);
             }
         }
         catch
@@ -142,13 +142,13 @@ public class RatingForm : Form
         {
             return;
         }
-        string str;
+        string comment;
         try
         {
-            str = JapaneseText.DecodeBytes(File.ReadAllBytes(mainForm.DataFolder + @"\template\" + ratingValueComboBox.SelectedItem!.ToString() + @"\" + ratingFileComboBox.SelectedItem!.ToString() + ".txt")).Trim();
-            if (str.Length > 0 && str[0] == '\uFEFF')
+            comment = JapaneseText.DecodeBytes(File.ReadAllBytes(mainForm.DataFolder + @"\template\" + ratingValueComboBox.SelectedItem!.ToString() + @"\" + ratingFileComboBox.SelectedItem!.ToString() + ".txt")).Trim();
+            if (comment.Length > 0 && comment[0] == '\uFEFF')
             {
-                str = str.Remove(0, 1);
+                comment = comment.Remove(0, 1);
             }
         }
         catch
@@ -163,7 +163,7 @@ public class RatingForm : Form
             if (webBrowser.Document.GetElementById("rating") != null && webBrowser.Document.GetElementById("rate") != null)
             {
                 webBrowser.Document.GetElementById("rating").SetAttribute("value", mainForm.ratingLevels[ratingValueComboBox.SelectedIndex]);
-                webBrowser.Document.GetElementById("rate").SetAttribute("value", str);
+                webBrowser.Document.GetElementById("rate").SetAttribute("value", comment);
             }
         }
         catch

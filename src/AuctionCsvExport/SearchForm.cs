@@ -11,7 +11,7 @@ namespace AuctionCsvExport
     public class SearchForm : System.Windows.Forms.Form
     {
 		#region "変数宣言"
-		private MainForm m_Parent;
+		private MainForm mainForm;
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.TabControl tabControl;
 		private System.Windows.Forms.TabPage tabPageAuction;
@@ -149,19 +149,19 @@ namespace AuctionCsvExport
             }
     
             //[1-9] 親フォーム保存
-            m_Parent = parent;
+            mainForm = parent;
 
 			//[1-10]～[1-13] 検索結果を表示するデータテーブルは、最初の検索で列ができてから各一覧に設定する
 			// (a grid bound to a table that has no columns yet does not map the columns the first
 			// fill adds under Mono, and its SelectionChanged handlers then read empty cells).
 
             //[1-15] カスタムラベル名設定
-            this.auctionColumnCustom1.HeaderText = m_Parent.AppConfig.CustomLabel[0] ;
-            this.auctionColumnCustom2.HeaderText = m_Parent.AppConfig.CustomLabel[1] ;
-            this.auctionColumnCustom3.HeaderText = m_Parent.AppConfig.CustomLabel[2] ;
-            this.auctionParam.Items.Add(m_Parent.AppConfig.CustomLabel[0] );
-            this.auctionParam.Items.Add(m_Parent.AppConfig.CustomLabel[1] );
-            this.auctionParam.Items.Add(m_Parent.AppConfig.CustomLabel[2] );
+            this.auctionColumnCustom1.HeaderText = mainForm.AppConfig.CustomLabel[0] ;
+            this.auctionColumnCustom2.HeaderText = mainForm.AppConfig.CustomLabel[1] ;
+            this.auctionColumnCustom3.HeaderText = mainForm.AppConfig.CustomLabel[2] ;
+            this.auctionParam.Items.Add(mainForm.AppConfig.CustomLabel[0] );
+            this.auctionParam.Items.Add(mainForm.AppConfig.CustomLabel[1] );
+            this.auctionParam.Items.Add(mainForm.AppConfig.CustomLabel[2] );
             this.auctionParam.Items.Add("取引メモ");
             this.auctionParam.Items.Add("すべての項目");
         }
@@ -224,21 +224,21 @@ namespace AuctionCsvExport
 				strQuery.Append(" AND bold != -1 AND sender != yid");
 			}
 			
-			String result;
+			String itemFilter;
 			if( messageTarget.SelectedIndex == 0 )
 			{
-				result = "";
+				itemFilter = "";
 			}
 			else if( messageTarget.SelectedIndex == 2 )
 			{
-				result = " WHERE completed = 1";
+				itemFilter = " WHERE completed = 1";
 			}
 			else
 			{
-				result = " WHERE completed = 0";
+				itemFilter = " WHERE completed = 0";
 			}
 
-			m_Parent.Database.FillMessageSummaries(this.messageData, strQuery.ToString(), result);
+			mainForm.Database.FillMessageSummaries(this.messageData, strQuery.ToString(), itemFilter);
 			this.MessageResult.DataSource = messageData;
 
 			if( this.messageData.Rows.Count > 0 )
@@ -353,7 +353,7 @@ namespace AuctionCsvExport
 				}
 			}
 			
-			m_Parent.Database.FillItemsFiltered(this.auctionData, strQuery.ToString());
+			mainForm.Database.FillItemsFiltered(this.auctionData, strQuery.ToString());
 			this.AuctionResult.DataSource = auctionData;
 
 			if( this.auctionData.Rows.Count > 0 )
@@ -412,7 +412,7 @@ namespace AuctionCsvExport
                 }
             }
 
-            m_Parent.Database.FillCustomers( this.customerData, sqlWhere );
+            mainForm.Database.FillCustomers( this.customerData, sqlWhere );
             this.customerResult.DataSource = customerData;
 
             if (this.customerData.Rows.Count > 0)
@@ -429,11 +429,11 @@ namespace AuctionCsvExport
         private void SearchCustomerAuction( string yid )
         {
             this.customerAuctionData.Clear();
-            m_Parent.Database.FillItemHistory( this.customerAuctionData, yid );
+            mainForm.Database.FillItemHistory( this.customerAuctionData, yid );
             this.customerAuction.DataSource = customerAuctionData;
         }
 
-        private void tabControl1_SelectedIndexChanged(object sender, EventArgs e)
+        private void tabControl_SelectedIndexChanged(object sender, EventArgs e)
         {
             switch(tabControl.SelectedTab.Name)
             {
@@ -456,11 +456,11 @@ namespace AuctionCsvExport
 
         //[11] 検索ボタンクリックイベントハンドラー
         //詳細:検索ボタンをクリックした際のイベントを処理します
-        private void messagesSearch_Click(object sender, System.EventArgs e)
+        private void messageSearch_Click(object sender, System.EventArgs e)
         {
 			MessageSearchMethod();
         }
-        private void SearchCustButton_Click(object sender, System.EventArgs e)
+        private void auctionSearch_Click(object sender, System.EventArgs e)
         {
             AuctionSearchMethod();
         }
@@ -481,7 +481,7 @@ namespace AuctionCsvExport
             }
         }
 
-        private void itemListKeyword_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
+        private void auctionKeyword_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Return)
             {
@@ -490,7 +490,7 @@ namespace AuctionCsvExport
             }
         }
 
-        private void customerParam_KeyDown(object sender, KeyEventArgs e)
+        private void customerKeyword_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Return)
             {
@@ -522,7 +522,7 @@ namespace AuctionCsvExport
 
 	    //[14] オークション検索用リセットボタンクリックイベントハンドラー
 	    //詳細:ステータスセレクタと検索キーワードテキストボックスを初期化し、検索結果データテーブルクリアを実行します。
-	    private void ResetButton_Click(object sender, System.EventArgs e)
+	    private void auctionReset_Click(object sender, System.EventArgs e)
 	    {
 			//[14-1] 検索条件の「キーワード」テキストボックスを清掃します
 			this.auctionKeyword.Text  = "";
@@ -601,53 +601,53 @@ namespace AuctionCsvExport
 
         private string ReadAuctionMessages( string AID, string YID )
         {
-            List< MailMessage > otherList = m_Parent.Database.GetMessages(AID, YID);
+            List< MailMessage > messages = mainForm.Database.GetMessages(AID, YID);
 
-            if ( otherList == null || otherList.Count == 0 )
+            if ( messages == null || messages.Count == 0 )
             {
                 return "メッセージをまだ取得していないかこのオークションには投稿がありません。";
             }
 
             StringBuilder message = new StringBuilder();
 
-            string intend = "";
+            string quotePrefix = "";
 
-            foreach (MailMessage msg in otherList)
+            foreach (MailMessage msg in messages)
             {
-                message.AppendLine(intend + "--------------------------------------");
-                message.AppendLine(intend + " Subject: " + msg.subject);
-                message.AppendLine(intend + " From: " + msg.sender);
-                message.AppendLine(intend + " Date: " + msg.date.ToString("yyyy年MM月dd日(ddd) HH時mm分"));
-                message.AppendLine(intend + "--------------------------------------");
+                message.AppendLine(quotePrefix + "--------------------------------------");
+                message.AppendLine(quotePrefix + " Subject: " + msg.subject);
+                message.AppendLine(quotePrefix + " From: " + msg.sender);
+                message.AppendLine(quotePrefix + " Date: " + msg.date.ToString("yyyy年MM月dd日(ddd) HH時mm分"));
+                message.AppendLine(quotePrefix + "--------------------------------------");
 
-                message.AppendLine(intend + "");
-                message.AppendLine(intend + msg.message.Replace("\r\n", "\r\n" + intend).Replace("<BR>", "\r\n" + intend).Replace("&amp;", "&"));
-                message.AppendLine(intend + "");
-                message.AppendLine(intend + "");
+                message.AppendLine(quotePrefix + "");
+                message.AppendLine(quotePrefix + msg.message.Replace("\r\n", "\r\n" + quotePrefix).Replace("<BR>", "\r\n" + quotePrefix).Replace("&amp;", "&"));
+                message.AppendLine(quotePrefix + "");
+                message.AppendLine(quotePrefix + "");
 
-                intend += "> ";
+                quotePrefix += "> ";
             }
 
             return message.ToString();
         }
 
-        private void auctionList_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
+        private void AuctionResult_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
             if ( this.AuctionResult.SelectedRows.Count != 1 )
             {
                 return;
             }
 
-            AuctionItem parent = m_Parent.Database.GetItem(
+            AuctionItem item = mainForm.Database.GetItem(
                 this.AuctionResult.SelectedRows[0].Cells["auctionColumnAID"].Value.ToString(),
                 this.AuctionResult.SelectedRows[0].Cells["auctionColumnYID"].Value.ToString() );
 
-            if ( parent == null )
+            if ( item == null )
             {
                 return;
             }
             
-            MessageViewForm messageViewForm = new MessageViewForm( m_Parent, parent, this.ReadAuctionMessages( this.AuctionResult.SelectedRows[0].Cells["auctionColumnAID"].Value.ToString(), this.AuctionResult.SelectedRows[0].Cells["auctionColumnYID"].Value.ToString() ) );
+            MessageViewForm messageViewForm = new MessageViewForm( mainForm, item, this.ReadAuctionMessages( this.AuctionResult.SelectedRows[0].Cells["auctionColumnAID"].Value.ToString(), this.AuctionResult.SelectedRows[0].Cells["auctionColumnYID"].Value.ToString() ) );
             messageViewForm.Show();
         }
 
@@ -658,16 +658,16 @@ namespace AuctionCsvExport
                 return;
             }
 
-            AuctionItem parent = m_Parent.Database.GetItem(
+            AuctionItem item = mainForm.Database.GetItem(
                 this.MessageResult.SelectedRows[0].Cells["messageColumnAID"].Value.ToString(),
                 this.MessageResult.SelectedRows[0].Cells["messageColumnYID"].Value.ToString() );
 
-            if ( parent == null )
+            if ( item == null )
             {
                 return;
             }
 
-            MessageViewForm messageViewForm = new MessageViewForm( m_Parent, parent, this.MessageResult.SelectedRows[0].Cells["messageColumnMessage"].Value.ToString() );
+            MessageViewForm messageViewForm = new MessageViewForm( mainForm, item, this.MessageResult.SelectedRows[0].Cells["messageColumnMessage"].Value.ToString() );
             messageViewForm.Show();
         }
 
@@ -705,16 +705,16 @@ namespace AuctionCsvExport
                 return;
             }
 
-            AuctionItem parent = m_Parent.Database.GetItem(
+            AuctionItem item = mainForm.Database.GetItem(
                 this.customerAuction.SelectedRows[0].Cells["customersAuctionAID"].Value.ToString(),
                 this.customerAuction.SelectedRows[0].Cells["customersAuctionYID"].Value.ToString() );
 
-            if ( parent == null )
+            if ( item == null )
             {
                 return;
             }
 
-            MessageViewForm messageViewForm = new MessageViewForm( m_Parent, parent,
+            MessageViewForm messageViewForm = new MessageViewForm( mainForm, item,
                 this.ReadAuctionMessages(
                 this.customerAuction.SelectedRows[0].Cells["customersAuctionAID"].Value.ToString(),
                 this.customerAuction.SelectedRows[0].Cells["customersAuctionYID"].Value.ToString() ) );
@@ -752,12 +752,12 @@ namespace AuctionCsvExport
             SearchCustomerAuction(this.customerResult.SelectedRows[0].Cells["customerColumnYID"].Value.ToString());
         }
 
-        private void auctionKeyword_KeyDown(object sender, KeyEventArgs e)
+        private void ResultText_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.A && e.Control)
                 ((TextBox)sender).SelectAll();
         }
-        private void auctionPriceTo_KeyPress(object sender, KeyPressEventArgs e)
+        private void auctionPrice_KeyPress(object sender, KeyPressEventArgs e)
         {
             if (e.KeyChar < '0' || '9' < e.KeyChar)
             {
@@ -820,47 +820,47 @@ namespace AuctionCsvExport
             }
         }
 
-        private void messageListConfirmation_Click(object sender, EventArgs e)
+        private void selectItemMenu_Click(object sender, EventArgs e)
         {
-            string subject;
+            string auctionId;
             string yid;
-            int Completed;
+            int completed;
             if ( this.tabControl.SelectedIndex == 0 && MessageResult.SelectedRows.Count == 1 )
             {
-                subject = this.MessageResult.SelectedRows[0].Cells["messageColumnAID"].Value.ToString();
+                auctionId = this.MessageResult.SelectedRows[0].Cells["messageColumnAID"].Value.ToString();
                 yid = this.MessageResult.SelectedRows[0].Cells["messageColumnYID"].Value.ToString();
-                Completed = int.Parse( this.MessageResult.SelectedRows[0].Cells["messageColumnCompleted"].Value.ToString() );
+                completed = int.Parse( this.MessageResult.SelectedRows[0].Cells["messageColumnCompleted"].Value.ToString() );
             }
             else if ( this.tabControl.SelectedIndex == 1 && AuctionResult.SelectedRows.Count == 1 )
             {
-                subject = this.AuctionResult.SelectedRows[0].Cells["auctionColumnAID"].Value.ToString();
+                auctionId = this.AuctionResult.SelectedRows[0].Cells["auctionColumnAID"].Value.ToString();
                 yid = this.AuctionResult.SelectedRows[0].Cells["auctionColumnYID"].Value.ToString();
-                Completed = int.Parse( this.AuctionResult.SelectedRows[0].Cells["auctionColumnCompleted"].Value.ToString() );
+                completed = int.Parse( this.AuctionResult.SelectedRows[0].Cells["auctionColumnCompleted"].Value.ToString() );
             }
             else if ( this.tabControl.SelectedIndex == 2 && customerAuction.SelectedRows.Count == 1 )
             {
-                subject = this.customerAuction.SelectedRows[0].Cells["customersAuctionAID"].Value.ToString();
+                auctionId = this.customerAuction.SelectedRows[0].Cells["customersAuctionAID"].Value.ToString();
                 yid = this.customerAuction.SelectedRows[0].Cells["customersAuctionYID"].Value.ToString();
-                Completed = int.Parse( this.customerAuction.SelectedRows[0].Cells["customersAuctionCompleted"].Value.ToString() );
+                completed = int.Parse( this.customerAuction.SelectedRows[0].Cells["customersAuctionCompleted"].Value.ToString() );
             }
             else
             {
                 return;
             }
 
-            if ( Completed == 0 )
+            if ( completed == 0 )
             {
                 //選択メール一覧
-                this.m_Parent.MainTabs.SelectedIndex = 0;
+                this.mainForm.MainTabs.SelectedIndex = 0;
 
-                this.m_Parent.SelectCurrentAuction( subject, yid, true );
+                this.mainForm.SelectCurrentAuction( auctionId, yid, true );
             }
             else
             {
                 //完了メール一覧
-                this.m_Parent.MainTabs.SelectedIndex = 3;
+                this.mainForm.MainTabs.SelectedIndex = 3;
 
-                this.m_Parent.SelectCompletedAuction( subject, yid );
+                this.mainForm.SelectCompletedAuction( auctionId, yid );
             }
         }
 
@@ -1042,7 +1042,7 @@ namespace AuctionCsvExport
             this.tabControl.Size = new System.Drawing.Size(860, 516);
             this.tabControl.TabIndex = 0;
             this.tabControl.TabStop = false;
-            this.tabControl.SelectedIndexChanged += new System.EventHandler(this.tabControl1_SelectedIndexChanged);
+            this.tabControl.SelectedIndexChanged += new System.EventHandler(this.tabControl_SelectedIndexChanged);
             // 
             // tabPageMessage
             // 
@@ -1137,7 +1137,7 @@ namespace AuctionCsvExport
             this.messageSearch.TabIndex = 1;
             this.messageSearch.Text = "検索";
             this.messageSearch.UseVisualStyleBackColor = true;
-            this.messageSearch.Click += new System.EventHandler(this.messagesSearch_Click);
+            this.messageSearch.Click += new System.EventHandler(this.messageSearch_Click);
             // 
             // label5
             // 
@@ -1362,7 +1362,7 @@ namespace AuctionCsvExport
             this.selectItemToolStripMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.Space)));
             this.selectItemToolStripMenuItem.Size = new System.Drawing.Size(354, 22);
             this.selectItemToolStripMenuItem.Text = "このオークションをメイン画面で選択";
-            this.selectItemToolStripMenuItem.Click += new System.EventHandler(this.messageListConfirmation_Click);
+            this.selectItemToolStripMenuItem.Click += new System.EventHandler(this.selectItemMenu_Click);
             // 
             // messageText
             // 
@@ -1377,7 +1377,7 @@ namespace AuctionCsvExport
             this.messageText.Size = new System.Drawing.Size(846, 177);
             this.messageText.TabIndex = 1;
             this.messageText.TabStop = false;
-            this.messageText.KeyDown += new System.Windows.Forms.KeyEventHandler(this.auctionKeyword_KeyDown);
+            this.messageText.KeyDown += new System.Windows.Forms.KeyEventHandler(this.ResultText_KeyDown);
             // 
             // tabPageAuction
             // 
@@ -1476,7 +1476,7 @@ namespace AuctionCsvExport
             this.auctionReset.TabIndex = 3;
             this.auctionReset.Text = "リセット";
             this.auctionReset.UseVisualStyleBackColor = true;
-            this.auctionReset.Click += new System.EventHandler(this.ResetButton_Click);
+            this.auctionReset.Click += new System.EventHandler(this.auctionReset_Click);
             // 
             // auctionSearch
             // 
@@ -1488,7 +1488,7 @@ namespace AuctionCsvExport
             this.auctionSearch.TabIndex = 2;
             this.auctionSearch.Text = "検索";
             this.auctionSearch.UseVisualStyleBackColor = true;
-            this.auctionSearch.Click += new System.EventHandler(this.SearchCustButton_Click);
+            this.auctionSearch.Click += new System.EventHandler(this.auctionSearch_Click);
             // 
             // label4
             // 
@@ -1561,7 +1561,7 @@ namespace AuctionCsvExport
             this.auctionPriceTo.TabIndex = 6;
             this.auctionPriceTo.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.auctionPriceTo.Visible = false;
-            this.auctionPriceTo.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.auctionPriceTo_KeyPress);
+            this.auctionPriceTo.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.auctionPrice_KeyPress);
             // 
             // auctionPriceFrom
             // 
@@ -1570,7 +1570,7 @@ namespace AuctionCsvExport
             this.auctionPriceFrom.Size = new System.Drawing.Size(116, 19);
             this.auctionPriceFrom.TabIndex = 4;
             this.auctionPriceFrom.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
-            this.auctionPriceFrom.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.auctionPriceTo_KeyPress);
+            this.auctionPriceFrom.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.auctionPrice_KeyPress);
             // 
             // label2
             // 
@@ -1600,7 +1600,7 @@ namespace AuctionCsvExport
             this.auctionKeyword.Name = "auctionKeyword";
             this.auctionKeyword.Size = new System.Drawing.Size(418, 19);
             this.auctionKeyword.TabIndex = 0;
-            this.auctionKeyword.KeyDown += new System.Windows.Forms.KeyEventHandler(this.itemListKeyword_KeyDown);
+            this.auctionKeyword.KeyDown += new System.Windows.Forms.KeyEventHandler(this.auctionKeyword_KeyDown);
             // 
             // auctionParam
             // 
@@ -1656,7 +1656,7 @@ namespace AuctionCsvExport
             this.AuctionResult.Size = new System.Drawing.Size(846, 167);
             this.AuctionResult.StandardTab = true;
             this.AuctionResult.TabIndex = 11;
-            this.AuctionResult.CellContentDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.auctionList_CellContentDoubleClick);
+            this.AuctionResult.CellContentDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.AuctionResult_CellContentDoubleClick);
             this.AuctionResult.CellFormatting += new System.Windows.Forms.DataGridViewCellFormattingEventHandler(this.AuctionResult_CellFormatting);
             this.AuctionResult.SelectionChanged += new System.EventHandler(this.AuctionResult_SelectionChanged);
             // 
@@ -1805,7 +1805,7 @@ namespace AuctionCsvExport
             this.auctionText.ScrollBars = System.Windows.Forms.ScrollBars.Both;
             this.auctionText.Size = new System.Drawing.Size(846, 177);
             this.auctionText.TabIndex = 0;
-            this.auctionText.KeyDown += new System.Windows.Forms.KeyEventHandler(this.auctionKeyword_KeyDown);
+            this.auctionText.KeyDown += new System.Windows.Forms.KeyEventHandler(this.ResultText_KeyDown);
             // 
             // tabPageCustomer
             // 
@@ -1890,7 +1890,7 @@ namespace AuctionCsvExport
             this.customerKeyword.Name = "customerKeyword";
             this.customerKeyword.Size = new System.Drawing.Size(418, 19);
             this.customerKeyword.TabIndex = 0;
-            this.customerKeyword.KeyDown += new System.Windows.Forms.KeyEventHandler(this.customerParam_KeyDown);
+            this.customerKeyword.KeyDown += new System.Windows.Forms.KeyEventHandler(this.customerKeyword_KeyDown);
             // 
             // customerParam
             // 
