@@ -37,7 +37,7 @@ namespace AuctionCsvExport
             ownerForm = owner;
 
             // トップページに移動
-            webclickpost.Navigate(IndexPage);
+            clickPostBrowser.Navigate(IndexPage);
         }
 
         /// <summary>
@@ -69,10 +69,10 @@ namespace AuctionCsvExport
         /// <description>顧客からの注文内容をクリックポストの入力フォームへ「転送」するボタン</description>
         /// <param name="sender">Button（入力用</param>
         /// <param name="e"></param>
-        private void inputData_Click(object sender, EventArgs e)
+        private void transferButton_Click(object sender, EventArgs e)
         {
             // 対象外Webページへのアクセス
-            if (webclickpost.Document == null || !webclickpost.Document.Url.ToString().StartsWith(PackagePage))
+            if (clickPostBrowser.Document == null || !clickPostBrowser.Document.Url.ToString().StartsWith(PackagePage))
             {
                 MessageBox.Show("このボタンは新規入力画面（1件申込）を開いた状態でクリックしてください。", "", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
@@ -83,10 +83,10 @@ namespace AuctionCsvExport
             try
             {
                 // 1. 初期化
-                webclickpost.Document.GetElementById("package_zip").SetAttribute("value", "");
-                webclickpost.Document.GetElementById("package_receiver_address").SetAttribute("value", "");
-                webclickpost.Document.GetElementById("package_receiver_name").SetAttribute("value", "");
-                webclickpost.Document.GetElementById("package_print_title").SetAttribute("value", "");
+                clickPostBrowser.Document.GetElementById("package_zip").SetAttribute("value", "");
+                clickPostBrowser.Document.GetElementById("package_receiver_address").SetAttribute("value", "");
+                clickPostBrowser.Document.GetElementById("package_receiver_name").SetAttribute("value", "");
+                clickPostBrowser.Document.GetElementById("package_print_title").SetAttribute("value", "");
 
                 // 2. 配送情報の取得
                 printTitle = ownerForm.ItemTitleBox.Text;
@@ -95,54 +95,54 @@ namespace AuctionCsvExport
                 address = ownerForm.AddressBox.Text;
 
                 // 3. 配送情報の入力
-                string strErr = "";
+                string errors = "";
                 // Accepts 7 or 8 characters, so both "1234567" and "123-4567" pass; any other
                 // length leaves the field empty and adds an error line.
                 if (zipCode.Length >= 7 && zipCode.Length <= 8)
                 {
-                    webclickpost.Document.GetElementById("package_zip").SetAttribute("value", zipCode);
+                    clickPostBrowser.Document.GetElementById("package_zip").SetAttribute("value", zipCode);
                 }
                 else
                 {
-                    strErr += "・郵便番号を入力してください。\r\n";
+                    errors += "・郵便番号を入力してください。\r\n";
                 }
                 if (address.Length > 0)
                 {
-                    webclickpost.Document.GetElementById("package_receiver_address").SetAttribute("value", address);
+                    clickPostBrowser.Document.GetElementById("package_receiver_address").SetAttribute("value", address);
                 }
                 else
                 {
-                    strErr += "・お届け先住所を入力してください。\r\n";
+                    errors += "・お届け先住所を入力してください。\r\n";
                 }
                 if (receiverName.Length > 0)
                 {
                     // Full-width spaces in the name become half-width spaces; the other fields are
                     // sent unchanged.
-                    webclickpost.Document.GetElementById("package_receiver_name").SetAttribute("value", receiverName.Replace("　"," "));
+                    clickPostBrowser.Document.GetElementById("package_receiver_name").SetAttribute("value", receiverName.Replace("　"," "));
                 }
                 else
                 {
-                    strErr += "・お届け先氏名を入力してください。\r\n";
+                    errors += "・お届け先氏名を入力してください。\r\n";
                 }
                 if (printTitle.Length > 0)
                 {
-                    webclickpost.Document.GetElementById("package_print_title").SetAttribute("value", printTitle);
+                    clickPostBrowser.Document.GetElementById("package_print_title").SetAttribute("value", printTitle);
                 }
                 else
                 {
-                    strErr += "・内容品を入力してください。\r\n";
+                    errors += "・内容品を入力してください。\r\n";
                 }
 
                 // 4. 配送情報入力結果
-                if (strErr.Length > 0)
+                if (errors.Length > 0)
                 {
                     // 入力画面のエラー状態をディスプレイ表示の上中止
-                    MessageBox.Show(strErr, "転送エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(errors, "転送エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
                 else
                 {
                     // 配送情報の入力状態までスクロールしてから入力結果をディスプレイ表示して中止
-                    webclickpost.Document.Window.ScrollTo(new Point(0, 930));
+                    clickPostBrowser.Document.Window.ScrollTo(new Point(0, 930));
                     MessageBox.Show("配送情報を転送しました。\r\n入力内容を確認してから確認画面へ進んで下さい。", "転送完了", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
             }
@@ -159,28 +159,28 @@ namespace AuctionCsvExport
         private void webclickpost_NewWindow(object sender, CancelEventArgs e)
         {
             // 送り状番号抽出
-            HtmlElement mHtml = webclickpost.Document.GetElementById("pkg_no");
+            HtmlElement packageNumberField = clickPostBrowser.Document.GetElementById("pkg_no");
             // Without a pkg_no element on the current page, nothing is copied back to the order
             // window.
-            if (mHtml != null)
+            if (packageNumberField != null)
             {
                 // 送り状番号を転記する
-                string strNumber = mHtml.GetAttribute("value");
+                string packageNumber = packageNumberField.GetAttribute("value");
                 // The tracking box is written straight away when it is empty; if it already holds
                 // a different number, it is overwritten only after the user confirms. When it
                 // already equals the issued number, nothing is asked and nothing is written.
-                if (ownerForm.ShipCodeBox.Text == "" || (ownerForm.ShipCodeBox.Text != strNumber && MessageBox.Show("追跡番号欄にお問い合わせ番号を上書きしますか？", "上書きの確認", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes))
+                if (ownerForm.ShipCodeBox.Text == "" || (ownerForm.ShipCodeBox.Text != packageNumber && MessageBox.Show("追跡番号欄にお問い合わせ番号を上書きしますか？", "上書きの確認", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes))
                 {
-                    ownerForm.ShipCodeBox.Text = strNumber;
-                    MessageBox.Show("お問い合わせ番号（" + strNumber + "）を追跡番号欄に転記しました。", "お問い合わせ番号の入力完了", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    ownerForm.ShipCodeBox.Text = packageNumber;
+                    MessageBox.Show("お問い合わせ番号（" + packageNumber + "）を追跡番号欄に転記しました。", "お問い合わせ番号の入力完了", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
 
                 // 送り状のラベル表示
-                openMypage.Visible = true;
+                myPageButton.Visible = true;
                 // The label is shown inside this browser, and cancelling the event stops a
                 // separate window from opening. When pkg_no is missing, the event is not cancelled
                 // and the new window opens as usual.
-                webclickpost.Navigate(LabelPage + strNumber);
+                clickPostBrowser.Navigate(LabelPage + packageNumber);
                 e.Cancel = true;
             }
         }
@@ -192,10 +192,10 @@ namespace AuctionCsvExport
         private void openMypage_Click(object sender, EventArgs e)
         {
             // クリックポストのマイページに戻る
-            webclickpost.Navigate(MyPage);
+            clickPostBrowser.Navigate(MyPage);
             // The button is shown only while a label page is displayed, and is hidden again once
             // the user goes back to the my page.
-            openMypage.Visible = false;
+            myPageButton.Visible = false;
         }
     }
 }

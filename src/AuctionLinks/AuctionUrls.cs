@@ -78,9 +78,9 @@ namespace AuctionLinks
 		/// <summary>
 		/// The IDs are concatenated without escaping, so they must already be URL-safe.
 		/// </summary>
-		public static string BuildFeedbackUrl(string auctionId, string target)
+		public static string BuildFeedbackUrl(string auctionId, string targetId)
 		{
-			return "https://auctions.yahoo.co.jp/jp/show/leavefeedback?t=" + target + "&aID=" + auctionId + "&nr=1";
+			return "https://auctions.yahoo.co.jp/jp/show/leavefeedback?t=" + targetId + "&aID=" + auctionId + "&nr=1";
 		}
 
 		public static string BuildResubmitUrl(string auctionId)

@@ -76,12 +76,12 @@ namespace App.Parsing
             return matches.Count >= 50;
         }
 
-        public static bool ParseApiAuctions(string html, ref Dictionary<string, AuctionItem> result)
+        public static bool ParseApiAuctions(string xml, ref Dictionary<string, AuctionItem> result)
         {
             // A response reporting zero results ends paging at once.
-            if (html.Contains("totalResultsReturned=\"0\"")) return false;
+            if (xml.Contains("totalResultsReturned=\"0\"")) return false;
 
-            var matches = Regex.Matches(html, @"<Item>.*?<AuctionID>(?<AID>.+?)</AuctionID>.*?<Bids>(?<BIDS>\d+)</Bids>.*?</Item>", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
+            var matches = Regex.Matches(xml, @"<Item>.*?<AuctionID>(?<AID>.+?)</AuctionID>.*?<Bids>(?<BIDS>\d+)</Bids>.*?</Item>", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
             foreach (Match match in matches)
             {
                 // The first item with zero bids stops the scan with false. Items after it in this
@@ -269,7 +269,7 @@ namespace App.Parsing
             // Both entry loops stamp each entry with its parsed time plus a descending number of
             // seconds. Entries that share a page time then stay apart in page order. For example,
             // two entries dated 10:00 become 10:00:30 and 10:00:29.
-            int position = 30;
+            int secondsOffset = 30;
 
             MatchCollection matches;
 
@@ -288,11 +288,11 @@ namespace App.Parsing
                             // Status rows whose text reads as the user's own action are sent as
                             // myId. All other status rows are sent as the trade partner
                             // (item.UserId).
-                            messages.Add(new MailMessage(item.AuctionId, item.UserId, 0, myId, status.Groups["SUBJECT"].Value, "", ParseDate(status.Groups["DATE"].Value).AddSeconds(position--), 1));
+                            messages.Add(new MailMessage(item.AuctionId, item.UserId, 0, myId, status.Groups["SUBJECT"].Value, "", ParseDate(status.Groups["DATE"].Value).AddSeconds(secondsOffset--), 1));
                         }
                         else
                         {
-                            messages.Add(new MailMessage(item.AuctionId, item.UserId, 0, item.UserId, status.Groups["SUBJECT"].Value, "", ParseDate(status.Groups["DATE"].Value).AddSeconds(position--), 1));
+                            messages.Add(new MailMessage(item.AuctionId, item.UserId, 0, item.UserId, status.Groups["SUBJECT"].Value, "", ParseDate(status.Groups["DATE"].Value).AddSeconds(secondsOffset--), 1));
                         }
                     }
                 }
@@ -300,36 +300,36 @@ namespace App.Parsing
             matches = Regex.Matches(html, @"id=""?(buyer|seller)id""?>(?<SENDER>.+?)</.+?decTime""?>(?<DATE>.+?)</.+?DD.+?>(?<MESSAGE>.+?)</", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
             // The counter restarts at 30, so the message block gets its own 30, 29, … offsets,
             // independent of how many status rows came before.
-            position = 30;
+            secondsOffset = 30;
             foreach (Match message in matches)
             {
-                messages.Add(new MailMessage(item.AuctionId, item.UserId, 0, message.Groups["SENDER"].Value, "取引メッセージ", UnescapeHtml(message.Groups["MESSAGE"].Value.Replace("<BR>", "\r\n").Replace("<br>", "\r\n")), ParseDate(message.Groups["DATE"].Value).AddSeconds(position--), 1));
+                messages.Add(new MailMessage(item.AuctionId, item.UserId, 0, message.Groups["SENDER"].Value, "取引メッセージ", UnescapeHtml(message.Groups["MESSAGE"].Value.Replace("<BR>", "\r\n").Replace("<br>", "\r\n")), ParseDate(message.Groups["DATE"].Value).AddSeconds(secondsOffset--), 1));
             }
             // With no status rows and no messages, nothing is sorted or filled in, and the empty
             // list is returned as is.
             if (messages.Count == 0) return messages;
 
-            var title = "";
-            var body = "";
-            var price = "";
+            var deliveryText = "";
+            var paymentText = "";
+            var shipmentText = "";
             // Only one of these notice texts, or the parsed delivery and payment details, ends up
-            // in title.
+            // in deliveryText.
             if (html.Contains(">「取引情報を公開する」ボタンを押すと表示されます。<"))
             {
-                title = "落札者からお届け情報、お支払い情報の連絡がありました。\r\n取引ナビの「取引情報を公開する」ボタンを押して取引をはじめてください。";
+                deliveryText = "落札者からお届け情報、お支払い情報の連絡がありました。\r\n取引ナビの「取引情報を公開する」ボタンを押して取引をはじめてください。";
             }
             else if (html.Contains(">本取引は出品者の意向により、出品者情報が開示されるまでお支払いできません。"))
             {
-                title = "取引情報を入力しました。\r\n本取引は出品者の意向により、出品者情報が開示されるまでお支払いできません。\r\n出品者情報の開示をお待ちください。";
+                deliveryText = "取引情報を入力しました。\r\n本取引は出品者の意向により、出品者情報が開示されるまでお支払いできません。\r\n出品者情報の開示をお待ちください。";
             }
             else if (html.Contains(">落札者からまとめて取引依頼がありました。") || html.Contains(">落札者が、この商品を含めたまとめて取引を希望しています。"))
             {
-                title = "落札者からまとめて取引依頼がありました。\r\nまとめて取引をすると複数商品をまとめて取引ができるようになります。\r\n「まとめて取引をはじめる」から配送方法を設定し取引をすすめててください。\r\n商品ごとでの取引を希望する場合は、「単品で取引する」から取引をすすめてください。";
+                deliveryText = "落札者からまとめて取引依頼がありました。\r\nまとめて取引をすると複数商品をまとめて取引ができるようになります。\r\n「まとめて取引をはじめる」から配送方法を設定し取引をすすめててください。\r\n商品ごとでの取引を希望する場合は、「単品で取引する」から取引をすすめてください。";
             }
             else
             {
-                // On these waiting pages, no delivery or payment details are shown yet, so title,
-                // body and price stay empty.
+                // On these waiting pages, no delivery or payment details are shown yet, so the three
+                // texts stay empty.
                 if (html.Contains(">落札者からの連絡をお待ちください。<") || html.Contains(">出品者情報を確認し、出品者と取引をはじめてください。<") || html.Contains(">落札者から同梱依頼がありました。<"))
                 {
                     // 連絡をお待ちください
@@ -356,21 +356,21 @@ namespace App.Parsing
                             // Any markup inside the shipping method is replaced by a marker after
                             // line breaks and double spaces are removed, so the text stays
                             // readable without tags.
-                            title = "【お届先情報】\r\n氏名：" + match.Groups["NAME"].Value + "\r\nお届け先：" + match.Groups["TO"].Value + "\r\n配送方法：" + Regex.Replace(match.Groups["SHIPPING"].Value.Replace("\r\n", "").Replace("  ", ""), @"<.+?>", "[匿名配送]", RegexOptions.Compiled).Trim();
+                            deliveryText = "【お届先情報】\r\n氏名：" + match.Groups["NAME"].Value + "\r\nお届け先：" + match.Groups["TO"].Value + "\r\n配送方法：" + Regex.Replace(match.Groups["SHIPPING"].Value.Replace("\r\n", "").Replace("  ", ""), @"<.+?>", "[匿名配送]", RegexOptions.Compiled).Trim();
                         }
                         else
                         {
-                            title = "【お届先情報】\r\n氏名：" + match.Groups["NAME"].Value + "\r\n郵便番号：" + match.Groups["ZIPCODE"].Value + "\r\n住所：" + match.Groups["ADDRESS"].Value + "\r\n配送方法：" + Regex.Replace(match.Groups["SHIPPING"].Value.Replace("\r\n", "").Replace("  ", ""), @"<.+?>", "[匿名配送]", RegexOptions.Compiled).Trim();
+                            deliveryText = "【お届先情報】\r\n氏名：" + match.Groups["NAME"].Value + "\r\n郵便番号：" + match.Groups["ZIPCODE"].Value + "\r\n住所：" + match.Groups["ADDRESS"].Value + "\r\n配送方法：" + Regex.Replace(match.Groups["SHIPPING"].Value.Replace("\r\n", "").Replace("  ", ""), @"<.+?>", "[匿名配送]", RegexOptions.Compiled).Trim();
                         }
                         // The shipment text reuses the shipping method from the delivery match. It
                         // must be built before match is reused below.
-                        price = "【発送情報】\r\n配送方法：" + Regex.Replace(match.Groups["SHIPPING"].Value.Replace("\r\n", "").Replace("  ", ""), @"<.+?>", "[匿名配送]", RegexOptions.Compiled).Trim();
+                        shipmentText = "【発送情報】\r\n配送方法：" + Regex.Replace(match.Groups["SHIPPING"].Value.Replace("\r\n", "").Replace("  ", ""), @"<.+?>", "[匿名配送]", RegexOptions.Compiled).Trim();
                         if (html.Contains(">配送希望時間帯<"))
                         {
                             match = Regex.Match(html, @">配送希望時間帯<.+?class=""?decCnfWr""?>(?<TIME>.+?)<", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
                             if (match.Success)
                             {
-                                title += "\r\n配送希望時間帯：" + match.Groups["TIME"].Value;
+                                deliveryText += "\r\n配送希望時間帯：" + match.Groups["TIME"].Value;
                             }
                         }
 
@@ -381,18 +381,18 @@ namespace App.Parsing
                             match = Regex.Match(html, @"decThWrp""?>お支払い情報<.+?>支払い方法<.+?class=""?decCnfWr""?>Yahoo!かんたん決済.+?>(支払い|受け取り)金額<.+?class=""?decCnfWr""?>(?<PRICE>.+?)<", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
                             if (match.Success)
                             {
-                                title += "\r\n\r\n【お支払い情報】\r\n支払方法：Yahoo!かんたん決済\r\n支払金額：" + match.Groups["PRICE"].Value.Trim();
-                                body = "支払方法：Yahoo!かんたん決済\r\n支払金額：" + match.Groups["PRICE"].Value.Trim();
+                                deliveryText += "\r\n\r\n【お支払い情報】\r\n支払方法：Yahoo!かんたん決済\r\n支払金額：" + match.Groups["PRICE"].Value.Trim();
+                                paymentText = "支払方法：Yahoo!かんたん決済\r\n支払金額：" + match.Groups["PRICE"].Value.Trim();
                             }
                             else
                             {
-                                title += "\r\n\r\n【お支払い情報】\r\n支払方法：Yahoo!かんたん決済";
-                                body = "支払方法：Yahoo!かんたん決済";
+                                deliveryText += "\r\n\r\n【お支払い情報】\r\n支払方法：Yahoo!かんたん決済";
+                                paymentText = "支払方法：Yahoo!かんたん決済";
                             }
                         }
                         else if (html.Contains("送料の連絡をお待ちください。</"))
                         {
-                            title += "\r\n\r\n送料の連絡をお待ちください。";
+                            deliveryText += "\r\n\r\n送料の連絡をお待ちください。";
                         }
                         else if (html.Contains(">支払い予定日<"))
                         {
@@ -404,8 +404,8 @@ namespace App.Parsing
                                 match = Regex.Match(html, @"decThWrp""?>お支払い情報<.+?>銀行名<.+?class=""?decCnfWr""?>(?<BANK>.+?)<.+?>支店名<.+?class=""?decCnfWr""?>(?<BRANCH>.+?)<.+?>口座種別<.+?class=""?decCnfWr""?>(?<TYPE>.+?)<.+?>口座番号<.+?class=""?decCnfWr""?>(?<CODE>.+?)<.+?>口座名義<.+?class=""?decCnfWr""?>(?<NAME>.+?)<.+?>支払い予定日<.+?class=""?decCnfWr""?>(?<SCHEDULE>.+?)<.+?>(支払い|受け取り)金額<.+?class=""?decCnfWr""?>(?<PRICE>.+?)<", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
                                 if (match.Success)
                                 {
-                                    title += "\r\n\r\n【お支払い情報】\r\n銀行名：" + match.Groups["BANK"].Value + "\r\n支店名：" + match.Groups["BRANCH"].Value + "\r\n口座番号：" + match.Groups["TYPE"].Value + " " + match.Groups["CODE"].Value + "\r\n口座名義：" + match.Groups["NAME"].Value + "\r\n支払予定日：" + match.Groups["SCHEDULE"].Value + "\r\n支払金額：" + match.Groups["PRICE"].Value;
-                                    body = "振込先：" + match.Groups["BANK"].Value + "（" + match.Groups["BRANCH"].Value + "）\r\n支払金額：" + match.Groups["PRICE"].Value;
+                                    deliveryText += "\r\n\r\n【お支払い情報】\r\n銀行名：" + match.Groups["BANK"].Value + "\r\n支店名：" + match.Groups["BRANCH"].Value + "\r\n口座番号：" + match.Groups["TYPE"].Value + " " + match.Groups["CODE"].Value + "\r\n口座名義：" + match.Groups["NAME"].Value + "\r\n支払予定日：" + match.Groups["SCHEDULE"].Value + "\r\n支払金額：" + match.Groups["PRICE"].Value;
+                                    paymentText = "振込先：" + match.Groups["BANK"].Value + "（" + match.Groups["BRANCH"].Value + "）\r\n支払金額：" + match.Groups["PRICE"].Value;
                                 }
                             }
                             else
@@ -413,8 +413,8 @@ namespace App.Parsing
                                 match = Regex.Match(html, @"decThWrp""?>お支払い情報<.+?>銀行名<.+?class=""?decCnfWr""?>(?<BANK>.+?)<.+?>記号<.+?class=""?decCnfWr""?>(?<BRANCH>.+?)<.+?>番号<.+?class=""?decCnfWr""?>(?<CODE>.+?)<.+?>口座名義<.+?class=""?decCnfWr""?>(?<NAME>.+?)<.+?>支払い予定日<.+?class=""?decCnfWr""?>(?<SCHEDULE>.+?)<.+?>(支払い|受け取り)金額<.+?class=""?decCnfWr""?>(?<PRICE>.+?)<", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
                                 if (match.Success)
                                 {
-                                    title += "\r\n\r\n【お支払い情報】\r\n銀行名：" + match.Groups["BANK"].Value + "\r\n記号：" + match.Groups["BRANCH"].Value + "\r\n番号：" + match.Groups["CODE"].Value + "\r\n口座名義：" + match.Groups["NAME"].Value + "\r\n支払予定日：" + match.Groups["SCHEDULE"].Value + "\r\n支払金額：" + match.Groups["PRICE"].Value;
-                                    body = "振込先：" + match.Groups["BANK"].Value + "\r\n支払金額：" + match.Groups["PRICE"].Value;
+                                    deliveryText += "\r\n\r\n【お支払い情報】\r\n銀行名：" + match.Groups["BANK"].Value + "\r\n記号：" + match.Groups["BRANCH"].Value + "\r\n番号：" + match.Groups["CODE"].Value + "\r\n口座名義：" + match.Groups["NAME"].Value + "\r\n支払予定日：" + match.Groups["SCHEDULE"].Value + "\r\n支払金額：" + match.Groups["PRICE"].Value;
+                                    paymentText = "振込先：" + match.Groups["BANK"].Value + "\r\n支払金額：" + match.Groups["PRICE"].Value;
                                 }
                             }
                         }
@@ -423,8 +423,8 @@ namespace App.Parsing
                             match = Regex.Match(html, @"decThWrp""?>お支払い情報<.+?>銀行名<.+?class=""?decCnfWr""?>(?<BANK>.+?)<.+?>支店名<.+?class=""?decCnfWr""?>(?<BRANCH>.+?)<.+?>口座種別<.+?class=""?decCnfWr""?>(?<TYPE>.+?)<.+?>口座番号<.+?class=""?decCnfWr""?>(?<CODE>.+?)<.+?>口座名義<.+?class=""?decCnfWr""?>(?<NAME>.+?)<.+?>(支払い|受け取り)金額<.+?class=""?decCnfWr""?>(?<PRICE>.+?)<", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
                             if (match.Success)
                             {
-                                title += "\r\n\r\n【お支払い情報】\r\n銀行名：" + match.Groups["BANK"].Value + "\r\n支店名：" + match.Groups["BRANCH"].Value + "\r\n口座番号：" + match.Groups["TYPE"].Value + " " + match.Groups["CODE"].Value + "\r\n口座名義：" + match.Groups["NAME"].Value + "\r\n支払金額：" + match.Groups["PRICE"].Value;
-                                body = "振込先：" + match.Groups["BANK"].Value + "（" + match.Groups["BRANCH"].Value + "）\r\n支払金額：" + match.Groups["PRICE"].Value;
+                                deliveryText += "\r\n\r\n【お支払い情報】\r\n銀行名：" + match.Groups["BANK"].Value + "\r\n支店名：" + match.Groups["BRANCH"].Value + "\r\n口座番号：" + match.Groups["TYPE"].Value + " " + match.Groups["CODE"].Value + "\r\n口座名義：" + match.Groups["NAME"].Value + "\r\n支払金額：" + match.Groups["PRICE"].Value;
+                                paymentText = "振込先：" + match.Groups["BANK"].Value + "（" + match.Groups["BRANCH"].Value + "）\r\n支払金額：" + match.Groups["PRICE"].Value;
                             }
                         }
                         else
@@ -432,28 +432,28 @@ namespace App.Parsing
                             match = Regex.Match(html, @"decThWrp""?>お支払い情報<.+?>銀行名<.+?class=""?decCnfWr""?>(?<BANK>.+?)<.+?>記号<.+?class=""?decCnfWr""?>(?<BRANCH>.+?)<.+?>番号<.+?class=""?decCnfWr""?>(?<CODE>.+?)<.+?>口座名義<.+?class=""?decCnfWr""?>(?<NAME>.+?)<.+?>(支払い|受け取り)金額<.+?class=""?decCnfWr""?>(?<PRICE>.+?)<", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
                             if (match.Success)
                             {
-                                title += "\r\n\r\n【お支払い情報】\r\n銀行名：" + match.Groups["BANK"].Value + "\r\n記号：" + match.Groups["BRANCH"].Value + "\r\n番号：" + match.Groups["CODE"].Value + "\r\n口座名義：" + match.Groups["NAME"].Value + "\r\n支払金額：" + match.Groups["PRICE"].Value;
-                                body = "振込先：" + match.Groups["BANK"].Value + "\r\n支払金額：" + match.Groups["PRICE"].Value;
+                                deliveryText += "\r\n\r\n【お支払い情報】\r\n銀行名：" + match.Groups["BANK"].Value + "\r\n記号：" + match.Groups["BRANCH"].Value + "\r\n番号：" + match.Groups["CODE"].Value + "\r\n口座名義：" + match.Groups["NAME"].Value + "\r\n支払金額：" + match.Groups["PRICE"].Value;
+                                paymentText = "振込先：" + match.Groups["BANK"].Value + "\r\n支払金額：" + match.Groups["PRICE"].Value;
                             }
                         }
                         // A request to state the shipping cost takes priority over tracking data.
                         // When it appears, no tracking number is read.
                         if (html.Contains("送料を連絡してください。</P>"))
                         {
-                            title += "\r\n\r\n配送方法を確認し、送料を連絡してください。";
+                            deliveryText += "\r\n\r\n配送方法を確認し、送料を連絡してください。";
                         }
                         else if (html.Contains(">追跡番号<"))
                         {
                             match = Regex.Match(html, @">追跡番号<.+?class=""?decCnfWr""?>(?<TRACE>.+?)<", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
                             if (match.Success)
                             {
-                                price += "\r\n追跡番号：" + match.Groups["TRACE"].Value;
+                                shipmentText += "\r\n追跡番号：" + match.Groups["TRACE"].Value;
                                 // The URL match ends at a quote or a space, so an unquoted href
                                 // still yields the bare link.
                                 match = Regex.Match(html, @">配送確認URL<.+?class=""?decCnfWr""?><A href=""?(?<URL>.+?)""? ", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
                                 if (match.Success)
                                 {
-                                    price += "\r\n配送確認URL：" + match.Groups["URL"].Value;
+                                    shipmentText += "\r\n配送確認URL：" + match.Groups["URL"].Value;
                                 }
                             }
                         }
@@ -475,15 +475,15 @@ namespace App.Parsing
                 // text.
                 if (messages[i].subject.Contains("お届け情報") || messages[i].subject.Contains("送料の連絡") || messages[i].subject.Contains("まとめて取引の依頼"))
                 {
-                    messages[i].message = UnescapeHtml(title);
+                    messages[i].message = UnescapeHtml(deliveryText);
                 }
                 else if (messages[i].subject.Contains("発送の連絡"))
                 {
-                    messages[i].message = UnescapeHtml(price);
+                    messages[i].message = UnescapeHtml(shipmentText);
                 }
                 else if (messages[i].subject.Contains("支払い完了"))
                 {
-                    messages[i].message = UnescapeHtml(body);
+                    messages[i].message = UnescapeHtml(paymentText);
                 }
                 else if (messages[i].subject.Contains("受け取り連絡"))
                 {
@@ -507,17 +507,17 @@ namespace App.Parsing
         /// <returns></returns>
         public static Buyer ParseSellerProfile(string html, string userId)
         {
-            var buyer = new Buyer(userId);
+            var seller = new Buyer(userId);
 
             // The name, postal code and address come from the seller block. The '.' drops the
             // single character before the postal code.
             var match = Regex.Match(html, @"decThWrp""?>出品者情報\s*<.+?>氏名<.+?class=""?decCnfWr""?>(?<NAME>.+?)<.+?>住所<.+?class=""?decCnfWr""?>.(?<ZIPCODE>.+?)<BR>(?<ADDRESS>.+?)<", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
             if (match.Success)
             {
-                buyer.name = match.Groups["NAME"].Value;
-                buyer.zipcode = match.Groups["ZIPCODE"].Value;
-                buyer.address = match.Groups["ADDRESS"].Value;
-                return buyer;
+                seller.name = match.Groups["NAME"].Value;
+                seller.zipcode = match.Groups["ZIPCODE"].Value;
+                seller.address = match.Groups["ADDRESS"].Value;
+                return seller;
             }
             else
             {

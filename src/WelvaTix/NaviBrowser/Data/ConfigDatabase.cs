@@ -430,31 +430,31 @@ namespace WelvaTix.NaviBrowser.Data
         }
 
         //新規データ登録（発送方法設定テーブル）
-        public void InsertShipping( ShippingMethod sender )
+        public void InsertShipping( ShippingMethod shipping )
         {
             using ( System.Data.SQLite.SQLiteCommand command = connection.CreateCommand() )
             {
                 command.CommandText = "INSERT INTO shipping(name, label, cost, type) VALUES (@name, @label, @cost, @type)";
                 // The parameter names omit "@"; System.Data.SQLite still matches them to @name and
                 // the other placeholders in the SQL.
-                command.Parameters.AddWithValue( "name", sender.name );
-                command.Parameters.AddWithValue( "label", sender.label );
-                command.Parameters.AddWithValue( "cost", sender.cost );
-                command.Parameters.AddWithValue("type", sender.type );
+                command.Parameters.AddWithValue( "name", shipping.name );
+                command.Parameters.AddWithValue( "label", shipping.label );
+                command.Parameters.AddWithValue( "cost", shipping.cost );
+                command.Parameters.AddWithValue("type", shipping.type );
                 command.ExecuteNonQuery();
             }
         }
 
         //新規データ登録（決済方法設定テーブル）
-        public void InsertPayment( PaymentMethod sender )
+        public void InsertPayment( PaymentMethod payment )
         {
             using ( System.Data.SQLite.SQLiteCommand command = connection.CreateCommand() )
             {
                 command.CommandText = "INSERT INTO payment(name, label, cost, type) VALUES (@name, @label, @cost, @type)";
-                command.Parameters.AddWithValue( "name", sender.name );
-                command.Parameters.AddWithValue( "label", sender.label );
-                command.Parameters.AddWithValue( "cost", sender.cost );
-                command.Parameters.AddWithValue("type", sender.type );
+                command.Parameters.AddWithValue( "name", payment.name );
+                command.Parameters.AddWithValue( "label", payment.label );
+                command.Parameters.AddWithValue( "cost", payment.cost );
+                command.Parameters.AddWithValue("type", payment.type );
                 command.ExecuteNonQuery();
             }
         }

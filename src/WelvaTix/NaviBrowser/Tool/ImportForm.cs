@@ -168,7 +168,7 @@ namespace WelvaTix.NaviBrowser.Tool
 			FileStream fs;
 
 			// 終了・取引フォルダのXMLをそれぞれ読み込む
-			AuctionList wonItems, backupItems;
+			AuctionList endedItems, backupItems;
 
 			#region 終了リスト(closeitems.xml)からのインポート
 			
@@ -187,7 +187,7 @@ namespace WelvaTix.NaviBrowser.Tool
 				{
 					using (fs = new FileStream(folder + "\\closeitems.xml", FileMode.Open))
 					{
-						wonItems = (AuctionList)s.Deserialize(fs);
+						endedItems = (AuctionList)s.Deserialize(fs);
 					}
 
 					logArea.AppendText("[取引完了リスト] " + folder + "\\backupitems.xml\r\n");
@@ -211,7 +211,7 @@ namespace WelvaTix.NaviBrowser.Tool
 				s = new XmlSerializer(typeof(Information));
 
 				// 全体の件数をカウントしておく（ログ出力のため）
-				int total = wonItems.Count + backupItems.Count;
+				int total = endedItems.Count + backupItems.Count;
 
 				// データテーブルの読み込みは一括で行う
 				List<AuctionItem> auctions = new List<AuctionItem>();
@@ -221,11 +221,11 @@ namespace WelvaTix.NaviBrowser.Tool
 				#region 終了オークションの読み込み
 
 				// An empty list skips its loop, so either list can be empty without error.
-				if (wonItems.Count > 0)
+				if (endedItems.Count > 0)
 				{
-					for (int i = 1; i <= wonItems.Count; i++)
+					for (int i = 1; i <= endedItems.Count; i++)
 					{
-						AucItem ai = wonItems.AucItems[i - 1];
+						AucItem ai = endedItems.AucItems[i - 1];
 
 						// Dots are removed first, then everything from the first hyphen is cut.
 						// For example, "ab12.34-2" becomes "ab1234-2" and then "ab1234". File
@@ -435,7 +435,7 @@ namespace WelvaTix.NaviBrowser.Tool
 									// The progress counter continues after the end-list entries,
 									// so lines read n/total across both lists. With 5 end items,
 									// the second backup row logs 7/total.
-									logArea.AppendText("[取引データ(" + (wonItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + ai.AucId + ".info\r\n");
+									logArea.AppendText("[取引データ(" + (endedItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + ai.AucId + ".info\r\n");
 
 									Information info;
 									using (fs = new FileStream(folder + "\\backup\\" + ai.AucId + ".info", FileMode.Open))
@@ -468,7 +468,7 @@ namespace WelvaTix.NaviBrowser.Tool
 								}
 								else
 								{
-									logArea.AppendText("[エラー(" + (wonItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + ai.AucId + ".info が見つかりません。\r\n");
+									logArea.AppendText("[エラー(" + (endedItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + ai.AucId + ".info が見つかりません。\r\n");
 								}
 							}
 							catch
@@ -482,7 +482,7 @@ namespace WelvaTix.NaviBrowser.Tool
 							{
 								if (System.IO.File.Exists(folder + "\\backup\\" + ai.AucId + ".xml"))
 								{
-									logArea.AppendText("[メッセージ(" + (wonItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + ai.AucId + ".xml\r\n");
+									logArea.AppendText("[メッセージ(" + (endedItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + ai.AucId + ".xml\r\n");
 
 									string xmldata = System.IO.File.ReadAllText(folder + "\\backup\\" + ai.AucId + ".xml");
 
@@ -516,7 +516,7 @@ namespace WelvaTix.NaviBrowser.Tool
 								}
 								else
 								{
-									logArea.AppendText("[エラー(" + (wonItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + ai.AucId + ".xml が見つかりません。\r\n");
+									logArea.AppendText("[エラー(" + (endedItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + ai.AucId + ".xml が見つかりません。\r\n");
 								}
 							} catch {
 								if (MessageBox.Show("次の商品のメッセージ処理中にエラーが発生しました。\r\n[" + auction.AuctionId + "] " + auction.base_title + "\r\n\r\nこの商品のメッセージを除外してインポートを続けますか？", "ファイル読み込みエラー", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1) == DialogResult.No) {
@@ -547,7 +547,7 @@ namespace WelvaTix.NaviBrowser.Tool
 				{
 					using (fs = new FileStream(folder + "\\wonitems.xml", FileMode.Open))
 					{
-						wonItems = (AuctionList)s.Deserialize(fs);
+						endedItems = (AuctionList)s.Deserialize(fs);
 					}
 
 					logArea.AppendText("[取引完了リスト] " + folder + "\\backupitems.xml\r\n");
@@ -571,7 +571,7 @@ namespace WelvaTix.NaviBrowser.Tool
 				s = new XmlSerializer(typeof(Information));
 
 				// 全体の件数をカウントしておく（ログ出力のため）
-				int total = wonItems.Count + backupItems.Count;
+				int total = endedItems.Count + backupItems.Count;
 
 				// データテーブルの読み込みは一括で行う
 				List<AuctionItem> auctions = new List<AuctionItem>();
@@ -580,11 +580,11 @@ namespace WelvaTix.NaviBrowser.Tool
 
 				#region 終了オークションの読み込み
 
-				if (wonItems.Count > 0)
+				if (endedItems.Count > 0)
 				{
-					for (int i = 1; i <= wonItems.Count; i++)
+					for (int i = 1; i <= endedItems.Count; i++)
 					{
-						AucItem ai = wonItems.AucItems[i - 1];
+						AucItem ai = endedItems.AucItems[i - 1];
 
 						AuctionItem auction = new AuctionItem(ai.AucId.Replace(".", ""));
 
@@ -756,7 +756,7 @@ namespace WelvaTix.NaviBrowser.Tool
 
 								if (System.IO.File.Exists(folder + "\\backup\\" + ai.AucId + ".info"))
 								{
-									logArea.AppendText("[取引データ(" + (wonItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + ai.AucId + ".info\r\n");
+									logArea.AppendText("[取引データ(" + (endedItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + ai.AucId + ".info\r\n");
 
 									Information info;
 									using (fs = new FileStream(folder + "\\backup\\" + ai.AucId + ".info", FileMode.Open))
@@ -789,7 +789,7 @@ namespace WelvaTix.NaviBrowser.Tool
 								}
 								else
 								{
-									logArea.AppendText("[エラー(" + (wonItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + ai.AucId + ".info が見つかりません。\r\n");
+									logArea.AppendText("[エラー(" + (endedItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + ai.AucId + ".info が見つかりません。\r\n");
 								}
 							}
 							catch
@@ -803,7 +803,7 @@ namespace WelvaTix.NaviBrowser.Tool
 							{
 								if (System.IO.File.Exists(folder + "\\backup\\" + ai.AucId + ".xml"))
 								{
-									logArea.AppendText("[メッセージ(" + (wonItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + ai.AucId + ".xml\r\n");
+									logArea.AppendText("[メッセージ(" + (endedItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + ai.AucId + ".xml\r\n");
 
 									string xmldata = System.IO.File.ReadAllText(folder + "\\backup\\" + ai.AucId + ".xml");
 
@@ -837,7 +837,7 @@ namespace WelvaTix.NaviBrowser.Tool
 								}
 								else
 								{
-									logArea.AppendText("[エラー(" + (wonItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + ai.AucId + ".xml が見つかりません。\r\n");
+									logArea.AppendText("[エラー(" + (endedItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + ai.AucId + ".xml が見つかりません。\r\n");
 								}
 							} catch {
 								if (MessageBox.Show("次の商品のメッセージ処理中にエラーが発生しました。\r\n[" + auction.AuctionId + "] " + auction.base_title + "\r\n\r\nこの商品のメッセージを除外してインポートを続けますか？", "ファイル読み込みエラー", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1) == DialogResult.No) {
