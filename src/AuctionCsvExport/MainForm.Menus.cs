@@ -25,8 +25,8 @@ namespace AuctionCsvExport
             {
                 return;
             }
-            // The eight field slots are, in order: name, zip code, address, phone, item title,
-            // price, quantity and shipping cost. AutoInputTag must have at least eight entries.
+            // The eight field slots are, in order: name, zip code, address, phone, mail and
+            // custom 1 to 3. AutoInputTag must have at least eight entries.
             string[] fields = new string[8];
             for (int i = 0; i < 8; i++)
             {

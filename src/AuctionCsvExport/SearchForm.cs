@@ -125,7 +125,7 @@ namespace AuctionCsvExport
         //[1] フォームのコンストラクタ
         public SearchForm(MainForm parent)
         {
-            //[1-1] Form1のInitializeComponentプロシージャを呼び出し
+            //[1-1] InitializeComponentプロシージャを呼び出し
 			InitializeComponent();
 
             //[1-2] 検索画面のサイズを前回と同じにする

@@ -95,7 +95,7 @@ namespace AuctionCsvExport {
         public SendForm(MainForm owner, AuctionItem auctionItem, Buyer partner) {
             InitializeComponent();
 
-            // いくつかの設定項目は設定ファイルから読み込み前回の設定にあと激しく
+            // フォームの位置と大きさを前回の設定に戻す
             if (AppSettings2.Default.SendFormSize.Width != 0)
                 this.Bounds = AppSettings2.Default.SendFormSize;
 
@@ -469,7 +469,7 @@ namespace AuctionCsvExport {
                     // This must come after the [合計落札価格] tags are replaced so those tags stay a
                     // pure price total.
                     sum += item.fee;
-                    //Merge:送料無料の取引は送料を加算しない
+                    //送料無料の取引は送料を加算しない
                     if (item.shipafter == 0 && item.shipfree == 0)
                         sum += item.shipcost;
 
@@ -633,7 +633,7 @@ namespace AuctionCsvExport {
             // is Forms[1]. Any other scheme takes the layout with the "body" field and the
             // "/preview" and "/send" actions.
             if (e.Url.Scheme == "http") {
-                #region 取引ナビ(早)
+                #region 取引ナビ(旧)
 
                 switch (sendStep) { // 転送ステータス
                     #region 条件1(プレビュー)
@@ -974,7 +974,7 @@ namespace AuctionCsvExport {
 
             int status = statusComboBox.SelectedIndex;
 
-            // Merge:メインフォームと同じインスタンスを通す
+            // メインフォームと同じインスタンスを通す
             if (item.AuctionId == mainForm.OrderInfo.AuctionId && item.UserId == mainForm.OrderInfo.UserId) {
                 mainForm.StatusCombo.SelectedIndex = status;
                 return;

@@ -89,7 +89,7 @@ namespace AuctionLinks
 		}
 
 		/// <summary>
-		/// sold == 1 means myId is the seller (syid) and the target's yid is the buyer (bid).
+		/// sold == 1 means myId is the seller (syid) and the target's UserId is the buyer (bid).
 		/// Otherwise the roles are swapped.
 		/// </summary>
 		public static string BuildContactUrl(ItemSummary target, string myId)

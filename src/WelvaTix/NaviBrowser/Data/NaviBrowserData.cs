@@ -19,7 +19,7 @@ namespace WelvaTix.NaviBrowser.Data
     /// </summary>
     public class ItemSummary
     {
-        /* auction ID(Unique) */
+        /* auction ID */
         private string _aid;
         /* yahoo user ID */
         private string _yid;
@@ -73,7 +73,7 @@ namespace WelvaTix.NaviBrowser.Data
         private Int32 _id;
         /* auction ID */
         private string _aid;
-        /* own userid */
+        /* trade partner's userid */
         private string _yid;
         /* pos */
         private Int32 _position;
@@ -85,7 +85,7 @@ namespace WelvaTix.NaviBrowser.Data
         private string _message;
         /* mail date */
         private DateTime _date;
-        /* read */
+        /* unread (1), read (0) or hidden (-1) */
         private Int32 _bold;
         /* created */
         private DateTime _created;
@@ -488,8 +488,7 @@ namespace WelvaTix.NaviBrowser.Data
             this.endtime = DateTime.Parse(dr["endtime"].ToString());
             this.rating = Int32.Parse(dr["rating"].ToString());
             this.store = Int32.Parse(dr["store"].ToString());
-            // The easynavi value is read from the column named "old", not from a column named
-            // "easynavi". Renaming either the column or the property must keep this mapping.
+            // The easynavi value is stored in the column named "old".
             this.easynavi = Int32.Parse(dr["old"].ToString());
             this.status = Int32.Parse(dr["status"].ToString());
             this.title = dr["title"].ToString();

@@ -52,11 +52,11 @@ namespace WelvaTix.NaviBrowser.Tool
 		/// </summary>
 		public int Status;
 		/// <summary>
-		/// 太字表示かどうかです。
+		/// 太字表示かどうかです（backupitems.xml ではステータス番号）。
 		/// </summary>
 		public string IsBold;
 		/// <summary>
-		/// テキストです。
+		/// 終了日時です（backupitems.xml）。
 		/// </summary>
 		public string Text;
 	}
@@ -96,7 +96,7 @@ namespace WelvaTix.NaviBrowser.Tool
 		/// </summary>
 		public bool Costchk;
 		/// <summary>
-		/// サービスです。
+		/// 手数料です。
 		/// </summary>
 		public int Service;
 		/// <summary>
