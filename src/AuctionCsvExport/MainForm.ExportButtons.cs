@@ -85,7 +85,7 @@ namespace AuctionCsvExport
                                         }
                                         else if (input.Trim().Contains("\r\n"))
                                         {
-                                            string[] strArray2 = input.ToString().Trim().Replace("\r\n", "\n").Split(new char[] { '\n' });
+                                            string[] strArray2 = input.Trim().Replace("\r\n", "\n").Split(new char[] { '\n' });
                                             if (((strArray2.Length == 3) && (strArray2[0].Length <= 0x19)) && ((strArray2[1].Length <= 0x19) && (strArray2[2].Length <= 0x19)))
                                             {
                                                 builder.Append(",\"" + JapaneseText.ToFullWidth(strArray2[0]).Replace("\"", "\"\"") + "\",\"" + JapaneseText.ToFullWidth(strArray2[1]).Replace("\"", "\"\"") + "\",\"" + JapaneseText.ToFullWidth(strArray2[2]).Replace("\"", "\"\"") + "\",");

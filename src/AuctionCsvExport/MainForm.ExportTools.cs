@@ -281,8 +281,8 @@ namespace AuctionCsvExport
 
         private void OnSaveSelectedCsvClick(object sender, EventArgs e)
         {
-            if (MainTabs.SelectedIndex == 0) { OnExportCsvClick(null, null); return; };
-            if (MainTabs.SelectedIndex == 3) { ExportCompletedCsv(null, null); return; };
+            if (MainTabs.SelectedIndex == 0) { OnExportCsvClick(null, null); return; }
+            if (MainTabs.SelectedIndex == 3) { ExportCompletedCsv(null, null); return; }
         }
 
         private void ExportWebYupackCsv(object sender, EventArgs e)
@@ -417,7 +417,7 @@ namespace AuctionCsvExport
                                 }
                                 else if (singleLineAddress.Trim().Contains("\r\n"))
                                 {
-                                    arraySeparatedLine = singleLineAddress.ToString().Trim().Replace("\r\n", "\n").Split('\n');
+                                    arraySeparatedLine = singleLineAddress.Trim().Replace("\r\n", "\n").Split('\n');
                                     if (arraySeparatedLine.Length == 3 && arraySeparatedLine[0].Length <= 25 && arraySeparatedLine[1].Length <= 25 && arraySeparatedLine[2].Length <= 25)
                                     {
                                         stringBuilder.Append(",\"" + JapaneseText.ToFullWidth(arraySeparatedLine[0]).Replace("\"", "\"\"") + "\",\"" + JapaneseText.ToFullWidth(arraySeparatedLine[1]).Replace("\"", "\"\"") + "\",\"" + JapaneseText.ToFullWidth(arraySeparatedLine[2]).Replace("\"", "\"\"") + "\",");

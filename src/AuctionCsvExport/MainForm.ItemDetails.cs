@@ -74,8 +74,8 @@ namespace AuctionCsvExport
             this.ShippingCombo.SelectedValue = (long)OrderInfo.shipping;
             this.ShippingCostBox.Text = OrderInfo.shipcost.ToString();
             // Any non-zero flag shows as checked. Saving writes it back as exactly 1 or 0.
-            this.ShipFreeCheck.Checked = OrderInfo.shipfree == 0 ? false : true;
-            this.ShipAfterCheck.Checked = OrderInfo.shipafter == 0 ? false : true;
+            this.ShipFreeCheck.Checked = OrderInfo.shipfree != 0;
+            this.ShipAfterCheck.Checked = OrderInfo.shipafter != 0;
             this.PaymentCombo.SelectedValue = (long)OrderInfo.payment;
             this.PaymentFeeBox.Text = OrderInfo.fee.ToString();
             this.CostBox.Text = OrderInfo.cost.ToString();
@@ -91,7 +91,7 @@ namespace AuctionCsvExport
             this.PhoneBox.Text = CurrentBuyer.tel;
             this.MailBox.Text = CurrentBuyer.mail;
             this.UserMemoBox.Text = CurrentBuyer.memo;
-            this.SkipRatingCheck.Checked = CurrentBuyer.refusal_eval == 0 ? false : true;
+            this.SkipRatingCheck.Checked = CurrentBuyer.refusal_eval != 0;
             // UpdateTotals runs after every field is filled, so it sees the values just shown.
             UpdateTotals();
             //リピート数をもとめ、リピートボタンに設定する
@@ -183,10 +183,10 @@ namespace AuctionCsvExport
                 OrderInfo.custom3 = Custom3Box.Text;
                 // The memo and name are compared before they are overwritten, because the old
                 // values are gone afterwards. The flags decide whether the grids are updated.
-                bool updateMemo = (OrderInfo.memo == memoTextBox.Text ? false : true);
+                bool updateMemo = OrderInfo.memo != memoTextBox.Text;
                 OrderInfo.memo = memoTextBox.Text;
 
-                bool updateName = (CurrentBuyer.name == NameBox.Text ? false : true);
+                bool updateName = CurrentBuyer.name != NameBox.Text;
                 CurrentBuyer.name = NameBox.Text;
                 CurrentBuyer.zipcode = ZipCodeBox.Text;
                 CurrentBuyer.address = AddressBox.Text;

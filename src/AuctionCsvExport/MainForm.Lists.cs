@@ -350,7 +350,7 @@ namespace AuctionCsvExport
 			{
 				benefit -= shipcost;
 			}
-			benefit -= Math.Floor((Math.Round((double)(OrderInfo.base_price * OrderInfo.base_quantity * 0.08)) * 1.1));
+			benefit -= Math.Floor((Math.Round(OrderInfo.base_price * OrderInfo.base_quantity * 0.08) * 1.1));
 			BenefitBox.Text = benefit.ToString("#,0");
 		}
 

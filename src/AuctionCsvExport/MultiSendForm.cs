@@ -280,7 +280,7 @@ namespace AuctionCsvExport
 
 				//送料や価格に関係する項目
 				message = message.Replace("[落札価格]", soldItem.price.ToString("#,0"));
-				message = message.Replace("[落札価格×数量]", ((soldItem.price * soldItem.quantity)).ToString("#,0"));
+				message = message.Replace("[落札価格×数量]", (soldItem.price * soldItem.quantity).ToString("#,0"));
 				message = message.Replace("[送料]", soldItem.shipcost.ToString("#,0"));
 				message = message.Replace("[手数料]", soldItem.fee.ToString("#,0"));
 				message = message.Replace("[入金金額]", soldItem.GetTotalCost().ToString("#,0"));
@@ -294,7 +294,7 @@ namespace AuctionCsvExport
 				}
 				matches = Regex.Matches(message, @"\[落札価格×数量:(?<PARAM1>[+-]?[0-9,]+)円\]", RegexOptions.Compiled);
 				foreach (Match match in matches) {
-					subtotalValue = ((soldItem.price * soldItem.quantity)) + int.Parse(match.Groups["PARAM1"].Value.Replace(",", ""));
+					subtotalValue = (soldItem.price * soldItem.quantity) + int.Parse(match.Groups["PARAM1"].Value.Replace(",", ""));
 					message = message.Replace("[落札価格×数量:" + match.Groups["PARAM1"].Value + "円]", subtotalValue.ToString("#,0"));
 				}
 				matches = Regex.Matches(message, @"\[送料:(?<PARAM1>[+-]?[0-9,]+)円\]", RegexOptions.Compiled);
@@ -332,7 +332,7 @@ namespace AuctionCsvExport
 						}
 						lists[4].AppendLine(UrlBuilder.AuctionPageUrl(item.AuctionId));
 						// A product of 2,000 × 3 adds 6000 to the total.
-						totalPrice += (long)((item.price * item.quantity));
+						totalPrice += (long)(item.price * item.quantity);
 						totalQuantity += item.quantity;
 					}
 
@@ -741,7 +741,7 @@ namespace AuctionCsvExport
 		{
 			// Ctrl+A selects all of the text, which a multiline TextBox does not do by itself.
 			if (e.KeyCode == Keys.A & e.Control) {
-				(((TextBox)sender)).SelectAll();
+				((TextBox)sender).SelectAll();
 			}
 		}
 		#region  Windows フォーム デザイナで生成されたコード 

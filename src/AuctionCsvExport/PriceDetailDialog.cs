@@ -45,11 +45,11 @@ namespace AuctionCsvExport
             // The fee comes from base_price and base_quantity, not price and quantity. 8% is
             // rounded (midpoint to even), then 10% is added and floored: 1,234 × 1 gives 98.72 →
             // 99 → 108.9 → 108.
-            double fee = Math.Floor((Math.Round((double) (item.base_price * item.base_quantity * 0.08)) * 1.1));
+            double fee = Math.Floor((Math.Round(item.base_price * item.base_quantity * 0.08) * 1.1));
             this.listView.Items.Add(new ListViewItem(new string[] { "落札手数料(8.8%)", fee.ToString("#,0 円") }, this.listView.Groups[1]));
             // Keep this the same as the fee expression above, or the profit will not match the
             // listed fee.
-            profit -= Math.Floor((Math.Round((double) (item.base_price * item.base_quantity * 0.08)) * 1.1));
+            profit -= Math.Floor((Math.Round(item.base_price * item.base_quantity * 0.08) * 1.1));
             this.listView.Items.Add(new ListViewItem(new string[] { "", profit.ToString("#,0 円") }, this.listView.Groups[2]));
         }
 

@@ -241,14 +241,14 @@ namespace WelvaTix.NaviBrowser.Data
             // price of 1234.9 with quantity 2 and fee 100 gives 1234 * 2 + 100 = 2568, not 2569.8.
             // Because the cast comes first, the product and the sum are computed in long and
             // cannot overflow Int32.
-            total += (long)this.price * this.quantity + (long)this.fee;
+            total += (long)this.price * this.quantity + this.fee;
             // Shipping is added only when both shipafter and shipfree are zero; any nonzero value
             // in either one leaves shipcost out. For example, with price 1000, quantity 1, fee 0,
             // shipcost 500 and both flags zero, the total is 1500; if shipfree is 1 the total is
             // 1000.
             if (this.shipafter == 0 && this.shipfree == 0)
             {
-                total += (long)this.shipcost;
+                total += this.shipcost;
             }
 
             return total;

@@ -480,7 +480,7 @@ namespace WelvaTix.NaviBrowser.Data
                 sQLiteCommand.Parameters.AddWithValue("price", item.base_price);
                 if (item.tax && item.store == 1)
                 {
-                    sQLiteCommand.Parameters.AddWithValue("price_inc_tax", Math.Floor((double)item.base_price * 1.1));
+                    sQLiteCommand.Parameters.AddWithValue("price_inc_tax", Math.Floor(item.base_price * 1.1));
                 }
                 else
                 {
