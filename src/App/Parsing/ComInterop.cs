@@ -23,12 +23,12 @@ namespace App.Parsing
 	[ComImport, Guid("00000118-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
 	public interface IOleClientSite
 	{
-		void SaveState();
+		void SaveObject();
 		void GetMoniker(int dwAssign, int dwWhichMoniker, [MarshalAs(UnmanagedType.Interface)] ref object ppmon);
-		void GetContainer([MarshalAs(UnmanagedType.Interface)] ref object p);
-		void ShowHost();
-		void SetWindowVisible(bool fEnable);
-		void RequestLayout();
+		void GetContainer([MarshalAs(UnmanagedType.Interface)] ref object ppContainer);
+		void ShowObject();
+		void OnShowWindow(bool fShow);
+		void RequestNewObjectLayout();
 	}
 
 	/// <summary>Up to SetClientSite (its first slot).</summary>

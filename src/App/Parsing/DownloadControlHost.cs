@@ -62,7 +62,7 @@ namespace App.Parsing
         /// This and the members below are empty IOleClientSite implementations that do nothing for the
         /// embedded control.
         /// </summary>
-        public void GetContainer( ref object p )
+        public void GetContainer( ref object ppContainer )
         {
         }
 
@@ -70,19 +70,19 @@ namespace App.Parsing
         {
         }
 
-        public void SetWindowVisible( bool fEnable )
+        public void OnShowWindow( bool fShow )
         {
         }
 
-        public void RequestLayout()
+        public void RequestNewObjectLayout()
         {
         }
 
-        public void SaveState()
+        public void SaveObject()
         {
         }
 
-        public void ShowHost()
+        public void ShowObject()
         {
         }
     }
