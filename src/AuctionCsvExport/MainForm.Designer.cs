@@ -53,124 +53,124 @@ namespace AuctionCsvExport
             this.progressBar = new System.Windows.Forms.ToolStripProgressBar();
             this.progressStatusLabel = new System.Windows.Forms.ToolStripStatusLabel();
             this.AuctionGrid = new System.Windows.Forms.DataGridView();
-            this.historyNoteColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.historyMemoColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.pendingIdColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.pendingSellerColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.pendingTitleColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.pendingPriceColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.pendingDateColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.pendingStatusColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.pendingNoteColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.completedIdColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.completedTitleColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.completedPriceColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.completedDateColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.completedStatusColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.completedNoteColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.linkContextMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
-            this.linkOpenMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.linkCopyMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.currentColumnIcon = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.currentColumnAID = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.currentColumnTitle = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.currentColumnYID = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.currentColumnRating = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.currentColumnName = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.currentColumnPrice = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.currentColumnQuantity = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.currentColumnDate = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.currentColumnCompletedDate = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.currentColumnMemo = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.currentColumnOld = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.currentColumnStore = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.currentColumnBold = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.currentColumnSortStatus = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.contextMenuSold = new System.Windows.Forms.ContextMenuStrip(this.components);
+            this.contextMenu_OpenMessage = new System.Windows.Forms.ToolStripMenuItem();
+            this.contextMenu_ReplyMessage = new System.Windows.Forms.ToolStripMenuItem();
             this.fourthSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.linkSaveMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.tabCloseOthersMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.contextMenu_RefreshMessage = new System.Windows.Forms.ToolStripMenuItem();
+            this.contextMenu_ReloadMessage = new System.Windows.Forms.ToolStripMenuItem();
             this.fifthSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.linkPrintMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.linkDeleteMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.contextMenu_OpenItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.contextMenu_OpenRating = new System.Windows.Forms.ToolStripMenuItem();
             this.sixthSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.hintSaveMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.hintPrintMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.contextMenu_ExportLabel = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_ExportCsvSimple = new System.Windows.Forms.ToolStripMenuItem();
             this.thirtiethSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.hintDeleteMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.hintSortMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_ExportCsvYamatoB2 = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_ExportCsvYamatoB2Mail = new System.Windows.Forms.ToolStripMenuItem();
             this.thirtyFirstSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.hintRefreshMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.tabRenameMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.tabMoveMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.hintExportMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.tabRefreshMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_ExportCsvYubinAddress = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_ExportCsvWebYupackPrint = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_ExportCsvWebYupackPrintAddress = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_ExportCsvYupack = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_ExportCsvClickpost = new System.Windows.Forms.ToolStripMenuItem();
             this.thirtySecondSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.hintFilterMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.hintImportMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.linkPropertiesMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_ExportCsvSagawa = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_ExportCsvSagawaMail = new System.Windows.Forms.ToolStripMenuItem();
+            this.contextMenu_ExportCsv = new System.Windows.Forms.ToolStripMenuItem();
             this.seventhSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.linkShareMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.linkBookmarkMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.contextMenu_StatusIncrement = new System.Windows.Forms.ToolStripMenuItem();
+            this.contextMenu_StatusDecrement = new System.Windows.Forms.ToolStripMenuItem();
             this.eighthSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.recentMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.recentClearMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.contextMenu_UnreadItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.contextMenu_ReadItem = new System.Windows.Forms.ToolStripMenuItem();
             this.fourteenthSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.tabCloseMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.linkRefreshMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.contextMenu_DeleteItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.contextMenu_CompleteItem = new System.Windows.Forms.ToolStripMenuItem();
             this.MainTabs = new System.Windows.Forms.TabControl();
             this.currentTab = new System.Windows.Forms.TabPage();
             this.newMessageTab = new System.Windows.Forms.TabPage();
             this.NewMessageGrid = new System.Windows.Forms.DataGridView();
-            this.itemIdColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.itemTitleColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.itemPriceColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.itemQuantityColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.itemStatusColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.itemDateColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.itemSellerColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.itemBuyerColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.recentContextMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
-            this.recentOpenMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.recentPinMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.newMessageAID = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.newMessageTitle = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.newMessageSubject = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.newMessageYID = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.newMessageDate = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.newMessagePosition = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.newMessage = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.newMessageBold = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.contextMenuNewMessage = new System.Windows.Forms.ContextMenuStrip(this.components);
+            this.contextMenu_OpenMessage3 = new System.Windows.Forms.ToolStripMenuItem();
+            this.contextMenu_ReplyMessage3 = new System.Windows.Forms.ToolStripMenuItem();
             this.fifteenthSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.recentRemoveMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.recentCopyMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.contextMenu_OpenItem2 = new System.Windows.Forms.ToolStripMenuItem();
+            this.contextMenu_OpenRating2 = new System.Windows.Forms.ToolStripMenuItem();
             this.sixteenthSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.recentFirstMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.recentSecondMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.contextMenu_UnreadMessage = new System.Windows.Forms.ToolStripMenuItem();
+            this.contextMenu_ReadMessage = new System.Windows.Forms.ToolStripMenuItem();
             this.seventeenthSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.recentThirdMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.recentFourthMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.contextMenu_DeleteMessage = new System.Windows.Forms.ToolStripMenuItem();
+            this.contextMenu_DeleteAllMessage = new System.Windows.Forms.ToolStripMenuItem();
             this.sentMessageTab = new System.Windows.Forms.TabPage();
             this.SentMessageGrid = new System.Windows.Forms.DataGridView();
-            this.itemCategoryColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.itemConditionColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.itemShippingColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.itemFeeColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.itemTotalColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.itemDeadlineColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.itemNoteColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.sentMessageAID = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.sentMessageItem = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.sentMessageSubject = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.sentMessageYID = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.sentMessageDate = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.sentMessagePosition = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.sentMessage = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.completedTab = new System.Windows.Forms.TabPage();
             this.CompletedGrid = new System.Windows.Forms.DataGridView();
-            this.itemMemoColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.bidIdColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.bidAmountColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.sellerNameColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.bidderNameColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.bidDateColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.bidStatusColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.bidNoteColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.historyIdColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.historyTitleColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.completedMemoColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.historyPriceColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.historyStatusColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.historySellerColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.historyBuyerColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.tabContextMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
-            this.toolsOptionsMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.completedOpenMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.completedIcon = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.completedAID = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.completedTitle = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.completedYID = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.completedRating = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.completedName = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.completedPrice = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.completedQuantity = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.completedDate = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.completedCompletedDate = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.completedMemo = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.completedOld = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.completedStore = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.completedBold = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.completedStatusSort = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.contextMenuCompleted = new System.Windows.Forms.ContextMenuStrip(this.components);
+            this.contextMenu_OpenMessage2 = new System.Windows.Forms.ToolStripMenuItem();
+            this.contextMenu_ReplyMessage2 = new System.Windows.Forms.ToolStripMenuItem();
             this.twentyFirstSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.resetButtonMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.contextMenu_RefreshMessage2 = new System.Windows.Forms.ToolStripMenuItem();
             this.tenthSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.toolsExportMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.contextMenu_ExportCsv2 = new System.Windows.Forms.ToolStripMenuItem();
             this.eleventhSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.completedSortMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.completedExportMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.contextMenu_UnreadItem2 = new System.Windows.Forms.ToolStripMenuItem();
+            this.contextMenu_ReadItem2 = new System.Windows.Forms.ToolStripMenuItem();
             this.twentySixthSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.toolsImportMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolsClearMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.contextMenu_DeleteItem2 = new System.Windows.Forms.ToolStripMenuItem();
+            this.contextMenu_RollbackItem = new System.Windows.Forms.ToolStripMenuItem();
             this.messageViewGrid = new System.Windows.Forms.DataGridView();
-            this.sellerIdColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.sellerTitleColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.sellerPriceColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.sellerDateColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.sellerStatusColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.messageViewID = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.messageViewSender = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.messageViewSubject = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.messageViewDate = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.messageViewMessage = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.AuctionListPanel = new System.Windows.Forms.Panel();
             this.leftSplitter = new System.Windows.Forms.Splitter();
             this.InputPanel = new System.Windows.Forms.Panel();
@@ -257,108 +257,108 @@ namespace AuctionCsvExport
             this.loadCurrentMessageButton = new System.Windows.Forms.Button();
             this.auctionTitleLabel = new System.Windows.Forms.Label();
             this.mainMenu = new System.Windows.Forms.MenuStrip();
-            this.contextSaveMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.tabNewMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItemFile = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_ExportCSV = new System.Windows.Forms.ToolStripMenuItem();
             this.thirtyFourthSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.toolsBackupMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.ToolsMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_OpenDataFolder = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_Backup = new System.Windows.Forms.ToolStripMenuItem();
             this.thirtyFifthSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.tabDeleteMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.windowMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.FileMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.EditMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.ViewMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_ImportCSV = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItemData = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_ShortCutF5 = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_ShortCutF6 = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_ShortCutF7 = new System.Windows.Forms.ToolStripMenuItem();
             this.eighteenthSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.BillingMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_ShortCutF10 = new System.Windows.Forms.ToolStripMenuItem();
             this.thirteenthSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.windowCascadeMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.windowMinimizeMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.windowMaximizeMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.windowRestoreMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.windowListMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.windowFocusMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.helpMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.aboutMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.completedCopyMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.completedSaveMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.completedPrintMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.PublicMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.contextPrintMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.contextDeleteMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_ShortCutTab = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_ShortCutC1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_ShortCutC2 = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_ShortCutC3 = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_ShortCutC4 = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_ShortCuts = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_ShortcutCR = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_ShortcutCO = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_ShortcutF1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_ShortcutF2 = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_ShortcutCE = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_ShortcutCW = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItemTool = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_Configure = new System.Windows.Forms.ToolStripMenuItem();
             this.ninthSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.HelpMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.OptionsMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolstripMenuItem_ShortCutF9 = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolstripMenuItem_ShortCutSF9 = new System.Windows.Forms.ToolStripMenuItem();
             this.twentyNinthSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.tabDuplicateMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.tabPinMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.importMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_Search = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_Analyzer = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_Import = new System.Windows.Forms.ToolStripMenuItem();
             this.twelfthSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.exportExcelMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.exportPrintMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_ShortCutCD = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_ShortCutCF = new System.Windows.Forms.ToolStripMenuItem();
             this.twentiethSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.toolsAboutMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.contextMoveMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.exportCsvMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.exportXmlMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.exportPdfMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_OpenTemplateFolder = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItemLink = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItemCorporate = new System.Windows.Forms.ToolStripMenuItem();
+            this.linkSeltavan = new System.Windows.Forms.ToolStripMenuItem();
+            this.linkWelvaTix2 = new System.Windows.Forms.ToolStripMenuItem();
             this.nineteenthSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.contextSortMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.contextFilterMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.contextRefreshMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.contextExportMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_MyAuction = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_SellingList = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_SoldList = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_ClosedList = new System.Windows.Forms.ToolStripMenuItem();
             this.twentyFifthSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.contextSelectAllMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.completedDeleteMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.completedRefreshMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_WatchList = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_BiddingList = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_WonList = new System.Windows.Forms.ToolStripMenuItem();
             this.thirdSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.contextDetailMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_FeeDetail = new System.Windows.Forms.ToolStripMenuItem();
             this.secondSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.contextHideMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.completedFilterMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_PaymentDetail = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_PaymentList = new System.Windows.Forms.ToolStripMenuItem();
             this.thirtyThirdSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.recentSixthMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.recentSeventhMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.recentEighthMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.recentNinthMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.recentTenthMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.recentEleventhMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.recentTwelfthMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.recentThirteenthMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.recentFourteenthMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.recentFifteenthMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.hintMoveMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.hintRenameMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.hintPropertiesMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.hintShareMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.fileMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.contextOpenMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.contextRenameMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolsRestoreMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItemNetbanks = new System.Windows.Forms.ToolStripMenuItem();
+            this.openNetbankYucho = new System.Windows.Forms.ToolStripMenuItem();
+            this.openNetbankMUFG = new System.Windows.Forms.ToolStripMenuItem();
+            this.openNetbankMizuho = new System.Windows.Forms.ToolStripMenuItem();
+            this.openNetbankSumitomo = new System.Windows.Forms.ToolStripMenuItem();
+            this.openNetbankRisona = new System.Windows.Forms.ToolStripMenuItem();
+            this.openNetbankJNB = new System.Windows.Forms.ToolStripMenuItem();
+            this.openNetbankSBI = new System.Windows.Forms.ToolStripMenuItem();
+            this.openNetbankRakuten = new System.Windows.Forms.ToolStripMenuItem();
+            this.openNetbankShinsei = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItemTraces = new System.Windows.Forms.ToolStripMenuItem();
+            this.openTraceYamato = new System.Windows.Forms.ToolStripMenuItem();
+            this.openTraceYubin = new System.Windows.Forms.ToolStripMenuItem();
+            this.openTraceSagawa = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItemAccount = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_Login = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItemHelp = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_OpenContact = new System.Windows.Forms.ToolStripMenuItem();
             this.toolBar = new System.Windows.Forms.ToolStrip();
             this.loadAllButton = new System.Windows.Forms.ToolStripButton();
             this.loadAuctionButton = new System.Windows.Forms.ToolStripButton();
             this.loadMessageButton = new System.Windows.Forms.ToolStripDropDownButton();
-            this.contextCopyMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.contextMenuEdit = new System.Windows.Forms.ToolStripMenuItem();
+            this.loadMessage = new System.Windows.Forms.ToolStripMenuItem();
+            this.loadMessageSelected = new System.Windows.Forms.ToolStripMenuItem();
             this.firstSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.editMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.viewMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolsMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.helpMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.openItemMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.copyUrlMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.saveMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.exportMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.printMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.refreshMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.settingsMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.closeMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.navigateMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.favoritesMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.historyMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.zoomMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.languageMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.themeMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.loadMessage1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.loadMessage3 = new System.Windows.Forms.ToolStripMenuItem();
+            this.loadMessage5 = new System.Windows.Forms.ToolStripMenuItem();
+            this.loadMessage10 = new System.Windows.Forms.ToolStripMenuItem();
+            this.loadMessage15 = new System.Windows.Forms.ToolStripMenuItem();
+            this.loadMessage20 = new System.Windows.Forms.ToolStripMenuItem();
+            this.loadMessage25 = new System.Windows.Forms.ToolStripMenuItem();
+            this.loadMessage30 = new System.Windows.Forms.ToolStripMenuItem();
+            this.loadMessage40 = new System.Windows.Forms.ToolStripMenuItem();
+            this.loadMessage50 = new System.Windows.Forms.ToolStripMenuItem();
+            this.loadMessage75 = new System.Windows.Forms.ToolStripMenuItem();
+            this.loadMessage100 = new System.Windows.Forms.ToolStripMenuItem();
+            this.loadMessage125 = new System.Windows.Forms.ToolStripMenuItem();
+            this.loadMessage150 = new System.Windows.Forms.ToolStripMenuItem();
+            this.loadMessage200 = new System.Windows.Forms.ToolStripMenuItem();
+            this.loadMessage300 = new System.Windows.Forms.ToolStripMenuItem();
+            this.loadMessage400 = new System.Windows.Forms.ToolStripMenuItem();
+            this.loadMessage500 = new System.Windows.Forms.ToolStripMenuItem();
             this.openManualRegistrationButton = new System.Windows.Forms.ToolStripButton();
             this.twentyFourthSeparator = new System.Windows.Forms.ToolStripSeparator();
             this.loadStopButton = new System.Windows.Forms.ToolStripButton();
@@ -372,22 +372,22 @@ namespace AuctionCsvExport
             this.topSplitter = new System.Windows.Forms.Splitter();
             this.MessagePanel = new System.Windows.Forms.Panel();
             this.resultPanel = new System.Windows.Forms.Panel();
-            this.AutoInputTextBox = new System.Windows.Forms.TextBox();
-            this.folderContextMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
-            this.folderOpenMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.naviMessage = new System.Windows.Forms.TextBox();
+            this.contextMenuMessage = new System.Windows.Forms.ContextMenuStrip(this.components);
+            this.toolStripMenuItem_CopyText = new System.Windows.Forms.ToolStripMenuItem();
             this.twentySeventhSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.folderRenameMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.folderDeleteMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.folderCreateMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.folderMoveMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.folderCopyMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_CopyZipcode = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_CopyAddress = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_CopyName = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_CopyTel = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_CopyCustomerMemo = new System.Windows.Forms.ToolStripMenuItem();
             this.twentyEighthSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.folderRefreshMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.folderSortMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.folderFilterMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.folderExportMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.folderPropertiesMenu = new System.Windows.Forms.ToolStripMenuItem();
-            this.folderImportMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_CopyShipcode = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_CopyCustom1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_CopyCustom2 = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_CopyCustom3 = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_CopyMail = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_CopyMemo = new System.Windows.Forms.ToolStripMenuItem();
             this.Browser = new System.Windows.Forms.WebBrowser();
             this.helpLinkLabel = new System.Windows.Forms.LinkLabel();
             this.lastStatusLabel = new System.Windows.Forms.ToolStripStatusLabel();
@@ -399,17 +399,17 @@ namespace AuctionCsvExport
             this.csvOpenDialog = new System.Windows.Forms.OpenFileDialog();
             this.StatusBar.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.AuctionGrid)).BeginInit();
-            this.linkContextMenu.SuspendLayout();
+            this.contextMenuSold.SuspendLayout();
             this.MainTabs.SuspendLayout();
             this.currentTab.SuspendLayout();
             this.newMessageTab.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.NewMessageGrid)).BeginInit();
-            this.recentContextMenu.SuspendLayout();
+            this.contextMenuNewMessage.SuspendLayout();
             this.sentMessageTab.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.SentMessageGrid)).BeginInit();
             this.completedTab.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.CompletedGrid)).BeginInit();
-            this.tabContextMenu.SuspendLayout();
+            this.contextMenuCompleted.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.messageViewGrid)).BeginInit();
             this.AuctionListPanel.SuspendLayout();
             this.InputPanel.SuspendLayout();
@@ -430,7 +430,7 @@ namespace AuctionCsvExport
             this.toolBar.SuspendLayout();
             this.MessagePanel.SuspendLayout();
             this.resultPanel.SuspendLayout();
-            this.folderContextMenu.SuspendLayout();
+            this.contextMenuMessage.SuspendLayout();
             base.SuspendLayout();
             this.StatusBar.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.statusLabel,
@@ -483,22 +483,22 @@ namespace AuctionCsvExport
             this.AuctionGrid.ColumnHeadersHeight = 17;
             this.AuctionGrid.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.DisableResizing;
             this.AuctionGrid.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
-            this.historyNoteColumn,
-            this.historyMemoColumn,
-            this.pendingIdColumn,
-            this.pendingSellerColumn,
-            this.pendingTitleColumn,
-            this.pendingPriceColumn,
-            this.pendingDateColumn,
-            this.pendingStatusColumn,
-            this.pendingNoteColumn,
-            this.completedIdColumn,
-            this.completedTitleColumn,
-            this.completedPriceColumn,
-            this.completedDateColumn,
-            this.completedStatusColumn,
-            this.completedNoteColumn});
-            this.AuctionGrid.ContextMenuStrip = this.linkContextMenu;
+            this.currentColumnIcon,
+            this.currentColumnAID,
+            this.currentColumnTitle,
+            this.currentColumnYID,
+            this.currentColumnRating,
+            this.currentColumnName,
+            this.currentColumnPrice,
+            this.currentColumnQuantity,
+            this.currentColumnDate,
+            this.currentColumnCompletedDate,
+            this.currentColumnMemo,
+            this.currentColumnOld,
+            this.currentColumnStore,
+            this.currentColumnBold,
+            this.currentColumnSortStatus});
+            this.AuctionGrid.ContextMenuStrip = this.contextMenuSold;
             this.AuctionGrid.Dock = System.Windows.Forms.DockStyle.Fill;
             this.AuctionGrid.Location = new System.Drawing.Point(3, 3);
             this.AuctionGrid.Name = "currentGridView";
@@ -520,272 +520,272 @@ namespace AuctionCsvExport
             this.AuctionGrid.ColumnHeaderMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.OnCurrentSortHeaderClick);
             this.AuctionGrid.SelectionChanged += new System.EventHandler(this.UpdateSelectionStatus);
             this.AuctionGrid.Sorted += new System.EventHandler(this.RestorePendingSelection);
-            this.historyNoteColumn.DataPropertyName = "status_label";
+            this.currentColumnIcon.DataPropertyName = "status_label";
             dataGridViewCellStyle4.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
-            this.historyNoteColumn.DefaultCellStyle = dataGridViewCellStyle4;
-            this.historyNoteColumn.HeaderText = "";
-            this.historyNoteColumn.Name = "currentColumnIcon";
-            this.historyNoteColumn.ReadOnly = true;
-            this.historyNoteColumn.Resizable = System.Windows.Forms.DataGridViewTriState.True;
-            this.historyNoteColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
-            this.historyNoteColumn.Width = 30;
-            this.historyMemoColumn.DataPropertyName = "aid";
+            this.currentColumnIcon.DefaultCellStyle = dataGridViewCellStyle4;
+            this.currentColumnIcon.HeaderText = "";
+            this.currentColumnIcon.Name = "currentColumnIcon";
+            this.currentColumnIcon.ReadOnly = true;
+            this.currentColumnIcon.Resizable = System.Windows.Forms.DataGridViewTriState.True;
+            this.currentColumnIcon.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+            this.currentColumnIcon.Width = 30;
+            this.currentColumnAID.DataPropertyName = "aid";
             dataGridViewCellStyle5.Padding = new System.Windows.Forms.Padding(5, 0, 0, 0);
-            this.historyMemoColumn.DefaultCellStyle = dataGridViewCellStyle5;
-            this.historyMemoColumn.HeaderText = "オークションID";
-            this.historyMemoColumn.Name = "currentColumnAID";
-            this.historyMemoColumn.ReadOnly = true;
-            this.historyMemoColumn.Resizable = System.Windows.Forms.DataGridViewTriState.True;
-            this.historyMemoColumn.Width = 93;
-            this.pendingIdColumn.DataPropertyName = "base_title";
+            this.currentColumnAID.DefaultCellStyle = dataGridViewCellStyle5;
+            this.currentColumnAID.HeaderText = "オークションID";
+            this.currentColumnAID.Name = "currentColumnAID";
+            this.currentColumnAID.ReadOnly = true;
+            this.currentColumnAID.Resizable = System.Windows.Forms.DataGridViewTriState.True;
+            this.currentColumnAID.Width = 93;
+            this.currentColumnTitle.DataPropertyName = "base_title";
             dataGridViewCellStyle6.Padding = new System.Windows.Forms.Padding(5, 0, 5, 0);
-            this.pendingIdColumn.DefaultCellStyle = dataGridViewCellStyle6;
-            this.pendingIdColumn.HeaderText = "オークションタイトル";
-            this.pendingIdColumn.Name = "currentColumnTitle";
-            this.pendingIdColumn.ReadOnly = true;
-            this.pendingIdColumn.Resizable = System.Windows.Forms.DataGridViewTriState.True;
-            this.pendingIdColumn.Width = 346;
-            this.pendingSellerColumn.DataPropertyName = "yid";
+            this.currentColumnTitle.DefaultCellStyle = dataGridViewCellStyle6;
+            this.currentColumnTitle.HeaderText = "オークションタイトル";
+            this.currentColumnTitle.Name = "currentColumnTitle";
+            this.currentColumnTitle.ReadOnly = true;
+            this.currentColumnTitle.Resizable = System.Windows.Forms.DataGridViewTriState.True;
+            this.currentColumnTitle.Width = 346;
+            this.currentColumnYID.DataPropertyName = "yid";
             dataGridViewCellStyle7.Padding = new System.Windows.Forms.Padding(5, 0, 5, 0);
-            this.pendingSellerColumn.DefaultCellStyle = dataGridViewCellStyle7;
-            this.pendingSellerColumn.HeaderText = "落札者";
-            this.pendingSellerColumn.Name = "currentColumnYID";
-            this.pendingSellerColumn.ReadOnly = true;
-            this.pendingSellerColumn.Resizable = System.Windows.Forms.DataGridViewTriState.True;
-            this.pendingSellerColumn.Width = 117;
-            this.pendingTitleColumn.DataPropertyName = "rating";
+            this.currentColumnYID.DefaultCellStyle = dataGridViewCellStyle7;
+            this.currentColumnYID.HeaderText = "落札者";
+            this.currentColumnYID.Name = "currentColumnYID";
+            this.currentColumnYID.ReadOnly = true;
+            this.currentColumnYID.Resizable = System.Windows.Forms.DataGridViewTriState.True;
+            this.currentColumnYID.Width = 117;
+            this.currentColumnRating.DataPropertyName = "rating";
             dataGridViewCellStyle8.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
-            this.pendingTitleColumn.DefaultCellStyle = dataGridViewCellStyle8;
-            this.pendingTitleColumn.HeaderText = "評価";
-            this.pendingTitleColumn.Name = "currentColumnRating";
-            this.pendingTitleColumn.ReadOnly = true;
-            this.pendingTitleColumn.Resizable = System.Windows.Forms.DataGridViewTriState.True;
-            this.pendingTitleColumn.Width = 54;
-            this.pendingPriceColumn.DataPropertyName = "name";
-            this.pendingPriceColumn.HeaderText = "氏名";
-            this.pendingPriceColumn.Name = "currentColumnName";
-            this.pendingPriceColumn.ReadOnly = true;
-            this.pendingPriceColumn.Width = 79;
-            this.pendingDateColumn.DataPropertyName = "base_price";
+            this.currentColumnRating.DefaultCellStyle = dataGridViewCellStyle8;
+            this.currentColumnRating.HeaderText = "評価";
+            this.currentColumnRating.Name = "currentColumnRating";
+            this.currentColumnRating.ReadOnly = true;
+            this.currentColumnRating.Resizable = System.Windows.Forms.DataGridViewTriState.True;
+            this.currentColumnRating.Width = 54;
+            this.currentColumnName.DataPropertyName = "name";
+            this.currentColumnName.HeaderText = "氏名";
+            this.currentColumnName.Name = "currentColumnName";
+            this.currentColumnName.ReadOnly = true;
+            this.currentColumnName.Width = 79;
+            this.currentColumnPrice.DataPropertyName = "base_price";
             dataGridViewCellStyle9.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleRight;
             dataGridViewCellStyle9.Format = "#,0 円";
-            this.pendingDateColumn.DefaultCellStyle = dataGridViewCellStyle9;
-            this.pendingDateColumn.HeaderText = "落札価格";
-            this.pendingDateColumn.Name = "currentColumnPrice";
-            this.pendingDateColumn.ReadOnly = true;
-            this.pendingDateColumn.Width = 78;
-            this.pendingStatusColumn.DataPropertyName = "base_quantity";
+            this.currentColumnPrice.DefaultCellStyle = dataGridViewCellStyle9;
+            this.currentColumnPrice.HeaderText = "落札価格";
+            this.currentColumnPrice.Name = "currentColumnPrice";
+            this.currentColumnPrice.ReadOnly = true;
+            this.currentColumnPrice.Width = 78;
+            this.currentColumnQuantity.DataPropertyName = "base_quantity";
             dataGridViewCellStyle10.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
-            this.pendingStatusColumn.DefaultCellStyle = dataGridViewCellStyle10;
-            this.pendingStatusColumn.HeaderText = "数量";
-            this.pendingStatusColumn.Name = "currentColumnQuantity";
-            this.pendingStatusColumn.ReadOnly = true;
-            this.pendingStatusColumn.Width = 54;
-            this.pendingNoteColumn.DataPropertyName = "endtime";
+            this.currentColumnQuantity.DefaultCellStyle = dataGridViewCellStyle10;
+            this.currentColumnQuantity.HeaderText = "数量";
+            this.currentColumnQuantity.Name = "currentColumnQuantity";
+            this.currentColumnQuantity.ReadOnly = true;
+            this.currentColumnQuantity.Width = 54;
+            this.currentColumnDate.DataPropertyName = "endtime";
             dataGridViewCellStyle11.Format = "MM月dd日(ddd) HH時mm分";
             dataGridViewCellStyle11.Padding = new System.Windows.Forms.Padding(5, 0, 0, 0);
-            this.pendingNoteColumn.DefaultCellStyle = dataGridViewCellStyle11;
-            this.pendingNoteColumn.HeaderText = "終了日時";
-            this.pendingNoteColumn.Name = "currentColumnDate";
-            this.pendingNoteColumn.ReadOnly = true;
-            this.pendingNoteColumn.Width = 135;
-            this.completedIdColumn.DataPropertyName = "completed_date";
-            this.completedIdColumn.HeaderText = "(取引完了日時)";
-            this.completedIdColumn.Name = "currentColumnCompletedDate";
-            this.completedIdColumn.Visible = false;
-            this.completedIdColumn.Width = 110;
-            this.completedTitleColumn.DataPropertyName = "memo";
+            this.currentColumnDate.DefaultCellStyle = dataGridViewCellStyle11;
+            this.currentColumnDate.HeaderText = "終了日時";
+            this.currentColumnDate.Name = "currentColumnDate";
+            this.currentColumnDate.ReadOnly = true;
+            this.currentColumnDate.Width = 135;
+            this.currentColumnCompletedDate.DataPropertyName = "completed_date";
+            this.currentColumnCompletedDate.HeaderText = "(取引完了日時)";
+            this.currentColumnCompletedDate.Name = "currentColumnCompletedDate";
+            this.currentColumnCompletedDate.Visible = false;
+            this.currentColumnCompletedDate.Width = 110;
+            this.currentColumnMemo.DataPropertyName = "memo";
             dataGridViewCellStyle12.Padding = new System.Windows.Forms.Padding(5, 0, 0, 0);
-            this.completedTitleColumn.DefaultCellStyle = dataGridViewCellStyle12;
-            this.completedTitleColumn.HeaderText = "取引メモ";
-            this.completedTitleColumn.Name = "currentColumnMemo";
-            this.completedPriceColumn.DataPropertyName = "old";
-            this.completedPriceColumn.HeaderText = "(oldフラグ)";
-            this.completedPriceColumn.Name = "currentColumnOld";
-            this.completedPriceColumn.ReadOnly = true;
-            this.completedPriceColumn.Visible = false;
-            this.completedPriceColumn.Width = 5;
-            this.completedDateColumn.DataPropertyName = "store";
-            this.completedDateColumn.HeaderText = "(ストアフラグ)";
-            this.completedDateColumn.Name = "currentColumnStore";
-            this.completedDateColumn.ReadOnly = true;
-            this.completedDateColumn.Visible = false;
-            this.completedDateColumn.Width = 5;
-            this.completedStatusColumn.DataPropertyName = "bold";
-            this.completedStatusColumn.HeaderText = "(boldフラグ)";
-            this.completedStatusColumn.Name = "currentColumnBold";
-            this.completedStatusColumn.Visible = false;
-            this.completedStatusColumn.Width = 5;
-            this.completedNoteColumn.DataPropertyName = "status";
-            this.completedNoteColumn.HeaderText = "(ソート用status)";
-            this.completedNoteColumn.Name = "currentColumnSortStatus";
-            this.completedNoteColumn.ReadOnly = true;
-            this.completedNoteColumn.Visible = false;
-            this.completedNoteColumn.Width = 5;
-            this.linkContextMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.linkOpenMenu,
-            this.linkCopyMenu,
+            this.currentColumnMemo.DefaultCellStyle = dataGridViewCellStyle12;
+            this.currentColumnMemo.HeaderText = "取引メモ";
+            this.currentColumnMemo.Name = "currentColumnMemo";
+            this.currentColumnOld.DataPropertyName = "old";
+            this.currentColumnOld.HeaderText = "(oldフラグ)";
+            this.currentColumnOld.Name = "currentColumnOld";
+            this.currentColumnOld.ReadOnly = true;
+            this.currentColumnOld.Visible = false;
+            this.currentColumnOld.Width = 5;
+            this.currentColumnStore.DataPropertyName = "store";
+            this.currentColumnStore.HeaderText = "(ストアフラグ)";
+            this.currentColumnStore.Name = "currentColumnStore";
+            this.currentColumnStore.ReadOnly = true;
+            this.currentColumnStore.Visible = false;
+            this.currentColumnStore.Width = 5;
+            this.currentColumnBold.DataPropertyName = "bold";
+            this.currentColumnBold.HeaderText = "(boldフラグ)";
+            this.currentColumnBold.Name = "currentColumnBold";
+            this.currentColumnBold.Visible = false;
+            this.currentColumnBold.Width = 5;
+            this.currentColumnSortStatus.DataPropertyName = "status";
+            this.currentColumnSortStatus.HeaderText = "(ソート用status)";
+            this.currentColumnSortStatus.Name = "currentColumnSortStatus";
+            this.currentColumnSortStatus.ReadOnly = true;
+            this.currentColumnSortStatus.Visible = false;
+            this.currentColumnSortStatus.Width = 5;
+            this.contextMenuSold.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.contextMenu_OpenMessage,
+            this.contextMenu_ReplyMessage,
             this.fourthSeparator,
-            this.linkSaveMenu,
-            this.tabCloseOthersMenu,
+            this.contextMenu_RefreshMessage,
+            this.contextMenu_ReloadMessage,
             this.fifthSeparator,
-            this.linkPrintMenu,
-            this.linkDeleteMenu,
+            this.contextMenu_OpenItem,
+            this.contextMenu_OpenRating,
             this.sixthSeparator,
-            this.hintSaveMenu,
-            this.linkPropertiesMenu,
+            this.contextMenu_ExportLabel,
+            this.contextMenu_ExportCsv,
             this.seventhSeparator,
-            this.linkShareMenu,
-            this.linkBookmarkMenu,
+            this.contextMenu_StatusIncrement,
+            this.contextMenu_StatusDecrement,
             this.eighthSeparator,
-            this.recentMenu,
-            this.recentClearMenu,
+            this.contextMenu_UnreadItem,
+            this.contextMenu_ReadItem,
             this.fourteenthSeparator,
-            this.tabCloseMenu,
-            this.linkRefreshMenu});
-            this.linkContextMenu.Name = "contextMenuSold";
-            this.linkContextMenu.Size = new System.Drawing.Size(264, 370);
-            this.linkOpenMenu.Font = new System.Drawing.Font("メイリオ", 9f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 128);
-            this.linkOpenMenu.Name = "contextMenu_OpenMessage";
-            this.linkOpenMenu.ShortcutKeys = (Keys.O | Keys.Control);
-            this.linkOpenMenu.Size = new System.Drawing.Size(263, 22);
-            this.linkOpenMenu.Text = "メッセージを開く";
-            this.linkOpenMenu.Click += new System.EventHandler(this.OnShowMessagesMenuClick);
-            this.linkCopyMenu.Name = "contextMenu_ReplyMessage";
-            this.linkCopyMenu.ShortcutKeys = (Keys.R | Keys.Control);
-            this.linkCopyMenu.Size = new System.Drawing.Size(263, 22);
-            this.linkCopyMenu.Text = "メッセージを投稿";
-            this.linkCopyMenu.Click += new System.EventHandler(this.OnPostMessageMenuClick);
+            this.contextMenu_DeleteItem,
+            this.contextMenu_CompleteItem});
+            this.contextMenuSold.Name = "contextMenuSold";
+            this.contextMenuSold.Size = new System.Drawing.Size(264, 370);
+            this.contextMenu_OpenMessage.Font = new System.Drawing.Font("メイリオ", 9f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 128);
+            this.contextMenu_OpenMessage.Name = "contextMenu_OpenMessage";
+            this.contextMenu_OpenMessage.ShortcutKeys = (Keys.O | Keys.Control);
+            this.contextMenu_OpenMessage.Size = new System.Drawing.Size(263, 22);
+            this.contextMenu_OpenMessage.Text = "メッセージを開く";
+            this.contextMenu_OpenMessage.Click += new System.EventHandler(this.OnShowMessagesMenuClick);
+            this.contextMenu_ReplyMessage.Name = "contextMenu_ReplyMessage";
+            this.contextMenu_ReplyMessage.ShortcutKeys = (Keys.R | Keys.Control);
+            this.contextMenu_ReplyMessage.Size = new System.Drawing.Size(263, 22);
+            this.contextMenu_ReplyMessage.Text = "メッセージを投稿";
+            this.contextMenu_ReplyMessage.Click += new System.EventHandler(this.OnPostMessageMenuClick);
             this.fourthSeparator.Name = "toolStripMenuItem4";
             this.fourthSeparator.Size = new System.Drawing.Size(260, 6);
-            this.linkSaveMenu.Name = "contextMenu_RefreshMessage";
-            this.linkSaveMenu.ShortcutKeys = Keys.F8;
-            this.linkSaveMenu.Size = new System.Drawing.Size(263, 22);
-            this.linkSaveMenu.Text = "選択中の取引ナビを更新";
-            this.linkSaveMenu.Click += new System.EventHandler(this.OnFetchSelectedMenuClick);
-            this.tabCloseOthersMenu.Name = "contextMenu_ReloadMessage";
-            this.tabCloseOthersMenu.ShortcutKeys = (Keys.F8 | Keys.Shift);
-            this.tabCloseOthersMenu.Size = new System.Drawing.Size(263, 22);
-            this.tabCloseOthersMenu.Text = "取引ナビを再取得";
-            this.tabCloseOthersMenu.Click += new System.EventHandler(this.OnRefetchMessagesClick);
+            this.contextMenu_RefreshMessage.Name = "contextMenu_RefreshMessage";
+            this.contextMenu_RefreshMessage.ShortcutKeys = Keys.F8;
+            this.contextMenu_RefreshMessage.Size = new System.Drawing.Size(263, 22);
+            this.contextMenu_RefreshMessage.Text = "選択中の取引ナビを更新";
+            this.contextMenu_RefreshMessage.Click += new System.EventHandler(this.OnFetchSelectedMenuClick);
+            this.contextMenu_ReloadMessage.Name = "contextMenu_ReloadMessage";
+            this.contextMenu_ReloadMessage.ShortcutKeys = (Keys.F8 | Keys.Shift);
+            this.contextMenu_ReloadMessage.Size = new System.Drawing.Size(263, 22);
+            this.contextMenu_ReloadMessage.Text = "取引ナビを再取得";
+            this.contextMenu_ReloadMessage.Click += new System.EventHandler(this.OnRefetchMessagesClick);
             this.fifthSeparator.Name = "toolStripMenuItem5";
             this.fifthSeparator.Size = new System.Drawing.Size(260, 6);
-            this.linkPrintMenu.Name = "contextMenu_OpenItem";
-            this.linkPrintMenu.ShortcutKeys = Keys.F1;
-            this.linkPrintMenu.Size = new System.Drawing.Size(263, 22);
-            this.linkPrintMenu.Text = "オークションを開く";
-            this.linkPrintMenu.Click += new System.EventHandler(this.OnOpenItemMenuClick);
-            this.linkDeleteMenu.Name = "contextMenu_OpenRating";
-            this.linkDeleteMenu.ShortcutKeys = Keys.F2;
-            this.linkDeleteMenu.Size = new System.Drawing.Size(263, 22);
-            this.linkDeleteMenu.Text = "取引相手の評価を開く";
-            this.linkDeleteMenu.Click += new System.EventHandler(this.OnOpenRatingMenuClick);
+            this.contextMenu_OpenItem.Name = "contextMenu_OpenItem";
+            this.contextMenu_OpenItem.ShortcutKeys = Keys.F1;
+            this.contextMenu_OpenItem.Size = new System.Drawing.Size(263, 22);
+            this.contextMenu_OpenItem.Text = "オークションを開く";
+            this.contextMenu_OpenItem.Click += new System.EventHandler(this.OnOpenItemMenuClick);
+            this.contextMenu_OpenRating.Name = "contextMenu_OpenRating";
+            this.contextMenu_OpenRating.ShortcutKeys = Keys.F2;
+            this.contextMenu_OpenRating.Size = new System.Drawing.Size(263, 22);
+            this.contextMenu_OpenRating.Text = "取引相手の評価を開く";
+            this.contextMenu_OpenRating.Click += new System.EventHandler(this.OnOpenRatingMenuClick);
             this.sixthSeparator.Name = "toolStripMenuItem6";
             this.sixthSeparator.Size = new System.Drawing.Size(260, 6);
-            this.hintSaveMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.hintPrintMenu,
+            this.contextMenu_ExportLabel.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.toolStripMenuItem_ExportCsvSimple,
             this.thirtiethSeparator,
-            this.hintDeleteMenu,
-            this.hintSortMenu,
+            this.toolStripMenuItem_ExportCsvYamatoB2,
+            this.toolStripMenuItem_ExportCsvYamatoB2Mail,
             this.thirtyFirstSeparator,
-            this.hintRefreshMenu,
-            this.hintExportMenu,
-            this.tabRefreshMenu,
+            this.toolStripMenuItem_ExportCsvYubinAddress,
+            this.toolStripMenuItem_ExportCsvYupack,
+            this.toolStripMenuItem_ExportCsvClickpost,
             this.thirtySecondSeparator,
-            this.hintFilterMenu,
-            this.hintImportMenu});
-            this.hintSaveMenu.Name = "contextMenu_ExportLabel";
-            this.hintSaveMenu.Size = new System.Drawing.Size(263, 22);
-            this.hintSaveMenu.Text = "発送伝票用CSVの作成";
-            this.hintPrintMenu.Name = "toolStripMenuItem_ExportCsvSimple";
-            this.hintPrintMenu.Size = new System.Drawing.Size(292, 22);
-            this.hintPrintMenu.Text = "宛名ラベル（郵便・住所・名前・電話）";
-            this.hintPrintMenu.Click += new System.EventHandler(this.ExportAddressLabelCsv);
+            this.toolStripMenuItem_ExportCsvSagawa,
+            this.toolStripMenuItem_ExportCsvSagawaMail});
+            this.contextMenu_ExportLabel.Name = "contextMenu_ExportLabel";
+            this.contextMenu_ExportLabel.Size = new System.Drawing.Size(263, 22);
+            this.contextMenu_ExportLabel.Text = "発送伝票用CSVの作成";
+            this.toolStripMenuItem_ExportCsvSimple.Name = "toolStripMenuItem_ExportCsvSimple";
+            this.toolStripMenuItem_ExportCsvSimple.Size = new System.Drawing.Size(292, 22);
+            this.toolStripMenuItem_ExportCsvSimple.Text = "宛名ラベル（郵便・住所・名前・電話）";
+            this.toolStripMenuItem_ExportCsvSimple.Click += new System.EventHandler(this.ExportAddressLabelCsv);
             this.thirtiethSeparator.Name = "toolStripMenuItem25";
             this.thirtiethSeparator.Size = new System.Drawing.Size(289, 6);
-            this.hintDeleteMenu.Name = "toolStripMenuItem_ExportCsvYamatoB2";
-            this.hintDeleteMenu.Size = new System.Drawing.Size(292, 22);
-            this.hintDeleteMenu.Text = "ヤマト運輸B2（宅急便）";
-            this.hintDeleteMenu.Click += new System.EventHandler(this.ExportYamatoB2Csv);
-            this.hintSortMenu.Name = "toolStripMenuItem_ExportCsvYamatoB2Mail";
-            this.hintSortMenu.Size = new System.Drawing.Size(292, 22);
-            this.hintSortMenu.Text = "ヤマト運輸B2（クロネコDM便）";
-            this.hintSortMenu.Click += new System.EventHandler(this.ExportYamatoDmCsv);
+            this.toolStripMenuItem_ExportCsvYamatoB2.Name = "toolStripMenuItem_ExportCsvYamatoB2";
+            this.toolStripMenuItem_ExportCsvYamatoB2.Size = new System.Drawing.Size(292, 22);
+            this.toolStripMenuItem_ExportCsvYamatoB2.Text = "ヤマト運輸B2（宅急便）";
+            this.toolStripMenuItem_ExportCsvYamatoB2.Click += new System.EventHandler(this.ExportYamatoB2Csv);
+            this.toolStripMenuItem_ExportCsvYamatoB2Mail.Name = "toolStripMenuItem_ExportCsvYamatoB2Mail";
+            this.toolStripMenuItem_ExportCsvYamatoB2Mail.Size = new System.Drawing.Size(292, 22);
+            this.toolStripMenuItem_ExportCsvYamatoB2Mail.Text = "ヤマト運輸B2（クロネコDM便）";
+            this.toolStripMenuItem_ExportCsvYamatoB2Mail.Click += new System.EventHandler(this.ExportYamatoDmCsv);
             this.thirtyFirstSeparator.Name = "toolStripMenuItem26";
             this.thirtyFirstSeparator.Size = new System.Drawing.Size(289, 6);
-            this.hintRefreshMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.tabRenameMenu,
-            this.tabMoveMenu});
-            this.hintRefreshMenu.Name = "toolStripMenuItem_ExportCsvYubinAddress";
-            this.hintRefreshMenu.Size = new System.Drawing.Size(292, 22);
-            this.hintRefreshMenu.Text = "Webゆうパックプリント";
-            this.tabRenameMenu.Name = "toolStripMenuItem_ExportCsvWebYupackPrint";
-            this.tabRenameMenu.Size = new System.Drawing.Size(160, 22);
-            this.tabRenameMenu.Text = "出荷予定データ";
-            this.tabRenameMenu.Click += new System.EventHandler(this.ExportWebYupackCsv);
-            this.tabMoveMenu.Name = "toolStripMenuItem_ExportCsvWebYupackPrintAddress";
-            this.tabMoveMenu.Size = new System.Drawing.Size(160, 22);
-            this.tabMoveMenu.Text = "アドレス帳";
-            this.tabMoveMenu.Click += new System.EventHandler(this.ExportYuPrintCsvClick);
-            this.hintExportMenu.Name = "toolStripMenuItem_ExportCsvYupack";
-            this.hintExportMenu.Size = new System.Drawing.Size(292, 22);
-            this.hintExportMenu.Text = "ゆうパックプリントR";
-            this.hintExportMenu.Click += new System.EventHandler(this.ExportYupackPrintCsv);
-            this.tabRefreshMenu.Name = "toolStripMenuItem_ExportCsvClickpost";
-            this.tabRefreshMenu.Size = new System.Drawing.Size(292, 22);
-            this.tabRefreshMenu.Text = "クリックポスト";
-            this.tabRefreshMenu.Click += new System.EventHandler(this.ExportClickPostCsvClick);
+            this.toolStripMenuItem_ExportCsvYubinAddress.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.toolStripMenuItem_ExportCsvWebYupackPrint,
+            this.toolStripMenuItem_ExportCsvWebYupackPrintAddress});
+            this.toolStripMenuItem_ExportCsvYubinAddress.Name = "toolStripMenuItem_ExportCsvYubinAddress";
+            this.toolStripMenuItem_ExportCsvYubinAddress.Size = new System.Drawing.Size(292, 22);
+            this.toolStripMenuItem_ExportCsvYubinAddress.Text = "Webゆうパックプリント";
+            this.toolStripMenuItem_ExportCsvWebYupackPrint.Name = "toolStripMenuItem_ExportCsvWebYupackPrint";
+            this.toolStripMenuItem_ExportCsvWebYupackPrint.Size = new System.Drawing.Size(160, 22);
+            this.toolStripMenuItem_ExportCsvWebYupackPrint.Text = "出荷予定データ";
+            this.toolStripMenuItem_ExportCsvWebYupackPrint.Click += new System.EventHandler(this.ExportWebYupackCsv);
+            this.toolStripMenuItem_ExportCsvWebYupackPrintAddress.Name = "toolStripMenuItem_ExportCsvWebYupackPrintAddress";
+            this.toolStripMenuItem_ExportCsvWebYupackPrintAddress.Size = new System.Drawing.Size(160, 22);
+            this.toolStripMenuItem_ExportCsvWebYupackPrintAddress.Text = "アドレス帳";
+            this.toolStripMenuItem_ExportCsvWebYupackPrintAddress.Click += new System.EventHandler(this.ExportYuPrintCsvClick);
+            this.toolStripMenuItem_ExportCsvYupack.Name = "toolStripMenuItem_ExportCsvYupack";
+            this.toolStripMenuItem_ExportCsvYupack.Size = new System.Drawing.Size(292, 22);
+            this.toolStripMenuItem_ExportCsvYupack.Text = "ゆうパックプリントR";
+            this.toolStripMenuItem_ExportCsvYupack.Click += new System.EventHandler(this.ExportYupackPrintCsv);
+            this.toolStripMenuItem_ExportCsvClickpost.Name = "toolStripMenuItem_ExportCsvClickpost";
+            this.toolStripMenuItem_ExportCsvClickpost.Size = new System.Drawing.Size(292, 22);
+            this.toolStripMenuItem_ExportCsvClickpost.Text = "クリックポスト";
+            this.toolStripMenuItem_ExportCsvClickpost.Click += new System.EventHandler(this.ExportClickPostCsvClick);
             this.thirtySecondSeparator.Name = "toolStripMenuItem27";
             this.thirtySecondSeparator.Size = new System.Drawing.Size(289, 6);
-            this.hintFilterMenu.Name = "toolStripMenuItem_ExportCsvSagawa";
-            this.hintFilterMenu.Size = new System.Drawing.Size(292, 22);
-            this.hintFilterMenu.Text = "佐川急便e秘伝II";
-            this.hintFilterMenu.Click += new System.EventHandler(this.ExportSagawaCsv);
-            this.hintImportMenu.Name = "toolStripMenuItem_ExportCsvSagawaMail";
-            this.hintImportMenu.Size = new System.Drawing.Size(292, 22);
-            this.hintImportMenu.Text = "佐川急便e秘伝II（メール便）";
-            this.hintImportMenu.Click += new System.EventHandler(this.ExportSagawaMailCsv);
-            this.linkPropertiesMenu.Name = "contextMenu_ExportCsv";
-            this.linkPropertiesMenu.ShortcutKeys = (Keys.S | Keys.Control);
-            this.linkPropertiesMenu.Size = new System.Drawing.Size(263, 22);
-            this.linkPropertiesMenu.Text = "CSVファイルに保存";
-            this.linkPropertiesMenu.Click += new System.EventHandler(this.OnExportCsvClick);
+            this.toolStripMenuItem_ExportCsvSagawa.Name = "toolStripMenuItem_ExportCsvSagawa";
+            this.toolStripMenuItem_ExportCsvSagawa.Size = new System.Drawing.Size(292, 22);
+            this.toolStripMenuItem_ExportCsvSagawa.Text = "佐川急便e秘伝II";
+            this.toolStripMenuItem_ExportCsvSagawa.Click += new System.EventHandler(this.ExportSagawaCsv);
+            this.toolStripMenuItem_ExportCsvSagawaMail.Name = "toolStripMenuItem_ExportCsvSagawaMail";
+            this.toolStripMenuItem_ExportCsvSagawaMail.Size = new System.Drawing.Size(292, 22);
+            this.toolStripMenuItem_ExportCsvSagawaMail.Text = "佐川急便e秘伝II（メール便）";
+            this.toolStripMenuItem_ExportCsvSagawaMail.Click += new System.EventHandler(this.ExportSagawaMailCsv);
+            this.contextMenu_ExportCsv.Name = "contextMenu_ExportCsv";
+            this.contextMenu_ExportCsv.ShortcutKeys = (Keys.S | Keys.Control);
+            this.contextMenu_ExportCsv.Size = new System.Drawing.Size(263, 22);
+            this.contextMenu_ExportCsv.Text = "CSVファイルに保存";
+            this.contextMenu_ExportCsv.Click += new System.EventHandler(this.OnExportCsvClick);
             this.seventhSeparator.Name = "toolStripMenuItem7";
             this.seventhSeparator.Size = new System.Drawing.Size(260, 6);
-            this.linkShareMenu.Name = "contextMenu_StatusIncrement";
-            this.linkShareMenu.ShortcutKeys = (Keys.RButton | Keys.MButton | Keys.Space | Keys.Control);
-            this.linkShareMenu.Size = new System.Drawing.Size(263, 22);
-            this.linkShareMenu.Text = "ステータスを1つ進める";
-            this.linkShareMenu.Click += new System.EventHandler(this.OnStatusUpClick);
-            this.linkBookmarkMenu.Name = "contextMenu_StatusDecrement";
-            this.linkBookmarkMenu.ShortcutKeys = (Keys.Back | Keys.Space | Keys.Control);
-            this.linkBookmarkMenu.Size = new System.Drawing.Size(263, 22);
-            this.linkBookmarkMenu.Text = "ステータスを1つ戻す";
-            this.linkBookmarkMenu.Click += new System.EventHandler(this.OnStatusDownClick);
+            this.contextMenu_StatusIncrement.Name = "contextMenu_StatusIncrement";
+            this.contextMenu_StatusIncrement.ShortcutKeys = (Keys.RButton | Keys.MButton | Keys.Space | Keys.Control);
+            this.contextMenu_StatusIncrement.Size = new System.Drawing.Size(263, 22);
+            this.contextMenu_StatusIncrement.Text = "ステータスを1つ進める";
+            this.contextMenu_StatusIncrement.Click += new System.EventHandler(this.OnStatusUpClick);
+            this.contextMenu_StatusDecrement.Name = "contextMenu_StatusDecrement";
+            this.contextMenu_StatusDecrement.ShortcutKeys = (Keys.Back | Keys.Space | Keys.Control);
+            this.contextMenu_StatusDecrement.Size = new System.Drawing.Size(263, 22);
+            this.contextMenu_StatusDecrement.Text = "ステータスを1つ戻す";
+            this.contextMenu_StatusDecrement.Click += new System.EventHandler(this.OnStatusDownClick);
             this.eighthSeparator.Name = "toolStripMenuItem8";
             this.eighthSeparator.Size = new System.Drawing.Size(260, 6);
-            this.recentMenu.Name = "contextMenu_UnreadItem";
-            this.recentMenu.ShortcutKeys = (Keys.B | Keys.Control);
-            this.recentMenu.Size = new System.Drawing.Size(263, 22);
-            this.recentMenu.Text = "未読にする";
-            this.recentMenu.Click += new System.EventHandler(this.MarkSelectedAsUnread);
-            this.recentClearMenu.Name = "contextMenu_ReadItem";
-            this.recentClearMenu.ShortcutKeys = (Keys.N | Keys.Control);
-            this.recentClearMenu.Size = new System.Drawing.Size(263, 22);
-            this.recentClearMenu.Text = "既読にする";
-            this.recentClearMenu.Click += new System.EventHandler(this.MarkSelectedAsRead);
+            this.contextMenu_UnreadItem.Name = "contextMenu_UnreadItem";
+            this.contextMenu_UnreadItem.ShortcutKeys = (Keys.B | Keys.Control);
+            this.contextMenu_UnreadItem.Size = new System.Drawing.Size(263, 22);
+            this.contextMenu_UnreadItem.Text = "未読にする";
+            this.contextMenu_UnreadItem.Click += new System.EventHandler(this.MarkSelectedAsUnread);
+            this.contextMenu_ReadItem.Name = "contextMenu_ReadItem";
+            this.contextMenu_ReadItem.ShortcutKeys = (Keys.N | Keys.Control);
+            this.contextMenu_ReadItem.Size = new System.Drawing.Size(263, 22);
+            this.contextMenu_ReadItem.Text = "既読にする";
+            this.contextMenu_ReadItem.Click += new System.EventHandler(this.MarkSelectedAsRead);
             this.fourteenthSeparator.Name = "toolStripSeparator1";
             this.fourteenthSeparator.Size = new System.Drawing.Size(260, 6);
-            this.tabCloseMenu.Name = "contextMenu_DeleteItem";
-            this.tabCloseMenu.ShortcutKeys = (Keys.RButton | Keys.MButton | Keys.Back | Keys.Space | Keys.Shift);
-            this.tabCloseMenu.Size = new System.Drawing.Size(263, 22);
-            this.tabCloseMenu.Text = "削除する";
-            this.tabCloseMenu.Click += new System.EventHandler(this.OnDeleteCurrentClick);
-            this.linkRefreshMenu.Name = "contextMenu_CompleteItem";
-            this.linkRefreshMenu.ShortcutKeys = Keys.Delete;
-            this.linkRefreshMenu.Size = new System.Drawing.Size(263, 22);
-            this.linkRefreshMenu.Text = "取引完了";
-            this.linkRefreshMenu.Click += new System.EventHandler(this.OnMoveToCompletedClick);
+            this.contextMenu_DeleteItem.Name = "contextMenu_DeleteItem";
+            this.contextMenu_DeleteItem.ShortcutKeys = (Keys.RButton | Keys.MButton | Keys.Back | Keys.Space | Keys.Shift);
+            this.contextMenu_DeleteItem.Size = new System.Drawing.Size(263, 22);
+            this.contextMenu_DeleteItem.Text = "削除する";
+            this.contextMenu_DeleteItem.Click += new System.EventHandler(this.OnDeleteCurrentClick);
+            this.contextMenu_CompleteItem.Name = "contextMenu_CompleteItem";
+            this.contextMenu_CompleteItem.ShortcutKeys = Keys.Delete;
+            this.contextMenu_CompleteItem.Size = new System.Drawing.Size(263, 22);
+            this.contextMenu_CompleteItem.Text = "取引完了";
+            this.contextMenu_CompleteItem.Click += new System.EventHandler(this.OnMoveToCompletedClick);
             this.MainTabs.Anchor = (AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right);
             this.MainTabs.Controls.Add(this.currentTab);
             this.MainTabs.Controls.Add(this.newMessageTab);
@@ -826,15 +826,15 @@ namespace AuctionCsvExport
             this.NewMessageGrid.ColumnHeadersHeight = 17;
             this.NewMessageGrid.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.DisableResizing;
             this.NewMessageGrid.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
-            this.itemIdColumn,
-            this.itemTitleColumn,
-            this.itemPriceColumn,
-            this.itemQuantityColumn,
-            this.itemStatusColumn,
-            this.itemDateColumn,
-            this.itemSellerColumn,
-            this.itemBuyerColumn});
-            this.NewMessageGrid.ContextMenuStrip = this.recentContextMenu;
+            this.newMessageAID,
+            this.newMessageTitle,
+            this.newMessageSubject,
+            this.newMessageYID,
+            this.newMessageDate,
+            this.newMessagePosition,
+            this.newMessage,
+            this.newMessageBold});
+            this.NewMessageGrid.ContextMenuStrip = this.contextMenuNewMessage;
             this.NewMessageGrid.Dock = System.Windows.Forms.DockStyle.Fill;
             this.NewMessageGrid.Location = new System.Drawing.Point(3, 3);
             this.NewMessageGrid.Name = "newMessageGridView";
@@ -850,120 +850,120 @@ namespace AuctionCsvExport
             this.NewMessageGrid.CellContentDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.OnNewMessageCellDoubleClick);
             this.NewMessageGrid.CellFormatting += new System.Windows.Forms.DataGridViewCellFormattingEventHandler(this.FormatNewMessageCell);
             this.NewMessageGrid.SelectionChanged += new System.EventHandler(this.OnNewMessageSelectionChanged);
-            this.itemIdColumn.DataPropertyName = "aid";
+            this.newMessageAID.DataPropertyName = "aid";
             dataGridViewCellStyle14.Padding = new System.Windows.Forms.Padding(5, 0, 0, 0);
-            this.itemIdColumn.DefaultCellStyle = dataGridViewCellStyle14;
-            this.itemIdColumn.HeaderText = "オークションID";
-            this.itemIdColumn.Name = "newMessageAID";
-            this.itemIdColumn.ReadOnly = true;
-            this.itemIdColumn.Width = 93;
-            this.itemTitleColumn.DataPropertyName = "base_title";
+            this.newMessageAID.DefaultCellStyle = dataGridViewCellStyle14;
+            this.newMessageAID.HeaderText = "オークションID";
+            this.newMessageAID.Name = "newMessageAID";
+            this.newMessageAID.ReadOnly = true;
+            this.newMessageAID.Width = 93;
+            this.newMessageTitle.DataPropertyName = "base_title";
             dataGridViewCellStyle15.Padding = new System.Windows.Forms.Padding(5, 0, 0, 0);
-            this.itemTitleColumn.DefaultCellStyle = dataGridViewCellStyle15;
-            this.itemTitleColumn.HeaderText = "オークションタイトル";
-            this.itemTitleColumn.Name = "newMessageTitle";
-            this.itemTitleColumn.ReadOnly = true;
-            this.itemTitleColumn.Width = 346;
-            this.itemPriceColumn.DataPropertyName = "subject";
+            this.newMessageTitle.DefaultCellStyle = dataGridViewCellStyle15;
+            this.newMessageTitle.HeaderText = "オークションタイトル";
+            this.newMessageTitle.Name = "newMessageTitle";
+            this.newMessageTitle.ReadOnly = true;
+            this.newMessageTitle.Width = 346;
+            this.newMessageSubject.DataPropertyName = "subject";
             dataGridViewCellStyle16.Padding = new System.Windows.Forms.Padding(5, 0, 0, 0);
-            this.itemPriceColumn.DefaultCellStyle = dataGridViewCellStyle16;
-            this.itemPriceColumn.HeaderText = "メッセージタイトル";
-            this.itemPriceColumn.Name = "newMessageSubject";
-            this.itemPriceColumn.ReadOnly = true;
-            this.itemPriceColumn.Width = 181;
-            this.itemQuantityColumn.DataPropertyName = "sender";
+            this.newMessageSubject.DefaultCellStyle = dataGridViewCellStyle16;
+            this.newMessageSubject.HeaderText = "メッセージタイトル";
+            this.newMessageSubject.Name = "newMessageSubject";
+            this.newMessageSubject.ReadOnly = true;
+            this.newMessageSubject.Width = 181;
+            this.newMessageYID.DataPropertyName = "sender";
             dataGridViewCellStyle17.Padding = new System.Windows.Forms.Padding(5, 0, 0, 0);
-            this.itemQuantityColumn.DefaultCellStyle = dataGridViewCellStyle17;
-            this.itemQuantityColumn.HeaderText = "送信者";
-            this.itemQuantityColumn.Name = "newMessageYID";
-            this.itemQuantityColumn.ReadOnly = true;
-            this.itemQuantityColumn.Width = 117;
-            this.itemStatusColumn.DataPropertyName = "date";
+            this.newMessageYID.DefaultCellStyle = dataGridViewCellStyle17;
+            this.newMessageYID.HeaderText = "送信者";
+            this.newMessageYID.Name = "newMessageYID";
+            this.newMessageYID.ReadOnly = true;
+            this.newMessageYID.Width = 117;
+            this.newMessageDate.DataPropertyName = "date";
             dataGridViewCellStyle18.Format = "MM月dd日(ddd) HH時mm分";
             dataGridViewCellStyle18.Padding = new System.Windows.Forms.Padding(5, 0, 0, 0);
-            this.itemStatusColumn.DefaultCellStyle = dataGridViewCellStyle18;
-            this.itemStatusColumn.HeaderText = "受信日時";
-            this.itemStatusColumn.Name = "newMessageDate";
-            this.itemStatusColumn.ReadOnly = true;
-            this.itemStatusColumn.Width = 135;
-            this.itemDateColumn.DataPropertyName = "position";
-            this.itemDateColumn.HeaderText = "(メッセージ番号)";
-            this.itemDateColumn.Name = "newMessagePosition";
-            this.itemDateColumn.ReadOnly = true;
-            this.itemDateColumn.Visible = false;
-            this.itemDateColumn.Width = 5;
-            this.itemSellerColumn.DataPropertyName = "message";
-            this.itemSellerColumn.HeaderText = "(本文)";
-            this.itemSellerColumn.Name = "newMessage";
-            this.itemSellerColumn.ReadOnly = true;
-            this.itemSellerColumn.Visible = false;
-            this.itemSellerColumn.Width = 5;
-            this.itemBuyerColumn.DataPropertyName = "bold";
-            this.itemBuyerColumn.HeaderText = "(boldフラグ)";
-            this.itemBuyerColumn.Name = "newMessageBold";
-            this.itemBuyerColumn.ReadOnly = true;
-            this.itemBuyerColumn.Visible = false;
-            this.itemBuyerColumn.Width = 5;
-            this.recentContextMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.recentOpenMenu,
-            this.recentPinMenu,
+            this.newMessageDate.DefaultCellStyle = dataGridViewCellStyle18;
+            this.newMessageDate.HeaderText = "受信日時";
+            this.newMessageDate.Name = "newMessageDate";
+            this.newMessageDate.ReadOnly = true;
+            this.newMessageDate.Width = 135;
+            this.newMessagePosition.DataPropertyName = "position";
+            this.newMessagePosition.HeaderText = "(メッセージ番号)";
+            this.newMessagePosition.Name = "newMessagePosition";
+            this.newMessagePosition.ReadOnly = true;
+            this.newMessagePosition.Visible = false;
+            this.newMessagePosition.Width = 5;
+            this.newMessage.DataPropertyName = "message";
+            this.newMessage.HeaderText = "(本文)";
+            this.newMessage.Name = "newMessage";
+            this.newMessage.ReadOnly = true;
+            this.newMessage.Visible = false;
+            this.newMessage.Width = 5;
+            this.newMessageBold.DataPropertyName = "bold";
+            this.newMessageBold.HeaderText = "(boldフラグ)";
+            this.newMessageBold.Name = "newMessageBold";
+            this.newMessageBold.ReadOnly = true;
+            this.newMessageBold.Visible = false;
+            this.newMessageBold.Width = 5;
+            this.contextMenuNewMessage.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.contextMenu_OpenMessage3,
+            this.contextMenu_ReplyMessage3,
             this.fifteenthSeparator,
-            this.recentRemoveMenu,
-            this.recentCopyMenu,
+            this.contextMenu_OpenItem2,
+            this.contextMenu_OpenRating2,
             this.sixteenthSeparator,
-            this.recentFirstMenu,
-            this.recentSecondMenu,
+            this.contextMenu_UnreadMessage,
+            this.contextMenu_ReadMessage,
             this.seventeenthSeparator,
-            this.recentThirdMenu,
-            this.recentFourthMenu});
-            this.recentContextMenu.Name = "contextMenuNewMessage";
-            this.recentContextMenu.Size = new System.Drawing.Size(224, 198);
-            this.recentOpenMenu.Font = new System.Drawing.Font("メイリオ", 9f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 128);
-            this.recentOpenMenu.Name = "contextMenu_OpenMessage3";
-            this.recentOpenMenu.ShortcutKeys = (Keys.O | Keys.Control);
-            this.recentOpenMenu.Size = new System.Drawing.Size(223, 22);
-            this.recentOpenMenu.Text = "メッセージを開く";
-            this.recentOpenMenu.Click += new System.EventHandler(this.OnShowMessagesMenuClick);
-            this.recentPinMenu.Name = "contextMenu_ReplyMessage3";
-            this.recentPinMenu.ShortcutKeys = (Keys.R | Keys.Control);
-            this.recentPinMenu.Size = new System.Drawing.Size(223, 22);
-            this.recentPinMenu.Text = "メッセージを作成";
-            this.recentPinMenu.Click += new System.EventHandler(this.OnPostMessageMenuClick);
+            this.contextMenu_DeleteMessage,
+            this.contextMenu_DeleteAllMessage});
+            this.contextMenuNewMessage.Name = "contextMenuNewMessage";
+            this.contextMenuNewMessage.Size = new System.Drawing.Size(224, 198);
+            this.contextMenu_OpenMessage3.Font = new System.Drawing.Font("メイリオ", 9f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 128);
+            this.contextMenu_OpenMessage3.Name = "contextMenu_OpenMessage3";
+            this.contextMenu_OpenMessage3.ShortcutKeys = (Keys.O | Keys.Control);
+            this.contextMenu_OpenMessage3.Size = new System.Drawing.Size(223, 22);
+            this.contextMenu_OpenMessage3.Text = "メッセージを開く";
+            this.contextMenu_OpenMessage3.Click += new System.EventHandler(this.OnShowMessagesMenuClick);
+            this.contextMenu_ReplyMessage3.Name = "contextMenu_ReplyMessage3";
+            this.contextMenu_ReplyMessage3.ShortcutKeys = (Keys.R | Keys.Control);
+            this.contextMenu_ReplyMessage3.Size = new System.Drawing.Size(223, 22);
+            this.contextMenu_ReplyMessage3.Text = "メッセージを作成";
+            this.contextMenu_ReplyMessage3.Click += new System.EventHandler(this.OnPostMessageMenuClick);
             this.fifteenthSeparator.Name = "toolStripMenuItem14";
             this.fifteenthSeparator.Size = new System.Drawing.Size(220, 6);
-            this.recentRemoveMenu.Name = "contextMenu_OpenItem2";
-            this.recentRemoveMenu.ShortcutKeys = Keys.F1;
-            this.recentRemoveMenu.Size = new System.Drawing.Size(223, 22);
-            this.recentRemoveMenu.Text = "オークションを開く";
-            this.recentRemoveMenu.Click += new System.EventHandler(this.OnOpenItemMenuClick);
-            this.recentCopyMenu.Name = "contextMenu_OpenRating2";
-            this.recentCopyMenu.ShortcutKeys = Keys.F2;
-            this.recentCopyMenu.Size = new System.Drawing.Size(223, 22);
-            this.recentCopyMenu.Text = "取引相手の評価を開く";
-            this.recentCopyMenu.Click += new System.EventHandler(this.OnOpenRatingMenuClick);
+            this.contextMenu_OpenItem2.Name = "contextMenu_OpenItem2";
+            this.contextMenu_OpenItem2.ShortcutKeys = Keys.F1;
+            this.contextMenu_OpenItem2.Size = new System.Drawing.Size(223, 22);
+            this.contextMenu_OpenItem2.Text = "オークションを開く";
+            this.contextMenu_OpenItem2.Click += new System.EventHandler(this.OnOpenItemMenuClick);
+            this.contextMenu_OpenRating2.Name = "contextMenu_OpenRating2";
+            this.contextMenu_OpenRating2.ShortcutKeys = Keys.F2;
+            this.contextMenu_OpenRating2.Size = new System.Drawing.Size(223, 22);
+            this.contextMenu_OpenRating2.Text = "取引相手の評価を開く";
+            this.contextMenu_OpenRating2.Click += new System.EventHandler(this.OnOpenRatingMenuClick);
             this.sixteenthSeparator.Name = "toolStripMenuItem15";
             this.sixteenthSeparator.Size = new System.Drawing.Size(220, 6);
-            this.recentFirstMenu.Name = "contextMenu_UnreadMessage";
-            this.recentFirstMenu.ShortcutKeys = (Keys.B | Keys.Control);
-            this.recentFirstMenu.Size = new System.Drawing.Size(223, 22);
-            this.recentFirstMenu.Text = "未読にする";
-            this.recentFirstMenu.Click += new System.EventHandler(this.MarkNewMessagesUnread);
-            this.recentSecondMenu.Name = "contextMenu_ReadMessage";
-            this.recentSecondMenu.ShortcutKeys = (Keys.N | Keys.Control);
-            this.recentSecondMenu.Size = new System.Drawing.Size(223, 22);
-            this.recentSecondMenu.Text = "既読にする";
-            this.recentSecondMenu.Click += new System.EventHandler(this.MarkNewMessagesRead);
+            this.contextMenu_UnreadMessage.Name = "contextMenu_UnreadMessage";
+            this.contextMenu_UnreadMessage.ShortcutKeys = (Keys.B | Keys.Control);
+            this.contextMenu_UnreadMessage.Size = new System.Drawing.Size(223, 22);
+            this.contextMenu_UnreadMessage.Text = "未読にする";
+            this.contextMenu_UnreadMessage.Click += new System.EventHandler(this.MarkNewMessagesUnread);
+            this.contextMenu_ReadMessage.Name = "contextMenu_ReadMessage";
+            this.contextMenu_ReadMessage.ShortcutKeys = (Keys.N | Keys.Control);
+            this.contextMenu_ReadMessage.Size = new System.Drawing.Size(223, 22);
+            this.contextMenu_ReadMessage.Text = "既読にする";
+            this.contextMenu_ReadMessage.Click += new System.EventHandler(this.MarkNewMessagesRead);
             this.seventeenthSeparator.Name = "toolStripMenuItem16";
             this.seventeenthSeparator.Size = new System.Drawing.Size(220, 6);
-            this.recentThirdMenu.Name = "contextMenu_DeleteMessage";
-            this.recentThirdMenu.ShortcutKeys = (Keys.RButton | Keys.MButton | Keys.Back | Keys.Space | Keys.Shift);
-            this.recentThirdMenu.Size = new System.Drawing.Size(223, 22);
-            this.recentThirdMenu.Text = "削除する";
-            this.recentThirdMenu.Click += new System.EventHandler(this.DeleteSelectedMessages);
-            this.recentFourthMenu.Name = "contextMenu_DeleteAllMessage";
-            this.recentFourthMenu.Size = new System.Drawing.Size(223, 22);
-            this.recentFourthMenu.Text = "全メッセージを削除する";
-            this.recentFourthMenu.Click += new System.EventHandler(this.DeleteAllListedMessages);
+            this.contextMenu_DeleteMessage.Name = "contextMenu_DeleteMessage";
+            this.contextMenu_DeleteMessage.ShortcutKeys = (Keys.RButton | Keys.MButton | Keys.Back | Keys.Space | Keys.Shift);
+            this.contextMenu_DeleteMessage.Size = new System.Drawing.Size(223, 22);
+            this.contextMenu_DeleteMessage.Text = "削除する";
+            this.contextMenu_DeleteMessage.Click += new System.EventHandler(this.DeleteSelectedMessages);
+            this.contextMenu_DeleteAllMessage.Name = "contextMenu_DeleteAllMessage";
+            this.contextMenu_DeleteAllMessage.Size = new System.Drawing.Size(223, 22);
+            this.contextMenu_DeleteAllMessage.Text = "全メッセージを削除する";
+            this.contextMenu_DeleteAllMessage.Click += new System.EventHandler(this.DeleteAllListedMessages);
             this.sentMessageTab.Controls.Add(this.SentMessageGrid);
             this.sentMessageTab.Location = new System.Drawing.Point(4, 22);
             this.sentMessageTab.Name = "tabPageSentMessage";
@@ -982,14 +982,14 @@ namespace AuctionCsvExport
             this.SentMessageGrid.ColumnHeadersHeight = 17;
             this.SentMessageGrid.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.DisableResizing;
             this.SentMessageGrid.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
-            this.itemCategoryColumn,
-            this.itemConditionColumn,
-            this.itemShippingColumn,
-            this.itemFeeColumn,
-            this.itemTotalColumn,
-            this.itemDeadlineColumn,
-            this.itemNoteColumn});
-            this.SentMessageGrid.ContextMenuStrip = this.recentContextMenu;
+            this.sentMessageAID,
+            this.sentMessageItem,
+            this.sentMessageSubject,
+            this.sentMessageYID,
+            this.sentMessageDate,
+            this.sentMessagePosition,
+            this.sentMessage});
+            this.SentMessageGrid.ContextMenuStrip = this.contextMenuNewMessage;
             this.SentMessageGrid.Dock = System.Windows.Forms.DockStyle.Fill;
             this.SentMessageGrid.Location = new System.Drawing.Point(3, 3);
             this.SentMessageGrid.Name = "sentMessageGridView";
@@ -1002,45 +1002,45 @@ namespace AuctionCsvExport
             this.SentMessageGrid.Size = new System.Drawing.Size(1180, 147);
             this.SentMessageGrid.TabIndex = 5;
             this.SentMessageGrid.SelectionChanged += new System.EventHandler(this.OnSentMessageSelectionChanged);
-            this.itemCategoryColumn.DataPropertyName = "aid";
-            this.itemCategoryColumn.HeaderText = "オークションID";
-            this.itemCategoryColumn.Name = "sentMessageAID";
-            this.itemCategoryColumn.ReadOnly = true;
-            this.itemCategoryColumn.Width = 93;
-            this.itemConditionColumn.DataPropertyName = "base_title";
-            this.itemConditionColumn.HeaderText = "オークションタイトル";
-            this.itemConditionColumn.Name = "sentMessageItem";
-            this.itemConditionColumn.ReadOnly = true;
-            this.itemConditionColumn.Width = 346;
-            this.itemShippingColumn.DataPropertyName = "subject";
-            this.itemShippingColumn.HeaderText = "メッセージタイトル";
-            this.itemShippingColumn.Name = "sentMessageSubject";
-            this.itemShippingColumn.ReadOnly = true;
-            this.itemShippingColumn.Width = 181;
-            this.itemFeeColumn.DataPropertyName = "yid";
-            this.itemFeeColumn.HeaderText = "送信先";
-            this.itemFeeColumn.Name = "sentMessageYID";
-            this.itemFeeColumn.ReadOnly = true;
-            this.itemFeeColumn.Width = 117;
-            this.itemTotalColumn.DataPropertyName = "date";
+            this.sentMessageAID.DataPropertyName = "aid";
+            this.sentMessageAID.HeaderText = "オークションID";
+            this.sentMessageAID.Name = "sentMessageAID";
+            this.sentMessageAID.ReadOnly = true;
+            this.sentMessageAID.Width = 93;
+            this.sentMessageItem.DataPropertyName = "base_title";
+            this.sentMessageItem.HeaderText = "オークションタイトル";
+            this.sentMessageItem.Name = "sentMessageItem";
+            this.sentMessageItem.ReadOnly = true;
+            this.sentMessageItem.Width = 346;
+            this.sentMessageSubject.DataPropertyName = "subject";
+            this.sentMessageSubject.HeaderText = "メッセージタイトル";
+            this.sentMessageSubject.Name = "sentMessageSubject";
+            this.sentMessageSubject.ReadOnly = true;
+            this.sentMessageSubject.Width = 181;
+            this.sentMessageYID.DataPropertyName = "yid";
+            this.sentMessageYID.HeaderText = "送信先";
+            this.sentMessageYID.Name = "sentMessageYID";
+            this.sentMessageYID.ReadOnly = true;
+            this.sentMessageYID.Width = 117;
+            this.sentMessageDate.DataPropertyName = "date";
             dataGridViewCellStyle20.Format = "MM月dd日(ddd) HH時mm分";
-            this.itemTotalColumn.DefaultCellStyle = dataGridViewCellStyle20;
-            this.itemTotalColumn.HeaderText = "送信日時";
-            this.itemTotalColumn.Name = "sentMessageDate";
-            this.itemTotalColumn.ReadOnly = true;
-            this.itemTotalColumn.Width = 135;
-            this.itemDeadlineColumn.DataPropertyName = "position";
-            this.itemDeadlineColumn.HeaderText = "(メッセージ番号)";
-            this.itemDeadlineColumn.Name = "sentMessagePosition";
-            this.itemDeadlineColumn.ReadOnly = true;
-            this.itemDeadlineColumn.Visible = false;
-            this.itemDeadlineColumn.Width = 5;
-            this.itemNoteColumn.DataPropertyName = "message";
-            this.itemNoteColumn.HeaderText = "(メッセージ本文)";
-            this.itemNoteColumn.Name = "sentMessage";
-            this.itemNoteColumn.ReadOnly = true;
-            this.itemNoteColumn.Visible = false;
-            this.itemNoteColumn.Width = 5;
+            this.sentMessageDate.DefaultCellStyle = dataGridViewCellStyle20;
+            this.sentMessageDate.HeaderText = "送信日時";
+            this.sentMessageDate.Name = "sentMessageDate";
+            this.sentMessageDate.ReadOnly = true;
+            this.sentMessageDate.Width = 135;
+            this.sentMessagePosition.DataPropertyName = "position";
+            this.sentMessagePosition.HeaderText = "(メッセージ番号)";
+            this.sentMessagePosition.Name = "sentMessagePosition";
+            this.sentMessagePosition.ReadOnly = true;
+            this.sentMessagePosition.Visible = false;
+            this.sentMessagePosition.Width = 5;
+            this.sentMessage.DataPropertyName = "message";
+            this.sentMessage.HeaderText = "(メッセージ本文)";
+            this.sentMessage.Name = "sentMessage";
+            this.sentMessage.ReadOnly = true;
+            this.sentMessage.Visible = false;
+            this.sentMessage.Width = 5;
             this.completedTab.Controls.Add(this.CompletedGrid);
             this.completedTab.Location = new System.Drawing.Point(4, 22);
             this.completedTab.Name = "tabPageCompleted";
@@ -1068,22 +1068,22 @@ namespace AuctionCsvExport
             this.CompletedGrid.ColumnHeadersHeight = 17;
             this.CompletedGrid.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.DisableResizing;
             this.CompletedGrid.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
-            this.itemMemoColumn,
-            this.bidIdColumn,
-            this.bidAmountColumn,
-            this.sellerNameColumn,
-            this.bidderNameColumn,
-            this.bidDateColumn,
-            this.bidStatusColumn,
-            this.bidNoteColumn,
-            this.historyIdColumn,
-            this.historyTitleColumn,
-            this.completedMemoColumn,
-            this.historyPriceColumn,
-            this.historyStatusColumn,
-            this.historySellerColumn,
-            this.historyBuyerColumn});
-            this.CompletedGrid.ContextMenuStrip = this.tabContextMenu;
+            this.completedIcon,
+            this.completedAID,
+            this.completedTitle,
+            this.completedYID,
+            this.completedRating,
+            this.completedName,
+            this.completedPrice,
+            this.completedQuantity,
+            this.completedDate,
+            this.completedCompletedDate,
+            this.completedMemo,
+            this.completedOld,
+            this.completedStore,
+            this.completedBold,
+            this.completedStatusSort});
+            this.CompletedGrid.ContextMenuStrip = this.contextMenuCompleted;
             this.CompletedGrid.Dock = System.Windows.Forms.DockStyle.Fill;
             this.CompletedGrid.Location = new System.Drawing.Point(3, 3);
             this.CompletedGrid.Name = "completedGridView";
@@ -1110,163 +1110,163 @@ namespace AuctionCsvExport
             this.CompletedGrid.ColumnHeaderMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.OnCompletedSortHeaderClick);
             this.CompletedGrid.SelectionChanged += new System.EventHandler(this.OnCompletedSelectionChanged);
             this.CompletedGrid.Sorted += new System.EventHandler(this.RestoreCompletedSelection);
-            this.itemMemoColumn.DataPropertyName = "status_label";
+            this.completedIcon.DataPropertyName = "status_label";
             dataGridViewCellStyle25.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
-            this.itemMemoColumn.DefaultCellStyle = dataGridViewCellStyle25;
-            this.itemMemoColumn.HeaderText = "";
-            this.itemMemoColumn.Name = "completedIcon";
-            this.itemMemoColumn.ReadOnly = true;
-            this.itemMemoColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
-            this.itemMemoColumn.Width = 30;
-            this.bidIdColumn.DataPropertyName = "aid";
-            this.bidIdColumn.HeaderText = "オークションID";
-            this.bidIdColumn.Name = "completedAID";
-            this.bidIdColumn.ReadOnly = true;
-            this.bidIdColumn.Width = 93;
-            this.bidAmountColumn.DataPropertyName = "base_title";
-            this.bidAmountColumn.HeaderText = "オークションタイトル";
-            this.bidAmountColumn.Name = "completedTitle";
-            this.bidAmountColumn.ReadOnly = true;
-            this.bidAmountColumn.Width = 380;
-            this.sellerNameColumn.DataPropertyName = "yid";
-            this.sellerNameColumn.HeaderText = "落札者";
-            this.sellerNameColumn.Name = "completedYID";
-            this.sellerNameColumn.ReadOnly = true;
-            this.sellerNameColumn.Width = 114;
-            this.bidderNameColumn.DataPropertyName = "rating";
-            this.bidderNameColumn.HeaderText = "(評価)";
-            this.bidderNameColumn.Name = "completedRating";
-            this.bidderNameColumn.ReadOnly = true;
-            this.bidderNameColumn.Visible = false;
-            this.bidderNameColumn.Width = 62;
-            this.bidDateColumn.DataPropertyName = "name";
-            this.bidDateColumn.HeaderText = "氏名";
-            this.bidDateColumn.Name = "completedName";
-            this.bidDateColumn.ReadOnly = true;
-            this.bidDateColumn.Width = 96;
-            this.bidStatusColumn.DataPropertyName = "base_price";
+            this.completedIcon.DefaultCellStyle = dataGridViewCellStyle25;
+            this.completedIcon.HeaderText = "";
+            this.completedIcon.Name = "completedIcon";
+            this.completedIcon.ReadOnly = true;
+            this.completedIcon.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Programmatic;
+            this.completedIcon.Width = 30;
+            this.completedAID.DataPropertyName = "aid";
+            this.completedAID.HeaderText = "オークションID";
+            this.completedAID.Name = "completedAID";
+            this.completedAID.ReadOnly = true;
+            this.completedAID.Width = 93;
+            this.completedTitle.DataPropertyName = "base_title";
+            this.completedTitle.HeaderText = "オークションタイトル";
+            this.completedTitle.Name = "completedTitle";
+            this.completedTitle.ReadOnly = true;
+            this.completedTitle.Width = 380;
+            this.completedYID.DataPropertyName = "yid";
+            this.completedYID.HeaderText = "落札者";
+            this.completedYID.Name = "completedYID";
+            this.completedYID.ReadOnly = true;
+            this.completedYID.Width = 114;
+            this.completedRating.DataPropertyName = "rating";
+            this.completedRating.HeaderText = "(評価)";
+            this.completedRating.Name = "completedRating";
+            this.completedRating.ReadOnly = true;
+            this.completedRating.Visible = false;
+            this.completedRating.Width = 62;
+            this.completedName.DataPropertyName = "name";
+            this.completedName.HeaderText = "氏名";
+            this.completedName.Name = "completedName";
+            this.completedName.ReadOnly = true;
+            this.completedName.Width = 96;
+            this.completedPrice.DataPropertyName = "base_price";
             dataGridViewCellStyle26.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleRight;
             dataGridViewCellStyle26.Format = "#,0 円";
-            this.bidStatusColumn.DefaultCellStyle = dataGridViewCellStyle26;
-            this.bidStatusColumn.HeaderText = "落札金額";
-            this.bidStatusColumn.Name = "completedPrice";
-            this.bidStatusColumn.ReadOnly = true;
-            this.bidStatusColumn.Width = 78;
-            this.bidNoteColumn.DataPropertyName = "base_quantity";
+            this.completedPrice.DefaultCellStyle = dataGridViewCellStyle26;
+            this.completedPrice.HeaderText = "落札金額";
+            this.completedPrice.Name = "completedPrice";
+            this.completedPrice.ReadOnly = true;
+            this.completedPrice.Width = 78;
+            this.completedQuantity.DataPropertyName = "base_quantity";
             dataGridViewCellStyle27.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
-            this.bidNoteColumn.DefaultCellStyle = dataGridViewCellStyle27;
-            this.bidNoteColumn.HeaderText = "数量";
-            this.bidNoteColumn.Name = "completedQuantity";
-            this.bidNoteColumn.ReadOnly = true;
-            this.bidNoteColumn.Width = 54;
-            this.historyIdColumn.DataPropertyName = "endtime";
+            this.completedQuantity.DefaultCellStyle = dataGridViewCellStyle27;
+            this.completedQuantity.HeaderText = "数量";
+            this.completedQuantity.Name = "completedQuantity";
+            this.completedQuantity.ReadOnly = true;
+            this.completedQuantity.Width = 54;
+            this.completedDate.DataPropertyName = "endtime";
             dataGridViewCellStyle28.Format = "yy年MM月dd日(ddd)";
-            this.historyIdColumn.DefaultCellStyle = dataGridViewCellStyle28;
-            this.historyIdColumn.HeaderText = "終了日";
-            this.historyIdColumn.Name = "completedDate";
-            this.historyIdColumn.ReadOnly = true;
-            this.historyIdColumn.Width = 107;
-            this.historyTitleColumn.DataPropertyName = "completed_date";
+            this.completedDate.DefaultCellStyle = dataGridViewCellStyle28;
+            this.completedDate.HeaderText = "終了日";
+            this.completedDate.Name = "completedDate";
+            this.completedDate.ReadOnly = true;
+            this.completedDate.Width = 107;
+            this.completedCompletedDate.DataPropertyName = "completed_date";
             dataGridViewCellStyle29.Format = "yy年MM月dd日(ddd) HH時mm分";
-            this.historyTitleColumn.DefaultCellStyle = dataGridViewCellStyle29;
-            this.historyTitleColumn.HeaderText = "取引完了日時";
-            this.historyTitleColumn.Name = "completedCompletedDate";
-            this.historyTitleColumn.ReadOnly = true;
-            this.historyTitleColumn.Width = 159;
-            this.completedMemoColumn.DataPropertyName = "memo";
-            this.completedMemoColumn.HeaderText = "取引メモ";
-            this.completedMemoColumn.Name = "completedMemo";
-            this.completedMemoColumn.ReadOnly = true;
-            this.completedMemoColumn.Width = 71;
-            this.historyPriceColumn.DataPropertyName = "old";
-            this.historyPriceColumn.HeaderText = "(oldフラグ)";
-            this.historyPriceColumn.Name = "completedOld";
-            this.historyPriceColumn.ReadOnly = true;
-            this.historyPriceColumn.Visible = false;
-            this.historyPriceColumn.Width = 5;
-            this.historyStatusColumn.DataPropertyName = "store";
-            this.historyStatusColumn.HeaderText = "(ストアフラグ)";
-            this.historyStatusColumn.Name = "completedStore";
-            this.historyStatusColumn.ReadOnly = true;
-            this.historyStatusColumn.Visible = false;
-            this.historyStatusColumn.Width = 5;
-            this.historySellerColumn.DataPropertyName = "bold";
-            this.historySellerColumn.HeaderText = "(boldフラグ)";
-            this.historySellerColumn.Name = "completedBold";
-            this.historySellerColumn.ReadOnly = true;
-            this.historySellerColumn.Visible = false;
-            this.historySellerColumn.Width = 5;
-            this.historyBuyerColumn.DataPropertyName = "status";
-            this.historyBuyerColumn.HeaderText = "(ソート用status)";
-            this.historyBuyerColumn.Name = "completedStatusSort";
-            this.historyBuyerColumn.ReadOnly = true;
-            this.historyBuyerColumn.Visible = false;
-            this.historyBuyerColumn.Width = 5;
-            this.tabContextMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.toolsOptionsMenu,
-            this.completedOpenMenu,
+            this.completedCompletedDate.DefaultCellStyle = dataGridViewCellStyle29;
+            this.completedCompletedDate.HeaderText = "取引完了日時";
+            this.completedCompletedDate.Name = "completedCompletedDate";
+            this.completedCompletedDate.ReadOnly = true;
+            this.completedCompletedDate.Width = 159;
+            this.completedMemo.DataPropertyName = "memo";
+            this.completedMemo.HeaderText = "取引メモ";
+            this.completedMemo.Name = "completedMemo";
+            this.completedMemo.ReadOnly = true;
+            this.completedMemo.Width = 71;
+            this.completedOld.DataPropertyName = "old";
+            this.completedOld.HeaderText = "(oldフラグ)";
+            this.completedOld.Name = "completedOld";
+            this.completedOld.ReadOnly = true;
+            this.completedOld.Visible = false;
+            this.completedOld.Width = 5;
+            this.completedStore.DataPropertyName = "store";
+            this.completedStore.HeaderText = "(ストアフラグ)";
+            this.completedStore.Name = "completedStore";
+            this.completedStore.ReadOnly = true;
+            this.completedStore.Visible = false;
+            this.completedStore.Width = 5;
+            this.completedBold.DataPropertyName = "bold";
+            this.completedBold.HeaderText = "(boldフラグ)";
+            this.completedBold.Name = "completedBold";
+            this.completedBold.ReadOnly = true;
+            this.completedBold.Visible = false;
+            this.completedBold.Width = 5;
+            this.completedStatusSort.DataPropertyName = "status";
+            this.completedStatusSort.HeaderText = "(ソート用status)";
+            this.completedStatusSort.Name = "completedStatusSort";
+            this.completedStatusSort.ReadOnly = true;
+            this.completedStatusSort.Visible = false;
+            this.completedStatusSort.Width = 5;
+            this.contextMenuCompleted.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.contextMenu_OpenMessage2,
+            this.contextMenu_ReplyMessage2,
             this.twentyFirstSeparator,
-            this.resetButtonMenu,
+            this.contextMenu_RefreshMessage2,
             this.tenthSeparator,
-            this.toolsExportMenu,
+            this.contextMenu_ExportCsv2,
             this.eleventhSeparator,
-            this.completedSortMenu,
-            this.completedExportMenu,
+            this.contextMenu_UnreadItem2,
+            this.contextMenu_ReadItem2,
             this.twentySixthSeparator,
-            this.toolsImportMenu,
-            this.toolsClearMenu});
-            this.tabContextMenu.Name = "contextMenuCompleted";
-            this.tabContextMenu.Size = new System.Drawing.Size(232, 204);
-            this.toolsOptionsMenu.Font = new System.Drawing.Font("メイリオ", 9f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 128);
-            this.toolsOptionsMenu.Name = "contextMenu_OpenMessage2";
-            this.toolsOptionsMenu.ShortcutKeys = (Keys.O | Keys.Control);
-            this.toolsOptionsMenu.Size = new System.Drawing.Size(231, 22);
-            this.toolsOptionsMenu.Text = "メッセージを開く";
-            this.toolsOptionsMenu.Click += new System.EventHandler(this.OnShowMessagesMenuClick);
-            this.completedOpenMenu.Font = new System.Drawing.Font("メイリオ", 9f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 128);
-            this.completedOpenMenu.Name = "contextMenu_ReplyMessage2";
-            this.completedOpenMenu.ShortcutKeys = (Keys.R | Keys.Control);
-            this.completedOpenMenu.Size = new System.Drawing.Size(231, 22);
-            this.completedOpenMenu.Text = "メッセージを投稿";
-            this.completedOpenMenu.Click += new System.EventHandler(this.OnPostMessageMenuClick);
+            this.contextMenu_DeleteItem2,
+            this.contextMenu_RollbackItem});
+            this.contextMenuCompleted.Name = "contextMenuCompleted";
+            this.contextMenuCompleted.Size = new System.Drawing.Size(232, 204);
+            this.contextMenu_OpenMessage2.Font = new System.Drawing.Font("メイリオ", 9f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 128);
+            this.contextMenu_OpenMessage2.Name = "contextMenu_OpenMessage2";
+            this.contextMenu_OpenMessage2.ShortcutKeys = (Keys.O | Keys.Control);
+            this.contextMenu_OpenMessage2.Size = new System.Drawing.Size(231, 22);
+            this.contextMenu_OpenMessage2.Text = "メッセージを開く";
+            this.contextMenu_OpenMessage2.Click += new System.EventHandler(this.OnShowMessagesMenuClick);
+            this.contextMenu_ReplyMessage2.Font = new System.Drawing.Font("メイリオ", 9f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 128);
+            this.contextMenu_ReplyMessage2.Name = "contextMenu_ReplyMessage2";
+            this.contextMenu_ReplyMessage2.ShortcutKeys = (Keys.R | Keys.Control);
+            this.contextMenu_ReplyMessage2.Size = new System.Drawing.Size(231, 22);
+            this.contextMenu_ReplyMessage2.Text = "メッセージを投稿";
+            this.contextMenu_ReplyMessage2.Click += new System.EventHandler(this.OnPostMessageMenuClick);
             this.twentyFirstSeparator.Name = "toolStripMenuItem22";
             this.twentyFirstSeparator.Size = new System.Drawing.Size(228, 6);
-            this.resetButtonMenu.Name = "contextMenu_RefreshMessage2";
-            this.resetButtonMenu.ShortcutKeys = Keys.F8;
-            this.resetButtonMenu.Size = new System.Drawing.Size(231, 22);
-            this.resetButtonMenu.Text = "選択中の取引ナビを更新";
-            this.resetButtonMenu.Click += new System.EventHandler(this.OnFetchSelectedMenuClick);
+            this.contextMenu_RefreshMessage2.Name = "contextMenu_RefreshMessage2";
+            this.contextMenu_RefreshMessage2.ShortcutKeys = Keys.F8;
+            this.contextMenu_RefreshMessage2.Size = new System.Drawing.Size(231, 22);
+            this.contextMenu_RefreshMessage2.Text = "選択中の取引ナビを更新";
+            this.contextMenu_RefreshMessage2.Click += new System.EventHandler(this.OnFetchSelectedMenuClick);
             this.tenthSeparator.Name = "toolStripMenuItem10";
             this.tenthSeparator.Size = new System.Drawing.Size(228, 6);
-            this.toolsExportMenu.Name = "contextMenu_ExportCsv2";
-            this.toolsExportMenu.ShortcutKeys = (Keys.S | Keys.Control);
-            this.toolsExportMenu.Size = new System.Drawing.Size(231, 22);
-            this.toolsExportMenu.Text = "CSVファイルに保存";
-            this.toolsExportMenu.Click += new System.EventHandler(this.ExportCompletedCsv);
+            this.contextMenu_ExportCsv2.Name = "contextMenu_ExportCsv2";
+            this.contextMenu_ExportCsv2.ShortcutKeys = (Keys.S | Keys.Control);
+            this.contextMenu_ExportCsv2.Size = new System.Drawing.Size(231, 22);
+            this.contextMenu_ExportCsv2.Text = "CSVファイルに保存";
+            this.contextMenu_ExportCsv2.Click += new System.EventHandler(this.ExportCompletedCsv);
             this.eleventhSeparator.Name = "toolStripMenuItem11";
             this.eleventhSeparator.Size = new System.Drawing.Size(228, 6);
-            this.completedSortMenu.Name = "contextMenu_UnreadItem2";
-            this.completedSortMenu.ShortcutKeys = (Keys.B | Keys.Control);
-            this.completedSortMenu.Size = new System.Drawing.Size(231, 22);
-            this.completedSortMenu.Text = "未読にする";
-            this.completedSortMenu.Click += new System.EventHandler(this.MarkSelectedAsUnread);
-            this.completedExportMenu.Name = "contextMenu_ReadItem2";
-            this.completedExportMenu.ShortcutKeys = (Keys.N | Keys.Control);
-            this.completedExportMenu.Size = new System.Drawing.Size(231, 22);
-            this.completedExportMenu.Text = "既読にする";
-            this.completedExportMenu.Click += new System.EventHandler(this.MarkSelectedAsRead);
+            this.contextMenu_UnreadItem2.Name = "contextMenu_UnreadItem2";
+            this.contextMenu_UnreadItem2.ShortcutKeys = (Keys.B | Keys.Control);
+            this.contextMenu_UnreadItem2.Size = new System.Drawing.Size(231, 22);
+            this.contextMenu_UnreadItem2.Text = "未読にする";
+            this.contextMenu_UnreadItem2.Click += new System.EventHandler(this.MarkSelectedAsUnread);
+            this.contextMenu_ReadItem2.Name = "contextMenu_ReadItem2";
+            this.contextMenu_ReadItem2.ShortcutKeys = (Keys.N | Keys.Control);
+            this.contextMenu_ReadItem2.Size = new System.Drawing.Size(231, 22);
+            this.contextMenu_ReadItem2.Text = "既読にする";
+            this.contextMenu_ReadItem2.Click += new System.EventHandler(this.MarkSelectedAsRead);
             this.twentySixthSeparator.Name = "toolStripMenuItem18";
             this.twentySixthSeparator.Size = new System.Drawing.Size(228, 6);
-            this.toolsImportMenu.Name = "contextMenu_DeleteItem2";
-            this.toolsImportMenu.ShortcutKeys = (Keys.RButton | Keys.MButton | Keys.Back | Keys.Space | Keys.Shift);
-            this.toolsImportMenu.Size = new System.Drawing.Size(231, 22);
-            this.toolsImportMenu.Text = "削除する";
-            this.toolsImportMenu.Click += new System.EventHandler(this.OnDeleteCompletedClick);
-            this.toolsClearMenu.Name = "contextMenu_RollbackItem";
-            this.toolsClearMenu.ShortcutKeys = (Keys.Z | Keys.Control);
-            this.toolsClearMenu.Size = new System.Drawing.Size(231, 22);
-            this.toolsClearMenu.Text = "取引中リストに戻す";
-            this.toolsClearMenu.Click += new System.EventHandler(this.OnMoveToCurrentClick);
+            this.contextMenu_DeleteItem2.Name = "contextMenu_DeleteItem2";
+            this.contextMenu_DeleteItem2.ShortcutKeys = (Keys.RButton | Keys.MButton | Keys.Back | Keys.Space | Keys.Shift);
+            this.contextMenu_DeleteItem2.Size = new System.Drawing.Size(231, 22);
+            this.contextMenu_DeleteItem2.Text = "削除する";
+            this.contextMenu_DeleteItem2.Click += new System.EventHandler(this.OnDeleteCompletedClick);
+            this.contextMenu_RollbackItem.Name = "contextMenu_RollbackItem";
+            this.contextMenu_RollbackItem.ShortcutKeys = (Keys.Z | Keys.Control);
+            this.contextMenu_RollbackItem.Size = new System.Drawing.Size(231, 22);
+            this.contextMenu_RollbackItem.Text = "取引中リストに戻す";
+            this.contextMenu_RollbackItem.Click += new System.EventHandler(this.OnMoveToCurrentClick);
             this.messageViewGrid.AllowUserToAddRows = false;
             this.messageViewGrid.AllowUserToDeleteRows = false;
             this.messageViewGrid.AllowUserToResizeRows = false;
@@ -1278,11 +1278,11 @@ namespace AuctionCsvExport
             this.messageViewGrid.ColumnHeadersHeight = 17;
             this.messageViewGrid.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.DisableResizing;
             this.messageViewGrid.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
-            this.sellerIdColumn,
-            this.sellerTitleColumn,
-            this.sellerPriceColumn,
-            this.sellerDateColumn,
-            this.sellerStatusColumn});
+            this.messageViewID,
+            this.messageViewSender,
+            this.messageViewSubject,
+            this.messageViewDate,
+            this.messageViewMessage});
             dataGridViewCellStyle30.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
             dataGridViewCellStyle30.BackColor = System.Drawing.SystemColors.Window;
             dataGridViewCellStyle30.Font = new System.Drawing.Font("MS UI Gothic", 9f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 128);
@@ -1305,53 +1305,53 @@ namespace AuctionCsvExport
             this.messageViewGrid.CellContentDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.OpenMessageDetail);
             this.messageViewGrid.CellFormatting += new System.Windows.Forms.DataGridViewCellFormattingEventHandler(this.FormatMessageRows);
             this.messageViewGrid.SelectionChanged += new System.EventHandler(this.OnMessageRowSelected);
-            this.sellerIdColumn.DataPropertyName = "position";
+            this.messageViewID.DataPropertyName = "position";
             dataGridViewCellStyle31.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             dataGridViewCellStyle31.Padding = new System.Windows.Forms.Padding(5, 0, 5, 0);
-            this.sellerIdColumn.DefaultCellStyle = dataGridViewCellStyle31;
-            this.sellerIdColumn.HeaderText = "";
-            this.sellerIdColumn.MinimumWidth = 20;
-            this.sellerIdColumn.Name = "messageViewID";
-            this.sellerIdColumn.ReadOnly = true;
-            this.sellerIdColumn.Resizable = System.Windows.Forms.DataGridViewTriState.False;
-            this.sellerIdColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
-            this.sellerIdColumn.Width = 30;
-            this.sellerTitleColumn.DataPropertyName = "sender";
+            this.messageViewID.DefaultCellStyle = dataGridViewCellStyle31;
+            this.messageViewID.HeaderText = "";
+            this.messageViewID.MinimumWidth = 20;
+            this.messageViewID.Name = "messageViewID";
+            this.messageViewID.ReadOnly = true;
+            this.messageViewID.Resizable = System.Windows.Forms.DataGridViewTriState.False;
+            this.messageViewID.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
+            this.messageViewID.Width = 30;
+            this.messageViewSender.DataPropertyName = "sender";
             dataGridViewCellStyle32.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
-            this.sellerTitleColumn.DefaultCellStyle = dataGridViewCellStyle32;
-            this.sellerTitleColumn.HeaderText = "送信者";
-            this.sellerTitleColumn.Name = "messageViewSender";
-            this.sellerTitleColumn.ReadOnly = true;
-            this.sellerTitleColumn.Resizable = System.Windows.Forms.DataGridViewTriState.False;
-            this.sellerTitleColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
-            this.sellerTitleColumn.Width = 120;
-            this.sellerPriceColumn.DataPropertyName = "subject";
+            this.messageViewSender.DefaultCellStyle = dataGridViewCellStyle32;
+            this.messageViewSender.HeaderText = "送信者";
+            this.messageViewSender.Name = "messageViewSender";
+            this.messageViewSender.ReadOnly = true;
+            this.messageViewSender.Resizable = System.Windows.Forms.DataGridViewTriState.False;
+            this.messageViewSender.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
+            this.messageViewSender.Width = 120;
+            this.messageViewSubject.DataPropertyName = "subject";
             dataGridViewCellStyle33.Padding = new System.Windows.Forms.Padding(5, 0, 0, 0);
-            this.sellerPriceColumn.DefaultCellStyle = dataGridViewCellStyle33;
-            this.sellerPriceColumn.HeaderText = "メッセージタイトル";
-            this.sellerPriceColumn.Name = "messageViewSubject";
-            this.sellerPriceColumn.ReadOnly = true;
-            this.sellerPriceColumn.Resizable = System.Windows.Forms.DataGridViewTriState.False;
-            this.sellerPriceColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
-            this.sellerPriceColumn.Width = 250;
-            this.sellerDateColumn.DataPropertyName = "date";
+            this.messageViewSubject.DefaultCellStyle = dataGridViewCellStyle33;
+            this.messageViewSubject.HeaderText = "メッセージタイトル";
+            this.messageViewSubject.Name = "messageViewSubject";
+            this.messageViewSubject.ReadOnly = true;
+            this.messageViewSubject.Resizable = System.Windows.Forms.DataGridViewTriState.False;
+            this.messageViewSubject.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
+            this.messageViewSubject.Width = 250;
+            this.messageViewDate.DataPropertyName = "date";
             dataGridViewCellStyle34.Format = "MM月dd日(ddd) HH時mm分";
             dataGridViewCellStyle34.Padding = new System.Windows.Forms.Padding(5, 0, 0, 0);
-            this.sellerDateColumn.DefaultCellStyle = dataGridViewCellStyle34;
-            this.sellerDateColumn.HeaderText = "受信日時";
-            this.sellerDateColumn.Name = "messageViewDate";
-            this.sellerDateColumn.ReadOnly = true;
-            this.sellerDateColumn.Resizable = System.Windows.Forms.DataGridViewTriState.False;
-            this.sellerDateColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
-            this.sellerDateColumn.Width = 135;
-            this.sellerStatusColumn.DataPropertyName = "message";
-            this.sellerStatusColumn.HeaderText = "(メッセージ本文)";
-            this.sellerStatusColumn.Name = "messageViewMessage";
-            this.sellerStatusColumn.ReadOnly = true;
-            this.sellerStatusColumn.Resizable = System.Windows.Forms.DataGridViewTriState.False;
-            this.sellerStatusColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
-            this.sellerStatusColumn.Visible = false;
-            this.sellerStatusColumn.Width = 80;
+            this.messageViewDate.DefaultCellStyle = dataGridViewCellStyle34;
+            this.messageViewDate.HeaderText = "受信日時";
+            this.messageViewDate.Name = "messageViewDate";
+            this.messageViewDate.ReadOnly = true;
+            this.messageViewDate.Resizable = System.Windows.Forms.DataGridViewTriState.False;
+            this.messageViewDate.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
+            this.messageViewDate.Width = 135;
+            this.messageViewMessage.DataPropertyName = "message";
+            this.messageViewMessage.HeaderText = "(メッセージ本文)";
+            this.messageViewMessage.Name = "messageViewMessage";
+            this.messageViewMessage.ReadOnly = true;
+            this.messageViewMessage.Resizable = System.Windows.Forms.DataGridViewTriState.False;
+            this.messageViewMessage.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
+            this.messageViewMessage.Visible = false;
+            this.messageViewMessage.Width = 80;
             this.AuctionListPanel.Controls.Add(this.MainTabs);
             this.AuctionListPanel.Dock = System.Windows.Forms.DockStyle.Top;
             this.AuctionListPanel.Location = new System.Drawing.Point(0, 51);
@@ -2072,420 +2072,420 @@ namespace AuctionCsvExport
             this.auctionTitleLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.auctionTitleLabel.DoubleClick += new System.EventHandler(this.OnOpenAuctionMenuClick);
             this.mainMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.contextSaveMenu,
-            this.windowMenu,
-            this.contextPrintMenu,
-            this.contextMoveMenu,
-            this.fileMenu,
-            this.contextRenameMenu});
+            this.toolStripMenuItemFile,
+            this.toolStripMenuItemData,
+            this.toolStripMenuItemTool,
+            this.toolStripMenuItemLink,
+            this.toolStripMenuItemAccount,
+            this.toolStripMenuItemHelp});
             this.mainMenu.Location = new System.Drawing.Point(0, 0);
             this.mainMenu.Name = "menuStrip1";
             this.mainMenu.Size = new System.Drawing.Size(1205, 26);
             this.mainMenu.TabIndex = 12;
             this.mainMenu.Text = "menuStrip1";
-            this.contextSaveMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.tabNewMenu,
+            this.toolStripMenuItemFile.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.toolStripMenuItem_ExportCSV,
             this.thirtyFourthSeparator,
-            this.toolsBackupMenu,
-            this.ToolsMenuItem,
+            this.toolStripMenuItem_OpenDataFolder,
+            this.toolStripMenuItem_Backup,
             this.thirtyFifthSeparator,
-            this.tabDeleteMenu});
-            this.contextSaveMenu.Name = "toolStripMenuItemFile";
-            this.contextSaveMenu.Size = new System.Drawing.Size(68, 22);
-            this.contextSaveMenu.Text = "ファイル";
-            this.tabNewMenu.Name = "toolStripMenuItem_ExportCSV";
-            this.tabNewMenu.Size = new System.Drawing.Size(268, 22);
-            this.tabNewMenu.Text = "選択した取引をCSVファイルに保存";
-            this.tabNewMenu.Click += new System.EventHandler(this.OnSaveSelectedCsvClick);
+            this.toolStripMenuItem_ImportCSV});
+            this.toolStripMenuItemFile.Name = "toolStripMenuItemFile";
+            this.toolStripMenuItemFile.Size = new System.Drawing.Size(68, 22);
+            this.toolStripMenuItemFile.Text = "ファイル";
+            this.toolStripMenuItem_ExportCSV.Name = "toolStripMenuItem_ExportCSV";
+            this.toolStripMenuItem_ExportCSV.Size = new System.Drawing.Size(268, 22);
+            this.toolStripMenuItem_ExportCSV.Text = "選択した取引をCSVファイルに保存";
+            this.toolStripMenuItem_ExportCSV.Click += new System.EventHandler(this.OnSaveSelectedCsvClick);
             this.thirtyFourthSeparator.Name = "toolStripMenuItem29";
             this.thirtyFourthSeparator.Size = new System.Drawing.Size(265, 6);
-            this.toolsBackupMenu.Name = "toolStripMenuItem_OpenDataFolder";
-            this.toolsBackupMenu.Size = new System.Drawing.Size(268, 22);
-            this.toolsBackupMenu.Text = "データフォルダを開く";
-            this.toolsBackupMenu.Click += new System.EventHandler(this.OnOpenDataFolderClick);
-            this.ToolsMenuItem.Enabled = false;
-            this.ToolsMenuItem.Name = "toolStripMenuItem_Backup";
-            this.ToolsMenuItem.Size = new System.Drawing.Size(268, 22);
-            this.ToolsMenuItem.Text = "バックアップを取得";
-            this.ToolsMenuItem.Click += new System.EventHandler(this.BackupDatabase);
+            this.toolStripMenuItem_OpenDataFolder.Name = "toolStripMenuItem_OpenDataFolder";
+            this.toolStripMenuItem_OpenDataFolder.Size = new System.Drawing.Size(268, 22);
+            this.toolStripMenuItem_OpenDataFolder.Text = "データフォルダを開く";
+            this.toolStripMenuItem_OpenDataFolder.Click += new System.EventHandler(this.OnOpenDataFolderClick);
+            this.toolStripMenuItem_Backup.Enabled = false;
+            this.toolStripMenuItem_Backup.Name = "toolStripMenuItem_Backup";
+            this.toolStripMenuItem_Backup.Size = new System.Drawing.Size(268, 22);
+            this.toolStripMenuItem_Backup.Text = "バックアップを取得";
+            this.toolStripMenuItem_Backup.Click += new System.EventHandler(this.BackupDatabase);
             this.thirtyFifthSeparator.Name = "toolStripMenuItem30";
             this.thirtyFifthSeparator.Size = new System.Drawing.Size(265, 6);
-            this.tabDeleteMenu.Name = "toolStripMenuItem_ImportCSV";
-            this.tabDeleteMenu.Size = new System.Drawing.Size(268, 22);
-            this.tabDeleteMenu.Text = "追跡番号のインポート";
-            this.tabDeleteMenu.Click += new System.EventHandler(this.ImportShipCodeCsv);
-            this.windowMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.FileMenuItem,
-            this.EditMenuItem,
-            this.ViewMenuItem,
+            this.toolStripMenuItem_ImportCSV.Name = "toolStripMenuItem_ImportCSV";
+            this.toolStripMenuItem_ImportCSV.Size = new System.Drawing.Size(268, 22);
+            this.toolStripMenuItem_ImportCSV.Text = "追跡番号のインポート";
+            this.toolStripMenuItem_ImportCSV.Click += new System.EventHandler(this.ImportShipCodeCsv);
+            this.toolStripMenuItemData.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.toolStripMenuItem_ShortCutF5,
+            this.toolStripMenuItem_ShortCutF6,
+            this.toolStripMenuItem_ShortCutF7,
             this.eighteenthSeparator,
-            this.BillingMenuItem,
+            this.toolStripMenuItem_ShortCutF10,
             this.thirteenthSeparator,
-            this.windowCascadeMenu,
-            this.windowFocusMenu});
-            this.windowMenu.Name = "toolStripMenuItemData";
-            this.windowMenu.Size = new System.Drawing.Size(80, 22);
-            this.windowMenu.Text = "データ更新";
-            this.FileMenuItem.Enabled = false;
-            this.FileMenuItem.Name = "toolStripMenuItem_ShortCutF5";
-            this.FileMenuItem.ShortcutKeys = Keys.F5;
-            this.FileMenuItem.Size = new System.Drawing.Size(237, 22);
-            this.FileMenuItem.Text = "全更新";
-            this.FileMenuItem.Click += new System.EventHandler(this.OnUpdateAllMenuClick);
-            this.EditMenuItem.Enabled = false;
-            this.EditMenuItem.Name = "toolStripMenuItem_ShortCutF6";
-            this.EditMenuItem.ShortcutKeys = Keys.F6;
-            this.EditMenuItem.Size = new System.Drawing.Size(237, 22);
-            this.EditMenuItem.Text = "オークションを更新";
-            this.EditMenuItem.Click += new System.EventHandler(this.OnReloadAuctionsMenuClick);
-            this.ViewMenuItem.Enabled = false;
-            this.ViewMenuItem.Name = "toolStripMenuItem_ShortCutF7";
-            this.ViewMenuItem.ShortcutKeys = Keys.F7;
-            this.ViewMenuItem.Size = new System.Drawing.Size(237, 22);
-            this.ViewMenuItem.Text = "取引中の取引ナビを更新";
-            this.ViewMenuItem.Click += new System.EventHandler(this.OnFetchAllMessagesMenuClick);
+            this.toolStripMenuItem_ShortCutTab,
+            this.toolStripMenuItem_ShortCuts});
+            this.toolStripMenuItemData.Name = "toolStripMenuItemData";
+            this.toolStripMenuItemData.Size = new System.Drawing.Size(80, 22);
+            this.toolStripMenuItemData.Text = "データ更新";
+            this.toolStripMenuItem_ShortCutF5.Enabled = false;
+            this.toolStripMenuItem_ShortCutF5.Name = "toolStripMenuItem_ShortCutF5";
+            this.toolStripMenuItem_ShortCutF5.ShortcutKeys = Keys.F5;
+            this.toolStripMenuItem_ShortCutF5.Size = new System.Drawing.Size(237, 22);
+            this.toolStripMenuItem_ShortCutF5.Text = "全更新";
+            this.toolStripMenuItem_ShortCutF5.Click += new System.EventHandler(this.OnUpdateAllMenuClick);
+            this.toolStripMenuItem_ShortCutF6.Enabled = false;
+            this.toolStripMenuItem_ShortCutF6.Name = "toolStripMenuItem_ShortCutF6";
+            this.toolStripMenuItem_ShortCutF6.ShortcutKeys = Keys.F6;
+            this.toolStripMenuItem_ShortCutF6.Size = new System.Drawing.Size(237, 22);
+            this.toolStripMenuItem_ShortCutF6.Text = "オークションを更新";
+            this.toolStripMenuItem_ShortCutF6.Click += new System.EventHandler(this.OnReloadAuctionsMenuClick);
+            this.toolStripMenuItem_ShortCutF7.Enabled = false;
+            this.toolStripMenuItem_ShortCutF7.Name = "toolStripMenuItem_ShortCutF7";
+            this.toolStripMenuItem_ShortCutF7.ShortcutKeys = Keys.F7;
+            this.toolStripMenuItem_ShortCutF7.Size = new System.Drawing.Size(237, 22);
+            this.toolStripMenuItem_ShortCutF7.Text = "取引中の取引ナビを更新";
+            this.toolStripMenuItem_ShortCutF7.Click += new System.EventHandler(this.OnFetchAllMessagesMenuClick);
             this.eighteenthSeparator.Name = "toolStripMenuItem17";
             this.eighteenthSeparator.Size = new System.Drawing.Size(234, 6);
-            this.BillingMenuItem.Enabled = false;
-            this.BillingMenuItem.Name = "toolStripMenuItem_ShortCutF10";
-            this.BillingMenuItem.ShortcutKeys = Keys.F10;
-            this.BillingMenuItem.Size = new System.Drawing.Size(237, 22);
-            this.BillingMenuItem.Text = "オークションを手動登録";
-            this.BillingMenuItem.Click += new System.EventHandler(this.OnManualRegistrationMenuClick);
+            this.toolStripMenuItem_ShortCutF10.Enabled = false;
+            this.toolStripMenuItem_ShortCutF10.Name = "toolStripMenuItem_ShortCutF10";
+            this.toolStripMenuItem_ShortCutF10.ShortcutKeys = Keys.F10;
+            this.toolStripMenuItem_ShortCutF10.Size = new System.Drawing.Size(237, 22);
+            this.toolStripMenuItem_ShortCutF10.Text = "オークションを手動登録";
+            this.toolStripMenuItem_ShortCutF10.Click += new System.EventHandler(this.OnManualRegistrationMenuClick);
             this.thirteenthSeparator.Name = "toolStripMenuItem13";
             this.thirteenthSeparator.Size = new System.Drawing.Size(234, 6);
-            this.windowCascadeMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.windowMinimizeMenu,
-            this.windowMaximizeMenu,
-            this.windowRestoreMenu,
-            this.windowListMenu});
-            this.windowCascadeMenu.Name = "toolStripMenuItem_ShortCutTab";
-            this.windowCascadeMenu.Size = new System.Drawing.Size(237, 22);
-            this.windowCascadeMenu.Text = "タブの切替";
-            this.windowMinimizeMenu.Name = "toolStripMenuItem_ShortCutC1";
-            this.windowMinimizeMenu.ShortcutKeys = (Keys.LButton | Keys.ShiftKey | Keys.Space | Keys.Control);
-            this.windowMinimizeMenu.Size = new System.Drawing.Size(206, 22);
-            this.windowMinimizeMenu.Text = "取引中リスト";
-            this.windowMinimizeMenu.Click += new System.EventHandler(this.OnSelectFirstTabClick);
-            this.windowMaximizeMenu.Name = "toolStripMenuItem_ShortCutC2";
-            this.windowMaximizeMenu.ShortcutKeys = (Keys.RButton | Keys.ShiftKey | Keys.Space | Keys.Control);
-            this.windowMaximizeMenu.Size = new System.Drawing.Size(206, 22);
-            this.windowMaximizeMenu.Text = "新着メッセージ";
-            this.windowMaximizeMenu.Click += new System.EventHandler(this.OnSelectSecondTabClick);
-            this.windowRestoreMenu.Name = "toolStripMenuItem_ShortCutC3";
-            this.windowRestoreMenu.ShortcutKeys = (Keys.LButton | Keys.RButton | Keys.ShiftKey | Keys.Space | Keys.Control);
-            this.windowRestoreMenu.Size = new System.Drawing.Size(206, 22);
-            this.windowRestoreMenu.Text = "送信メッセージ";
-            this.windowRestoreMenu.Click += new System.EventHandler(this.OnSelectThirdTabClick);
-            this.windowListMenu.Name = "toolStripMenuItem_ShortCutC4";
-            this.windowListMenu.ShortcutKeys = (Keys.MButton | Keys.ShiftKey | Keys.Space | Keys.Control);
-            this.windowListMenu.Size = new System.Drawing.Size(206, 22);
-            this.windowListMenu.Text = "取引完了リスト";
-            this.windowListMenu.Click += new System.EventHandler(this.OnSelectFourthTabClick);
-            this.windowFocusMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.helpMenuItem,
-            this.aboutMenuItem,
-            this.completedCopyMenu,
-            this.completedSaveMenu,
-            this.completedPrintMenu,
-            this.PublicMenuItem});
-            this.windowFocusMenu.Name = "toolStripMenuItem_ShortCuts";
-            this.windowFocusMenu.Size = new System.Drawing.Size(237, 22);
-            this.windowFocusMenu.Text = "非表示";
-            this.windowFocusMenu.Visible = false;
+            this.toolStripMenuItem_ShortCutTab.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.toolStripMenuItem_ShortCutC1,
+            this.toolStripMenuItem_ShortCutC2,
+            this.toolStripMenuItem_ShortCutC3,
+            this.toolStripMenuItem_ShortCutC4});
+            this.toolStripMenuItem_ShortCutTab.Name = "toolStripMenuItem_ShortCutTab";
+            this.toolStripMenuItem_ShortCutTab.Size = new System.Drawing.Size(237, 22);
+            this.toolStripMenuItem_ShortCutTab.Text = "タブの切替";
+            this.toolStripMenuItem_ShortCutC1.Name = "toolStripMenuItem_ShortCutC1";
+            this.toolStripMenuItem_ShortCutC1.ShortcutKeys = (Keys.LButton | Keys.ShiftKey | Keys.Space | Keys.Control);
+            this.toolStripMenuItem_ShortCutC1.Size = new System.Drawing.Size(206, 22);
+            this.toolStripMenuItem_ShortCutC1.Text = "取引中リスト";
+            this.toolStripMenuItem_ShortCutC1.Click += new System.EventHandler(this.OnSelectFirstTabClick);
+            this.toolStripMenuItem_ShortCutC2.Name = "toolStripMenuItem_ShortCutC2";
+            this.toolStripMenuItem_ShortCutC2.ShortcutKeys = (Keys.RButton | Keys.ShiftKey | Keys.Space | Keys.Control);
+            this.toolStripMenuItem_ShortCutC2.Size = new System.Drawing.Size(206, 22);
+            this.toolStripMenuItem_ShortCutC2.Text = "新着メッセージ";
+            this.toolStripMenuItem_ShortCutC2.Click += new System.EventHandler(this.OnSelectSecondTabClick);
+            this.toolStripMenuItem_ShortCutC3.Name = "toolStripMenuItem_ShortCutC3";
+            this.toolStripMenuItem_ShortCutC3.ShortcutKeys = (Keys.LButton | Keys.RButton | Keys.ShiftKey | Keys.Space | Keys.Control);
+            this.toolStripMenuItem_ShortCutC3.Size = new System.Drawing.Size(206, 22);
+            this.toolStripMenuItem_ShortCutC3.Text = "送信メッセージ";
+            this.toolStripMenuItem_ShortCutC3.Click += new System.EventHandler(this.OnSelectThirdTabClick);
+            this.toolStripMenuItem_ShortCutC4.Name = "toolStripMenuItem_ShortCutC4";
+            this.toolStripMenuItem_ShortCutC4.ShortcutKeys = (Keys.MButton | Keys.ShiftKey | Keys.Space | Keys.Control);
+            this.toolStripMenuItem_ShortCutC4.Size = new System.Drawing.Size(206, 22);
+            this.toolStripMenuItem_ShortCutC4.Text = "取引完了リスト";
+            this.toolStripMenuItem_ShortCutC4.Click += new System.EventHandler(this.OnSelectFourthTabClick);
+            this.toolStripMenuItem_ShortCuts.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.toolStripMenuItem_ShortcutCR,
+            this.toolStripMenuItem_ShortcutCO,
+            this.toolStripMenuItem_ShortcutF1,
+            this.toolStripMenuItem_ShortcutF2,
+            this.toolStripMenuItem_ShortcutCE,
+            this.toolStripMenuItem_ShortcutCW});
+            this.toolStripMenuItem_ShortCuts.Name = "toolStripMenuItem_ShortCuts";
+            this.toolStripMenuItem_ShortCuts.Size = new System.Drawing.Size(237, 22);
+            this.toolStripMenuItem_ShortCuts.Text = "非表示";
+            this.toolStripMenuItem_ShortCuts.Visible = false;
 
-            this.helpMenuItem.Name = "toolStripMenuItem_ShortcutCR";
-            this.helpMenuItem.ShortcutKeys = (Keys.R | Keys.Control);
-            this.helpMenuItem.Size = new System.Drawing.Size(220, 22);
-            this.helpMenuItem.Text = "メッセージの投稿";
-            this.helpMenuItem.Click += new System.EventHandler(this.OnPostMessageMenuClick);
-            this.aboutMenuItem.Name = "toolStripMenuItem_ShortcutCO";
-            this.aboutMenuItem.ShortcutKeys = (Keys.O | Keys.Control);
-            this.aboutMenuItem.Size = new System.Drawing.Size(220, 22);
-            this.aboutMenuItem.Text = "メッセージを開く";
-            this.aboutMenuItem.Click += new System.EventHandler(this.OnShowMessagesMenuClick);
-            this.completedCopyMenu.Name = "toolStripMenuItem_ShortcutF1";
-            this.completedCopyMenu.ShortcutKeys = Keys.F1;
-            this.completedCopyMenu.Size = new System.Drawing.Size(220, 22);
-            this.completedCopyMenu.Text = "商品ページを開く";
-            this.completedCopyMenu.Click += new System.EventHandler(this.OnOpenItemMenuClick);
-            this.completedSaveMenu.Name = "toolStripMenuItem_ShortcutF2";
-            this.completedSaveMenu.ShortcutKeys = Keys.F2;
-            this.completedSaveMenu.Size = new System.Drawing.Size(220, 22);
-            this.completedSaveMenu.Text = "取引相手の評価を開く";
-            this.completedSaveMenu.Click += new System.EventHandler(this.OnOpenRatingMenuClick);
-            this.completedPrintMenu.Name = "toolStripMenuItem_ShortcutCE";
-            this.completedPrintMenu.ShortcutKeys = (Keys.E | Keys.Control);
-            this.completedPrintMenu.Size = new System.Drawing.Size(220, 22);
-            this.completedPrintMenu.Text = "評価投稿フォーム";
-            this.completedPrintMenu.Click += new System.EventHandler(this.OnRatingClick);
-            this.PublicMenuItem.Name = "toolStripMenuItem_ShortcutCW";
-            this.PublicMenuItem.ShortcutKeys = (Keys.W | Keys.Control);
-            this.PublicMenuItem.Size = new System.Drawing.Size(220, 22);
-            this.PublicMenuItem.Text = "再出品フォーム";
-            this.PublicMenuItem.Click += new System.EventHandler(this.OnRelistClick);
+            this.toolStripMenuItem_ShortcutCR.Name = "toolStripMenuItem_ShortcutCR";
+            this.toolStripMenuItem_ShortcutCR.ShortcutKeys = (Keys.R | Keys.Control);
+            this.toolStripMenuItem_ShortcutCR.Size = new System.Drawing.Size(220, 22);
+            this.toolStripMenuItem_ShortcutCR.Text = "メッセージの投稿";
+            this.toolStripMenuItem_ShortcutCR.Click += new System.EventHandler(this.OnPostMessageMenuClick);
+            this.toolStripMenuItem_ShortcutCO.Name = "toolStripMenuItem_ShortcutCO";
+            this.toolStripMenuItem_ShortcutCO.ShortcutKeys = (Keys.O | Keys.Control);
+            this.toolStripMenuItem_ShortcutCO.Size = new System.Drawing.Size(220, 22);
+            this.toolStripMenuItem_ShortcutCO.Text = "メッセージを開く";
+            this.toolStripMenuItem_ShortcutCO.Click += new System.EventHandler(this.OnShowMessagesMenuClick);
+            this.toolStripMenuItem_ShortcutF1.Name = "toolStripMenuItem_ShortcutF1";
+            this.toolStripMenuItem_ShortcutF1.ShortcutKeys = Keys.F1;
+            this.toolStripMenuItem_ShortcutF1.Size = new System.Drawing.Size(220, 22);
+            this.toolStripMenuItem_ShortcutF1.Text = "商品ページを開く";
+            this.toolStripMenuItem_ShortcutF1.Click += new System.EventHandler(this.OnOpenItemMenuClick);
+            this.toolStripMenuItem_ShortcutF2.Name = "toolStripMenuItem_ShortcutF2";
+            this.toolStripMenuItem_ShortcutF2.ShortcutKeys = Keys.F2;
+            this.toolStripMenuItem_ShortcutF2.Size = new System.Drawing.Size(220, 22);
+            this.toolStripMenuItem_ShortcutF2.Text = "取引相手の評価を開く";
+            this.toolStripMenuItem_ShortcutF2.Click += new System.EventHandler(this.OnOpenRatingMenuClick);
+            this.toolStripMenuItem_ShortcutCE.Name = "toolStripMenuItem_ShortcutCE";
+            this.toolStripMenuItem_ShortcutCE.ShortcutKeys = (Keys.E | Keys.Control);
+            this.toolStripMenuItem_ShortcutCE.Size = new System.Drawing.Size(220, 22);
+            this.toolStripMenuItem_ShortcutCE.Text = "評価投稿フォーム";
+            this.toolStripMenuItem_ShortcutCE.Click += new System.EventHandler(this.OnRatingClick);
+            this.toolStripMenuItem_ShortcutCW.Name = "toolStripMenuItem_ShortcutCW";
+            this.toolStripMenuItem_ShortcutCW.ShortcutKeys = (Keys.W | Keys.Control);
+            this.toolStripMenuItem_ShortcutCW.Size = new System.Drawing.Size(220, 22);
+            this.toolStripMenuItem_ShortcutCW.Text = "再出品フォーム";
+            this.toolStripMenuItem_ShortcutCW.Click += new System.EventHandler(this.OnRelistClick);
 
-            this.contextPrintMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.contextDeleteMenu,
+            this.toolStripMenuItemTool.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.toolStripMenuItem_Configure,
             this.ninthSeparator,
-            this.HelpMenuItem,
-            this.OptionsMenuItem,
+            this.toolstripMenuItem_ShortCutF9,
+            this.toolstripMenuItem_ShortCutSF9,
             this.twentyNinthSeparator,
-            this.tabDuplicateMenu,
-            this.tabPinMenu,
-            this.importMenuItem,
+            this.toolStripMenuItem_Search,
+            this.toolStripMenuItem_Analyzer,
+            this.toolStripMenuItem_Import,
             this.twelfthSeparator,
-            this.exportExcelMenu,
-            this.exportPrintMenu,
+            this.toolStripMenuItem_ShortCutCD,
+            this.toolStripMenuItem_ShortCutCF,
             this.twentiethSeparator,
-            this.toolsAboutMenu});
-            this.contextPrintMenu.Name = "toolStripMenuItemTool";
-            this.contextPrintMenu.Size = new System.Drawing.Size(56, 22);
-            this.contextPrintMenu.Text = "ツール";
-            this.contextDeleteMenu.Name = "toolStripMenuItem_Configure";
-            this.contextDeleteMenu.ShortcutKeys = Keys.F11;
-            this.contextDeleteMenu.Size = new System.Drawing.Size(232, 22);
-            this.contextDeleteMenu.Text = "設定画面を開く";
-            this.contextDeleteMenu.Click += new System.EventHandler(this.OnOptionsClick);
+            this.toolStripMenuItem_OpenTemplateFolder});
+            this.toolStripMenuItemTool.Name = "toolStripMenuItemTool";
+            this.toolStripMenuItemTool.Size = new System.Drawing.Size(56, 22);
+            this.toolStripMenuItemTool.Text = "ツール";
+            this.toolStripMenuItem_Configure.Name = "toolStripMenuItem_Configure";
+            this.toolStripMenuItem_Configure.ShortcutKeys = Keys.F11;
+            this.toolStripMenuItem_Configure.Size = new System.Drawing.Size(232, 22);
+            this.toolStripMenuItem_Configure.Text = "設定画面を開く";
+            this.toolStripMenuItem_Configure.Click += new System.EventHandler(this.OnOptionsClick);
             this.ninthSeparator.Name = "toolStripMenuItem9";
             this.ninthSeparator.Size = new System.Drawing.Size(229, 6);
-            this.HelpMenuItem.Enabled = false;
-            this.HelpMenuItem.Name = "toolstripMenuItem_ShortCutF9";
-            this.HelpMenuItem.ShortcutKeys = Keys.F9;
-            this.HelpMenuItem.Size = new System.Drawing.Size(232, 22);
-            this.HelpMenuItem.Text = "取引ナビの一括投稿";
-            this.HelpMenuItem.Visible = false;
-            this.HelpMenuItem.Click += new System.EventHandler(this.OnSendMessageClick);
-            this.OptionsMenuItem.Enabled = false;
-            this.OptionsMenuItem.Name = "toolstripMenuItem_ShortCutSF9";
-            this.OptionsMenuItem.ShortcutKeys = (Keys.F9 | Keys.Shift);
-            this.OptionsMenuItem.Size = new System.Drawing.Size(232, 22);
-            this.OptionsMenuItem.Text = "評価の一括投稿";
-            this.OptionsMenuItem.Click += new System.EventHandler(this.OnPostRatingClick);
+            this.toolstripMenuItem_ShortCutF9.Enabled = false;
+            this.toolstripMenuItem_ShortCutF9.Name = "toolstripMenuItem_ShortCutF9";
+            this.toolstripMenuItem_ShortCutF9.ShortcutKeys = Keys.F9;
+            this.toolstripMenuItem_ShortCutF9.Size = new System.Drawing.Size(232, 22);
+            this.toolstripMenuItem_ShortCutF9.Text = "取引ナビの一括投稿";
+            this.toolstripMenuItem_ShortCutF9.Visible = false;
+            this.toolstripMenuItem_ShortCutF9.Click += new System.EventHandler(this.OnSendMessageClick);
+            this.toolstripMenuItem_ShortCutSF9.Enabled = false;
+            this.toolstripMenuItem_ShortCutSF9.Name = "toolstripMenuItem_ShortCutSF9";
+            this.toolstripMenuItem_ShortCutSF9.ShortcutKeys = (Keys.F9 | Keys.Shift);
+            this.toolstripMenuItem_ShortCutSF9.Size = new System.Drawing.Size(232, 22);
+            this.toolstripMenuItem_ShortCutSF9.Text = "評価の一括投稿";
+            this.toolstripMenuItem_ShortCutSF9.Click += new System.EventHandler(this.OnPostRatingClick);
             this.twentyNinthSeparator.Name = "toolStripMenuItem23";
             this.twentyNinthSeparator.Size = new System.Drawing.Size(229, 6);
-            this.tabDuplicateMenu.Enabled = false;
-            this.tabDuplicateMenu.Name = "toolStripMenuItem_Search";
-            this.tabDuplicateMenu.ShortcutKeys = Keys.F3;
-            this.tabDuplicateMenu.Size = new System.Drawing.Size(232, 22);
-            this.tabDuplicateMenu.Text = "データの検索";
-            this.tabDuplicateMenu.Click += new System.EventHandler(this.OpenSearchForm);
-            this.tabPinMenu.Enabled = false;
-            this.tabPinMenu.Name = "toolStripMenuItem_Analyzer";
-            this.tabPinMenu.ShortcutKeys = (Keys.F3 | Keys.Shift);
-            this.tabPinMenu.Size = new System.Drawing.Size(232, 22);
-            this.tabPinMenu.Text = "売上の集計";
-            this.tabPinMenu.Click += new System.EventHandler(this.ShowSalesReport);
-            this.importMenuItem.Enabled = false;
-            this.importMenuItem.Name = "toolStripMenuItem_Import";
-            this.importMenuItem.Size = new System.Drawing.Size(232, 22);
-            this.importMenuItem.Text = "データインポートフォーム";
-            this.importMenuItem.Click += new System.EventHandler(this.OnImportClick);
+            this.toolStripMenuItem_Search.Enabled = false;
+            this.toolStripMenuItem_Search.Name = "toolStripMenuItem_Search";
+            this.toolStripMenuItem_Search.ShortcutKeys = Keys.F3;
+            this.toolStripMenuItem_Search.Size = new System.Drawing.Size(232, 22);
+            this.toolStripMenuItem_Search.Text = "データの検索";
+            this.toolStripMenuItem_Search.Click += new System.EventHandler(this.OpenSearchForm);
+            this.toolStripMenuItem_Analyzer.Enabled = false;
+            this.toolStripMenuItem_Analyzer.Name = "toolStripMenuItem_Analyzer";
+            this.toolStripMenuItem_Analyzer.ShortcutKeys = (Keys.F3 | Keys.Shift);
+            this.toolStripMenuItem_Analyzer.Size = new System.Drawing.Size(232, 22);
+            this.toolStripMenuItem_Analyzer.Text = "売上の集計";
+            this.toolStripMenuItem_Analyzer.Click += new System.EventHandler(this.ShowSalesReport);
+            this.toolStripMenuItem_Import.Enabled = false;
+            this.toolStripMenuItem_Import.Name = "toolStripMenuItem_Import";
+            this.toolStripMenuItem_Import.Size = new System.Drawing.Size(232, 22);
+            this.toolStripMenuItem_Import.Text = "データインポートフォーム";
+            this.toolStripMenuItem_Import.Click += new System.EventHandler(this.OnImportClick);
             this.twelfthSeparator.Name = "toolStripMenuItem12";
             this.twelfthSeparator.Size = new System.Drawing.Size(229, 6);
-            this.exportExcelMenu.Name = "toolStripMenuItem_ShortCutCD";
-            this.exportExcelMenu.ShortcutKeys = (Keys.D | Keys.Control);
-            this.exportExcelMenu.Size = new System.Drawing.Size(232, 22);
-            this.exportExcelMenu.Text = "自動取込データ抽出";
-            this.exportExcelMenu.Click += new System.EventHandler(this.OnAutoInputMenuClick);
-            this.exportPrintMenu.Name = "toolStripMenuItem_ShortCutCF";
-            this.exportPrintMenu.ShortcutKeys = (Keys.F | Keys.Control);
-            this.exportPrintMenu.Size = new System.Drawing.Size(232, 22);
-            this.exportPrintMenu.Text = "同梱商品の確認";
-            this.exportPrintMenu.Click += new System.EventHandler(this.OnTradeListMenuClick);
+            this.toolStripMenuItem_ShortCutCD.Name = "toolStripMenuItem_ShortCutCD";
+            this.toolStripMenuItem_ShortCutCD.ShortcutKeys = (Keys.D | Keys.Control);
+            this.toolStripMenuItem_ShortCutCD.Size = new System.Drawing.Size(232, 22);
+            this.toolStripMenuItem_ShortCutCD.Text = "自動取込データ抽出";
+            this.toolStripMenuItem_ShortCutCD.Click += new System.EventHandler(this.OnAutoInputMenuClick);
+            this.toolStripMenuItem_ShortCutCF.Name = "toolStripMenuItem_ShortCutCF";
+            this.toolStripMenuItem_ShortCutCF.ShortcutKeys = (Keys.F | Keys.Control);
+            this.toolStripMenuItem_ShortCutCF.Size = new System.Drawing.Size(232, 22);
+            this.toolStripMenuItem_ShortCutCF.Text = "同梱商品の確認";
+            this.toolStripMenuItem_ShortCutCF.Click += new System.EventHandler(this.OnTradeListMenuClick);
             this.twentiethSeparator.Name = "toolStripMenuItem20";
             this.twentiethSeparator.Size = new System.Drawing.Size(229, 6);
-            this.toolsAboutMenu.Name = "toolStripMenuItem_OpenTemplateFolder";
-            this.toolsAboutMenu.Size = new System.Drawing.Size(232, 22);
-            this.toolsAboutMenu.Text = "テンプレートフォルダを開く";
-            this.toolsAboutMenu.Click += new System.EventHandler(this.OnOpenTemplateClick);
-            this.contextMoveMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.exportCsvMenu,
+            this.toolStripMenuItem_OpenTemplateFolder.Name = "toolStripMenuItem_OpenTemplateFolder";
+            this.toolStripMenuItem_OpenTemplateFolder.Size = new System.Drawing.Size(232, 22);
+            this.toolStripMenuItem_OpenTemplateFolder.Text = "テンプレートフォルダを開く";
+            this.toolStripMenuItem_OpenTemplateFolder.Click += new System.EventHandler(this.OnOpenTemplateClick);
+            this.toolStripMenuItemLink.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.toolStripMenuItemCorporate,
             this.nineteenthSeparator,
-            this.contextSortMenu,
-            this.contextFilterMenu,
-            this.contextRefreshMenu,
-            this.contextExportMenu,
+            this.toolStripMenuItem_MyAuction,
+            this.toolStripMenuItem_SellingList,
+            this.toolStripMenuItem_SoldList,
+            this.toolStripMenuItem_ClosedList,
             this.twentyFifthSeparator,
-            this.contextSelectAllMenu,
-            this.completedDeleteMenu,
-            this.completedRefreshMenu,
+            this.toolStripMenuItem_WatchList,
+            this.toolStripMenuItem_BiddingList,
+            this.toolStripMenuItem_WonList,
             this.thirdSeparator,
-            this.contextDetailMenu,
+            this.toolStripMenuItem_FeeDetail,
             this.secondSeparator,
-            this.contextHideMenu,
-            this.completedFilterMenu,
+            this.toolStripMenuItem_PaymentDetail,
+            this.toolStripMenuItem_PaymentList,
             this.thirtyThirdSeparator,
-            this.recentSixthMenu,
-            this.hintMoveMenu});
-            this.contextMoveMenu.Name = "toolStripMenuItemLink";
-            this.contextMoveMenu.Size = new System.Drawing.Size(56, 22);
-            this.contextMoveMenu.Text = "リンク";
-            this.exportCsvMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.exportXmlMenu,
-            this.exportPdfMenu});
-            this.exportCsvMenu.Name = "toolStripMenuItemCorporate";
-            this.exportCsvMenu.Size = new System.Drawing.Size(220, 22);
-            this.exportCsvMenu.Text = "オークション支援サービス";
-            this.exportXmlMenu.Name = "linkSeltavan";
-            this.exportXmlMenu.Size = new System.Drawing.Size(220, 22);
-            this.exportXmlMenu.Tag = "http://www.distributor.example/";
-            this.exportXmlMenu.Text = "Seltavan.NET（配布元）";
-            this.exportXmlMenu.Click += new System.EventHandler(this.OnTagMenuClick);
-            this.exportPdfMenu.Name = "linkWelvaTix2";
-            this.exportPdfMenu.Size = new System.Drawing.Size(220, 22);
-            this.exportPdfMenu.Tag = "https://welvatix.jp/?navi";
-            this.exportPdfMenu.Text = "アップツール（一括出品）";
-            this.exportPdfMenu.Click += new System.EventHandler(this.OnTagMenuClick);
+            this.toolStripMenuItemNetbanks,
+            this.toolStripMenuItemTraces});
+            this.toolStripMenuItemLink.Name = "toolStripMenuItemLink";
+            this.toolStripMenuItemLink.Size = new System.Drawing.Size(56, 22);
+            this.toolStripMenuItemLink.Text = "リンク";
+            this.toolStripMenuItemCorporate.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.linkSeltavan,
+            this.linkWelvaTix2});
+            this.toolStripMenuItemCorporate.Name = "toolStripMenuItemCorporate";
+            this.toolStripMenuItemCorporate.Size = new System.Drawing.Size(220, 22);
+            this.toolStripMenuItemCorporate.Text = "オークション支援サービス";
+            this.linkSeltavan.Name = "linkSeltavan";
+            this.linkSeltavan.Size = new System.Drawing.Size(220, 22);
+            this.linkSeltavan.Tag = "http://www.distributor.example/";
+            this.linkSeltavan.Text = "Seltavan.NET（配布元）";
+            this.linkSeltavan.Click += new System.EventHandler(this.OnTagMenuClick);
+            this.linkWelvaTix2.Name = "linkWelvaTix2";
+            this.linkWelvaTix2.Size = new System.Drawing.Size(220, 22);
+            this.linkWelvaTix2.Tag = "https://welvatix.jp/?navi";
+            this.linkWelvaTix2.Text = "アップツール（一括出品）";
+            this.linkWelvaTix2.Click += new System.EventHandler(this.OnTagMenuClick);
             this.nineteenthSeparator.Name = "toolStripMenuItem19";
             this.nineteenthSeparator.Size = new System.Drawing.Size(217, 6);
-            this.contextSortMenu.Name = "toolStripMenuItem_MyAuction";
-            this.contextSortMenu.Size = new System.Drawing.Size(220, 22);
-            this.contextSortMenu.Text = "マイオークション";
-            this.contextSortMenu.Click += new System.EventHandler(this.OnMyStatusClick);
-            this.contextFilterMenu.Name = "toolStripMenuItem_SellingList";
-            this.contextFilterMenu.Size = new System.Drawing.Size(220, 22);
-            this.contextFilterMenu.Text = "出品中のオークション";
-            this.contextFilterMenu.Click += new System.EventHandler(this.OnSellingClick);
-            this.contextRefreshMenu.Name = "toolStripMenuItem_SoldList";
-            this.contextRefreshMenu.Size = new System.Drawing.Size(220, 22);
-            this.contextRefreshMenu.Text = "落札されたオークション";
-            this.contextRefreshMenu.Click += new System.EventHandler(this.OnWonClosedClick);
-            this.contextExportMenu.Name = "toolStripMenuItem_ClosedList";
-            this.contextExportMenu.Size = new System.Drawing.Size(220, 22);
-            this.contextExportMenu.Text = "未落札のオークション";
-            this.contextExportMenu.Click += new System.EventHandler(this.OnUnwonClosedClick);
+            this.toolStripMenuItem_MyAuction.Name = "toolStripMenuItem_MyAuction";
+            this.toolStripMenuItem_MyAuction.Size = new System.Drawing.Size(220, 22);
+            this.toolStripMenuItem_MyAuction.Text = "マイオークション";
+            this.toolStripMenuItem_MyAuction.Click += new System.EventHandler(this.OnMyStatusClick);
+            this.toolStripMenuItem_SellingList.Name = "toolStripMenuItem_SellingList";
+            this.toolStripMenuItem_SellingList.Size = new System.Drawing.Size(220, 22);
+            this.toolStripMenuItem_SellingList.Text = "出品中のオークション";
+            this.toolStripMenuItem_SellingList.Click += new System.EventHandler(this.OnSellingClick);
+            this.toolStripMenuItem_SoldList.Name = "toolStripMenuItem_SoldList";
+            this.toolStripMenuItem_SoldList.Size = new System.Drawing.Size(220, 22);
+            this.toolStripMenuItem_SoldList.Text = "落札されたオークション";
+            this.toolStripMenuItem_SoldList.Click += new System.EventHandler(this.OnWonClosedClick);
+            this.toolStripMenuItem_ClosedList.Name = "toolStripMenuItem_ClosedList";
+            this.toolStripMenuItem_ClosedList.Size = new System.Drawing.Size(220, 22);
+            this.toolStripMenuItem_ClosedList.Text = "未落札のオークション";
+            this.toolStripMenuItem_ClosedList.Click += new System.EventHandler(this.OnUnwonClosedClick);
             this.twentyFifthSeparator.Name = "toolStripMenuItem24";
             this.twentyFifthSeparator.Size = new System.Drawing.Size(217, 6);
-            this.contextSelectAllMenu.Name = "toolStripMenuItem_WatchList";
-            this.contextSelectAllMenu.Size = new System.Drawing.Size(220, 22);
-            this.contextSelectAllMenu.Text = "ウォッチリスト";
-            this.contextSelectAllMenu.Click += new System.EventHandler(this.OnWatchListClick);
-            this.completedDeleteMenu.Name = "toolStripMenuItem_BiddingList";
-            this.completedDeleteMenu.Size = new System.Drawing.Size(220, 22);
-            this.completedDeleteMenu.Text = "入札中のオークション";
-            this.completedDeleteMenu.Click += new System.EventHandler(this.OnBiddingClick);
-            this.completedRefreshMenu.Name = "toolStripMenuItem_WonList";
-            this.completedRefreshMenu.Size = new System.Drawing.Size(220, 22);
-            this.completedRefreshMenu.Text = "落札したオークション";
-            this.completedRefreshMenu.Click += new System.EventHandler(this.OnWonClick);
+            this.toolStripMenuItem_WatchList.Name = "toolStripMenuItem_WatchList";
+            this.toolStripMenuItem_WatchList.Size = new System.Drawing.Size(220, 22);
+            this.toolStripMenuItem_WatchList.Text = "ウォッチリスト";
+            this.toolStripMenuItem_WatchList.Click += new System.EventHandler(this.OnWatchListClick);
+            this.toolStripMenuItem_BiddingList.Name = "toolStripMenuItem_BiddingList";
+            this.toolStripMenuItem_BiddingList.Size = new System.Drawing.Size(220, 22);
+            this.toolStripMenuItem_BiddingList.Text = "入札中のオークション";
+            this.toolStripMenuItem_BiddingList.Click += new System.EventHandler(this.OnBiddingClick);
+            this.toolStripMenuItem_WonList.Name = "toolStripMenuItem_WonList";
+            this.toolStripMenuItem_WonList.Size = new System.Drawing.Size(220, 22);
+            this.toolStripMenuItem_WonList.Text = "落札したオークション";
+            this.toolStripMenuItem_WonList.Click += new System.EventHandler(this.OnWonClick);
             this.thirdSeparator.Name = "toolStripMenuItem3";
             this.thirdSeparator.Size = new System.Drawing.Size(217, 6);
-            this.contextDetailMenu.Name = "toolStripMenuItem_FeeDetail";
-            this.contextDetailMenu.Size = new System.Drawing.Size(220, 22);
-            this.contextDetailMenu.Text = "システム利用料明細";
-            this.contextDetailMenu.Click += new System.EventHandler(this.OnBillingDetailsClick);
+            this.toolStripMenuItem_FeeDetail.Name = "toolStripMenuItem_FeeDetail";
+            this.toolStripMenuItem_FeeDetail.Size = new System.Drawing.Size(220, 22);
+            this.toolStripMenuItem_FeeDetail.Text = "システム利用料明細";
+            this.toolStripMenuItem_FeeDetail.Click += new System.EventHandler(this.OnBillingDetailsClick);
             this.secondSeparator.Name = "toolStripMenuItem2";
             this.secondSeparator.Size = new System.Drawing.Size(217, 6);
-            this.contextHideMenu.Name = "toolStripMenuItem_PaymentDetail";
-            this.contextHideMenu.Size = new System.Drawing.Size(220, 22);
-            this.contextHideMenu.Text = "かんたん決済受取明細";
-            this.contextHideMenu.Click += new System.EventHandler(this.OnWalletClick);
-            this.completedFilterMenu.Name = "toolStripMenuItem_PaymentList";
-            this.completedFilterMenu.Size = new System.Drawing.Size(220, 22);
-            this.completedFilterMenu.Text = "かんたん決済支払手続";
-            this.completedFilterMenu.Click += new System.EventHandler(this.OnPaymentDetailsClick);
+            this.toolStripMenuItem_PaymentDetail.Name = "toolStripMenuItem_PaymentDetail";
+            this.toolStripMenuItem_PaymentDetail.Size = new System.Drawing.Size(220, 22);
+            this.toolStripMenuItem_PaymentDetail.Text = "かんたん決済受取明細";
+            this.toolStripMenuItem_PaymentDetail.Click += new System.EventHandler(this.OnWalletClick);
+            this.toolStripMenuItem_PaymentList.Name = "toolStripMenuItem_PaymentList";
+            this.toolStripMenuItem_PaymentList.Size = new System.Drawing.Size(220, 22);
+            this.toolStripMenuItem_PaymentList.Text = "かんたん決済支払手続";
+            this.toolStripMenuItem_PaymentList.Click += new System.EventHandler(this.OnPaymentDetailsClick);
             this.thirtyThirdSeparator.Name = "toolStripMenuItem28";
             this.thirtyThirdSeparator.Size = new System.Drawing.Size(217, 6);
-            this.recentSixthMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.recentSeventhMenu,
-            this.recentEighthMenu,
-            this.recentNinthMenu,
-            this.recentTenthMenu,
-            this.recentEleventhMenu,
-            this.recentTwelfthMenu,
-            this.recentThirteenthMenu,
-            this.recentFourteenthMenu,
-            this.recentFifteenthMenu});
-            this.recentSixthMenu.Name = "toolStripMenuItemNetbanks";
-            this.recentSixthMenu.Size = new System.Drawing.Size(220, 22);
-            this.recentSixthMenu.Text = "ネットバンクログイン";
-            this.recentSeventhMenu.Name = "openNetbankYucho";
-            this.recentSeventhMenu.Size = new System.Drawing.Size(184, 22);
-            this.recentSeventhMenu.Tag = "http://www.jp-bank.japanpost.jp/";
-            this.recentSeventhMenu.Text = "ゆうちょ銀行";
-            this.recentSeventhMenu.Click += new System.EventHandler(this.OnTagMenuClick);
-            this.recentEighthMenu.Name = "openNetbankMUFG";
-            this.recentEighthMenu.Size = new System.Drawing.Size(184, 22);
-            this.recentEighthMenu.Tag = "http://www.bk.mufg.jp/";
-            this.recentEighthMenu.Text = "東京三菱UFJ銀行";
-            this.recentEighthMenu.Click += new System.EventHandler(this.OnTagMenuClick);
-            this.recentNinthMenu.Name = "openNetbankMizuho";
-            this.recentNinthMenu.Size = new System.Drawing.Size(184, 22);
-            this.recentNinthMenu.Tag = "http://www.mizuhobank.co.jp/";
-            this.recentNinthMenu.Text = "みずほ銀行";
-            this.recentNinthMenu.Click += new System.EventHandler(this.OnTagMenuClick);
-            this.recentTenthMenu.Name = "openNetbankSumitomo";
-            this.recentTenthMenu.Size = new System.Drawing.Size(184, 22);
-            this.recentTenthMenu.Tag = "http://www.smbc.co.jp/";
-            this.recentTenthMenu.Text = "三井住友銀行";
-            this.recentTenthMenu.Click += new System.EventHandler(this.OnTagMenuClick);
-            this.recentEleventhMenu.Name = "openNetbankRisona";
-            this.recentEleventhMenu.Size = new System.Drawing.Size(184, 22);
-            this.recentEleventhMenu.Tag = "http://www.resona-gr.co.jp/resonabank/";
-            this.recentEleventhMenu.Text = "りそな銀行";
-            this.recentEleventhMenu.Click += new System.EventHandler(this.OnTagMenuClick);
-            this.recentTwelfthMenu.Name = "openNetbankJNB";
-            this.recentTwelfthMenu.Size = new System.Drawing.Size(184, 22);
-            this.recentTwelfthMenu.Tag = "http://www.japannetbank.co.jp/";
-            this.recentTwelfthMenu.Text = "ジャパンネット銀行";
-            this.recentTwelfthMenu.Click += new System.EventHandler(this.OnTagMenuClick);
-            this.recentThirteenthMenu.Name = "openNetbankSBI";
-            this.recentThirteenthMenu.Size = new System.Drawing.Size(184, 22);
-            this.recentThirteenthMenu.Tag = "https://www.netbk.co.jp/";
-            this.recentThirteenthMenu.Text = "住信SBIネット銀行";
-            this.recentThirteenthMenu.Click += new System.EventHandler(this.OnTagMenuClick);
-            this.recentFourteenthMenu.Name = "openNetbankRakuten";
-            this.recentFourteenthMenu.Size = new System.Drawing.Size(184, 22);
-            this.recentFourteenthMenu.Tag = "http://www.rakuten-bank.co.jp/";
-            this.recentFourteenthMenu.Text = "楽天銀行";
-            this.recentFourteenthMenu.Click += new System.EventHandler(this.OnTagMenuClick);
-            this.recentFifteenthMenu.Name = "openNetbankShinsei";
-            this.recentFifteenthMenu.Size = new System.Drawing.Size(184, 22);
-            this.recentFifteenthMenu.Tag = "http://www.shinseibank.com/";
-            this.recentFifteenthMenu.Text = "新生銀行";
-            this.recentFifteenthMenu.Click += new System.EventHandler(this.OnTagMenuClick);
-            this.hintMoveMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.hintRenameMenu,
-            this.hintPropertiesMenu,
-            this.hintShareMenu});
-            this.hintMoveMenu.Name = "toolStripMenuItemTraces";
-            this.hintMoveMenu.Size = new System.Drawing.Size(220, 22);
-            this.hintMoveMenu.Text = "荷物の追跡";
-            this.hintRenameMenu.Name = "openTraceYamato";
-            this.hintRenameMenu.Size = new System.Drawing.Size(136, 22);
-            this.hintRenameMenu.Tag = "http://toi.kuronekoyamato.co.jp/cgi-bin/tneko";
-            this.hintRenameMenu.Text = "ヤマト運輸";
-            this.hintRenameMenu.Click += new System.EventHandler(this.OnTagMenuClick);
-            this.hintPropertiesMenu.Name = "openTraceYubin";
-            this.hintPropertiesMenu.Size = new System.Drawing.Size(136, 22);
-            this.hintPropertiesMenu.Tag = "https://trackings.post.japanpost.jp/services/srv/search/input";
-            this.hintPropertiesMenu.Text = "郵便局";
-            this.hintPropertiesMenu.Click += new System.EventHandler(this.OnTagMenuClick);
-            this.hintShareMenu.Name = "openTraceSagawa";
-            this.hintShareMenu.Size = new System.Drawing.Size(136, 22);
-            this.hintShareMenu.Tag = "http://k2k.sagawa-exp.co.jp/p/sagawa/web/okurijoinput.jsp";
-            this.hintShareMenu.Text = "佐川急便";
-            this.hintShareMenu.Click += new System.EventHandler(this.OnTagMenuClick);
-            this.fileMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.contextOpenMenu});
-            this.fileMenu.Name = "toolStripMenuItemAccount";
-            this.fileMenu.Size = new System.Drawing.Size(68, 22);
-            this.fileMenu.Text = "ログイン";
-            this.contextOpenMenu.Name = "toolStripMenuItem_Login";
-            this.contextOpenMenu.ShortcutKeys = Keys.F12;
-            this.contextOpenMenu.Size = new System.Drawing.Size(191, 22);
-            this.contextOpenMenu.Text = "IDを切り替える";
-            this.contextOpenMenu.Click += new System.EventHandler(this.OnLogoutClick);
-            this.contextRenameMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.toolsRestoreMenu});
-            this.contextRenameMenu.Name = "toolStripMenuItemHelp";
-            this.contextRenameMenu.Size = new System.Drawing.Size(56, 22);
-            this.contextRenameMenu.Text = "ヘルプ";
-            this.toolsRestoreMenu.Name = "toolStripMenuItem_OpenContact";
-            this.toolsRestoreMenu.Size = new System.Drawing.Size(172, 22);
-            this.toolsRestoreMenu.Text = "ご要望・お問合せ";
-            this.toolsRestoreMenu.Click += new System.EventHandler(this.OnContactClick);
+            this.toolStripMenuItemNetbanks.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.openNetbankYucho,
+            this.openNetbankMUFG,
+            this.openNetbankMizuho,
+            this.openNetbankSumitomo,
+            this.openNetbankRisona,
+            this.openNetbankJNB,
+            this.openNetbankSBI,
+            this.openNetbankRakuten,
+            this.openNetbankShinsei});
+            this.toolStripMenuItemNetbanks.Name = "toolStripMenuItemNetbanks";
+            this.toolStripMenuItemNetbanks.Size = new System.Drawing.Size(220, 22);
+            this.toolStripMenuItemNetbanks.Text = "ネットバンクログイン";
+            this.openNetbankYucho.Name = "openNetbankYucho";
+            this.openNetbankYucho.Size = new System.Drawing.Size(184, 22);
+            this.openNetbankYucho.Tag = "http://www.jp-bank.japanpost.jp/";
+            this.openNetbankYucho.Text = "ゆうちょ銀行";
+            this.openNetbankYucho.Click += new System.EventHandler(this.OnTagMenuClick);
+            this.openNetbankMUFG.Name = "openNetbankMUFG";
+            this.openNetbankMUFG.Size = new System.Drawing.Size(184, 22);
+            this.openNetbankMUFG.Tag = "http://www.bk.mufg.jp/";
+            this.openNetbankMUFG.Text = "東京三菱UFJ銀行";
+            this.openNetbankMUFG.Click += new System.EventHandler(this.OnTagMenuClick);
+            this.openNetbankMizuho.Name = "openNetbankMizuho";
+            this.openNetbankMizuho.Size = new System.Drawing.Size(184, 22);
+            this.openNetbankMizuho.Tag = "http://www.mizuhobank.co.jp/";
+            this.openNetbankMizuho.Text = "みずほ銀行";
+            this.openNetbankMizuho.Click += new System.EventHandler(this.OnTagMenuClick);
+            this.openNetbankSumitomo.Name = "openNetbankSumitomo";
+            this.openNetbankSumitomo.Size = new System.Drawing.Size(184, 22);
+            this.openNetbankSumitomo.Tag = "http://www.smbc.co.jp/";
+            this.openNetbankSumitomo.Text = "三井住友銀行";
+            this.openNetbankSumitomo.Click += new System.EventHandler(this.OnTagMenuClick);
+            this.openNetbankRisona.Name = "openNetbankRisona";
+            this.openNetbankRisona.Size = new System.Drawing.Size(184, 22);
+            this.openNetbankRisona.Tag = "http://www.resona-gr.co.jp/resonabank/";
+            this.openNetbankRisona.Text = "りそな銀行";
+            this.openNetbankRisona.Click += new System.EventHandler(this.OnTagMenuClick);
+            this.openNetbankJNB.Name = "openNetbankJNB";
+            this.openNetbankJNB.Size = new System.Drawing.Size(184, 22);
+            this.openNetbankJNB.Tag = "http://www.japannetbank.co.jp/";
+            this.openNetbankJNB.Text = "ジャパンネット銀行";
+            this.openNetbankJNB.Click += new System.EventHandler(this.OnTagMenuClick);
+            this.openNetbankSBI.Name = "openNetbankSBI";
+            this.openNetbankSBI.Size = new System.Drawing.Size(184, 22);
+            this.openNetbankSBI.Tag = "https://www.netbk.co.jp/";
+            this.openNetbankSBI.Text = "住信SBIネット銀行";
+            this.openNetbankSBI.Click += new System.EventHandler(this.OnTagMenuClick);
+            this.openNetbankRakuten.Name = "openNetbankRakuten";
+            this.openNetbankRakuten.Size = new System.Drawing.Size(184, 22);
+            this.openNetbankRakuten.Tag = "http://www.rakuten-bank.co.jp/";
+            this.openNetbankRakuten.Text = "楽天銀行";
+            this.openNetbankRakuten.Click += new System.EventHandler(this.OnTagMenuClick);
+            this.openNetbankShinsei.Name = "openNetbankShinsei";
+            this.openNetbankShinsei.Size = new System.Drawing.Size(184, 22);
+            this.openNetbankShinsei.Tag = "http://www.shinseibank.com/";
+            this.openNetbankShinsei.Text = "新生銀行";
+            this.openNetbankShinsei.Click += new System.EventHandler(this.OnTagMenuClick);
+            this.toolStripMenuItemTraces.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.openTraceYamato,
+            this.openTraceYubin,
+            this.openTraceSagawa});
+            this.toolStripMenuItemTraces.Name = "toolStripMenuItemTraces";
+            this.toolStripMenuItemTraces.Size = new System.Drawing.Size(220, 22);
+            this.toolStripMenuItemTraces.Text = "荷物の追跡";
+            this.openTraceYamato.Name = "openTraceYamato";
+            this.openTraceYamato.Size = new System.Drawing.Size(136, 22);
+            this.openTraceYamato.Tag = "http://toi.kuronekoyamato.co.jp/cgi-bin/tneko";
+            this.openTraceYamato.Text = "ヤマト運輸";
+            this.openTraceYamato.Click += new System.EventHandler(this.OnTagMenuClick);
+            this.openTraceYubin.Name = "openTraceYubin";
+            this.openTraceYubin.Size = new System.Drawing.Size(136, 22);
+            this.openTraceYubin.Tag = "https://trackings.post.japanpost.jp/services/srv/search/input";
+            this.openTraceYubin.Text = "郵便局";
+            this.openTraceYubin.Click += new System.EventHandler(this.OnTagMenuClick);
+            this.openTraceSagawa.Name = "openTraceSagawa";
+            this.openTraceSagawa.Size = new System.Drawing.Size(136, 22);
+            this.openTraceSagawa.Tag = "http://k2k.sagawa-exp.co.jp/p/sagawa/web/okurijoinput.jsp";
+            this.openTraceSagawa.Text = "佐川急便";
+            this.openTraceSagawa.Click += new System.EventHandler(this.OnTagMenuClick);
+            this.toolStripMenuItemAccount.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.toolStripMenuItem_Login});
+            this.toolStripMenuItemAccount.Name = "toolStripMenuItemAccount";
+            this.toolStripMenuItemAccount.Size = new System.Drawing.Size(68, 22);
+            this.toolStripMenuItemAccount.Text = "ログイン";
+            this.toolStripMenuItem_Login.Name = "toolStripMenuItem_Login";
+            this.toolStripMenuItem_Login.ShortcutKeys = Keys.F12;
+            this.toolStripMenuItem_Login.Size = new System.Drawing.Size(191, 22);
+            this.toolStripMenuItem_Login.Text = "IDを切り替える";
+            this.toolStripMenuItem_Login.Click += new System.EventHandler(this.OnLogoutClick);
+            this.toolStripMenuItemHelp.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.toolStripMenuItem_OpenContact});
+            this.toolStripMenuItemHelp.Name = "toolStripMenuItemHelp";
+            this.toolStripMenuItemHelp.Size = new System.Drawing.Size(56, 22);
+            this.toolStripMenuItemHelp.Text = "ヘルプ";
+            this.toolStripMenuItem_OpenContact.Name = "toolStripMenuItem_OpenContact";
+            this.toolStripMenuItem_OpenContact.Size = new System.Drawing.Size(172, 22);
+            this.toolStripMenuItem_OpenContact.Text = "ご要望・お問合せ";
+            this.toolStripMenuItem_OpenContact.Click += new System.EventHandler(this.OnContactClick);
             this.toolBar.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
             this.toolBar.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.loadAllButton,
@@ -2525,27 +2525,27 @@ namespace AuctionCsvExport
             this.loadAuctionButton.ToolTipText = "オークション更新（F6）";
             this.loadAuctionButton.Click += new System.EventHandler(this.ReloadAuctionList);
             this.loadMessageButton.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.contextCopyMenu,
-            this.contextMenuEdit,
+            this.loadMessage,
+            this.loadMessageSelected,
             this.firstSeparator,
-            this.editMenu,
-            this.viewMenu,
-            this.toolsMenu,
-            this.helpMenu,
-            this.openItemMenu,
-            this.copyUrlMenu,
-            this.saveMenu,
-            this.exportMenu,
-            this.printMenu,
-            this.refreshMenu,
-            this.settingsMenu,
-            this.closeMenu,
-            this.navigateMenu,
-            this.favoritesMenu,
-            this.historyMenu,
-            this.zoomMenu,
-            this.languageMenu,
-            this.themeMenu});
+            this.loadMessage1,
+            this.loadMessage3,
+            this.loadMessage5,
+            this.loadMessage10,
+            this.loadMessage15,
+            this.loadMessage20,
+            this.loadMessage25,
+            this.loadMessage30,
+            this.loadMessage40,
+            this.loadMessage50,
+            this.loadMessage75,
+            this.loadMessage100,
+            this.loadMessage125,
+            this.loadMessage150,
+            this.loadMessage200,
+            this.loadMessage300,
+            this.loadMessage400,
+            this.loadMessage500});
             this.loadMessageButton.Enabled = false;
             this.loadMessageButton.Image = (Image)resources.GetObject("loadMessageButton.Image");
             this.loadMessageButton.ImageTransparentColor = System.Drawing.Color.Magenta;
@@ -2553,107 +2553,107 @@ namespace AuctionCsvExport
             this.loadMessageButton.Size = new System.Drawing.Size(109, 22);
             this.loadMessageButton.Text = "取引ナビ更新";
             this.loadMessageButton.ToolTipText = "取引ナビ更新（F7,F8）";
-            this.contextCopyMenu.Name = "loadMessage";
-            this.contextCopyMenu.Size = new System.Drawing.Size(218, 22);
-            this.contextCopyMenu.Text = "取引中のオークション";
-            this.contextCopyMenu.Click += new System.EventHandler(this.OnFetchAllMessagesClick);
-            this.contextMenuEdit.Name = "loadMessageSelected";
-            this.contextMenuEdit.ShortcutKeys = Keys.F8;
-            this.contextMenuEdit.Size = new System.Drawing.Size(218, 22);
-            this.contextMenuEdit.Text = "選択したオークション";
-            this.contextMenuEdit.Click += new System.EventHandler(this.OnFetchSelectedClick);
+            this.loadMessage.Name = "loadMessage";
+            this.loadMessage.Size = new System.Drawing.Size(218, 22);
+            this.loadMessage.Text = "取引中のオークション";
+            this.loadMessage.Click += new System.EventHandler(this.OnFetchAllMessagesClick);
+            this.loadMessageSelected.Name = "loadMessageSelected";
+            this.loadMessageSelected.ShortcutKeys = Keys.F8;
+            this.loadMessageSelected.Size = new System.Drawing.Size(218, 22);
+            this.loadMessageSelected.Text = "選択したオークション";
+            this.loadMessageSelected.Click += new System.EventHandler(this.OnFetchSelectedClick);
             this.firstSeparator.Name = "toolStripMenuItem1";
             this.firstSeparator.Size = new System.Drawing.Size(215, 6);
-            this.editMenu.Name = "loadMessage1";
-            this.editMenu.Size = new System.Drawing.Size(218, 22);
-            this.editMenu.Tag = "1";
-            this.editMenu.Text = "1件";
-            this.editMenu.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
-            this.viewMenu.Name = "loadMessage3";
-            this.viewMenu.Size = new System.Drawing.Size(218, 22);
-            this.viewMenu.Tag = "3";
-            this.viewMenu.Text = "3件";
-            this.viewMenu.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
-            this.toolsMenu.Name = "loadMessage5";
-            this.toolsMenu.Size = new System.Drawing.Size(218, 22);
-            this.toolsMenu.Tag = "5";
-            this.toolsMenu.Text = "5件";
-            this.toolsMenu.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
-            this.helpMenu.Name = "loadMessage10";
-            this.helpMenu.Size = new System.Drawing.Size(218, 22);
-            this.helpMenu.Tag = "10";
-            this.helpMenu.Text = "10件";
-            this.helpMenu.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
-            this.openItemMenu.Name = "loadMessage15";
-            this.openItemMenu.Size = new System.Drawing.Size(218, 22);
-            this.openItemMenu.Tag = "15";
-            this.openItemMenu.Text = "15件";
-            this.openItemMenu.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
-            this.copyUrlMenu.Name = "loadMessage20";
-            this.copyUrlMenu.Size = new System.Drawing.Size(218, 22);
-            this.copyUrlMenu.Tag = "20";
-            this.copyUrlMenu.Text = "20件";
-            this.copyUrlMenu.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
-            this.saveMenu.Name = "loadMessage25";
-            this.saveMenu.Size = new System.Drawing.Size(218, 22);
-            this.saveMenu.Tag = "25";
-            this.saveMenu.Text = "25件";
-            this.saveMenu.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
-            this.exportMenu.Name = "loadMessage30";
-            this.exportMenu.Size = new System.Drawing.Size(218, 22);
-            this.exportMenu.Tag = "30";
-            this.exportMenu.Text = "30件";
-            this.exportMenu.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
-            this.printMenu.Name = "loadMessage40";
-            this.printMenu.Size = new System.Drawing.Size(218, 22);
-            this.printMenu.Tag = "40";
-            this.printMenu.Text = "40件";
-            this.printMenu.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
-            this.refreshMenu.Name = "loadMessage50";
-            this.refreshMenu.Size = new System.Drawing.Size(218, 22);
-            this.refreshMenu.Tag = "50";
-            this.refreshMenu.Text = "50件";
-            this.refreshMenu.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
-            this.settingsMenu.Name = "loadMessage75";
-            this.settingsMenu.Size = new System.Drawing.Size(218, 22);
-            this.settingsMenu.Tag = "75";
-            this.settingsMenu.Text = "75件";
-            this.settingsMenu.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
-            this.closeMenu.Name = "loadMessage100";
-            this.closeMenu.Size = new System.Drawing.Size(218, 22);
-            this.closeMenu.Tag = "100";
-            this.closeMenu.Text = "100件";
-            this.closeMenu.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
-            this.navigateMenu.Name = "loadMessage125";
-            this.navigateMenu.Size = new System.Drawing.Size(218, 22);
-            this.navigateMenu.Tag = "125";
-            this.navigateMenu.Text = "125件";
-            this.navigateMenu.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
-            this.favoritesMenu.Name = "loadMessage150";
-            this.favoritesMenu.Size = new System.Drawing.Size(218, 22);
-            this.favoritesMenu.Tag = "150";
-            this.favoritesMenu.Text = "150件";
-            this.favoritesMenu.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
-            this.historyMenu.Name = "loadMessage200";
-            this.historyMenu.Size = new System.Drawing.Size(218, 22);
-            this.historyMenu.Tag = "200";
-            this.historyMenu.Text = "200件";
-            this.historyMenu.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
-            this.zoomMenu.Name = "loadMessage300";
-            this.zoomMenu.Size = new System.Drawing.Size(218, 22);
-            this.zoomMenu.Tag = "300";
-            this.zoomMenu.Text = "300件";
-            this.zoomMenu.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
-            this.languageMenu.Name = "loadMessage400";
-            this.languageMenu.Size = new System.Drawing.Size(218, 22);
-            this.languageMenu.Tag = "400";
-            this.languageMenu.Text = "400件";
-            this.languageMenu.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
-            this.themeMenu.Name = "loadMessage500";
-            this.themeMenu.Size = new System.Drawing.Size(218, 22);
-            this.themeMenu.Tag = "500";
-            this.themeMenu.Text = "500件";
-            this.themeMenu.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
+            this.loadMessage1.Name = "loadMessage1";
+            this.loadMessage1.Size = new System.Drawing.Size(218, 22);
+            this.loadMessage1.Tag = "1";
+            this.loadMessage1.Text = "1件";
+            this.loadMessage1.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
+            this.loadMessage3.Name = "loadMessage3";
+            this.loadMessage3.Size = new System.Drawing.Size(218, 22);
+            this.loadMessage3.Tag = "3";
+            this.loadMessage3.Text = "3件";
+            this.loadMessage3.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
+            this.loadMessage5.Name = "loadMessage5";
+            this.loadMessage5.Size = new System.Drawing.Size(218, 22);
+            this.loadMessage5.Tag = "5";
+            this.loadMessage5.Text = "5件";
+            this.loadMessage5.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
+            this.loadMessage10.Name = "loadMessage10";
+            this.loadMessage10.Size = new System.Drawing.Size(218, 22);
+            this.loadMessage10.Tag = "10";
+            this.loadMessage10.Text = "10件";
+            this.loadMessage10.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
+            this.loadMessage15.Name = "loadMessage15";
+            this.loadMessage15.Size = new System.Drawing.Size(218, 22);
+            this.loadMessage15.Tag = "15";
+            this.loadMessage15.Text = "15件";
+            this.loadMessage15.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
+            this.loadMessage20.Name = "loadMessage20";
+            this.loadMessage20.Size = new System.Drawing.Size(218, 22);
+            this.loadMessage20.Tag = "20";
+            this.loadMessage20.Text = "20件";
+            this.loadMessage20.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
+            this.loadMessage25.Name = "loadMessage25";
+            this.loadMessage25.Size = new System.Drawing.Size(218, 22);
+            this.loadMessage25.Tag = "25";
+            this.loadMessage25.Text = "25件";
+            this.loadMessage25.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
+            this.loadMessage30.Name = "loadMessage30";
+            this.loadMessage30.Size = new System.Drawing.Size(218, 22);
+            this.loadMessage30.Tag = "30";
+            this.loadMessage30.Text = "30件";
+            this.loadMessage30.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
+            this.loadMessage40.Name = "loadMessage40";
+            this.loadMessage40.Size = new System.Drawing.Size(218, 22);
+            this.loadMessage40.Tag = "40";
+            this.loadMessage40.Text = "40件";
+            this.loadMessage40.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
+            this.loadMessage50.Name = "loadMessage50";
+            this.loadMessage50.Size = new System.Drawing.Size(218, 22);
+            this.loadMessage50.Tag = "50";
+            this.loadMessage50.Text = "50件";
+            this.loadMessage50.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
+            this.loadMessage75.Name = "loadMessage75";
+            this.loadMessage75.Size = new System.Drawing.Size(218, 22);
+            this.loadMessage75.Tag = "75";
+            this.loadMessage75.Text = "75件";
+            this.loadMessage75.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
+            this.loadMessage100.Name = "loadMessage100";
+            this.loadMessage100.Size = new System.Drawing.Size(218, 22);
+            this.loadMessage100.Tag = "100";
+            this.loadMessage100.Text = "100件";
+            this.loadMessage100.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
+            this.loadMessage125.Name = "loadMessage125";
+            this.loadMessage125.Size = new System.Drawing.Size(218, 22);
+            this.loadMessage125.Tag = "125";
+            this.loadMessage125.Text = "125件";
+            this.loadMessage125.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
+            this.loadMessage150.Name = "loadMessage150";
+            this.loadMessage150.Size = new System.Drawing.Size(218, 22);
+            this.loadMessage150.Tag = "150";
+            this.loadMessage150.Text = "150件";
+            this.loadMessage150.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
+            this.loadMessage200.Name = "loadMessage200";
+            this.loadMessage200.Size = new System.Drawing.Size(218, 22);
+            this.loadMessage200.Tag = "200";
+            this.loadMessage200.Text = "200件";
+            this.loadMessage200.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
+            this.loadMessage300.Name = "loadMessage300";
+            this.loadMessage300.Size = new System.Drawing.Size(218, 22);
+            this.loadMessage300.Tag = "300";
+            this.loadMessage300.Text = "300件";
+            this.loadMessage300.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
+            this.loadMessage400.Name = "loadMessage400";
+            this.loadMessage400.Size = new System.Drawing.Size(218, 22);
+            this.loadMessage400.Tag = "400";
+            this.loadMessage400.Text = "400件";
+            this.loadMessage400.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
+            this.loadMessage500.Name = "loadMessage500";
+            this.loadMessage500.Size = new System.Drawing.Size(218, 22);
+            this.loadMessage500.Tag = "500";
+            this.loadMessage500.Text = "500件";
+            this.loadMessage500.Click += new System.EventHandler(this.OnFetchMessagesCountClick);
             this.openManualRegistrationButton.Enabled = false;
             this.openManualRegistrationButton.Image = (Image)resources.GetObject("openManualRegistration.Image");
             this.openManualRegistrationButton.ImageTransparentColor = System.Drawing.Color.Magenta;
@@ -2731,106 +2731,106 @@ namespace AuctionCsvExport
             this.resultPanel.Anchor = (AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right);
             this.resultPanel.BackColor = System.Drawing.SystemColors.Window;
             this.resultPanel.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
-            this.resultPanel.Controls.Add(this.AutoInputTextBox);
+            this.resultPanel.Controls.Add(this.naviMessage);
             this.resultPanel.Controls.Add(this.Browser);
             this.resultPanel.Location = new System.Drawing.Point(6, 0);
             this.resultPanel.Name = "panel1";
             this.resultPanel.Size = new System.Drawing.Size(649, 254);
             this.resultPanel.TabIndex = 2;
-            this.AutoInputTextBox.Anchor = (AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right);
-            this.AutoInputTextBox.BackColor = System.Drawing.SystemColors.Window;
-            this.AutoInputTextBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
-            this.AutoInputTextBox.ContextMenuStrip = this.folderContextMenu;
-            this.AutoInputTextBox.Font = new System.Drawing.Font("MS UI Gothic", 11.25f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 128);
-            this.AutoInputTextBox.Location = new System.Drawing.Point(10, 5);
-            this.AutoInputTextBox.Multiline = true;
-            this.AutoInputTextBox.Name = "naviMessage";
-            this.AutoInputTextBox.ReadOnly = true;
-            this.AutoInputTextBox.ScrollBars = System.Windows.Forms.ScrollBars.Both;
-            this.AutoInputTextBox.Size = new System.Drawing.Size(637, 244);
-            this.AutoInputTextBox.TabIndex = 1;
-            this.AutoInputTextBox.DoubleClick += new System.EventHandler(this.SelectWordAtCaret);
-            this.AutoInputTextBox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.SelectAllOnCtrlA);
-            this.folderContextMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.folderOpenMenu,
+            this.naviMessage.Anchor = (AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right);
+            this.naviMessage.BackColor = System.Drawing.SystemColors.Window;
+            this.naviMessage.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.naviMessage.ContextMenuStrip = this.contextMenuMessage;
+            this.naviMessage.Font = new System.Drawing.Font("MS UI Gothic", 11.25f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 128);
+            this.naviMessage.Location = new System.Drawing.Point(10, 5);
+            this.naviMessage.Multiline = true;
+            this.naviMessage.Name = "naviMessage";
+            this.naviMessage.ReadOnly = true;
+            this.naviMessage.ScrollBars = System.Windows.Forms.ScrollBars.Both;
+            this.naviMessage.Size = new System.Drawing.Size(637, 244);
+            this.naviMessage.TabIndex = 1;
+            this.naviMessage.DoubleClick += new System.EventHandler(this.SelectWordAtCaret);
+            this.naviMessage.KeyDown += new System.Windows.Forms.KeyEventHandler(this.SelectAllOnCtrlA);
+            this.contextMenuMessage.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.toolStripMenuItem_CopyText,
             this.twentySeventhSeparator,
-            this.folderRenameMenu,
-            this.folderDeleteMenu,
-            this.folderCreateMenu,
-            this.folderMoveMenu,
-            this.folderCopyMenu,
+            this.toolStripMenuItem_CopyZipcode,
+            this.toolStripMenuItem_CopyAddress,
+            this.toolStripMenuItem_CopyName,
+            this.toolStripMenuItem_CopyTel,
+            this.toolStripMenuItem_CopyCustomerMemo,
             this.twentyEighthSeparator,
-            this.folderRefreshMenu,
-            this.folderSortMenu,
-            this.folderFilterMenu,
-            this.folderExportMenu,
-            this.folderPropertiesMenu,
-            this.folderImportMenu});
-            this.folderContextMenu.Name = "contextMenuMessage";
-            this.folderContextMenu.Size = new System.Drawing.Size(281, 280);
-            this.folderOpenMenu.Name = "toolStripMenuItem_CopyText";
-            this.folderOpenMenu.Size = new System.Drawing.Size(280, 22);
-            this.folderOpenMenu.Text = "コピー";
-            this.folderOpenMenu.Click += new System.EventHandler(this.CopySelectedText);
+            this.toolStripMenuItem_CopyShipcode,
+            this.toolStripMenuItem_CopyCustom1,
+            this.toolStripMenuItem_CopyCustom2,
+            this.toolStripMenuItem_CopyCustom3,
+            this.toolStripMenuItem_CopyMail,
+            this.toolStripMenuItem_CopyMemo});
+            this.contextMenuMessage.Name = "contextMenuMessage";
+            this.contextMenuMessage.Size = new System.Drawing.Size(281, 280);
+            this.toolStripMenuItem_CopyText.Name = "toolStripMenuItem_CopyText";
+            this.toolStripMenuItem_CopyText.Size = new System.Drawing.Size(280, 22);
+            this.toolStripMenuItem_CopyText.Text = "コピー";
+            this.toolStripMenuItem_CopyText.Click += new System.EventHandler(this.CopySelectedText);
             this.twentySeventhSeparator.Name = "toolStripMenuItem21";
             this.twentySeventhSeparator.Size = new System.Drawing.Size(277, 6);
-            this.folderRenameMenu.Name = "toolStripMenuItem_CopyZipcode";
-            this.folderRenameMenu.ShortcutKeys = (Keys.A | Keys.Alt);
-            this.folderRenameMenu.Size = new System.Drawing.Size(280, 22);
-            this.folderRenameMenu.Text = "郵便番号に貼り付け(&A)";
-            this.folderRenameMenu.Click += new System.EventHandler(this.PasteZipCodeText);
-            this.folderDeleteMenu.Name = "toolStripMenuItem_CopyAddress";
-            this.folderDeleteMenu.ShortcutKeys = (Keys.S | Keys.Alt);
-            this.folderDeleteMenu.Size = new System.Drawing.Size(280, 22);
-            this.folderDeleteMenu.Text = "住所に貼り付け(&S)";
-            this.folderDeleteMenu.Click += new System.EventHandler(this.PasteAddressText);
-            this.folderCreateMenu.Name = "toolStripMenuItem_CopyName";
-            this.folderCreateMenu.ShortcutKeys = (Keys.D | Keys.Alt);
-            this.folderCreateMenu.Size = new System.Drawing.Size(280, 22);
-            this.folderCreateMenu.Text = "氏名に貼り付け(&D)";
-            this.folderCreateMenu.Click += new System.EventHandler(this.PasteNameText);
-            this.folderMoveMenu.Name = "toolStripMenuItem_CopyTel";
-            this.folderMoveMenu.ShortcutKeys = (Keys.F | Keys.Alt);
-            this.folderMoveMenu.Size = new System.Drawing.Size(280, 22);
-            this.folderMoveMenu.Text = "電話番号に貼り付け(&F)";
-            this.folderMoveMenu.Click += new System.EventHandler(this.PasteTelText);
-            this.folderCopyMenu.Name = "toolStripMenuItem_CopyCustomerMemo";
-            this.folderCopyMenu.ShortcutKeys = (Keys.G | Keys.Alt);
-            this.folderCopyMenu.Size = new System.Drawing.Size(280, 22);
-            this.folderCopyMenu.Text = "ユーザーメモに貼り付け(&G)";
-            this.folderCopyMenu.Click += new System.EventHandler(this.PasteUserMemoText);
+            this.toolStripMenuItem_CopyZipcode.Name = "toolStripMenuItem_CopyZipcode";
+            this.toolStripMenuItem_CopyZipcode.ShortcutKeys = (Keys.A | Keys.Alt);
+            this.toolStripMenuItem_CopyZipcode.Size = new System.Drawing.Size(280, 22);
+            this.toolStripMenuItem_CopyZipcode.Text = "郵便番号に貼り付け(&A)";
+            this.toolStripMenuItem_CopyZipcode.Click += new System.EventHandler(this.PasteZipCodeText);
+            this.toolStripMenuItem_CopyAddress.Name = "toolStripMenuItem_CopyAddress";
+            this.toolStripMenuItem_CopyAddress.ShortcutKeys = (Keys.S | Keys.Alt);
+            this.toolStripMenuItem_CopyAddress.Size = new System.Drawing.Size(280, 22);
+            this.toolStripMenuItem_CopyAddress.Text = "住所に貼り付け(&S)";
+            this.toolStripMenuItem_CopyAddress.Click += new System.EventHandler(this.PasteAddressText);
+            this.toolStripMenuItem_CopyName.Name = "toolStripMenuItem_CopyName";
+            this.toolStripMenuItem_CopyName.ShortcutKeys = (Keys.D | Keys.Alt);
+            this.toolStripMenuItem_CopyName.Size = new System.Drawing.Size(280, 22);
+            this.toolStripMenuItem_CopyName.Text = "氏名に貼り付け(&D)";
+            this.toolStripMenuItem_CopyName.Click += new System.EventHandler(this.PasteNameText);
+            this.toolStripMenuItem_CopyTel.Name = "toolStripMenuItem_CopyTel";
+            this.toolStripMenuItem_CopyTel.ShortcutKeys = (Keys.F | Keys.Alt);
+            this.toolStripMenuItem_CopyTel.Size = new System.Drawing.Size(280, 22);
+            this.toolStripMenuItem_CopyTel.Text = "電話番号に貼り付け(&F)";
+            this.toolStripMenuItem_CopyTel.Click += new System.EventHandler(this.PasteTelText);
+            this.toolStripMenuItem_CopyCustomerMemo.Name = "toolStripMenuItem_CopyCustomerMemo";
+            this.toolStripMenuItem_CopyCustomerMemo.ShortcutKeys = (Keys.G | Keys.Alt);
+            this.toolStripMenuItem_CopyCustomerMemo.Size = new System.Drawing.Size(280, 22);
+            this.toolStripMenuItem_CopyCustomerMemo.Text = "ユーザーメモに貼り付け(&G)";
+            this.toolStripMenuItem_CopyCustomerMemo.Click += new System.EventHandler(this.PasteUserMemoText);
             this.twentyEighthSeparator.Name = "toolStripSeparator5";
             this.twentyEighthSeparator.Size = new System.Drawing.Size(277, 6);
-            this.folderRefreshMenu.Name = "toolStripMenuItem_CopyShipcode";
-            this.folderRefreshMenu.ShortcutKeys = (Keys.Z | Keys.Alt);
-            this.folderRefreshMenu.Size = new System.Drawing.Size(280, 22);
-            this.folderRefreshMenu.Text = "追跡番号に貼り付け(&Z)";
-            this.folderRefreshMenu.Click += new System.EventHandler(this.PasteShipCodeText);
-            this.folderSortMenu.Name = "toolStripMenuItem_CopyCustom1";
-            this.folderSortMenu.ShortcutKeys = (Keys.X | Keys.Alt);
-            this.folderSortMenu.Size = new System.Drawing.Size(280, 22);
-            this.folderSortMenu.Text = "カスタム1に貼り付け(&X)";
-            this.folderSortMenu.Click += new System.EventHandler(this.PasteCustom1Text);
-            this.folderFilterMenu.Name = "toolStripMenuItem_CopyCustom2";
-            this.folderFilterMenu.ShortcutKeys = (Keys.C | Keys.Alt);
-            this.folderFilterMenu.Size = new System.Drawing.Size(280, 22);
-            this.folderFilterMenu.Text = "カスタム2に貼り付け(&C)";
-            this.folderFilterMenu.Click += new System.EventHandler(this.PasteCustom2Text);
-            this.folderExportMenu.Name = "toolStripMenuItem_CopyCustom3";
-            this.folderExportMenu.ShortcutKeys = (Keys.V | Keys.Alt);
-            this.folderExportMenu.Size = new System.Drawing.Size(280, 22);
-            this.folderExportMenu.Text = "カスタム3に貼り付け(&V)";
-            this.folderExportMenu.Click += new System.EventHandler(this.PasteCustom3Text);
-            this.folderPropertiesMenu.Name = "toolStripMenuItem_CopyMail";
-            this.folderPropertiesMenu.ShortcutKeys = (Keys.B | Keys.Alt);
-            this.folderPropertiesMenu.Size = new System.Drawing.Size(280, 22);
-            this.folderPropertiesMenu.Text = "メールアドレスに貼り付け(&B)";
-            this.folderPropertiesMenu.Click += new System.EventHandler(this.PasteMailText);
-            this.folderImportMenu.Name = "toolStripMenuItem_CopyMemo";
-            this.folderImportMenu.ShortcutKeys = (Keys.N | Keys.Alt);
-            this.folderImportMenu.Size = new System.Drawing.Size(280, 22);
-            this.folderImportMenu.Text = "取引メモに貼り付け(&N)";
-            this.folderImportMenu.Click += new System.EventHandler(this.PasteMemoText);
+            this.toolStripMenuItem_CopyShipcode.Name = "toolStripMenuItem_CopyShipcode";
+            this.toolStripMenuItem_CopyShipcode.ShortcutKeys = (Keys.Z | Keys.Alt);
+            this.toolStripMenuItem_CopyShipcode.Size = new System.Drawing.Size(280, 22);
+            this.toolStripMenuItem_CopyShipcode.Text = "追跡番号に貼り付け(&Z)";
+            this.toolStripMenuItem_CopyShipcode.Click += new System.EventHandler(this.PasteShipCodeText);
+            this.toolStripMenuItem_CopyCustom1.Name = "toolStripMenuItem_CopyCustom1";
+            this.toolStripMenuItem_CopyCustom1.ShortcutKeys = (Keys.X | Keys.Alt);
+            this.toolStripMenuItem_CopyCustom1.Size = new System.Drawing.Size(280, 22);
+            this.toolStripMenuItem_CopyCustom1.Text = "カスタム1に貼り付け(&X)";
+            this.toolStripMenuItem_CopyCustom1.Click += new System.EventHandler(this.PasteCustom1Text);
+            this.toolStripMenuItem_CopyCustom2.Name = "toolStripMenuItem_CopyCustom2";
+            this.toolStripMenuItem_CopyCustom2.ShortcutKeys = (Keys.C | Keys.Alt);
+            this.toolStripMenuItem_CopyCustom2.Size = new System.Drawing.Size(280, 22);
+            this.toolStripMenuItem_CopyCustom2.Text = "カスタム2に貼り付け(&C)";
+            this.toolStripMenuItem_CopyCustom2.Click += new System.EventHandler(this.PasteCustom2Text);
+            this.toolStripMenuItem_CopyCustom3.Name = "toolStripMenuItem_CopyCustom3";
+            this.toolStripMenuItem_CopyCustom3.ShortcutKeys = (Keys.V | Keys.Alt);
+            this.toolStripMenuItem_CopyCustom3.Size = new System.Drawing.Size(280, 22);
+            this.toolStripMenuItem_CopyCustom3.Text = "カスタム3に貼り付け(&V)";
+            this.toolStripMenuItem_CopyCustom3.Click += new System.EventHandler(this.PasteCustom3Text);
+            this.toolStripMenuItem_CopyMail.Name = "toolStripMenuItem_CopyMail";
+            this.toolStripMenuItem_CopyMail.ShortcutKeys = (Keys.B | Keys.Alt);
+            this.toolStripMenuItem_CopyMail.Size = new System.Drawing.Size(280, 22);
+            this.toolStripMenuItem_CopyMail.Text = "メールアドレスに貼り付け(&B)";
+            this.toolStripMenuItem_CopyMail.Click += new System.EventHandler(this.PasteMailText);
+            this.toolStripMenuItem_CopyMemo.Name = "toolStripMenuItem_CopyMemo";
+            this.toolStripMenuItem_CopyMemo.ShortcutKeys = (Keys.N | Keys.Alt);
+            this.toolStripMenuItem_CopyMemo.Size = new System.Drawing.Size(280, 22);
+            this.toolStripMenuItem_CopyMemo.Text = "取引メモに貼り付け(&N)";
+            this.toolStripMenuItem_CopyMemo.Click += new System.EventHandler(this.PasteMemoText);
             this.Browser.Anchor = (AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right);
             this.Browser.Location = new System.Drawing.Point(39, 30);
             this.Browser.MinimumSize = new System.Drawing.Size(20, 20);
@@ -2885,17 +2885,17 @@ namespace AuctionCsvExport
             this.StatusBar.ResumeLayout(false);
             this.StatusBar.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.AuctionGrid)).EndInit();
-            this.linkContextMenu.ResumeLayout(false);
+            this.contextMenuSold.ResumeLayout(false);
             this.MainTabs.ResumeLayout(false);
             this.currentTab.ResumeLayout(false);
             this.newMessageTab.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.NewMessageGrid)).EndInit();
-            this.recentContextMenu.ResumeLayout(false);
+            this.contextMenuNewMessage.ResumeLayout(false);
             this.sentMessageTab.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.SentMessageGrid)).EndInit();
             this.completedTab.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.CompletedGrid)).EndInit();
-            this.tabContextMenu.ResumeLayout(false);
+            this.contextMenuCompleted.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.messageViewGrid)).EndInit();
             this.AuctionListPanel.ResumeLayout(false);
             this.InputPanel.ResumeLayout(false);
@@ -2927,7 +2927,7 @@ namespace AuctionCsvExport
             this.MessagePanel.ResumeLayout(false);
             this.resultPanel.ResumeLayout(false);
             this.resultPanel.PerformLayout();
-            this.folderContextMenu.ResumeLayout(false);
+            this.contextMenuMessage.ResumeLayout(false);
             base.ResumeLayout(false);
             base.PerformLayout();
         }

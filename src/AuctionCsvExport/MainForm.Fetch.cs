@@ -331,7 +331,7 @@ namespace AuctionCsvExport
 		/// <param name="id"></param>
 		private void OpenDatabase(string id)
 		{
-			AutoInputTextBox.BringToFront();
+			naviMessage.BringToFront();
 			Database = new SalesDatabase(DataFolder, id);
 			RefreshAuctionGrid(true);
 			RefreshNewMessageGrid();

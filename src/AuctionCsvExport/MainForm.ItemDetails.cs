@@ -586,7 +586,7 @@ namespace AuctionCsvExport
                     // Stored bodies use <BR> for line breaks and keep &amp; escaped. Both are
                     // converted back for display.
                     messageText.AppendLine(row.Cells["messageViewMessage"].Value.ToString().Replace("<BR>", "\r\n").Replace("&amp;", "&"));
-                    AutoInputTextBox.Text = messageText.ToString();
+                    naviMessage.Text = messageText.ToString();
                 }
             }
         }
@@ -853,7 +853,7 @@ namespace AuctionCsvExport
         {
             messagesTable.Clear();
             auctionTitleLabel.Text = "";
-            AutoInputTextBox.Text = "";
+            naviMessage.Text = "";
         }
 
         /// <summary>

@@ -304,7 +304,7 @@ namespace AuctionCsvExport
 			}
 			// Unsaved edits of the trade shown so far are saved before the fields are replaced.
 			SaveItemDetails();
-			AutoInputTextBox.Text = "";
+			naviMessage.Text = "";
 			Database.FillMessages(messagesTable, auctionId, userId);
 			BindFilledTable(messageViewGrid, messagesTable);
 			auctionTitleLabel.Text = title;
@@ -798,9 +798,9 @@ namespace AuctionCsvExport
 		/// </summary>
 		private void CopySelectedText(object sender, EventArgs e)
 		{
-			if (AutoInputTextBox.SelectionLength > 0)
+			if (naviMessage.SelectionLength > 0)
 			{
-				Clipboard.SetText(AutoInputTextBox.SelectedText);
+				Clipboard.SetText(naviMessage.SelectedText);
 			}
 		}
 
@@ -810,7 +810,7 @@ namespace AuctionCsvExport
 		/// </summary>
 		private string GetSelectedMessageText()
 		{
-			return AutoInputTextBox.SelectedText.Replace("　", " ").Trim();
+			return naviMessage.SelectedText.Replace("　", " ").Trim();
 		}
 
 		/// <summary>

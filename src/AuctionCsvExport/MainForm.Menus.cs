@@ -21,7 +21,7 @@ namespace AuctionCsvExport
     {
         private void OnAutoInputClick(object sender, EventArgs e)
         {
-            if (this.AutoInputTextBox.Text == "")
+            if (this.naviMessage.Text == "")
             {
                 return;
             }
@@ -31,13 +31,13 @@ namespace AuctionCsvExport
             for (int i = 0; i < 8; i++)
             {
                 fields[i] = "";
-                if (this.AutoInputTextBox.Text.Contains(this.AppConfig.AutoInputTag[i]))
+                if (this.naviMessage.Text.Contains(this.AppConfig.AutoInputTag[i]))
                 {
                     // Each tag is matched literally and captures the rest of that line, non-greedy
                     // up to the end of the line under Multiline mode. Only the first occurrence
                     // counts. A tag with nothing after it on its line does not match, and the
                     // field stays "".
-                    Match match = Regex.Match(this.AutoInputTextBox.Text, this.EscapeRegexText(this.AppConfig.AutoInputTag[i]) + "(?<DATA>.+?)$", RegexOptions.Multiline | RegexOptions.Compiled);
+                    Match match = Regex.Match(this.naviMessage.Text, this.EscapeRegexText(this.AppConfig.AutoInputTag[i]) + "(?<DATA>.+?)$", RegexOptions.Multiline | RegexOptions.Compiled);
                     if (match.Success)
                     {
                         // Full-width spaces become ASCII spaces before Trim, so padding typed in
@@ -466,21 +466,21 @@ namespace AuctionCsvExport
             // the other controls are locked, and only with a database to redraw the lists from.
             this.loadStopButton.Enabled = !enabled && this.Database != null;
             this.openManualRegistrationButton.Enabled = enabled;
-            this.linkSaveMenu.Enabled = enabled;
-            this.FileMenuItem.Enabled = enabled;
-            this.EditMenuItem.Enabled = enabled;
-            this.ViewMenuItem.Enabled = enabled;
+            this.contextMenu_RefreshMessage.Enabled = enabled;
+            this.toolStripMenuItem_ShortCutF5.Enabled = enabled;
+            this.toolStripMenuItem_ShortCutF6.Enabled = enabled;
+            this.toolStripMenuItem_ShortCutF7.Enabled = enabled;
             this.openMultiSendFormButton.Enabled = enabled;
             this.openMultiShippingFormButton.Enabled = enabled;
-            this.HelpMenuItem.Enabled = enabled;
+            this.toolstripMenuItem_ShortCutF9.Enabled = enabled;
             this.openMultiRatingFormButton.Enabled = enabled;
-            this.OptionsMenuItem.Enabled = enabled;
-            this.tabDuplicateMenu.Enabled = enabled;
-            this.tabPinMenu.Enabled = enabled;
-            this.importMenuItem.Enabled = enabled;
-            this.BillingMenuItem.Enabled = enabled;
+            this.toolstripMenuItem_ShortCutSF9.Enabled = enabled;
+            this.toolStripMenuItem_Search.Enabled = enabled;
+            this.toolStripMenuItem_Analyzer.Enabled = enabled;
+            this.toolStripMenuItem_Import.Enabled = enabled;
+            this.toolStripMenuItem_ShortCutF10.Enabled = enabled;
             this.loadCurrentMessageButton.Enabled = enabled;
-            this.ToolsMenuItem.Enabled = enabled;
+            this.toolStripMenuItem_Backup.Enabled = enabled;
         }
 
         private void OnUpdateAllMenuClick(object sender, EventArgs e)

@@ -191,7 +191,7 @@ namespace AuctionCsvExport
 
 		private MenuStrip mainMenu;
 
-		private ToolStripMenuItem fileMenu;
+		private ToolStripMenuItem toolStripMenuItemAccount;
 
 		private ToolStrip toolBar;
 
@@ -199,45 +199,45 @@ namespace AuctionCsvExport
 
 		private ToolStripDropDownButton loadMessageButton;
 
-		private ToolStripMenuItem editMenu;
+		private ToolStripMenuItem loadMessage1;
 
-		private ToolStripMenuItem viewMenu;
+		private ToolStripMenuItem loadMessage3;
 
-		private ToolStripMenuItem toolsMenu;
+		private ToolStripMenuItem loadMessage5;
 
-		private ToolStripMenuItem helpMenu;
+		private ToolStripMenuItem loadMessage10;
 
-		private ToolStripMenuItem openItemMenu;
+		private ToolStripMenuItem loadMessage15;
 
-		private ToolStripMenuItem copyUrlMenu;
+		private ToolStripMenuItem loadMessage20;
 
-		private ToolStripMenuItem saveMenu;
+		private ToolStripMenuItem loadMessage25;
 
-		private ToolStripMenuItem exportMenu;
+		private ToolStripMenuItem loadMessage30;
 
-		private ToolStripMenuItem printMenu;
+		private ToolStripMenuItem loadMessage40;
 
-		private ToolStripMenuItem refreshMenu;
+		private ToolStripMenuItem loadMessage50;
 
-		private ToolStripMenuItem settingsMenu;
+		private ToolStripMenuItem loadMessage75;
 
-		private ToolStripMenuItem closeMenu;
+		private ToolStripMenuItem loadMessage100;
 
 		private ToolStripButton loadAllButton;
 
 		private ToolStripButton loadStopButton;
 
-		private ToolStripMenuItem navigateMenu;
+		private ToolStripMenuItem loadMessage125;
 
-		private ToolStripMenuItem favoritesMenu;
+		private ToolStripMenuItem loadMessage150;
 
-		private ToolStripMenuItem historyMenu;
+		private ToolStripMenuItem loadMessage200;
 
-		private ToolStripMenuItem zoomMenu;
+		private ToolStripMenuItem loadMessage300;
 
-		private ToolStripMenuItem languageMenu;
+		private ToolStripMenuItem loadMessage400;
 
-		private ToolStripMenuItem themeMenu;
+		private ToolStripMenuItem loadMessage500;
 
 		private Splitter topSplitter;
 
@@ -339,7 +339,7 @@ namespace AuctionCsvExport
 
 		private CheckBox SkipRatingCheck;
 
-		private TextBox AutoInputTextBox;
+		private TextBox naviMessage;
 
 		private Button openZipCheckerButton;
 
@@ -347,7 +347,7 @@ namespace AuctionCsvExport
 
 		private Panel resultPanel;
 
-		private ToolStripMenuItem contextMenuEdit;
+		private ToolStripMenuItem loadMessageSelected;
 
 		private ToolStripSeparator firstSeparator;
 
@@ -355,85 +355,85 @@ namespace AuctionCsvExport
 
 		private TextBox AuctionIdBox;
 
-		private ToolStripMenuItem contextOpenMenu;
+		private ToolStripMenuItem toolStripMenuItem_Login;
 
-		private ToolStripMenuItem contextCopyMenu;
+		private ToolStripMenuItem loadMessage;
 
 		private ToolStripButton openMultiSendFormButton;
 
-		private ToolStripMenuItem contextSaveMenu;
+		private ToolStripMenuItem toolStripMenuItemFile;
 
-		private ToolStripMenuItem contextPrintMenu;
+		private ToolStripMenuItem toolStripMenuItemTool;
 
-		private ToolStripMenuItem contextDeleteMenu;
+		private ToolStripMenuItem toolStripMenuItem_Configure;
 
-		private ToolStripMenuItem contextRenameMenu;
+		private ToolStripMenuItem toolStripMenuItemHelp;
 
-		private ToolStripMenuItem contextMoveMenu;
+		private ToolStripMenuItem toolStripMenuItemLink;
 
-		private ToolStripMenuItem contextSortMenu;
+		private ToolStripMenuItem toolStripMenuItem_MyAuction;
 
 		private ToolStripSeparator secondSeparator;
 
-		private ToolStripMenuItem contextSelectAllMenu;
+		private ToolStripMenuItem toolStripMenuItem_WatchList;
 
-		private ToolStripMenuItem contextFilterMenu;
+		private ToolStripMenuItem toolStripMenuItem_SellingList;
 
-		private ToolStripMenuItem contextRefreshMenu;
+		private ToolStripMenuItem toolStripMenuItem_SoldList;
 
-		private ToolStripMenuItem contextExportMenu;
+		private ToolStripMenuItem toolStripMenuItem_ClosedList;
 
 		private ToolStripSeparator thirdSeparator;
 
-		private ToolStripMenuItem contextDetailMenu;
+		private ToolStripMenuItem toolStripMenuItem_FeeDetail;
 
-		private ToolStripMenuItem contextHideMenu;
+		private ToolStripMenuItem toolStripMenuItem_PaymentDetail;
 
 		private LinkLabel helpLinkLabel;
 
-		private ContextMenuStrip linkContextMenu;
+		private ContextMenuStrip contextMenuSold;
 
-		private ToolStripMenuItem linkOpenMenu;
+		private ToolStripMenuItem contextMenu_OpenMessage;
 
-		private ToolStripMenuItem linkCopyMenu;
+		private ToolStripMenuItem contextMenu_ReplyMessage;
 
 		private ToolStripSeparator fourthSeparator;
 
-		private ToolStripMenuItem linkSaveMenu;
+		private ToolStripMenuItem contextMenu_RefreshMessage;
 
 		private ToolStripSeparator fifthSeparator;
 
-		private ToolStripMenuItem linkBookmarkMenu;
+		private ToolStripMenuItem contextMenu_StatusDecrement;
 
-		private ToolStripMenuItem linkShareMenu;
+		private ToolStripMenuItem contextMenu_StatusIncrement;
 
-		private ToolStripMenuItem linkPrintMenu;
+		private ToolStripMenuItem contextMenu_OpenItem;
 
-		private ToolStripMenuItem linkDeleteMenu;
+		private ToolStripMenuItem contextMenu_OpenRating;
 
 		private ToolStripSeparator sixthSeparator;
 
-		private ToolStripMenuItem linkPropertiesMenu;
+		private ToolStripMenuItem contextMenu_ExportCsv;
 
 		private ToolStripSeparator seventhSeparator;
 
-		private ToolStripMenuItem linkRefreshMenu;
+		private ToolStripMenuItem contextMenu_CompleteItem;
 
-		private ContextMenuStrip tabContextMenu;
+		private ContextMenuStrip contextMenuCompleted;
 
 		private ToolStripSeparator eighthSeparator;
 
-		private ToolStripMenuItem tabCloseMenu;
+		private ToolStripMenuItem contextMenu_DeleteItem;
 
-		private ToolStripMenuItem tabCloseOthersMenu;
+		private ToolStripMenuItem contextMenu_ReloadMessage;
 
 		private ToolStripSeparator ninthSeparator;
 
-		private ToolStripMenuItem tabDuplicateMenu;
+		private ToolStripMenuItem toolStripMenuItem_Search;
 
-		private ToolStripMenuItem tabPinMenu;
+		private ToolStripMenuItem toolStripMenuItem_Analyzer;
 
-		private ToolStripMenuItem importMenuItem;
+		private ToolStripMenuItem toolStripMenuItem_Import;
 
 		internal TextBox AddressBox;
 
@@ -449,25 +449,25 @@ namespace AuctionCsvExport
 
 		internal TextBox PhoneBox;
 
-		private ToolStripMenuItem toolsOptionsMenu;
+		private ToolStripMenuItem contextMenu_OpenMessage2;
 
-		private ToolStripMenuItem toolsClearMenu;
+		private ToolStripMenuItem contextMenu_RollbackItem;
 
 		private ToolStripSeparator tenthSeparator;
 
-		private ToolStripMenuItem toolsExportMenu;
+		private ToolStripMenuItem contextMenu_ExportCsv2;
 
 		private ToolStripSeparator eleventhSeparator;
 
-		private ToolStripMenuItem toolsImportMenu;
+		private ToolStripMenuItem contextMenu_DeleteItem2;
 
-		private ToolStripMenuItem toolsBackupMenu;
+		private ToolStripMenuItem toolStripMenuItem_OpenDataFolder;
 
-		private ToolStripMenuItem toolsRestoreMenu;
+		private ToolStripMenuItem toolStripMenuItem_OpenContact;
 
 		private ToolStripSeparator twelfthSeparator;
 
-		private ToolStripMenuItem toolsAboutMenu;
+		private ToolStripMenuItem toolStripMenuItem_OpenTemplateFolder;
 
 		private ToolStripStatusLabel progressStatusLabel;
 
@@ -483,27 +483,27 @@ namespace AuctionCsvExport
 
 		internal ToolStripComboBox StatusCombo;
 
-		private ToolStripMenuItem windowMenu;
+		private ToolStripMenuItem toolStripMenuItemData;
 
-		private ToolStripMenuItem FileMenuItem;
+		private ToolStripMenuItem toolStripMenuItem_ShortCutF5;
 
-		private ToolStripMenuItem EditMenuItem;
+		private ToolStripMenuItem toolStripMenuItem_ShortCutF6;
 
-		private ToolStripMenuItem ViewMenuItem;
+		private ToolStripMenuItem toolStripMenuItem_ShortCutF7;
 
 		private ToolStripSeparator thirteenthSeparator;
 
-		private ToolStripMenuItem windowCascadeMenu;
+		private ToolStripMenuItem toolStripMenuItem_ShortCutTab;
 
-		private ToolStripMenuItem windowMinimizeMenu;
+		private ToolStripMenuItem toolStripMenuItem_ShortCutC1;
 
-		private ToolStripMenuItem windowMaximizeMenu;
+		private ToolStripMenuItem toolStripMenuItem_ShortCutC2;
 
-		private ToolStripMenuItem windowRestoreMenu;
+		private ToolStripMenuItem toolStripMenuItem_ShortCutC3;
 
-		private ToolStripMenuItem windowListMenu;
+		private ToolStripMenuItem toolStripMenuItem_ShortCutC4;
 
-		private ToolStripMenuItem windowFocusMenu;
+		private ToolStripMenuItem toolStripMenuItem_ShortCuts;
 
 		private ToolStripStatusLabel lastStatusLabel;
 
@@ -521,81 +521,81 @@ namespace AuctionCsvExport
 
 		private ToolStripSeparator fourteenthSeparator;
 
-		private ToolStripMenuItem recentMenu;
+		private ToolStripMenuItem contextMenu_UnreadItem;
 
-		private ToolStripMenuItem recentClearMenu;
+		private ToolStripMenuItem contextMenu_ReadItem;
 
-		private ContextMenuStrip recentContextMenu;
+		private ContextMenuStrip contextMenuNewMessage;
 
-		private ToolStripMenuItem recentOpenMenu;
+		private ToolStripMenuItem contextMenu_OpenMessage3;
 
-		private ToolStripMenuItem recentPinMenu;
+		private ToolStripMenuItem contextMenu_ReplyMessage3;
 
 		private ToolStripSeparator fifteenthSeparator;
 
-		private ToolStripMenuItem recentRemoveMenu;
+		private ToolStripMenuItem contextMenu_OpenItem2;
 
-		private ToolStripMenuItem recentCopyMenu;
+		private ToolStripMenuItem contextMenu_OpenRating2;
 
 		private ToolStripSeparator sixteenthSeparator;
 
-		private ToolStripMenuItem recentFirstMenu;
+		private ToolStripMenuItem contextMenu_UnreadMessage;
 
-		private ToolStripMenuItem recentSecondMenu;
+		private ToolStripMenuItem contextMenu_ReadMessage;
 
 		private ToolStripSeparator seventeenthSeparator;
 
-		private ToolStripMenuItem recentThirdMenu;
+		private ToolStripMenuItem contextMenu_DeleteMessage;
 
-		private ToolStripMenuItem recentFourthMenu;
+		private ToolStripMenuItem contextMenu_DeleteAllMessage;
 
 		private ToolStripSeparator eighteenthSeparator;
 
-		private ToolStripMenuItem BillingMenuItem;
+		private ToolStripMenuItem toolStripMenuItem_ShortCutF10;
 
-		private ToolStripMenuItem recentSixthMenu;
+		private ToolStripMenuItem toolStripMenuItemNetbanks;
 
-		private ToolStripMenuItem recentSeventhMenu;
+		private ToolStripMenuItem openNetbankYucho;
 
-		private ToolStripMenuItem recentEighthMenu;
+		private ToolStripMenuItem openNetbankMUFG;
 
-		private ToolStripMenuItem recentNinthMenu;
+		private ToolStripMenuItem openNetbankMizuho;
 
-		private ToolStripMenuItem recentTenthMenu;
+		private ToolStripMenuItem openNetbankSumitomo;
 
-		private ToolStripMenuItem recentEleventhMenu;
+		private ToolStripMenuItem openNetbankRisona;
 
-		private ToolStripMenuItem recentTwelfthMenu;
+		private ToolStripMenuItem openNetbankJNB;
 
-		private ToolStripMenuItem recentThirteenthMenu;
+		private ToolStripMenuItem openNetbankSBI;
 
-		private ToolStripMenuItem recentFourteenthMenu;
+		private ToolStripMenuItem openNetbankRakuten;
 
-		private ToolStripMenuItem recentFifteenthMenu;
+		private ToolStripMenuItem openNetbankShinsei;
 
 		private ToolStripSeparator nineteenthSeparator;
 
-		private ToolStripMenuItem exportCsvMenu;
+		private ToolStripMenuItem toolStripMenuItemCorporate;
 
-		private ToolStripMenuItem exportXmlMenu;
+		private ToolStripMenuItem linkSeltavan;
 
-		private ToolStripMenuItem exportPdfMenu;
+		private ToolStripMenuItem linkWelvaTix2;
 
-		private ToolStripMenuItem exportExcelMenu;
+		private ToolStripMenuItem toolStripMenuItem_ShortCutCD;
 
-		private ToolStripMenuItem exportPrintMenu;
+		private ToolStripMenuItem toolStripMenuItem_ShortCutCF;
 
 		private ToolStripSeparator twentiethSeparator;
 
 		private ToolStripSeparator twentyFirstSeparator;
 
-		private ToolStripMenuItem resetButtonMenu;
+		private ToolStripMenuItem contextMenu_RefreshMessage2;
 
 		private Button loadCurrentMessageButton;
 
-		private ToolStripMenuItem helpMenuItem;
+		private ToolStripMenuItem toolStripMenuItem_ShortcutCR;
 
-		private ToolStripMenuItem aboutMenuItem;
+		private ToolStripMenuItem toolStripMenuItem_ShortcutCO;
 
 		protected TabPage currentTab;
 
@@ -629,103 +629,103 @@ namespace AuctionCsvExport
 
 		protected TabPage completedTab;
 
-		private ToolStripMenuItem completedOpenMenu;
+		private ToolStripMenuItem contextMenu_ReplyMessage2;
 
-		private ToolStripMenuItem completedCopyMenu;
+		private ToolStripMenuItem toolStripMenuItem_ShortcutF1;
 
-		private ToolStripMenuItem completedSaveMenu;
+		private ToolStripMenuItem toolStripMenuItem_ShortcutF2;
 
-		private ToolStripMenuItem completedPrintMenu;
+		private ToolStripMenuItem toolStripMenuItem_ShortcutCE;
 
 		private ToolStripSeparator twentyFifthSeparator;
 
-		private ToolStripMenuItem completedDeleteMenu;
+		private ToolStripMenuItem toolStripMenuItem_BiddingList;
 
-		private ToolStripMenuItem completedRefreshMenu;
+		private ToolStripMenuItem toolStripMenuItem_WonList;
 
-		private ToolStripMenuItem completedFilterMenu;
+		private ToolStripMenuItem toolStripMenuItem_PaymentList;
 
-		public ToolStripMenuItem PublicMenuItem;
+		public ToolStripMenuItem toolStripMenuItem_ShortcutCW;
 
 		private Timer completedReadTimer;
 
-		private ToolStripMenuItem completedSortMenu;
+		private ToolStripMenuItem contextMenu_UnreadItem2;
 
-		private ToolStripMenuItem completedExportMenu;
+		private ToolStripMenuItem contextMenu_ReadItem2;
 
 		private ToolStripSeparator twentySixthSeparator;
 
 		private FolderBrowserDialog folderBrowserDialog;
 
-		private ContextMenuStrip folderContextMenu;
+		private ContextMenuStrip contextMenuMessage;
 
-		private ToolStripMenuItem folderOpenMenu;
+		private ToolStripMenuItem toolStripMenuItem_CopyText;
 
 		private ToolStripSeparator twentySeventhSeparator;
 
-		private ToolStripMenuItem folderCreateMenu;
+		private ToolStripMenuItem toolStripMenuItem_CopyName;
 
-		private ToolStripMenuItem folderRenameMenu;
+		private ToolStripMenuItem toolStripMenuItem_CopyZipcode;
 
-		private ToolStripMenuItem folderDeleteMenu;
+		private ToolStripMenuItem toolStripMenuItem_CopyAddress;
 
-		private ToolStripMenuItem folderMoveMenu;
+		private ToolStripMenuItem toolStripMenuItem_CopyTel;
 
-		private ToolStripMenuItem folderCopyMenu;
+		private ToolStripMenuItem toolStripMenuItem_CopyCustomerMemo;
 
-		private ToolStripMenuItem folderPropertiesMenu;
+		private ToolStripMenuItem toolStripMenuItem_CopyMail;
 
-		private ToolStripMenuItem folderRefreshMenu;
+		private ToolStripMenuItem toolStripMenuItem_CopyShipcode;
 
-		private ToolStripMenuItem folderSortMenu;
+		private ToolStripMenuItem toolStripMenuItem_CopyCustom1;
 
-		private ToolStripMenuItem folderFilterMenu;
+		private ToolStripMenuItem toolStripMenuItem_CopyCustom2;
 
-		private ToolStripMenuItem folderExportMenu;
+		private ToolStripMenuItem toolStripMenuItem_CopyCustom3;
 
-		private ToolStripMenuItem folderImportMenu;
+		private ToolStripMenuItem toolStripMenuItem_CopyMemo;
 
 		private ToolStripSeparator twentyEighthSeparator;
 
 		private ToolTip hintToolTip;
 
-		private ToolStripMenuItem HelpMenuItem;
+		private ToolStripMenuItem toolstripMenuItem_ShortCutF9;
 
-		private ToolStripMenuItem OptionsMenuItem;
+		private ToolStripMenuItem toolstripMenuItem_ShortCutSF9;
 
 		private ToolStripSeparator twentyNinthSeparator;
 
-		private ToolStripMenuItem hintSaveMenu;
+		private ToolStripMenuItem contextMenu_ExportLabel;
 
-		private ToolStripMenuItem hintPrintMenu;
+		private ToolStripMenuItem toolStripMenuItem_ExportCsvSimple;
 
 		private ToolStripSeparator thirtiethSeparator;
 
-		private ToolStripMenuItem hintDeleteMenu;
+		private ToolStripMenuItem toolStripMenuItem_ExportCsvYamatoB2;
 
 		private ToolStripSeparator thirtyFirstSeparator;
 
-		private ToolStripMenuItem hintRefreshMenu;
+		private ToolStripMenuItem toolStripMenuItem_ExportCsvYubinAddress;
 
 		private ToolStripSeparator thirtySecondSeparator;
 
-		private ToolStripMenuItem hintFilterMenu;
+		private ToolStripMenuItem toolStripMenuItem_ExportCsvSagawa;
 
-		private ToolStripMenuItem hintSortMenu;
+		private ToolStripMenuItem toolStripMenuItem_ExportCsvYamatoB2Mail;
 
-		private ToolStripMenuItem hintExportMenu;
+		private ToolStripMenuItem toolStripMenuItem_ExportCsvYupack;
 
-		private ToolStripMenuItem hintImportMenu;
+		private ToolStripMenuItem toolStripMenuItem_ExportCsvSagawaMail;
 
 		private ToolStripSeparator thirtyThirdSeparator;
 
-		private ToolStripMenuItem hintMoveMenu;
+		private ToolStripMenuItem toolStripMenuItemTraces;
 
-		private ToolStripMenuItem hintRenameMenu;
+		private ToolStripMenuItem openTraceYamato;
 
-		private ToolStripMenuItem hintPropertiesMenu;
+		private ToolStripMenuItem openTraceYubin;
 
-		private ToolStripMenuItem hintShareMenu;
+		private ToolStripMenuItem openTraceSagawa;
 
 		internal TextBox ItemTitleBox;
 
@@ -733,127 +733,127 @@ namespace AuctionCsvExport
 
 		private ToolStripSeparator thirtyFourthSeparator;
 
-		private ToolStripMenuItem ToolsMenuItem;
+		private ToolStripMenuItem toolStripMenuItem_Backup;
 
 		private Button openClickPostButton;
 
 		internal TabControl MainTabs;
 
-		private ToolStripMenuItem tabNewMenu;
+		private ToolStripMenuItem toolStripMenuItem_ExportCSV;
 
-		private ToolStripMenuItem tabRenameMenu;
+		private ToolStripMenuItem toolStripMenuItem_ExportCsvWebYupackPrint;
 
-		private ToolStripMenuItem tabMoveMenu;
+		private ToolStripMenuItem toolStripMenuItem_ExportCsvWebYupackPrintAddress;
 
 		private ToolStripSeparator thirtyFifthSeparator;
 
-		private ToolStripMenuItem tabDeleteMenu;
+		private ToolStripMenuItem toolStripMenuItem_ImportCSV;
 
 		private OpenFileDialog csvOpenDialog;
 
-		private ToolStripMenuItem tabRefreshMenu;
+		private ToolStripMenuItem toolStripMenuItem_ExportCsvClickpost;
 
-		private DataGridViewTextBoxColumn itemIdColumn;
+		private DataGridViewTextBoxColumn newMessageAID;
 
-		private DataGridViewTextBoxColumn itemTitleColumn;
+		private DataGridViewTextBoxColumn newMessageTitle;
 
-		private DataGridViewTextBoxColumn itemPriceColumn;
+		private DataGridViewTextBoxColumn newMessageSubject;
 
-		private DataGridViewTextBoxColumn itemQuantityColumn;
+		private DataGridViewTextBoxColumn newMessageYID;
 
-		private DataGridViewTextBoxColumn itemStatusColumn;
+		private DataGridViewTextBoxColumn newMessageDate;
 
-		private DataGridViewTextBoxColumn itemDateColumn;
+		private DataGridViewTextBoxColumn newMessagePosition;
 
-		private DataGridViewTextBoxColumn itemSellerColumn;
+		private DataGridViewTextBoxColumn newMessage;
 
-		private DataGridViewTextBoxColumn itemBuyerColumn;
+		private DataGridViewTextBoxColumn newMessageBold;
 
-		private DataGridViewTextBoxColumn itemCategoryColumn;
+		private DataGridViewTextBoxColumn sentMessageAID;
 
-		private DataGridViewTextBoxColumn itemConditionColumn;
+		private DataGridViewTextBoxColumn sentMessageItem;
 
-		private DataGridViewTextBoxColumn itemShippingColumn;
+		private DataGridViewTextBoxColumn sentMessageSubject;
 
-		private DataGridViewTextBoxColumn itemFeeColumn;
+		private DataGridViewTextBoxColumn sentMessageYID;
 
-		private DataGridViewTextBoxColumn itemTotalColumn;
+		private DataGridViewTextBoxColumn sentMessageDate;
 
-		private DataGridViewTextBoxColumn itemDeadlineColumn;
+		private DataGridViewTextBoxColumn sentMessagePosition;
 
-		private DataGridViewTextBoxColumn itemNoteColumn;
+		private DataGridViewTextBoxColumn sentMessage;
 
-		private DataGridViewTextBoxColumn itemMemoColumn;
+		private DataGridViewTextBoxColumn completedIcon;
 
-		private DataGridViewTextBoxColumn bidIdColumn;
+		private DataGridViewTextBoxColumn completedAID;
 
-		private DataGridViewTextBoxColumn bidAmountColumn;
+		private DataGridViewTextBoxColumn completedTitle;
 
-		private DataGridViewTextBoxColumn sellerNameColumn;
+		private DataGridViewTextBoxColumn completedYID;
 
-		private DataGridViewTextBoxColumn bidderNameColumn;
+		private DataGridViewTextBoxColumn completedRating;
 
-		private DataGridViewTextBoxColumn bidDateColumn;
+		private DataGridViewTextBoxColumn completedName;
 
-		private DataGridViewTextBoxColumn bidStatusColumn;
+		private DataGridViewTextBoxColumn completedPrice;
 
-		private DataGridViewTextBoxColumn bidNoteColumn;
+		private DataGridViewTextBoxColumn completedQuantity;
 
-		private DataGridViewTextBoxColumn historyIdColumn;
+		private DataGridViewTextBoxColumn completedDate;
 
-		private DataGridViewTextBoxColumn historyTitleColumn;
+		private DataGridViewTextBoxColumn completedCompletedDate;
 
-		private DataGridViewTextBoxColumn completedMemoColumn;
+		private DataGridViewTextBoxColumn completedMemo;
 
-		private DataGridViewTextBoxColumn historyPriceColumn;
+		private DataGridViewTextBoxColumn completedOld;
 
-		private DataGridViewTextBoxColumn historyStatusColumn;
+		private DataGridViewTextBoxColumn completedStore;
 
-		private DataGridViewTextBoxColumn historySellerColumn;
+		private DataGridViewTextBoxColumn completedBold;
 
-		private DataGridViewTextBoxColumn historyBuyerColumn;
+		private DataGridViewTextBoxColumn completedStatusSort;
 
-		private DataGridViewTextBoxColumn historyNoteColumn;
+		private DataGridViewTextBoxColumn currentColumnIcon;
 
-		private DataGridViewTextBoxColumn historyMemoColumn;
+		private DataGridViewTextBoxColumn currentColumnAID;
 
-		private DataGridViewTextBoxColumn pendingIdColumn;
+		private DataGridViewTextBoxColumn currentColumnTitle;
 
-		private DataGridViewTextBoxColumn pendingSellerColumn;
+		private DataGridViewTextBoxColumn currentColumnYID;
 
-		private DataGridViewTextBoxColumn pendingTitleColumn;
+		private DataGridViewTextBoxColumn currentColumnRating;
 
-		private DataGridViewTextBoxColumn pendingPriceColumn;
+		private DataGridViewTextBoxColumn currentColumnName;
 
-		private DataGridViewTextBoxColumn pendingDateColumn;
+		private DataGridViewTextBoxColumn currentColumnPrice;
 
-		private DataGridViewTextBoxColumn pendingStatusColumn;
+		private DataGridViewTextBoxColumn currentColumnQuantity;
 
-		private DataGridViewTextBoxColumn pendingNoteColumn;
+		private DataGridViewTextBoxColumn currentColumnDate;
 
-		private DataGridViewTextBoxColumn completedIdColumn;
+		private DataGridViewTextBoxColumn currentColumnCompletedDate;
 
-		private DataGridViewTextBoxColumn completedTitleColumn;
+		private DataGridViewTextBoxColumn currentColumnMemo;
 
-		private DataGridViewTextBoxColumn completedPriceColumn;
+		private DataGridViewTextBoxColumn currentColumnOld;
 
-		private DataGridViewTextBoxColumn completedDateColumn;
+		private DataGridViewTextBoxColumn currentColumnStore;
 
-		private DataGridViewTextBoxColumn completedStatusColumn;
+		private DataGridViewTextBoxColumn currentColumnBold;
 
-		private DataGridViewTextBoxColumn completedNoteColumn;
+		private DataGridViewTextBoxColumn currentColumnSortStatus;
 
 		internal TextBox ShipCodeBox;
 
-		private DataGridViewTextBoxColumn sellerIdColumn;
+		private DataGridViewTextBoxColumn messageViewID;
 
-		private DataGridViewTextBoxColumn sellerTitleColumn;
+		private DataGridViewTextBoxColumn messageViewSender;
 
-		private DataGridViewTextBoxColumn sellerPriceColumn;
+		private DataGridViewTextBoxColumn messageViewSubject;
 
-		private DataGridViewTextBoxColumn sellerDateColumn;
+		private DataGridViewTextBoxColumn messageViewDate;
 
-		private DataGridViewTextBoxColumn sellerStatusColumn;
+		private DataGridViewTextBoxColumn messageViewMessage;
 
 		private ToolStripButton openMultiShippingFormButton;
 
@@ -897,11 +897,11 @@ namespace AuctionCsvExport
 			{
 				currentTab.Text = "取引中リスト（落札分）";
 				completedTab.Text = "取引完了リスト（落札分）";
-				pendingSellerColumn.HeaderText = "出品者";
-				sellerNameColumn.HeaderText = "出品者";
+				currentColumnYID.HeaderText = "出品者";
+				completedYID.HeaderText = "出品者";
 				launchBidderButton.Visible = false;
 				launchSellerButton.Visible = true;
-				tabDeleteMenu.Visible = false;
+				toolStripMenuItem_ImportCSV.Visible = false;
 				thirtyFifthSeparator.Visible = false;
 				openMultiShippingFormButton.Visible = false;
 				openRelistFormButton.Visible = false;

@@ -339,7 +339,7 @@ namespace AuctionCsvExport.Tests
 			PumpUntil(() => Step == FetchStep.none);
 
 			// 取引ナビ更新 → 全件
-			Press("contextCopyMenu");
+			Press("loadMessage");
 			PumpUntil(() => Step == FetchStep.none);
 
 			List<MailMessage> messages = form.Database.GetMessages("x100000001", BuyerA);
@@ -426,7 +426,7 @@ namespace AuctionCsvExport.Tests
 			WebBrowser browser = (WebBrowser)Field("Browser");
 
 			// IDを切り替える: the site signs out and shows its sign-in page; no database is open.
-			Press("contextOpenMenu");
+			Press("toolStripMenuItem_Login");
 			PumpUntil(() => Step == FetchStep.login && ((ToolStripStatusLabel)Field("progressStatusLabel")).Text == "ヤフオク!にログインしてください");
 			Assert.Null(form.Database);
 			Press("loadStopButton"); // 更新キャンセル

@@ -157,7 +157,7 @@ namespace AuctionCsvExport.Tests
 			MainForm mainForm = TestMainWindow.Create(dir, "seller_test");
 			mainForm.PhoneBox.Text = "03-1111-2222";
 			mainForm.Custom3Box.Text = "前の値";
-			TextBox message = (TextBox)typeof(MainForm).GetField("AutoInputTextBox", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(mainForm);
+			TextBox message = (TextBox)typeof(MainForm).GetField("naviMessage", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(mainForm);
 			message.Text = "よろしくお願いします。\r\n氏名：山田 太郎\r\n郵便番号：1234567\r\n住所：東京都千代田区1-2-3\r\n電話番号：09012345678\r\nメールアドレス：taro@example.com\r\nカスタム1：赤\r\n";
 
 			Invoke(mainForm, "OnAutoInputClick");

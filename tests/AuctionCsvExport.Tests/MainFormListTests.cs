@@ -186,7 +186,7 @@ namespace AuctionCsvExport.Tests
 			Assert.Equal("x100000001", form.OrderInfo.AuctionId);
 			Assert.Equal("商品 x100000001", Get<Label>("auctionTitleLabel").Text);
 			Assert.Equal(2, Get<DataGridView>("messageViewGrid").Rows.Count);
-			Assert.Contains("発送しました", Get<TextBox>("AutoInputTextBox").Text);
+			Assert.Contains("発送しました", Get<TextBox>("naviMessage").Text);
 
 			// 入金金額 = price × quantity + fee + shipping (unless 送料込み/着払);
 			// 収益 = price × quantity − cost × quantity − shipping borne − site fee (1000 → 88).
@@ -241,7 +241,7 @@ namespace AuctionCsvExport.Tests
 			Assert.Equal(2, messages.Rows.Count);
 			Assert.Single(messages.SelectedRows);
 			Assert.Contains("住所は", messages.SelectedRows[0].Cells["messageViewMessage"].Value.ToString());
-			Assert.Contains("住所は", Get<TextBox>("AutoInputTextBox").Text);
+			Assert.Contains("住所は", Get<TextBox>("naviMessage").Text);
 		}
 
 		[Fact]
@@ -426,13 +426,13 @@ namespace AuctionCsvExport.Tests
 		[Fact]
 		public void TrackingNumberImportAndShippingNoticeAreOfferedInTheSellerEditionOnly()
 		{
-			Assert.True(Get<ToolStripMenuItem>("tabDeleteMenu").Available); // 追跡番号のインポート
+			Assert.True(Get<ToolStripMenuItem>("toolStripMenuItem_ImportCSV").Available); // 追跡番号のインポート
 			Assert.True(Get<ToolStripSeparator>("thirtyFifthSeparator").Available);
 			Assert.True(Get<ToolStripButton>("openMultiShippingFormButton").Available); // 発送連絡
 
 			using (MainForm buyer = new MainForm(0))
 			{
-				FieldInfo[] fields = { typeof(MainForm).GetField("tabDeleteMenu", BindingFlags.Instance | BindingFlags.NonPublic), typeof(MainForm).GetField("thirtyFifthSeparator", BindingFlags.Instance | BindingFlags.NonPublic), typeof(MainForm).GetField("openMultiShippingFormButton", BindingFlags.Instance | BindingFlags.NonPublic) };
+				FieldInfo[] fields = { typeof(MainForm).GetField("toolStripMenuItem_ImportCSV", BindingFlags.Instance | BindingFlags.NonPublic), typeof(MainForm).GetField("thirtyFifthSeparator", BindingFlags.Instance | BindingFlags.NonPublic), typeof(MainForm).GetField("openMultiShippingFormButton", BindingFlags.Instance | BindingFlags.NonPublic) };
 				Assert.All(fields, field => Assert.False(((ToolStripItem)field.GetValue(buyer)).Available));
 			}
 		}
@@ -441,7 +441,7 @@ namespace AuctionCsvExport.Tests
 		public void PasteItemsPutTheSelectedMessageTextIntoTheFieldsTheirLabelsName()
 		{
 			Select(AuctionGrid, "x100000001");
-			TextBox viewer = Get<TextBox>("AutoInputTextBox");
+			TextBox viewer = Get<TextBox>("naviMessage");
 			viewer.Text = "〒１２３４５６７\r\n山田　太郎";
 			viewer.Select(1, 7);
 			Click("PasteZipCodeText"); // 郵便番号に貼り付け
