@@ -278,17 +278,17 @@ namespace AuctionCsvExport
 			try
 			{
 				templateComboBox.Items.Clear();
-				string template = mainForm.DataFolder + @"\template\" + ratingComboBox.SelectedItem.ToString();	// テンプレートフォルダのパス
-				if (Directory.Exists(template))
+				string templateFolder = mainForm.DataFolder + @"\template\" + ratingComboBox.SelectedItem.ToString();	// テンプレートフォルダのパス
+				if (Directory.Exists(templateFolder))
 				{
-					string[] tFils = Directory.GetFiles(template, "*.txt");
-					if (tFils.Length > 0)
+					string[] templateFiles = Directory.GetFiles(templateFolder, "*.txt");
+					if (templateFiles.Length > 0)
 					{
-						string template2;
-						foreach (string tFil in tFils)											// テンプレートフォルダ内のテンプレートファイルをテンプレートコンボボックスに追加する
+						string fileName;
+						foreach (string templateFile in templateFiles)											// テンプレートフォルダ内のテンプレートファイルをテンプレートコンボボックスに追加する
 						{
-							template2 = tFil.Replace(template + @"\", "");
-							templateComboBox.Items.Add(template2.Remove(template2.Length - 4));
+							fileName = templateFile.Replace(templateFolder + @"\", "");
+							templateComboBox.Items.Add(fileName.Remove(fileName.Length - 4));
 						}
 						if (mainForm.AppConfig.AutoLoadNaviTemplate == true)				// テンプレート自動読み込みがオンならば
 						{
@@ -298,7 +298,7 @@ namespace AuctionCsvExport
 				}
 				else																	// テンプレートフォルダが無ければ
 				{
-					Directory.CreateDirectory(template);								// テンプレートフォルダを作成する
+					Directory.CreateDirectory(templateFolder);								// テンプレートフォルダを作成する
 				}
 			}
 			catch
@@ -329,7 +329,7 @@ namespace AuctionCsvExport
 		{
 			// The chosen index is written for every checked row at once; the grid icon value is
 			// that index plus 1, so index 0 shows as "1".
-			int cmbIndex = itemStatusComboBox.SelectedIndex;
+			int statusIndex = itemStatusComboBox.SelectedIndex;
 			List<ItemSummary> records = new List<ItemSummary>();
 			foreach (ListViewItem lvi in listView.CheckedItems)
 			{
@@ -337,22 +337,22 @@ namespace AuctionCsvExport
 				// build the record for the status update.
 				records.Add(new ItemSummary(lvi.SubItems[0].Text, lvi.SubItems[2].Text, mainForm.ListingMode, 0));
 			}
-			if (mainForm.Database.SetItemStatus(records, cmbIndex) == true)
+			if (mainForm.Database.SetItemStatus(records, statusIndex) == true)
 			{
-				DataGridViewRow DGVR;
-				foreach (ItemSummary newdata in records)
+				DataGridViewRow row;
+				foreach (ItemSummary target in records)
 				{
-					DGVR = mainForm.FindCurrentRow(newdata.AuctionId, newdata.UserId);
-					if (DGVR != null)
+					row = mainForm.FindCurrentRow(target.AuctionId, target.UserId);
+					if (row != null)
 					{
-						if (DGVR.Cells["currentColumnIcon"].Value.ToString() != (cmbIndex + 1).ToString())
+						if (row.Cells["currentColumnIcon"].Value.ToString() != (statusIndex + 1).ToString())
 						{
-							DGVR.Cells["currentColumnIcon"].Value = (cmbIndex + 1).ToString();
+							row.Cells["currentColumnIcon"].Value = (statusIndex + 1).ToString();
 						}
 					}
 					else
 					{
-						MessageBox.Show(newdata.AuctionId + ":" + newdata.UserId + "のステータスの変更に失敗しました。");
+						MessageBox.Show(target.AuctionId + ":" + target.UserId + "のステータスの変更に失敗しました。");
 					}
 				}
 			}
@@ -456,17 +456,17 @@ namespace AuctionCsvExport
 				// Path.GetFileName strips the folder whichever separator the file system put before
 				// the name (Mono returns "<folder>/<name>"). Remove then drops the 4 characters of
 				// ".txt", so "thanks.txt" becomes "thanks".
-				string template = mainForm.DataFolder + @"\template\" + ratingComboBox.SelectedItem.ToString() + "\\";		// テンプレートフォルダのパス
-				if (Directory.Exists(template))														// テンプレートフォルダが有れば
+				string templateFolder = mainForm.DataFolder + @"\template\" + ratingComboBox.SelectedItem.ToString() + "\\";		// テンプレートフォルダのパス
+				if (Directory.Exists(templateFolder))														// テンプレートフォルダが有れば
 				{
-					string[] tFils = Directory.GetFiles(template, "*.txt");
-					if (tFils.Length > 0)
+					string[] templateFiles = Directory.GetFiles(templateFolder, "*.txt");
+					if (templateFiles.Length > 0)
 					{
-						string template2;
-						foreach (string tFil in tFils)											// テンプレートフォルダ内のテンプレートファイルをテンプレートコンボボックスに追加する
+						string fileName;
+						foreach (string templateFile in templateFiles)											// テンプレートフォルダ内のテンプレートファイルをテンプレートコンボボックスに追加する
 						{
-							template2 = Path.GetFileName(tFil);
-							templateComboBox.Items.Add(template2.Remove(template2.Length - 4));
+							fileName = Path.GetFileName(templateFile);
+							templateComboBox.Items.Add(fileName.Remove(fileName.Length - 4));
 						}
 						// Setting the index raises Template_SelectedIndexChanged, which loads the
 						// first template into messageTextBox. When the folder is empty, the combo
@@ -478,7 +478,7 @@ namespace AuctionCsvExport
 				{
 					// A missing rating folder is created so that later template files have a place
 					// to go; the list stays empty this time.
-					Directory.CreateDirectory(template);												// テンプレートフォルダを作成する
+					Directory.CreateDirectory(templateFolder);												// テンプレートフォルダを作成する
 				}
 			}
 			catch

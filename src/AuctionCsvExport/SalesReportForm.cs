@@ -53,20 +53,20 @@ namespace AuctionCsvExport
 				{ "average", "平均落札額" },
 				{ "yid", "取引相手数" }
 			};
-			DataGridViewColumn[] ret = new DataGridViewColumn[columns.GetLength(0)];
-			for (int i = 0; i < ret.Length; i++) {
-				ret[i] = new DataGridViewTextBoxColumn();
-				ret[i].DataPropertyName = columns[i, 0];
-				ret[i].HeaderText = columns[i, 1];
-				ret[i].Name = columns[i, 0] + "Column";
-				ret[i].ReadOnly = true;
-				ret[i].Width = 85;
+			DataGridViewColumn[] gridColumns = new DataGridViewColumn[columns.GetLength(0)];
+			for (int i = 0; i < gridColumns.Length; i++) {
+				gridColumns[i] = new DataGridViewTextBoxColumn();
+				gridColumns[i].DataPropertyName = columns[i, 0];
+				gridColumns[i].HeaderText = columns[i, 1];
+				gridColumns[i].Name = columns[i, 0] + "Column";
+				gridColumns[i].ReadOnly = true;
+				gridColumns[i].Width = 85;
 				if (i > 0) {
-					ret[i].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
-					ret[i].DefaultCellStyle.Format = "#,0";
+					gridColumns[i].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
+					gridColumns[i].DefaultCellStyle.Format = "#,0";
 				}
 			}
-			return ret;
+			return gridColumns;
 		}
 
 		protected override void Dispose(bool disposing)

@@ -185,25 +185,25 @@ namespace AuctionCsvExport
 			//[3-3] 描画用の投稿・メッセージを検索し、検索結果データテーブルに格納する。
 			this.messageData.Clear();
 
-			StringBuilder strQuery = new StringBuilder();
+			StringBuilder messageFilter = new StringBuilder();
 
 			
-			strQuery.Append("WHERE 1");
+			messageFilter.Append("WHERE 1");
 			if( messageKeyword.Text != "" )
 			{
-				strQuery.Append(" AND message LIKE '%" + messageKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'");
+				messageFilter.Append(" AND message LIKE '%" + messageKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'");
 			}
 			
 			if( exceptSender.Checked == true )
 			{
-				strQuery.Append(" AND sender == yid");
+				messageFilter.Append(" AND sender == yid");
 			}
 			
 			if( messageFrom.Checked == true)
 			{
 				if( messageRange.Checked == true )
 				{
-					strQuery.Append(" AND date >= '"
+					messageFilter.Append(" AND date >= '"
 					              + messageFrom.Value.ToString("yyyy-MM-dd 00:00:00")
 					              + "' AND date <= '"
 					              + messageTo.Value.ToString("yyyy-MM-dd 23:59:59")
@@ -211,17 +211,17 @@ namespace AuctionCsvExport
 				}
 				else
 				{
-					strQuery.Append(" AND date >= '" + messageFrom.Value.ToString("yyyy-MM-dd 00:00:00") + "' AND date <= '" + messageFrom.Value.ToString("yyyy-MM-dd 23:59:59") + "'");
+					messageFilter.Append(" AND date >= '" + messageFrom.Value.ToString("yyyy-MM-dd 00:00:00") + "' AND date <= '" + messageFrom.Value.ToString("yyyy-MM-dd 23:59:59") + "'");
 				}
 			}
 
 			if( messageTarget.SelectedIndex == 3 )
 			{
-				strQuery.Append(" AND bold != -1 AND sender == yid");
+				messageFilter.Append(" AND bold != -1 AND sender == yid");
 			}
 			else if( messageTarget.SelectedIndex == 4 )
 			{
-				strQuery.Append(" AND bold != -1 AND sender != yid");
+				messageFilter.Append(" AND bold != -1 AND sender != yid");
 			}
 			
 			String itemFilter;
@@ -238,7 +238,7 @@ namespace AuctionCsvExport
 				itemFilter = " WHERE completed = 0";
 			}
 
-			mainForm.Database.FillMessageSummaries(this.messageData, strQuery.ToString(), itemFilter);
+			mainForm.Database.FillMessageSummaries(this.messageData, messageFilter.ToString(), itemFilter);
 			this.MessageResult.DataSource = messageData;
 
 			if( this.messageData.Rows.Count > 0 )
@@ -264,47 +264,47 @@ namespace AuctionCsvExport
 			//[4-3] キーワード検索処理
 			//データテーブルセレクタと検索キーワード文字列を使用して
 			//グリッド描画用のリストを作成し、検索結果を返します
-			 StringBuilder strQuery = new StringBuilder();
+			 StringBuilder whereClause = new StringBuilder();
 			
-			strQuery.Append("WHERE 1");
+			whereClause.Append("WHERE 1");
 			if( auctionKeyword.Text != "")
 			{
 				switch(auctionParam.SelectedIndex)
 				{
 					case 0:
-						strQuery.Append(" AND base_title LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'");
+						whereClause.Append(" AND base_title LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'");
 						break;
 					case 1:
-						strQuery.Append(" AND aid        LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'");
+						whereClause.Append(" AND aid        LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'");
 						break;
 					case 2:
-						strQuery.Append(" AND yid        LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'");
+						whereClause.Append(" AND yid        LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'");
 						break;
 					case 3:
-						strQuery.Append(" AND shipcode   LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'");
+						whereClause.Append(" AND shipcode   LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'");
 						break;
 					case 4:
-						strQuery.Append(" AND custom1    LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'");
+						whereClause.Append(" AND custom1    LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'");
 						break;
 					case 5:
-						strQuery.Append(" AND custom2    LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'");
+						whereClause.Append(" AND custom2    LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'");
 						break;
 					case 6:
-						strQuery.Append(" AND custom3    LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'");
+						whereClause.Append(" AND custom3    LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'");
 						break;
 					case 7:
-						strQuery.Append(" AND memo       LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'");
+						whereClause.Append(" AND memo       LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^'");
 						break;
 					default:
-						strQuery.Append(" AND (");
-						strQuery.Append("base_title LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^' OR ");
-						strQuery.Append("aid LIKE '%"        + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^' OR ");
-						strQuery.Append("yid LIKE '%"        + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^' OR ");
-						strQuery.Append("shipcode LIKE '%"   + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^' OR ");
-						strQuery.Append("custom1 LIKE '%"     + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^' OR ");
-						strQuery.Append("custom2 LIKE '%"     + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^' OR ");
-						strQuery.Append("custom3 LIKE '%"     + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^' OR ");
-						strQuery.Append("memo LIKE '%"       + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^')");
+						whereClause.Append(" AND (");
+						whereClause.Append("base_title LIKE '%" + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^' OR ");
+						whereClause.Append("aid LIKE '%"        + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^' OR ");
+						whereClause.Append("yid LIKE '%"        + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^' OR ");
+						whereClause.Append("shipcode LIKE '%"   + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^' OR ");
+						whereClause.Append("custom1 LIKE '%"     + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^' OR ");
+						whereClause.Append("custom2 LIKE '%"     + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^' OR ");
+						whereClause.Append("custom3 LIKE '%"     + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^' OR ");
+						whereClause.Append("memo LIKE '%"       + auctionKeyword.Text.Replace("'", "''").Replace("^", "^^").Replace("%", "^%").Replace("_", "^_") + "%' ESCAPE '^')");
 						break;
 				}
 			}
@@ -315,21 +315,21 @@ namespace AuctionCsvExport
 				{
 					if( auctionPriceFrom.Text != "" &&  auctionPriceTo.Text != "" )
 					{
-						strQuery.Append(" AND base_price >= '" + auctionPriceFrom.Text.Replace("'", "''")
+						whereClause.Append(" AND base_price >= '" + auctionPriceFrom.Text.Replace("'", "''")
 						              + "' AND base_price <= '" + auctionPriceTo.Text.Replace("'", "''") + "'");
 					}
 					else if( auctionPriceFrom.Text != "" )
 					{
-						strQuery.Append(" AND base_price >= '" + auctionPriceFrom.Text.Replace("'", "''") + "'");
+						whereClause.Append(" AND base_price >= '" + auctionPriceFrom.Text.Replace("'", "''") + "'");
 					}
 					else if (auctionPriceTo.Text != "")
 					{
-						strQuery.Append(" AND base_price <= '" + auctionPriceTo.Text.Replace("'", "''") + "'");
+						whereClause.Append(" AND base_price <= '" + auctionPriceTo.Text.Replace("'", "''") + "'");
 					}
 				}
 				else
 				{
-					strQuery.Append(" AND base_price = '" + auctionPriceFrom.Text.Replace("'", "''") + "'");
+					whereClause.Append(" AND base_price = '" + auctionPriceFrom.Text.Replace("'", "''") + "'");
 				}
 			}
 			
@@ -337,7 +337,7 @@ namespace AuctionCsvExport
 			{
 				if( auctionDateRange.Checked == true )
 				{
-					strQuery.Append(" AND endtime >= '"
+					whereClause.Append(" AND endtime >= '"
 					              + auctionFrom.Value.ToString("yyyy-MM-dd 00:00:00")
 					              + "' AND endtime <= '"
 					              + auctionTo.Value.ToString("yyyy-MM-dd 23:59:59")
@@ -345,7 +345,7 @@ namespace AuctionCsvExport
 				}
 				else
 				{
-					strQuery.Append(" AND endtime >= '"
+					whereClause.Append(" AND endtime >= '"
 					              + auctionFrom.Value.ToString("yyyy-MM-dd 00:00:00")
 					              + "' AND endtime <= '"
 					              + auctionFrom.Value.ToString("yyyy-MM-dd 23:59:59")
@@ -353,7 +353,7 @@ namespace AuctionCsvExport
 				}
 			}
 			
-			mainForm.Database.FillItemsFiltered(this.auctionData, strQuery.ToString());
+			mainForm.Database.FillItemsFiltered(this.auctionData, whereClause.ToString());
 			this.AuctionResult.DataSource = auctionData;
 
 			if( this.auctionData.Rows.Count > 0 )
@@ -770,35 +770,35 @@ namespace AuctionCsvExport
 
         private void auctionPriceRange_CheckedChanged(object sender, EventArgs e)
         {
-            bool v = this.auctionPriceRange.Checked == true;
-            this.auctionPriceTo.Visible = v;
-            this.label3.Visible = v;
-            this.label10.Visible = v;
+            bool visible = this.auctionPriceRange.Checked == true;
+            this.auctionPriceTo.Visible = visible;
+            this.label3.Visible = visible;
+            this.label10.Visible = visible;
         }
         private void auctionDateRange_CheckedChanged(object sender, EventArgs e)
         {
-            bool v = this.auctionFrom.Checked == true && this.auctionDateRange.Checked == true;
-            this.auctionTo.Visible = v;
-            this.label4.Visible = v;
+            bool visible = this.auctionFrom.Checked == true && this.auctionDateRange.Checked == true;
+            this.auctionTo.Visible = visible;
+            this.label4.Visible = visible;
         }
         private void messageRange_CheckedChanged(object sender, EventArgs e)
         {
-            bool v = this.messageFrom.Checked == true && this.messageRange.Checked == true;
-            this.messageTo.Visible = v;
-            this.label5.Visible = v;
+            bool visible = this.messageFrom.Checked == true && this.messageRange.Checked == true;
+            this.messageTo.Visible = visible;
+            this.label5.Visible = visible;
         }
 
         private void messageFrom_ValueChanged(object sender, EventArgs e)
         {
-            bool v = this.messageFrom.Checked == true;
-            this.messageRange.Visible = v;
+            bool visible = this.messageFrom.Checked == true;
+            this.messageRange.Visible = visible;
             this.messageRange_CheckedChanged(null, null);
         }
 
         private void auctionFrom_ValueChanged(object sender, EventArgs e)
         {
-            bool v = this.auctionFrom.Checked == true;
-            this.auctionDateRange.Visible = v;
+            bool visible = this.auctionFrom.Checked == true;
+            this.auctionDateRange.Visible = visible;
             this.auctionDateRange_CheckedChanged(null, null);
 
         }

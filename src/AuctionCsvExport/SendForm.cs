@@ -426,37 +426,37 @@ namespace AuctionCsvExport {
                 if (message.Contains("[複数商品名]") || message.Contains("[複数商品URL]") || message.Contains("[複ID付商品名]") ||
                     message.Contains("[複価格付商品名]") || message.Contains("[複ID価格付商品名]") || message.Contains("[合計落札価格") ||
                     message.Contains("[合計入金金額") || message.Contains("[合計落札数]") || message.Contains("[合計商品数]")) {
-                    StringBuilder[] sb = { new StringBuilder(), new StringBuilder(), new StringBuilder(), new StringBuilder(), new StringBuilder() };
+                    StringBuilder[] itemLines = { new StringBuilder(), new StringBuilder(), new StringBuilder(), new StringBuilder(), new StringBuilder() };
                     long sum = 0;
-                    int qua = 0;
-                    List<AuctionItem> lists = database.GetPendingItems(item.UserId, mainForm.ListingMode);
-                    foreach (AuctionItem d in lists) {
-                        sb[0].AppendLine(d.title);
-                        sb[2].AppendLine("[" + d.AuctionId + "] " + d.title);
+                    int totalQuantity = 0;
+                    List<AuctionItem> pendingItems = database.GetPendingItems(item.UserId, mainForm.ListingMode);
+                    foreach (AuctionItem pending in pendingItems) {
+                        itemLines[0].AppendLine(pending.title);
+                        itemLines[2].AppendLine("[" + pending.AuctionId + "] " + pending.title);
 
-                        if (d.quantity == 1) {
-                            sb[1].AppendLine(d.title + " （" + d.price.ToString("#,0") + "円）");
-                            sb[3].AppendLine("[" + d.AuctionId + "] " + d.title + " （" + d.price.ToString("#,0") + "円）");
+                        if (pending.quantity == 1) {
+                            itemLines[1].AppendLine(pending.title + " （" + pending.price.ToString("#,0") + "円）");
+                            itemLines[3].AppendLine("[" + pending.AuctionId + "] " + pending.title + " （" + pending.price.ToString("#,0") + "円）");
                         } else {
-                            sb[1].AppendLine(d.title + " （" + d.price.ToString("#,0") + "円" + "×" + d.quantity.ToString() + "）");
-                            sb[3].AppendLine("[" + d.AuctionId + "] " + d.title + " （" + d.price.ToString("#,0") + "円×" + d.quantity.ToString() + "）");
+                            itemLines[1].AppendLine(pending.title + " （" + pending.price.ToString("#,0") + "円" + "×" + pending.quantity.ToString() + "）");
+                            itemLines[3].AppendLine("[" + pending.AuctionId + "] " + pending.title + " （" + pending.price.ToString("#,0") + "円×" + pending.quantity.ToString() + "）");
                         }
 
-                        sb[4].AppendLine(UrlBuilder.AuctionPageUrl(d.AuctionId));
+                        itemLines[4].AppendLine(UrlBuilder.AuctionPageUrl(pending.AuctionId));
                         // The sum covers price × quantity of every pending item for this user in
                         // the current listing mode. For example, 1,000 × 2 plus 500 × 1 gives
                         // 2,500.
-                        sum += (long)(d.price * d.quantity);
-                        qua += d.quantity;
+                        sum += (long)(pending.price * pending.quantity);
+                        totalQuantity += pending.quantity;
                     }
-                    message = message.Replace("[複数商品名]", sb[0].ToString());
-                    message = message.Replace("[複数商品URL]", sb[4].ToString());
-                    message = message.Replace("[複価格付商品名]", sb[1].ToString());
-                    message = message.Replace("[複ID付商品名]", sb[2].ToString());
-                    message = message.Replace("[複ID価格付商品名]", sb[3].ToString());
+                    message = message.Replace("[複数商品名]", itemLines[0].ToString());
+                    message = message.Replace("[複数商品URL]", itemLines[4].ToString());
+                    message = message.Replace("[複価格付商品名]", itemLines[1].ToString());
+                    message = message.Replace("[複ID付商品名]", itemLines[2].ToString());
+                    message = message.Replace("[複ID価格付商品名]", itemLines[3].ToString());
                     message = message.Replace("[合計落札価格]", sum.ToString("#,0"));
-                    message = message.Replace("[合計落札数]", lists.Count.ToString());
-                    message = message.Replace("[合計商品数]", qua.ToString());
+                    message = message.Replace("[合計落札数]", pendingItems.Count.ToString());
+                    message = message.Replace("[合計商品数]", totalQuantity.ToString());
 
                     // 変数置き換え、+の記号いらねーよ
                     MatchCollection m = Regex.Matches(message, @"\[合計落札価格:(?<PARAM1>[+-]?[0-9,]+)円\]", RegexOptions.Compiled);

@@ -549,21 +549,21 @@ namespace App.Parsing
         /// 年を含まない日付文字列を日時にパースして返す
         /// 現在が５月以前で日付が６月以降の場合は前年の日付とみなす
         /// </summary>
-        /// <param name="DateString"></param>
+        /// <param name="dateString"></param>
         /// <returns></returns>
-        private static DateTime ParseDate(string DateString)
+        private static DateTime ParseDate(string dateString)
         {
             // The input carries no year, so the current year is assumed first. Example: in March,
             // a date of 12/20 parses as December of this year, which lies in the future, and is
             // moved back one year.
-            var data = DateTime.Parse(DateString);
+            var date = DateTime.Parse(dateString);
             // Only dates from June to December are shifted, and only while the current month is
             // January to May.
-            if (DateTime.Now.Month <= 5 && data.Month > 5)
+            if (DateTime.Now.Month <= 5 && date.Month > 5)
             {
-                data = data.AddYears(-1);
+                date = date.AddYears(-1);
             }
-            return data;
+            return date;
         }
         #endregion
         #region 文字変換系
@@ -573,28 +573,28 @@ namespace App.Parsing
         /// <summary>
         /// Decodes the six entities the pages use. No other entity is changed.
         /// </summary>
-        public static string UnescapeHtml(string Content)
+        public static string UnescapeHtml(string content)
         {
             // "&amp;" is decoded last, so "&amp;lt;" becomes "&lt;" and not "<".
-            Content = Content.Replace("&quot;", "\"");
-            Content = Content.Replace("&apos;", "'");
-            Content = Content.Replace("&lt;", "<");
-            Content = Content.Replace("&gt;", ">");
-            Content = Content.Replace("&nbsp;", " ");
-            Content = Content.Replace("&amp;", "&");
-            return Content;
+            content = content.Replace("&quot;", "\"");
+            content = content.Replace("&apos;", "'");
+            content = content.Replace("&lt;", "<");
+            content = content.Replace("&gt;", ">");
+            content = content.Replace("&nbsp;", " ");
+            content = content.Replace("&amp;", "&");
+            return content;
         }
 
-        public static string EscapeHtml(string Content)
+        public static string EscapeHtml(string content)
         {
             // "&" is escaped first, so the "&" in entities added by later steps is not escaped
             // again. For example, "<" becomes "&lt;" and not "&amp;lt;".
-            Content = Content.Replace("&", "&amp;");
-            Content = Content.Replace("\"", "&quot;");
-            Content = Content.Replace("'", "&apos;");
-            Content = Content.Replace("<", "&lt;");
-            Content = Content.Replace(">", "&gt;");
-            return Content;
+            content = content.Replace("&", "&amp;");
+            content = content.Replace("\"", "&quot;");
+            content = content.Replace("'", "&apos;");
+            content = content.Replace("<", "&lt;");
+            content = content.Replace(">", "&gt;");
+            return content;
         }
 
         #endregion

@@ -213,7 +213,7 @@ namespace WelvaTix.NaviBrowser.Data
                         // Table creation and all seed rows run in one transaction, so a failure
                         // leaves no partly seeded tables. InsertShipping and InsertPayment use the
                         // same connection, so their inserts join this transaction.
-                        System.Data.SQLite.SQLiteTransaction tran = connection.BeginTransaction();
+                        System.Data.SQLite.SQLiteTransaction transaction = connection.BeginTransaction();
                         try
                         {
                             //発送方法設定テーブル
@@ -287,13 +287,13 @@ namespace WelvaTix.NaviBrowser.Data
                             command.CommandText = "INSERT INTO version(version) VALUES('" + initVersion + "')";
                             command.ExecuteNonQuery();
 
-                            tran.Commit();
+                            transaction.Commit();
                         }
                         catch
                         {
                             // Roll back first, then rethrow, so the outer handlers still dispose
                             // the connection and delete the file.
-                            tran.Rollback();
+                            transaction.Rollback();
                             throw;
                         }
                     }

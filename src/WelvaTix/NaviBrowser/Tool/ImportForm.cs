@@ -162,10 +162,10 @@ namespace WelvaTix.NaviBrowser.Tool
 			string folder = oldDataFolder.Text;
 
 			// XMLシリアライズ用のインスタンス
-			XmlSerializer s;
+			XmlSerializer serializer;
 
 			// XML読み込み用のファイルストリーム
-			FileStream fs;
+			FileStream stream;
 
 			// 終了・取引フォルダのXMLをそれぞれ読み込む
 			AuctionList endedItems, backupItems;
@@ -179,22 +179,22 @@ namespace WelvaTix.NaviBrowser.Tool
 			{
 				logArea.AppendText("[終了リスト] " + folder + "\\closeitems.xml\r\n");
 
-				s = new XmlSerializer(typeof(AuctionList));
+				serializer = new XmlSerializer(typeof(AuctionList));
 				// The XmlSerializer for AuctionList is created once and reused for
 				// backupitems.xml. It is then replaced by one for Information before the per-item
 				// files are read.
 				try
 				{
-					using (fs = new FileStream(folder + "\\closeitems.xml", FileMode.Open))
+					using (stream = new FileStream(folder + "\\closeitems.xml", FileMode.Open))
 					{
-						endedItems = (AuctionList)s.Deserialize(fs);
+						endedItems = (AuctionList)serializer.Deserialize(stream);
 					}
 
 					logArea.AppendText("[取引完了リスト] " + folder + "\\backupitems.xml\r\n");
 
-					using (fs = new FileStream(folder + "\\backupitems.xml", FileMode.Open))
+					using (stream = new FileStream(folder + "\\backupitems.xml", FileMode.Open))
 					{
-						backupItems = (AuctionList)s.Deserialize(fs);
+						backupItems = (AuctionList)serializer.Deserialize(stream);
 					}
 				}
 				catch (Exception ex)
@@ -208,7 +208,7 @@ namespace WelvaTix.NaviBrowser.Tool
 				}
 
 				// 取引データ読み込み用にXMLシリアライズのインスタンスを再定義する
-				s = new XmlSerializer(typeof(Information));
+				serializer = new XmlSerializer(typeof(Information));
 
 				// 全体の件数をカウントしておく（ログ出力のため）
 				int total = endedItems.Count + backupItems.Count;
@@ -225,34 +225,34 @@ namespace WelvaTix.NaviBrowser.Tool
 				{
 					for (int i = 1; i <= endedItems.Count; i++)
 					{
-						AucItem ai = endedItems.AucItems[i - 1];
+						AucItem listItem = endedItems.AucItems[i - 1];
 
 						// Dots are removed first, then everything from the first hyphen is cut.
 						// For example, "ab12.34-2" becomes "ab1234-2" and then "ab1234". File
 						// lookups below still use the unchanged ai.AucId.
-						AuctionItem auction = new AuctionItem(ai.AucId.Replace(".", ""));
+						AuctionItem auction = new AuctionItem(listItem.AucId.Replace(".", ""));
 
 						// aidに枝番が含まれている場合は除去する
 						if (auction.AuctionId.Contains("-")) {
 							auction.AuctionId = auction.AuctionId.Substring(0, auction.AuctionId.IndexOf("-"));
 						}
 
-						auction.UserId = ai.UserId;
-						auction.base_title = ai.Title;
+						auction.UserId = listItem.UserId;
+						auction.base_title = listItem.Title;
 
 						try
 						{
-							auction.base_quantity = int.Parse(ai.Quantity);
+							auction.base_quantity = int.Parse(listItem.Quantity);
 							// A list price such as "1,500 円" becomes 1500. Any other text left
 							// over makes int.Parse throw, and the item is handled by the catch
 							// below.
-							auction.base_price = int.Parse(ai.Price.Replace(",", "").Replace(" 円", ""));
+							auction.base_price = int.Parse(listItem.Price.Replace(",", "").Replace(" 円", ""));
 							auction.rating = 0;
 							// The old list status is shifted down by one for the new status value.
 							// A status of 1 is stored as 0.
-							auction.status = ai.Status - 1;
-							auction.bold = (ai.IsBold == "False") ? 0 : 1;
-							auction.endtime = DateTime.Parse(ai.Time);
+							auction.status = listItem.Status - 1;
+							auction.bold = (listItem.IsBold == "False") ? 0 : 1;
+							auction.endtime = DateTime.Parse(listItem.Time);
 							// Items from the end list are not finished trades. completed stays 0,
 							// and the completed date is a fixed 1970-01-01 placeholder.
 							auction.completed_date = DateTime.Parse("1970-01-01");
@@ -263,14 +263,14 @@ namespace WelvaTix.NaviBrowser.Tool
 							// The auction and its buyer are added only when the .info file exists.
 							// Without it, the item is logged and left out, but its messages below
 							// are still read.
-							if (System.IO.File.Exists(folder + "\\" + ai.AucId + ".info"))
+							if (System.IO.File.Exists(folder + "\\" + listItem.AucId + ".info"))
 							{
-								logArea.AppendText("[取引データ(" + i + "/" + total + ")] " + folder + "\\" + ai.AucId + ".info\r\n");
+								logArea.AppendText("[取引データ(" + i + "/" + total + ")] " + folder + "\\" + listItem.AucId + ".info\r\n");
 
 								Information info;
-								using (fs = new FileStream(folder + "\\" + ai.AucId + ".info", FileMode.Open))
+								using (stream = new FileStream(folder + "\\" + listItem.AucId + ".info", FileMode.Open))
 								{
-									info = (Information)s.Deserialize(fs);
+									info = (Information)serializer.Deserialize(stream);
 								}
 
 								auction.title = info.Name;
@@ -286,7 +286,7 @@ namespace WelvaTix.NaviBrowser.Tool
 
 								// The auction is added together with its buyer once every field
 								// is read, so an item excluded after an error leaves neither.
-								Buyer user = new Buyer(ai.UserId);
+								Buyer user = new Buyer(listItem.UserId);
 
 								user.name = info.UserName;
 								user.zipcode = info.Zip;
@@ -300,7 +300,7 @@ namespace WelvaTix.NaviBrowser.Tool
 							}
 							else
 							{
-								logArea.AppendText("[エラー(" + i + "/" + total + ")] " + folder + "\\" + ai.AucId + ".info が見つかりません。\r\n");
+								logArea.AppendText("[エラー(" + i + "/" + total + ")] " + folder + "\\" + listItem.AucId + ".info が見つかりません。\r\n");
 							}
 						}
 						catch
@@ -316,26 +316,26 @@ namespace WelvaTix.NaviBrowser.Tool
 						// the item's messages being imported, and the reverse.
 						try
 						{
-							if (System.IO.File.Exists(folder + "\\" + ai.AucId + ".xml"))
+							if (System.IO.File.Exists(folder + "\\" + listItem.AucId + ".xml"))
 							{
-								logArea.AppendText("[メッセージ(" + i + "/" + total + ")] " + folder + "\\" + ai.AucId + ".xml\r\n");
+								logArea.AppendText("[メッセージ(" + i + "/" + total + ")] " + folder + "\\" + listItem.AucId + ".xml\r\n");
 
-								string xmldata = System.IO.File.ReadAllText(folder + "\\" + ai.AucId + ".xml");
+								string xmldata = System.IO.File.ReadAllText(folder + "\\" + listItem.AucId + ".xml");
 
 								// Singleline lets message bodies span lines, and the lazy groups
 								// stop each match at its first closing tag. A sender with
 								// characters outside letters, digits and underscore does not
 								// match, and that message is dropped.
-								MatchCollection mc = Regex.Matches(
+								MatchCollection messageMatches = Regex.Matches(
 									xmldata,
 									@"<Message>\s+<UserId>(?<SENDER>[0-9a-zA-Z_]+?)</UserId>\s+<Subject>(?<SUBJECT>.+?)</Subject>\s+<Time>(?<DATE>.+?)</Time>\s+<Message>(?<MESSAGE>.+?)</Message>",
 									RegexOptions.Compiled | RegexOptions.Singleline);
 
-								for (int x = 0; x < mc.Count; x++)
+								for (int x = 0; x < messageMatches.Count; x++)
 								{
 									DateTime date;
 									try {
-										date = DateTime.Parse(mc[x].Groups["DATE"].Value);
+										date = DateTime.Parse(messageMatches[x].Groups["DATE"].Value);
 									} catch {
 										// An unreadable message date falls back to 1970-01-01
 										// instead of dropping the message.
@@ -347,10 +347,10 @@ namespace WelvaTix.NaviBrowser.Tool
 									MailMessage message = new MailMessage(
 										auction.AuctionId,
 										auction.UserId,
-										mc.Count - x,
-										mc[x].Groups["SENDER"].Value,
-										mc[x].Groups["SUBJECT"].Value,
-										AuctionPageParser.UnescapeHtml(mc[x].Groups["MESSAGE"].Value).Replace("<BR>", "\r\n"),
+										messageMatches.Count - x,
+										messageMatches[x].Groups["SENDER"].Value,
+										messageMatches[x].Groups["SUBJECT"].Value,
+										AuctionPageParser.UnescapeHtml(messageMatches[x].Groups["MESSAGE"].Value).Replace("<BR>", "\r\n"),
 										date,
 										-1
 									);
@@ -360,7 +360,7 @@ namespace WelvaTix.NaviBrowser.Tool
 							}
 							else
 							{
-								logArea.AppendText("[エラー(" + i + "/" + total + ")] " + folder + "\\" + ai.AucId + ".xml が見つかりません。\r\n");
+								logArea.AppendText("[エラー(" + i + "/" + total + ")] " + folder + "\\" + listItem.AucId + ".xml が見つかりません。\r\n");
 							}
 						} catch {
 							if (MessageBox.Show("次の商品のメッセージ処理中にエラーが発生しました。\r\n[" + auction.AuctionId + "] " + auction.base_title + "\r\n\r\nこの商品のメッセージを除外してインポートを続けますか？", "ファイル読み込みエラー", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1) == DialogResult.No) {
@@ -378,30 +378,30 @@ namespace WelvaTix.NaviBrowser.Tool
 				{
 					for (int i = 1; i <= backupItems.Count; i++)
 					{
-						AucItem ai = backupItems.AucItems[i - 1];
+						AucItem listItem = backupItems.AucItems[i - 1];
 
 						// 取引中のオークションは上記の終了リストから読み込んでいる
-						if (ai.Status != 1)
+						if (listItem.Status != 1)
 						{
-							AuctionItem auction = new AuctionItem(ai.AucId.Replace(".", ""));
+							AuctionItem auction = new AuctionItem(listItem.AucId.Replace(".", ""));
 
 							// aidに枝番が含まれている場合は除去する
 							if (auction.AuctionId.Contains("-")) {
 								auction.AuctionId = auction.AuctionId.Substring(0, auction.AuctionId.IndexOf("-"));
 							}
 
-							auction.UserId = ai.UserId;
-							auction.base_title = ai.Title;
+							auction.UserId = listItem.UserId;
+							auction.base_title = listItem.Title;
 
 							try
 							{
-								auction.base_quantity = int.Parse(ai.Quantity);
-								auction.base_price = int.Parse(ai.Price.Replace(",", "").Replace(" 円", ""));
+								auction.base_quantity = int.Parse(listItem.Quantity);
+								auction.base_price = int.Parse(listItem.Price.Replace(",", "").Replace(" 円", ""));
 								auction.rating = 0;
 								// In the backup list, the new status is read from the IsBold
 								// field, and bold is always 0. Non-numeric text there throws and
 								// goes to the catch.
-								auction.status = int.Parse(ai.IsBold);
+								auction.status = int.Parse(listItem.IsBold);
 								auction.bold = 0;
 
 								// 落札日時が取れない場合はリストの日時を設定する
@@ -409,9 +409,9 @@ namespace WelvaTix.NaviBrowser.Tool
 									// The end time comes from Text when it parses and falls back
 									// to Time. If Time does not parse either, the outer catch
 									// handles the item.
-									auction.endtime = DateTime.Parse(ai.Text);
+									auction.endtime = DateTime.Parse(listItem.Text);
 								} catch {
-									auction.endtime = DateTime.Parse(ai.Time);
+									auction.endtime = DateTime.Parse(listItem.Time);
 								}
 
 								// リストの日時が取れない場合は現在日時を設定する
@@ -419,7 +419,7 @@ namespace WelvaTix.NaviBrowser.Tool
 									// The completed date uses Time, or the current time when Time
 									// does not parse, so a completed row never gets the 1970
 									// placeholder.
-									auction.completed_date = DateTime.Parse(ai.Time);
+									auction.completed_date = DateTime.Parse(listItem.Time);
 								} catch {
 									auction.completed_date = DateTime.Now;
 								}
@@ -430,17 +430,17 @@ namespace WelvaTix.NaviBrowser.Tool
 
 								// Backup-list files are looked for in the backup subfolder, not
 								// the folder root.
-								if (System.IO.File.Exists(folder + "\\backup\\" + ai.AucId + ".info"))
+								if (System.IO.File.Exists(folder + "\\backup\\" + listItem.AucId + ".info"))
 								{
 									// The progress counter continues after the end-list entries,
 									// so lines read n/total across both lists. With 5 end items,
 									// the second backup row logs 7/total.
-									logArea.AppendText("[取引データ(" + (endedItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + ai.AucId + ".info\r\n");
+									logArea.AppendText("[取引データ(" + (endedItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + listItem.AucId + ".info\r\n");
 
 									Information info;
-									using (fs = new FileStream(folder + "\\backup\\" + ai.AucId + ".info", FileMode.Open))
+									using (stream = new FileStream(folder + "\\backup\\" + listItem.AucId + ".info", FileMode.Open))
 									{
-										info = (Information)s.Deserialize(fs);
+										info = (Information)serializer.Deserialize(stream);
 									}
 
 									auction.title = info.Name;
@@ -454,7 +454,7 @@ namespace WelvaTix.NaviBrowser.Tool
 									auction.custom3 = info.Custom3;
 									auction.memo = info.Memo.Replace("<br>", "\r\n");
 
-									Buyer user = new Buyer(ai.UserId);
+									Buyer user = new Buyer(listItem.UserId);
 
 									user.name = info.UserName;
 									user.zipcode = info.Zip;
@@ -468,7 +468,7 @@ namespace WelvaTix.NaviBrowser.Tool
 								}
 								else
 								{
-									logArea.AppendText("[エラー(" + (endedItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + ai.AucId + ".info が見つかりません。\r\n");
+									logArea.AppendText("[エラー(" + (endedItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + listItem.AucId + ".info が見つかりません。\r\n");
 								}
 							}
 							catch
@@ -480,22 +480,22 @@ namespace WelvaTix.NaviBrowser.Tool
 
 							try
 							{
-								if (System.IO.File.Exists(folder + "\\backup\\" + ai.AucId + ".xml"))
+								if (System.IO.File.Exists(folder + "\\backup\\" + listItem.AucId + ".xml"))
 								{
-									logArea.AppendText("[メッセージ(" + (endedItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + ai.AucId + ".xml\r\n");
+									logArea.AppendText("[メッセージ(" + (endedItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + listItem.AucId + ".xml\r\n");
 
-									string xmldata = System.IO.File.ReadAllText(folder + "\\backup\\" + ai.AucId + ".xml");
+									string xmldata = System.IO.File.ReadAllText(folder + "\\backup\\" + listItem.AucId + ".xml");
 
-									MatchCollection mc = Regex.Matches(
+									MatchCollection messageMatches = Regex.Matches(
 										xmldata,
 										@"<Message>\s+<UserId>(?<SENDER>[0-9a-zA-Z_]+?)</UserId>\s+<Subject>(?<SUBJECT>.+?)</Subject>\s+<Time>(?<DATE>.+?)</Time>\s+<Message>(?<MESSAGE>.+?)</Message>",
 										RegexOptions.Compiled | RegexOptions.Singleline);
 
-									for (int x = 0; x < mc.Count; x++)
+									for (int x = 0; x < messageMatches.Count; x++)
 									{
 										DateTime date;
 										try {
-											date = DateTime.Parse(mc[x].Groups["DATE"].Value);
+											date = DateTime.Parse(messageMatches[x].Groups["DATE"].Value);
 										} catch {
 											date = DateTime.Parse("1970-01-01");
 										}
@@ -503,10 +503,10 @@ namespace WelvaTix.NaviBrowser.Tool
 										MailMessage message = new MailMessage(
 											auction.AuctionId,
 											auction.UserId,
-											mc.Count - x,
-											mc[x].Groups["SENDER"].Value,
-											mc[x].Groups["SUBJECT"].Value,
-											AuctionPageParser.UnescapeHtml(mc[x].Groups["MESSAGE"].Value).Replace("<BR>", "\r\n"),
+											messageMatches.Count - x,
+											messageMatches[x].Groups["SENDER"].Value,
+											messageMatches[x].Groups["SUBJECT"].Value,
+											AuctionPageParser.UnescapeHtml(messageMatches[x].Groups["MESSAGE"].Value).Replace("<BR>", "\r\n"),
 											date,
 											-1
 										);
@@ -516,7 +516,7 @@ namespace WelvaTix.NaviBrowser.Tool
 								}
 								else
 								{
-									logArea.AppendText("[エラー(" + (endedItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + ai.AucId + ".xml が見つかりません。\r\n");
+									logArea.AppendText("[エラー(" + (endedItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + listItem.AucId + ".xml が見つかりません。\r\n");
 								}
 							} catch {
 								if (MessageBox.Show("次の商品のメッセージ処理中にエラーが発生しました。\r\n[" + auction.AuctionId + "] " + auction.base_title + "\r\n\r\nこの商品のメッセージを除外してインポートを続けますか？", "ファイル読み込みエラー", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1) == DialogResult.No) {
@@ -542,19 +542,19 @@ namespace WelvaTix.NaviBrowser.Tool
 			{
 				logArea.AppendText("[落札リスト] " + folder + "\\wonitems.xml\r\n");
 
-				s = new XmlSerializer(typeof(AuctionList));
+				serializer = new XmlSerializer(typeof(AuctionList));
 				try
 				{
-					using (fs = new FileStream(folder + "\\wonitems.xml", FileMode.Open))
+					using (stream = new FileStream(folder + "\\wonitems.xml", FileMode.Open))
 					{
-						endedItems = (AuctionList)s.Deserialize(fs);
+						endedItems = (AuctionList)serializer.Deserialize(stream);
 					}
 
 					logArea.AppendText("[取引完了リスト] " + folder + "\\backupitems.xml\r\n");
 
-					using (fs = new FileStream(folder + "\\backupitems.xml", FileMode.Open))
+					using (stream = new FileStream(folder + "\\backupitems.xml", FileMode.Open))
 					{
-						backupItems = (AuctionList)s.Deserialize(fs);
+						backupItems = (AuctionList)serializer.Deserialize(stream);
 					}
 				}
 				catch (Exception ex)
@@ -568,7 +568,7 @@ namespace WelvaTix.NaviBrowser.Tool
 				}
 
 				// 取引データ読み込み用にXMLシリアライズのインスタンスを再定義する
-				s = new XmlSerializer(typeof(Information));
+				serializer = new XmlSerializer(typeof(Information));
 
 				// 全体の件数をカウントしておく（ログ出力のため）
 				int total = endedItems.Count + backupItems.Count;
@@ -584,41 +584,41 @@ namespace WelvaTix.NaviBrowser.Tool
 				{
 					for (int i = 1; i <= endedItems.Count; i++)
 					{
-						AucItem ai = endedItems.AucItems[i - 1];
+						AucItem listItem = endedItems.AucItems[i - 1];
 
-						AuctionItem auction = new AuctionItem(ai.AucId.Replace(".", ""));
+						AuctionItem auction = new AuctionItem(listItem.AucId.Replace(".", ""));
 
 						// aidに枝番が含まれている場合は除去する
 						if (auction.AuctionId.Contains("-")) {
 							auction.AuctionId = auction.AuctionId.Substring(0, auction.AuctionId.IndexOf("-"));
 						}
 
-						auction.base_title = ai.Title;
-						auction.UserId = ai.UserId;
+						auction.base_title = listItem.Title;
+						auction.UserId = listItem.UserId;
 
 						try
 						{
-							auction.base_quantity = int.Parse(ai.Quantity);
-							auction.base_price = int.Parse(ai.Price.Replace(",", "").Replace(" 円", ""));
+							auction.base_quantity = int.Parse(listItem.Quantity);
+							auction.base_price = int.Parse(listItem.Price.Replace(",", "").Replace(" 円", ""));
 							auction.rating = 0;
 							// As in mode 1, the list status is shifted down by one.
-							auction.status = ai.Status - 1;
-							auction.bold = (ai.IsBold == "False") ? 0 : 1;
-							auction.endtime = DateTime.Parse(ai.Time);
+							auction.status = listItem.Status - 1;
+							auction.bold = (listItem.IsBold == "False") ? 0 : 1;
+							auction.endtime = DateTime.Parse(listItem.Time);
 							auction.completed_date = DateTime.Parse("1970-01-01");
 							auction.completed = 0;
 							auction.manual = 1;
 							// Rows from the won list are stored with sold = 0, unlike mode 1.
 							auction.sold = 0;
 
-							if (System.IO.File.Exists(folder + "\\" + ai.AucId + ".info"))
+							if (System.IO.File.Exists(folder + "\\" + listItem.AucId + ".info"))
 							{
-								logArea.AppendText("[取引データ(" + i + "/" + total + ")] " + folder + "\\" + ai.AucId + ".info\r\n");
+								logArea.AppendText("[取引データ(" + i + "/" + total + ")] " + folder + "\\" + listItem.AucId + ".info\r\n");
 
 								Information info;
-								using (fs = new FileStream(folder + "\\" + ai.AucId + ".info", FileMode.Open))
+								using (stream = new FileStream(folder + "\\" + listItem.AucId + ".info", FileMode.Open))
 								{
-									info = (Information)s.Deserialize(fs);
+									info = (Information)serializer.Deserialize(stream);
 								}
 
 								auction.title = info.Name;
@@ -632,7 +632,7 @@ namespace WelvaTix.NaviBrowser.Tool
 								auction.custom3 = info.Custom3;
 								auction.memo = info.Memo.Replace("<br>", "\r\n");
 
-								Buyer user = new Buyer(ai.UserId);
+								Buyer user = new Buyer(listItem.UserId);
 
 								user.name = info.UserName;
 								user.zipcode = info.Zip;
@@ -646,7 +646,7 @@ namespace WelvaTix.NaviBrowser.Tool
 							}
 							else
 							{
-								logArea.AppendText("[エラー(" + i + "/" + total + ")] " + folder + "\\" + ai.AucId + ".info が見つかりません。\r\n");
+								logArea.AppendText("[エラー(" + i + "/" + total + ")] " + folder + "\\" + listItem.AucId + ".info が見つかりません。\r\n");
 							}
 						}
 						catch
@@ -658,22 +658,22 @@ namespace WelvaTix.NaviBrowser.Tool
 
 						try
 						{
-							if (System.IO.File.Exists(folder + "\\" + ai.AucId + ".xml"))
+							if (System.IO.File.Exists(folder + "\\" + listItem.AucId + ".xml"))
 							{
-								logArea.AppendText("[メッセージ(" + i + "/" + total + ")] " + folder + "\\" + ai.AucId + ".xml\r\n");
+								logArea.AppendText("[メッセージ(" + i + "/" + total + ")] " + folder + "\\" + listItem.AucId + ".xml\r\n");
 
-								string xmldata = System.IO.File.ReadAllText(folder + "\\" + ai.AucId + ".xml");
+								string xmldata = System.IO.File.ReadAllText(folder + "\\" + listItem.AucId + ".xml");
 
-								MatchCollection mc = Regex.Matches(
+								MatchCollection messageMatches = Regex.Matches(
 									xmldata,
 									@"<Message>\s+<UserId>(?<SENDER>[0-9a-zA-Z_]+?)</UserId>\s+<Subject>(?<SUBJECT>.+?)</Subject>\s+<Time>(?<DATE>.+?)</Time>\s+<Message>(?<MESSAGE>.+?)</Message>",
 									RegexOptions.Compiled | RegexOptions.Singleline);
 
-								for (int x = 0; x < mc.Count; x++)
+								for (int x = 0; x < messageMatches.Count; x++)
 								{
 									DateTime date;
 									try {
-										date = DateTime.Parse(mc[x].Groups["DATE"].Value);
+										date = DateTime.Parse(messageMatches[x].Groups["DATE"].Value);
 									} catch {
 										date = DateTime.Parse("1970-01-01");
 									}
@@ -681,10 +681,10 @@ namespace WelvaTix.NaviBrowser.Tool
 									MailMessage message = new MailMessage(
 										auction.AuctionId,
 										auction.UserId,
-										mc.Count - x,
-										mc[x].Groups["SENDER"].Value,
-										mc[x].Groups["SUBJECT"].Value,
-										AuctionPageParser.UnescapeHtml(mc[x].Groups["MESSAGE"].Value).Replace("<BR>", "\r\n"),
+										messageMatches.Count - x,
+										messageMatches[x].Groups["SENDER"].Value,
+										messageMatches[x].Groups["SUBJECT"].Value,
+										AuctionPageParser.UnescapeHtml(messageMatches[x].Groups["MESSAGE"].Value).Replace("<BR>", "\r\n"),
 										date,
 										-1
 									);
@@ -694,7 +694,7 @@ namespace WelvaTix.NaviBrowser.Tool
 							}
 							else
 							{
-								logArea.AppendText("[エラー(" + i + "/" + total + ")] " + folder + "\\" + ai.AucId + ".xml が見つかりません。\r\n");
+								logArea.AppendText("[エラー(" + i + "/" + total + ")] " + folder + "\\" + listItem.AucId + ".xml が見つかりません。\r\n");
 							}
 						} catch {
 							if (MessageBox.Show("次の商品のメッセージ処理中にエラーが発生しました。\r\n[" + auction.AuctionId + "] " + auction.base_title + "\r\n\r\nこの商品のメッセージを除外してインポートを続けますか？", "ファイル読み込みエラー", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1) == DialogResult.No) {
@@ -712,39 +712,39 @@ namespace WelvaTix.NaviBrowser.Tool
 				{
 					for (int i = 1; i <= backupItems.Count; i++)
 					{
-						AucItem ai = backupItems.AucItems[i - 1];
+						AucItem listItem = backupItems.AucItems[i - 1];
 
 						// 落札中のオークションは上記の終了リストから読み込んでいる
-						if (ai.Status != 0)
+						if (listItem.Status != 0)
 						{
-							AuctionItem auction = new AuctionItem(ai.AucId.Replace(".", ""));
+							AuctionItem auction = new AuctionItem(listItem.AucId.Replace(".", ""));
 
 							// aidに枝番が含まれている場合は除去する
 							if (auction.AuctionId.Contains("-")) {
 								auction.AuctionId = auction.AuctionId.Substring(0, auction.AuctionId.IndexOf("-"));
 							}
 
-							auction.base_title = ai.Title;
-							auction.UserId = ai.UserId;
+							auction.base_title = listItem.Title;
+							auction.UserId = listItem.UserId;
 
 							try
 							{
-								auction.base_quantity = int.Parse(ai.Quantity);
-								auction.base_price = int.Parse(ai.Price.Replace(",", "").Replace(" 円", ""));
+								auction.base_quantity = int.Parse(listItem.Quantity);
+								auction.base_price = int.Parse(listItem.Price.Replace(",", "").Replace(" 円", ""));
 								auction.rating = 0;
-								auction.status = int.Parse(ai.IsBold);
+								auction.status = int.Parse(listItem.IsBold);
 								auction.bold = 0;
 
 								// 落札日時が取れない場合はリストの日時を設定する
 								try {
-									auction.endtime = DateTime.Parse(ai.Text);
+									auction.endtime = DateTime.Parse(listItem.Text);
 								} catch {
-									auction.endtime = DateTime.Parse(ai.Time);
+									auction.endtime = DateTime.Parse(listItem.Time);
 								}
 
 								// リストの日時が取れない場合は現在日時を設定する
 								try {
-									auction.completed_date = DateTime.Parse(ai.Time);
+									auction.completed_date = DateTime.Parse(listItem.Time);
 								} catch {
 									auction.completed_date = DateTime.Now;
 								}
@@ -754,14 +754,14 @@ namespace WelvaTix.NaviBrowser.Tool
 								// Completed rows in this mode also keep sold = 0.
 								auction.sold = 0;
 
-								if (System.IO.File.Exists(folder + "\\backup\\" + ai.AucId + ".info"))
+								if (System.IO.File.Exists(folder + "\\backup\\" + listItem.AucId + ".info"))
 								{
-									logArea.AppendText("[取引データ(" + (endedItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + ai.AucId + ".info\r\n");
+									logArea.AppendText("[取引データ(" + (endedItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + listItem.AucId + ".info\r\n");
 
 									Information info;
-									using (fs = new FileStream(folder + "\\backup\\" + ai.AucId + ".info", FileMode.Open))
+									using (stream = new FileStream(folder + "\\backup\\" + listItem.AucId + ".info", FileMode.Open))
 									{
-										info = (Information)s.Deserialize(fs);
+										info = (Information)serializer.Deserialize(stream);
 									}
 
 									auction.title = info.Name;
@@ -775,7 +775,7 @@ namespace WelvaTix.NaviBrowser.Tool
 									auction.custom3 = info.Custom3;
 									auction.memo = info.Memo.Replace("<br>", "\r\n");
 
-									Buyer user = new Buyer(ai.UserId);
+									Buyer user = new Buyer(listItem.UserId);
 
 									user.name = info.UserName;
 									user.zipcode = info.Zip;
@@ -789,7 +789,7 @@ namespace WelvaTix.NaviBrowser.Tool
 								}
 								else
 								{
-									logArea.AppendText("[エラー(" + (endedItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + ai.AucId + ".info が見つかりません。\r\n");
+									logArea.AppendText("[エラー(" + (endedItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + listItem.AucId + ".info が見つかりません。\r\n");
 								}
 							}
 							catch
@@ -801,22 +801,22 @@ namespace WelvaTix.NaviBrowser.Tool
 
 							try
 							{
-								if (System.IO.File.Exists(folder + "\\backup\\" + ai.AucId + ".xml"))
+								if (System.IO.File.Exists(folder + "\\backup\\" + listItem.AucId + ".xml"))
 								{
-									logArea.AppendText("[メッセージ(" + (endedItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + ai.AucId + ".xml\r\n");
+									logArea.AppendText("[メッセージ(" + (endedItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + listItem.AucId + ".xml\r\n");
 
-									string xmldata = System.IO.File.ReadAllText(folder + "\\backup\\" + ai.AucId + ".xml");
+									string xmldata = System.IO.File.ReadAllText(folder + "\\backup\\" + listItem.AucId + ".xml");
 
-									MatchCollection mc = Regex.Matches(
+									MatchCollection messageMatches = Regex.Matches(
 										xmldata,
 										@"<Message>\s+<UserId>(?<SENDER>[0-9a-zA-Z_]+?)</UserId>\s+<Subject>(?<SUBJECT>.+?)</Subject>\s+<Time>(?<DATE>.+?)</Time>\s+<Message>(?<MESSAGE>.+?)</Message>",
 										RegexOptions.Compiled | RegexOptions.Singleline);
 
-									for (int x = 0; x < mc.Count; x++)
+									for (int x = 0; x < messageMatches.Count; x++)
 									{
 										DateTime date;
 										try {
-											date = DateTime.Parse(mc[x].Groups["DATE"].Value);
+											date = DateTime.Parse(messageMatches[x].Groups["DATE"].Value);
 										} catch {
 											date = DateTime.Parse("1970-01-01");
 										}
@@ -824,10 +824,10 @@ namespace WelvaTix.NaviBrowser.Tool
 										MailMessage message = new MailMessage(
 											auction.AuctionId,
 											auction.UserId,
-											mc.Count - x,
-											mc[x].Groups["SENDER"].Value,
-											mc[x].Groups["SUBJECT"].Value,
-											AuctionPageParser.UnescapeHtml(mc[x].Groups["MESSAGE"].Value).Replace("<BR>", "\r\n"),
+											messageMatches.Count - x,
+											messageMatches[x].Groups["SENDER"].Value,
+											messageMatches[x].Groups["SUBJECT"].Value,
+											AuctionPageParser.UnescapeHtml(messageMatches[x].Groups["MESSAGE"].Value).Replace("<BR>", "\r\n"),
 											date,
 											-1
 										);
@@ -837,7 +837,7 @@ namespace WelvaTix.NaviBrowser.Tool
 								}
 								else
 								{
-									logArea.AppendText("[エラー(" + (endedItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + ai.AucId + ".xml が見つかりません。\r\n");
+									logArea.AppendText("[エラー(" + (endedItems.Count + i) + "/" + total + ")] " + folder + "\\backup\\" + listItem.AucId + ".xml が見つかりません。\r\n");
 								}
 							} catch {
 								if (MessageBox.Show("次の商品のメッセージ処理中にエラーが発生しました。\r\n[" + auction.AuctionId + "] " + auction.base_title + "\r\n\r\nこの商品のメッセージを除外してインポートを続けますか？", "ファイル読み込みエラー", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1) == DialogResult.No) {
