@@ -270,18 +270,18 @@ namespace AuctionCsvExport.Tests
 		[Fact]
 		public void ReadAfterDelayMarksTheViewedTradeAndMessageAndCopesWithNoDatabase()
 		{
-			Timer boldTimer = Get<Timer>("currentReadTimer");
+			Timer currentReadTimer = Get<Timer>("currentReadTimer");
 			Select(AuctionGrid, "x100000001");
 			Assert.Equal(1, ItemBold("x100000001", Partner)); // the partner wrote
 
-			Call("OnMarkReadTimerTick", boldTimer, EventArgs.Empty);
+			Call("OnMarkReadTimerTick", currentReadTimer, EventArgs.Empty);
 			Assert.Equal(0, ItemBold("x100000001", Partner));
-			Assert.False(boldTimer.Enabled);
+			Assert.False(currentReadTimer.Enabled);
 
 			// The new-message list shows the sender "buyer_a"; the stored trade is "Buyer_A".
 			SelectTab(1);
 			Select(NewMessageGrid, "x100000001");
-			Call("OnMarkReadTimerTick", boldTimer, EventArgs.Empty);
+			Call("OnMarkReadTimerTick", currentReadTimer, EventArgs.Empty);
 			Assert.Equal(0, MessageBold("x100000001", Partner, 1));
 
 			form.Database = null;
