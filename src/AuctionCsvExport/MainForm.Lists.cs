@@ -707,7 +707,7 @@ namespace AuctionCsvExport
 		}
 
 		/// <summary>
-		/// 表示中の取引・メッセージを一定時間後に既読にする（boldTimer: "current"、autoRefreshTimer: "completed"）
+		/// 表示中の取引・メッセージを一定時間後に既読にする（currentReadTimer: "current"、completedReadTimer: "completed"）
 		/// </summary>
 		private void OnMarkReadTimerTick(object sender, EventArgs e)
 		{
